@@ -1,0 +1,90 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Windows.Forms;
+
+using Quaretix.ValleTra.BusinessLayer;
+using Quaretix.ValleTra.Designer.Dialogs;
+using Quaretix.ValleTra.Designer.Interfaces;
+using Quaretix.ValleTra.Designer.Base.Managers;
+
+namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
+{
+	public partial class NumericPropertySettings : UserControl, IProductPropertyInterface
+	{
+		ProductsCodebookEdit codebookEdit;
+
+		public NumericPropertySettings()
+		{
+			InitializeComponent();
+		}
+
+		private void UpdateGUI()
+		{
+			lblValue.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.T776);
+			cbUseDefault.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.T775);
+		}
+
+		/// <summary>
+		/// Setting this relabels the controls from the language manager.
+		/// </summary>
+		public ProductsCodebookEdit CodebookEdit
+		{
+			get { return codebookEdit; }
+			set
+			{
+				codebookEdit = value;
+				UpdateGUI();
+			}
+		}
+
+
+		public EnumPropertyType PropertyType
+		{
+			get { return EnumPropertyType.ptNumeric; }
+		}
+
+		/// <summary>
+		/// Needs CodebookEdit set first; with no ActualObjectProperty, the controls keep their
+		/// previous state.
+		/// </summary>
+		public void ShowData()
+		{
+			ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.T809);
+
+
+			if (codebookEdit.ActualObjectProperty != null)
+			{
+				// -2147483648 (int.MinValue) in DB_DefaultNumber means "use the standard default",
+				// so DefaultNumber is shown read-only.
+				if (codebookEdit.ActualObjectProperty.DB_DefaultNumber == -2147483648)
+				{
+					cbUseDefault.Checked = true;
+					lblValue.Enabled = ceValue.Enabled = false;
+					ceValue.Value = codebookEdit.ActualObjectProperty.DefaultNumber;
+				}
+				else
+				{
+					cbUseDefault.Checked = false;
+					lblValue.Enabled = ceValue.Enabled = true;
+					ceValue.Value = codebookEdit.ActualObjectProperty.DB_DefaultNumber;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Also wired to ceValue.OnValueChanged, so typed numbers are stored too; the control
+		/// updates in ShowData can trigger it again.
+		/// </summary>
+		private void cbUseDefault_CheckedChanged(object sender, EventArgs e)
+		{
+			if (cbUseDefault.Checked)
+				codebookEdit.ActualObjectProperty.DB_DefaultNumber = -2147483648;
+			else
+				codebookEdit.ActualObjectProperty.DB_DefaultNumber = ceValue.Value;
+
+			codebookEdit.DataChanged();
+			ShowData();
+		}
+	}
+}
