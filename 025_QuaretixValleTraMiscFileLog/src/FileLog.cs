@@ -47,7 +47,7 @@ namespace Quaretix.ValleTra.Misc.FileLog {
             FireLoggingPriorityChanged();
         }
         private void FireLoggingPriorityChanged() {
-            if (_LoggingPriorityChangedDelegates != null) {
+            {
                 lock (CacheAndTimerLock) {
                     {
                         // A disabled or disposed log publishes NONE as its threshold instead of
@@ -57,7 +57,8 @@ namespace Quaretix.ValleTra.Misc.FileLog {
                         else
                             _PrecalculatedMinLoggingPriority = LoggingPriority.NONE;
 
-                        _LoggingPriorityChangedDelegates(_PrecalculatedMinLoggingPriority);
+                        if (_LoggingPriorityChangedDelegates != null)
+                            _LoggingPriorityChangedDelegates(_PrecalculatedMinLoggingPriority);
                     }
                 }
             }

@@ -83,9 +83,10 @@ namespace Quaretix.ValleTra.ShopManager
 		}
 
 		/// <summary>
-		/// Each separator in turn splits every piece so far and is kept as its own token between
-		/// the parts. Separators at the ends or side by side leave empty tokens, so "(a)" gives "",
-		/// "(", "a", ")", "". Spaces become tokens as well.
+		/// Each separator in turn splits every piece so far, except separator tokens (so "&lt;="
+		/// and "&lt;&gt;" stay whole), and is kept as its own token between the parts. Separators
+		/// at the ends or side by side leave empty tokens, so "(a)" gives "", "(", "a", ")", "".
+		/// Spaces become tokens as well.
 		/// </summary>
 		private ArrayList TokenizeByStringSplit(string strSplit)
 		{
@@ -103,7 +104,7 @@ namespace Quaretix.ValleTra.ShopManager
 				foreach (string strItem in items)
 				{
 					string [] tmpSplitted = (string [])strItem.Split(strSplitter, StringSplitOptions.None);
-					if (tmpSplitted.Length > 1)
+					if (tmpSplitted.Length > 1 && Array.IndexOf(strItemSplitter, strItem) == -1)
 					{
 						for(int i = 0; i < tmpSplitted.Length; i++)
 						{

@@ -48,6 +48,8 @@ namespace Quaretix.ValleTra.Misc.Xml
 
 			if ( t == typeof(System.Double) )
 				return ((Double)Value).ToString("R", ci);
+			if ( t == typeof(System.Single) )
+				return ((Single)Value).ToString("R", ci);
 			if ( t == typeof(System.DateTime) )
 			{
 				//je to mozno divne, ale chceme nech sa pouzije vzdy . a nie jednotlive localy - z dovodov serializacie prepisujem kodovanie

@@ -1,0 +1,57 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+namespace Core.Tests
+{
+    /// <summary>
+    /// Starts the SQL Server stand-in (stubs/sqlserver) on a free port with a fresh database made from
+    /// database/schema.sql; one per test class.
+    /// </summary>
+    public class SqlServerFixture : IDisposable
+    {
+        private readonly Process server;
+        private readonly string databaseFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+
+        public string ConnectionString { get; private set; }
+
+        public static string RepoRoot()
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Directory.Build.props")))
+                dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        public SqlServerFixture()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            string root = RepoRoot();
+            ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\" \"{3}\"",
+                Path.Combine(root, "stubs", "sqlserver", "bin", "SqlServerStandIn.exe"), port, databaseFile,
+                Path.Combine(root, "database", "schema.sql")));
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            server = Process.Start(start);
+            string line;
+            while ((line = server.StandardOutput.ReadLine()) != "ready")
+                if (line == null)
+                    throw new InvalidOperationException("The SQL Server stand-in did not start.");
+
+            ConnectionString = string.Format("Data Source=127.0.0.1,{0};Initial Catalog=shop;User ID=sa;Password=x;", port);
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            server.WaitForExit();
+            File.Delete(databaseFile);
+        }
+    }
+}
