@@ -17,3 +17,396 @@ CREATE PROCEDURE [dbo].[DSG_SQLConfig_Write] @strSection NVARCHAR(255), @strKey 
 DELETE FROM [dbo].[DSG_SQLConfig] WHERE [strSection] = @strSection AND [strKey] = @strKey
 INSERT INTO [dbo].[DSG_SQLConfig] ([strSection], [strKey], [strValue], [strType]) VALUES (@strSection, @strKey, @strValue, @strType)
 GO
+
+-- The business layer: one table a business object (columns named by type prefix and attribute),
+-- ISObject identities, nests and ISObject types.
+
+CREATE TABLE [dbo].[Account] (
+    [intIDISObject] INT NULL,
+    [intIDAccount] INT IDENTITY(1,1) PRIMARY KEY,
+    [strUsername] NVARCHAR(MAX) NULL,
+    [strPassword] NVARCHAR(MAX) NULL,
+    [strNote] NVARCHAR(MAX) NULL,
+    [bitDisabled] BIT NULL,
+    [bitPublicDeliveryAddress] BIT NULL,
+    [bitSendNews] BIT NULL,
+    [bitTaxPaperNeeded] BIT NULL,
+    [bitIsDealer] BIT NULL,
+    [datLastAccess] DATETIME NULL,
+    [intLoginAttempts] INT NULL,
+    [intIDRightsHolder] INT NULL,
+    [intIDPriceList] INT NULL,
+    [intIDSubject] INT NULL,
+    [intIDRole] INT NULL,
+    [intIDParentAccount] INT NULL,
+    [intIDLanguage] INT NULL,
+    [intIDPaymentMethod] INT NULL,
+    [intIDDeliveryMethod] INT NULL,
+    [intIDCurrency] INT NULL,
+    [strNewPasswordCode] NVARCHAR(MAX) NULL,
+    [datNewPasswordRequest] DATETIME NULL
+)
+GO
+
+CREATE TABLE [dbo].[Language] (
+    [intIDISObject] INT NULL,
+    [intIDLanguage] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL,
+    [bitIsDefault] BIT NULL,
+    [intIDCurrency] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Currency] (
+    [intIDISObject] INT NULL,
+    [intIDCurrency] INT IDENTITY(1,1) PRIMARY KEY,
+    [numRootCurrencyExchangeRate] FLOAT NULL,
+    [bitIsDefault] BIT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Order] (
+    [intIDISObject] INT NULL,
+    [intIDOrder] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDOrderingAccount] INT NULL,
+    [intIDPartnerAccount] INT NULL,
+    [intInnerOrderState] INT NULL,
+    [intIDCurrency] INT NULL,
+    [intIDRootCurrency] INT NULL,
+    [numExchangeRateUsedForConversion] FLOAT NULL,
+    [numMerchantPrice] FLOAT NULL,
+    [numMerchantPriceWithVAT] FLOAT NULL,
+    [numMerchantPriceAndPayment] FLOAT NULL,
+    [numMerchantPriceAndPaymentWithVAT] FLOAT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Product] (
+    [intIDISObject] INT NULL,
+    [intIDProduct] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ISObject] (
+    [intIDISObject] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDISObjectType] INT NULL,
+    [intIDNest] INT NULL,
+    [strExternalID] NVARCHAR(MAX) NULL,
+    [strUniqueID] NVARCHAR(MAX) NULL,
+    [strTextID] NVARCHAR(MAX) NULL,
+    [bitBuiltIn] BIT NULL,
+    [bitIsDeleted] BIT NULL
+)
+GO
+
+CREATE TABLE [dbo].[ISObjectType] (
+    [intIDISObjectType] INT PRIMARY KEY,
+    [strConfigName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Nest] (
+    [intIDNest] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Role] (
+    [intIDRole] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Address] (
+    [intIDAddress] INT IDENTITY(1,1) PRIMARY KEY,
+    [strFirstName] NVARCHAR(MAX) NULL,
+    [strSurname] NVARCHAR(MAX) NULL,
+    [strState] NVARCHAR(MAX) NULL,
+    [strEmail] NVARCHAR(MAX) NULL,
+    [strPhone] NVARCHAR(MAX) NULL,
+    [strFax] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Subject] (
+    [intIDSubject] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDFirm] INT NULL,
+    [intIDContactAddress] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[RightsHolder] (
+    [intIDRightsHolder] INT IDENTITY(1,1) PRIMARY KEY,
+    [intRightHolderType] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Discount] (
+    [intIDDiscount] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDRightsHolder] INT NULL,
+    [numValue] FLOAT NULL
+)
+GO
+
+CREATE TABLE [dbo].[AccountGroup] (
+    [intIDAccountGroup] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL,
+    [intAccountGroupType] INT NULL,
+    [numAccountGroupDiscount] FLOAT NULL
+)
+GO
+
+CREATE TABLE [dbo].[AccountInAccountGroup] (
+    [intIDAccountInAccountGroup] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDAccount] INT NULL,
+    [intIDAccountGroup] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[BookmarkedProduct] (
+    [intIDBookmarkedProduct] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDAccount] INT NULL,
+    [intIDProduct] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[CurrenciesForLanguage] (
+    [intIDCurrenciesForLanguage] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDCurrency] INT NULL,
+    [intIDLanguage] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[PriceList] (
+    [intIDPriceList] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[PaymentMethod] (
+    [intIDPaymentMethod] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[DeliveryMethod] (
+    [intIDDeliveryMethod] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[Country] (
+    [intIDCountry] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[ComponentGroupForProduct] (
+    [intIDComponentGroupForProduct] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDProductAssembly] INT NULL,
+    [intIDComponentGroup] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[URLReference] (
+    [intIDURLReference] INT IDENTITY(1,1) PRIMARY KEY,
+    [strIcon] NVARCHAR(MAX) NULL,
+    [intReferenceType] SMALLINT NULL,
+    [intDisplayText] SMALLINT NULL,
+    [intIDISObject] INT NULL,
+    [strGuid] NVARCHAR(MAX) NULL,
+    [bitLangInDependent] BIT NULL,
+    [strURLAddress] NVARCHAR(MAX) NULL,
+    [strDescription] NVARCHAR(MAX) NULL,
+    [intOrdering] INT NULL,
+    [strIconGuid] NVARCHAR(MAX) NULL,
+    [intWindowType] SMALLINT NULL,
+    [strFileList] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[URLReferenceLangAttrs] (
+    [intIDURLReferenceLangAttrs] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDURLReference] INT NULL,
+    [intIDLanguage] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[GlobalSettSection] (
+    [intIDGlobalSettSection] INT IDENTITY(1,1) PRIMARY KEY,
+    [strSectionCode] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[GlobalSettSubSection] (
+    [intIDGlobalSettSubSection] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDGlobalSettSection] INT NULL,
+    [strSubSectionCode] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[GlobalSettValue] (
+    [intIDGlobalSettValue] INT IDENTITY(1,1) PRIMARY KEY,
+    [strKeyName] NVARCHAR(MAX) NULL,
+    [strValueType] NVARCHAR(MAX) NULL,
+    [strValue] NVARCHAR(MAX) NULL,
+    [strDefaultValue] NVARCHAR(MAX) NULL,
+    [intIDGlobalSettSubSection] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_TemplateSet] (
+    [intIDISObject] INT NULL,
+    [intIDTemplateSet] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_Template] (
+    [intIDTemplate] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDTemplateSet] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_Skin] (
+    [intIDISObject] INT NULL,
+    [intIDSkin] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[Lay_Profile] (
+    [intIDISObject] INT NULL,
+    [intIDProfile] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[Lay_ProfileLanguage] (
+    [intIDProfileLanguage] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDProfile] INT NULL,
+    [intIDLanguage] INT NULL,
+    [bitIsDefault] BIT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_ConfigParam] (
+    [intIDConfigParam] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[Lay_ConfigParamValue] (
+    [intValueType] INT NULL,
+    [strStringValue] NVARCHAR(MAX) NULL,
+    [numNumberValue] FLOAT NULL,
+    [datDateValue] DATETIME NULL,
+    [intLogicalValue] SMALLINT NULL,
+    [intIDProfile] INT PRIMARY KEY,
+    [intIDConfigParam] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_TagProperties] (
+    [intIDTagProperties] INT IDENTITY(1,1) PRIMARY KEY,
+    [strType] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_TagPropertiesValues] (
+    [intIDTagPropertiesValues] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDTagProperties] INT NULL,
+    [intIDProfile] INT NULL,
+    [strValue] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_UserText] (
+    [intIDISObject] INT NULL,
+    [intIDUserText] INT IDENTITY(1,1) PRIMARY KEY,
+    [strUserTextIdentifier] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_TextGroup] (
+    [intIDISObject] INT NULL,
+    [intIDTextGroup] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[Lay_UserTextInTextGroup] (
+    [intIDUserTextInTextGroup] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDUserText] INT NULL,
+    [intIDTextGroup] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_SelectCondition] (
+    [intSelectConditionID] INT IDENTITY(1,1) PRIMARY KEY,
+    [strPossibleValues] NVARCHAR(MAX) NULL,
+    [intSearchOperator] INT NULL,
+    [strConstraint] NVARCHAR(MAX) NULL,
+    [bitIsDynamicCondition] BIT NULL,
+    [intIDSelectConditionNode] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_SelectConditionNode] (
+    [intIDSelectConditionNode] INT IDENTITY(1,1) PRIMARY KEY,
+    [intOperator] SMALLINT NULL,
+    [intIDSelectConditionNodeParent] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_Filter] (
+    [intIDFilter] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[LAY_TemplateUsage] (
+    [intIDTemplateUsage] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDTemplate] INT NULL,
+    [intIDProfile] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[DebugLog] (
+    [intIDDebugLog] INT IDENTITY(1,1) PRIMARY KEY,
+    [datCreated] DATETIME NULL,
+    [strMessage] NVARCHAR(MAX) NULL
+)
+GO
+
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (1, N'ACCOUNT')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (11, N'LANGUAGE')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (12, N'CURRENCY')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (20, N'ORDER')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (21, N'PRODUCT')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (30, N'TEMPLATE')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (31, N'SKIN')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (32, N'PROFILE')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (33, N'USERTEXT')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (34, N'TEXTGROUP')
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Account_ReadByUserName] @strUsername NVARCHAR(255) AS
+SELECT [A].* FROM [dbo].[Account] [A] INNER JOIN [dbo].[ISObject] [O] ON [O].[intIDISObject] = [A].[intIDISObject]
+WHERE [A].[strUsername] = @strUsername AND ISNULL([O].[bitIsDeleted], 0) = 0
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Account_WritePasswordRequest] @intIDAccount INT, @strCode NVARCHAR(255) AS
+UPDATE [dbo].[Account] SET [strNewPasswordCode] = @strCode, [datNewPasswordRequest] = GETDATE() WHERE [intIDAccount] = @intIDAccount
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Account_DisablePasswordRequest] @intIDAccount INT AS
+UPDATE [dbo].[Account] SET [strNewPasswordCode] = NULL, [datNewPasswordRequest] = NULL WHERE [intIDAccount] = @intIDAccount
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Account_ReadPasswordRequest] @intIDAccount INT AS
+SELECT [strNewPasswordCode], [datNewPasswordRequest] FROM [dbo].[Account] WHERE [intIDAccount] = @intIDAccount
+GO
+
+CREATE PROCEDURE [dbo].[DSG_GlobalSettValue_ReadByKey] @strSectionCode NVARCHAR(255), @strSubSectionCode NVARCHAR(255), @strKeyName NVARCHAR(255) AS
+SELECT [V].* FROM [dbo].[GlobalSettValue] [V]
+INNER JOIN [dbo].[GlobalSettSubSection] [S] ON [S].[intIDGlobalSettSubSection] = [V].[intIDGlobalSettSubSection]
+INNER JOIN [dbo].[GlobalSettSection] [G] ON [G].[intIDGlobalSettSection] = [S].[intIDGlobalSettSection]
+WHERE [G].[strSectionCode] = @strSectionCode AND [S].[strSubSectionCode] = @strSubSectionCode AND [V].[strKeyName] = @strKeyName
+GO
+
+CREATE PROCEDURE [dbo].[DSG_DebugLog_Insert] @strMessage NVARCHAR(MAX) AS
+INSERT INTO [dbo].[DebugLog] ([datCreated], [strMessage]) VALUES (GETDATE(), @strMessage)
+GO

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Quaretix.ValleTra.MicroCore;
 using Quaretix.ValleTra.BusinessLayer.BusinessConfig;
 using Quaretix.ValleTra.Misc.Xml;
-using Quaretix.Db.Interface_Exp;
 
 namespace Quaretix.ValleTra.BusinessLayer
 {

@@ -1,12 +1,9 @@
 using System;
 using Quaretix.ValleTra.MicroCore;
 using Quaretix.ValleTra.BusinessLayer.BusinessConfig;
-using Quaretix.ValleTra.Misc.DynSql;
-using Quaretix.Db.Namespace_Imp;
 using Quaretix.ValleTra.Misc.Exceptions;
 using Quaretix.ValleTra.Misc.Xml;
 using System.Runtime.InteropServices;
-using Quaretix.Db.Interface_Exp;
 using Quaretix.ValleTra.BusinessLayer;
 
 

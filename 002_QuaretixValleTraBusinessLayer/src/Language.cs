@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Quaretix.ValleTra.MicroCore;
 using Quaretix.ValleTra.BusinessLayer.BusinessConfig;
-using Quaretix.ValleTra.Misc.DynSql;
 using Quaretix.ValleTra.Misc;
 using Quaretix.ValleTra.Misc.Xml;
 using Quaretix.ValleTra.Misc.Exceptions;

@@ -12,7 +12,6 @@ using Quaretix.ValleTra.Modules;
 using System.Xml;
 using System.Data;
 using System.Windows.Forms;
-using Quaretix.ValleTra.GUILayer;
 using Quaretix.ValleTra.BusinessLayer.DataExchangeConfig;
 using Quaretix.ValleTra.Misc.General;
 

@@ -1,12 +1,9 @@
 using System;
 using System.Data;
 using System.Data.SqlTypes;
-using Quaretix.SqlManager;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.MicroCore;
-using Quaretix.ValleTra.Logging;
 using Quaretix.ValleTra.Modules;
-using Quaretix.ValleTra.Languages;
 using System.Web;
 using System.Reflection;
 

@@ -59,6 +59,12 @@ namespace Quaretix.ValleTra.Misc.Cache
             }
         }
 
+        public void Remove(string key, string subKey)
+        {
+            lock (entries)
+                entries.Remove(EntryKey(key, subKey, 0, 0, 0, 0, 0));
+        }
+
         private void Clear()
         {
             lock (entries)

@@ -13,6 +13,22 @@ namespace Quaretix.ValleTra.Misc.Exceptions
     {
     }
 
+    /// <summary>
+    /// The database holds no such item.
+    /// </summary>
+    public class EdbItmNotExists : Exception
+    {
+        public EdbItmNotExists(string message) : base(message) { }
+    }
+
+    /// <summary>
+    /// A wrong user name or password, or a disabled account.
+    /// </summary>
+    public class ELoginFailed : Exception
+    {
+        public ELoginFailed(string message) : base(message) { }
+    }
+
     public class EPropertyNotFound : Exception
     {
         public EPropertyNotFound(string message) : base(message) { }

@@ -1,0 +1,276 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using Quaretix.ValleTra.BusinessLayer.BusinessConfig;
+using Quaretix.ValleTra.DatabaseLayer;
+using Quaretix.ValleTra.MicroCore;
+using Quaretix.ValleTra.Misc.Cache;
+using Quaretix.ValleTra.Misc.Exceptions;
+using Quaretix.ValleTra.Misc.Logging;
+
+namespace Quaretix.ValleTra.BusinessLayer
+{
+    /// <summary>
+    /// ISObject types that the programs name.
+    /// </summary>
+    public enum ValleTraObjectTypes
+    {
+        TemplateSet = 30
+    }
+
+    /// <summary>
+    /// The business layer: the database, the business config, the cache, the data modules, the
+    /// logged-in session and the languages, and the lookups of business objects.
+    /// </summary>
+    public class BusinessCore
+    {
+        private DBEngine _DBEngineMod;
+        private LogObject _LogObject;
+        private CacheManager _Cache;
+        private BusinessLayerConfig _Config;
+        private MicroCoreModule _MicroCore;
+        private Quaretix.ValleTra.Modules.PriceModule.PriceModule _PriceModule;
+        private Session _UserSession;
+        private Language _ActiveLanguage;
+        internal Language _DefaultLanguage;
+        private int _DefaultLangIDForCacheDisabled;
+        private bool _ExchangeAllMode;
+        private Dictionary<Type, BasicCollection> _ExchangeCollections = new Dictionary<Type, BasicCollection>();
+
+        public BusinessCore(DBEngine DBEngineMod, LogObject LogObject, CacheManager Cache, Hashtable Attributes, BusinessLayerConfig Config)
+        {
+            _DBEngineMod = DBEngineMod;
+            _LogObject = LogObject;
+            _Cache = Cache;
+            _Config = Config;
+            _MicroCore = new MicroCoreModule(this);
+            _PriceModule = new Quaretix.ValleTra.Modules.PriceModule.PriceModule(this);
+        }
+
+        public DBEngine DBEngineMod
+        {
+            get { return _DBEngineMod; }
+        }
+
+        public BusinessLayerConfig Config
+        {
+            get { return _Config; }
+        }
+
+        public CacheManager Cache
+        {
+            get { return _Cache; }
+        }
+
+        public MicroCoreModule MicroCore
+        {
+            get { return _MicroCore; }
+        }
+
+        public Quaretix.ValleTra.Modules.PriceModule.PriceModule PriceModule
+        {
+            get { return _PriceModule; }
+        }
+
+        #region Session
+
+        public Session UserSession
+        {
+            get { return _UserSession; }
+        }
+
+        internal int UserNestID
+        {
+            get { return _UserSession == null || _UserSession.UserNest == null ? int.MinValue : _UserSession.UserNest.IDNest; }
+        }
+
+        /// <summary>
+        /// Logs the user in; an unknown user name gives EdbItmNotExists, a wrong password or a
+        /// disabled account ELoginFailed.
+        /// </summary>
+        public Session Login(string UserName, string Password)
+        {
+            Account account = new Account(this, UserName);
+            if (account.Disabled || !account.ValidatePassword(Password))
+                throw new ELoginFailed(string.Format("Login of {0} failed.", UserName));
+            _UserSession = new Session(account);
+            return _UserSession;
+        }
+
+        public Nest GetNest(string Name)
+        {
+            return new Nest(this, Name);
+        }
+
+        #endregion
+
+        #region Languages
+
+        public Language ActiveLanguage
+        {
+            get { return _ActiveLanguage; }
+            set { _ActiveLanguage = value; }
+        }
+
+        /// <summary>
+        /// The ID of the default language, kept until a language changes its default flag.
+        /// </summary>
+        public int DefaultLangIDForCacheDisabled
+        {
+            get { return _DefaultLangIDForCacheDisabled; }
+            set { _DefaultLangIDForCacheDisabled = value; }
+        }
+
+        public int GetDefaultLanguageID()
+        {
+            if (_DefaultLangIDForCacheDisabled == 0)
+                _DefaultLangIDForCacheDisabled = DefaultLanguage == null ? int.MinValue : DefaultLanguage.IDLanguage;
+            return _DefaultLangIDForCacheDisabled;
+        }
+
+        /// <summary>
+        /// The language marked as default, or null.
+        /// </summary>
+        private Language DefaultLanguage
+        {
+            get
+            {
+                if (_DefaultLanguage == null)
+                {
+                    BasicCollection languages = GetCollectionByISObjectType(Config.GetBusinessObject(typeof(Language)).ISObjectType);
+                    for (int i = 0; i < languages.Count; i++)
+                        if (((Language)languages[i]).IsDefault)
+                            _DefaultLanguage = (Language)languages[i];
+                }
+                return _DefaultLanguage;
+            }
+        }
+
+        #endregion
+
+        #region Lookups
+
+        public Currency GetCurrency(int IDCurrency)
+        {
+            return new Currency(this, IDCurrency);
+        }
+
+        /// <summary>
+        /// Every object of the ISObject type that is not deleted.
+        /// </summary>
+        public BasicCollection GetCollectionByISObjectType(int ISObjectType)
+        {
+            foreach (BusinessObjectConfig boConfig in _Config.BusinessObjects.Values)
+                if (boConfig.ISObjectType == ISObjectType)
+                    return new BasicCollection(this, boConfig);
+            throw new EConstraintMissing(string.Format("ISObject type {0} is not defined in the business configuration.", ISObjectType));
+        }
+
+        public ISObjectType GetISObjectTypeByConfigName(string ConfigName)
+        {
+            return new ISObjectType(this, ConfigName);
+        }
+
+        /// <summary>
+        /// The object of this type with this external ID in the user's nest, or a new one.
+        /// </summary>
+        public ISObjectBase GetISObjectByExternalID(ISObjectType Type, string ExternalID)
+        {
+            foreach (BusinessObjectConfig boConfig in _Config.BusinessObjects.Values)
+                if (boConfig.ISObjectType == Type.IDISObjectType)
+                    return (ISObjectBase)Activator.CreateInstance(boConfig.ObjectType, this, ExternalID, UserNestID, false);
+            throw new EConstraintMissing(string.Format("ISObject type {0} is not defined in the business configuration.", Type.IDISObjectType));
+        }
+
+        /// <summary>
+        /// In exchange-all mode collections are read once for all their owners and kept here.
+        /// </summary>
+        public bool ExchangeAllMode
+        {
+            get { return _ExchangeAllMode; }
+            set { _ExchangeAllMode = value; }
+        }
+
+        public BasicCollection GetCollectionInAllExchangeMode(Type CollectionType)
+        {
+            BasicCollection collection;
+            if (!_ExchangeCollections.TryGetValue(CollectionType, out collection))
+            {
+                collection = (BasicCollection)Activator.CreateInstance(CollectionType, this, CollectionType.Name);
+                _ExchangeCollections[CollectionType] = collection;
+            }
+            return collection;
+        }
+
+        #endregion
+
+        #region Errors
+
+        public Exception GetExceptionByResult(RESULT_STATE Result)
+        {
+            return GetExceptionByResult(Result, null);
+        }
+
+        public Exception GetExceptionByResult(RESULT_STATE Result, Exception InnerException)
+        {
+            if (Result == RESULT_STATE.NOTEXISTS)
+                return new EdbItmNotExists("The item does not exist.");
+            return new ESQLError("The database call failed.", InnerException);
+        }
+
+        /// <summary>
+        /// Writes a trace line into the database's debug log.
+        /// </summary>
+        public void DebugToDB(string Message)
+        {
+            _DBEngineMod.ExecuteNonQuery("DSG_DebugLog_Insert", Message);
+        }
+
+        #endregion
+    }
+}
+
+namespace Quaretix.ValleTra.Modules.PriceModule
+{
+    using Quaretix.ValleTra.BusinessLayer;
+
+    /// <summary>
+    /// Prices of the business core: the default currency.
+    /// </summary>
+    public class PriceModule
+    {
+        private BusinessCore _BusinessCore;
+        private Currency _DefaultCurrency;
+
+        public PriceModule(BusinessCore inBusinessCore)
+        {
+            _BusinessCore = inBusinessCore;
+        }
+
+        /// <summary>
+        /// The currency marked as default.
+        /// </summary>
+        public Currency DefaultCurrency
+        {
+            get
+            {
+                if (_DefaultCurrency == null)
+                    _DefaultCurrency = Currency.GetDefault(_BusinessCore);
+                return _DefaultCurrency;
+            }
+        }
+    }
+
+    public class CalcPrice
+    {
+        /// <summary>
+        /// The amount in the root currency, for a currency of the given exchange rate.
+        /// </summary>
+        public static double ExchangeCurrency(double Value, double ExchangeRate)
+        {
+            return Value * ExchangeRate;
+        }
+    }
+}
