@@ -284,13 +284,14 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
 
         /// <summary>
-        /// The related object of a property: the one already held when it has this key, the one the
-        /// loaded row holds for the property, or the stored object with this key.
+        /// The related object of a property: the one already held when it has this key (or when no
+        /// key is set yet), the one the loaded row holds for the property, or the stored object with
+        /// this key.
         /// </summary>
         protected object GetPropertyValue(string PropertyName, BaseBusinessObject Current, int ID)
         {
             if (ID == int.MinValue)
-                return Current != null && Current.ObjectNotSaved ? Current : null;
+                return Current;
             if (Current != null && Current.PrimaryKey == ID)
                 return Current;
             Type type = PropertyType(PropertyName);

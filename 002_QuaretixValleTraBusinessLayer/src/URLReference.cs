@@ -280,9 +280,9 @@ namespace Quaretix.ValleTra.BusinessLayer
 
         protected override EnumBaseBusinessObject.EnumSaveState GetPropertiesState()
         {
-            // The state starts at UNCHANGED and does not call the base class, so only changes in
-            // the language attributes mark the object as changed.
-            EnumSaveState result = EnumSaveState.UNCHANGED;
+            // The state starts from the object's own attributes; changes in the language attributes
+            // also mark the object as changed.
+            EnumSaveState result = base.GetPropertiesState();
 
             result = WriteCollectionToSaveInfos(_URLReferenceLangAttrs, "URLReferenceLangAttrs") == EnumSaveState.UNCHANGED ? result : EnumSaveState.CHANGED;
 

@@ -3,6 +3,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Quaretix.ValleTra.BusinessLayer;
+using Quaretix.ValleTra.BusinessLayer.BusinessConfig;
+using Quaretix.ValleTra.DatabaseLayer;
+using Quaretix.ValleTra.Misc.Cache;
+using Quaretix.ValleTra.Misc.Logging;
 
 namespace Core.Tests
 {
@@ -45,6 +50,15 @@ namespace Core.Tests
                     throw new InvalidOperationException("The SQL Server stand-in did not start.");
 
             ConnectionString = string.Format("Data Source=127.0.0.1,{0};Initial Catalog=shop;User ID=sa;Password=x;", port);
+        }
+
+        /// <summary>
+        /// A business core as the programs make it, over the installed server config.
+        /// </summary>
+        public BusinessCore NewCore()
+        {
+            return new BusinessCore(new DBEngine(ConnectionString), new LogObject(), new CacheManager(), new System.Collections.Hashtable(),
+                new BusinessLayerConfig(Path.Combine(RepoRoot(), "dist", "serverconfig")));
         }
 
         public void Dispose()
