@@ -410,3 +410,101 @@ GO
 CREATE PROCEDURE [dbo].[DSG_DebugLog_Insert] @strMessage NVARCHAR(MAX) AS
 INSERT INTO [dbo].[DebugLog] ([datCreated], [strMessage]) VALUES (GETDATE(), @strMessage)
 GO
+
+-- The designer's window placement and grid layouts per account (part 018: FormPlacementManager,
+-- GridDefinition). Forms and grids are keyed by the hash of their Name, as the code computes it.
+
+CREATE TABLE [dbo].[DSG_FormSizeToAccount] (
+    [intIDAccount] INT NOT NULL,
+    [intIDForm] INT NOT NULL,
+    [strFormName] NVARCHAR(255) NULL,
+    [intX] INT NOT NULL,
+    [intY] INT NOT NULL,
+    [intWidth] INT NOT NULL,
+    [intHeight] INT NOT NULL,
+    [intState] INT NOT NULL,
+    PRIMARY KEY ([intIDAccount], [intIDForm])
+)
+GO
+
+CREATE PROCEDURE [dbo].[DSG_FormSizeToAccount_Insert] @intIDAccount INT, @intIDForm INT, @strFormName NVARCHAR(255), @intX INT, @intY INT, @intWidth INT, @intHeight INT, @intState INT AS
+DELETE FROM [dbo].[DSG_FormSizeToAccount] WHERE [intIDAccount] = @intIDAccount AND [intIDForm] = @intIDForm
+INSERT INTO [dbo].[DSG_FormSizeToAccount] ([intIDAccount], [intIDForm], [strFormName], [intX], [intY], [intWidth], [intHeight], [intState])
+VALUES (@intIDAccount, @intIDForm, @strFormName, @intX, @intY, @intWidth, @intHeight, @intState)
+GO
+
+CREATE PROCEDURE [dbo].[DSG_FormSizeToAccount_Get] @intIDAccount INT, @intIDForm INT AS
+SELECT [intX], [intY], [intWidth], [intHeight], [intState] FROM [dbo].[DSG_FormSizeToAccount]
+WHERE [intIDAccount] = @intIDAccount AND [intIDForm] = @intIDForm
+GO
+
+-- A grid: the collection it shows; its columns with their default layout (intOrder, bitVisible,
+-- intWidth); an account's own layout of a grid variation.
+CREATE TABLE [dbo].[DSG_Grid] (
+    [intIDGrid] INT NOT NULL PRIMARY KEY,
+    [strGridName] NVARCHAR(255) NULL,
+    [strCollectionClass] NVARCHAR(255) NULL,
+    [strCollectionItemClass] NVARCHAR(255) NULL
+)
+GO
+
+CREATE TABLE [dbo].[DSG_GridColumns] (
+    [intID] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDGrid] INT NOT NULL,
+    [strColumnName] NVARCHAR(255) NOT NULL,
+    [intColumnNameTextID] INT NOT NULL,
+    [intColumnNameDescID] INT NULL,
+    [intColumnAlignment] INT NOT NULL,
+    [bitCanSort] BIT NOT NULL,
+    [bitVisible] BIT NOT NULL,
+    [intWidth] INT NOT NULL,
+    [intOrder] INT NOT NULL,
+    [strPropertyFullName] NVARCHAR(255) NULL,
+    [strPropertyType] NVARCHAR(255) NOT NULL,
+    [bitMassReplaceDisabled] BIT NULL
+)
+GO
+
+CREATE TABLE [dbo].[DSG_GridColumnsToAccount] (
+    [intIDGrid] INT NOT NULL,
+    [intIDAccount] INT NOT NULL,
+    [intIDGridColumn] INT NOT NULL,
+    [intWidth] INT NOT NULL,
+    [bitVisible] BIT NOT NULL,
+    [intDisplayIndex] INT NOT NULL,
+    [bitSortEnabled] BIT NOT NULL,
+    [bitSortDirection] BIT NOT NULL,
+    [intGridVariation] INT NOT NULL
+)
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Grid_GetInfo] @intIDGrid INT AS
+SELECT [strCollectionClass], [strCollectionItemClass] FROM [dbo].[DSG_Grid] WHERE [intIDGrid] = @intIDGrid
+GO
+
+CREATE PROCEDURE [dbo].[DSG_GridColumnsToAccount_Delete] @intIDGrid INT, @intIDAccount INT, @intGridVariation INT AS
+DELETE FROM [dbo].[DSG_GridColumnsToAccount] WHERE [intIDGrid] = @intIDGrid AND [intIDAccount] = @intIDAccount AND [intGridVariation] = @intGridVariation
+GO
+
+CREATE PROCEDURE [dbo].[DSG_GridColumnsToAccount_Insert] @intIDGrid INT, @intIDAccount INT, @intIDGridColumn INT, @intWidth INT, @bitVisible BIT, @intDisplayIndex INT, @bitSortEnabled BIT, @bitSortDirection BIT, @intGridVariation INT AS
+INSERT INTO [dbo].[DSG_GridColumnsToAccount] ([intIDGrid], [intIDAccount], [intIDGridColumn], [intWidth], [bitVisible], [intDisplayIndex], [bitSortEnabled], [bitSortDirection], [intGridVariation])
+VALUES (@intIDGrid, @intIDAccount, @intIDGridColumn, @intWidth, @bitVisible, @intDisplayIndex, @bitSortEnabled, @bitSortDirection, @intGridVariation)
+GO
+
+-- The account's layout of the grid variation in its display order; without one, the columns'
+-- default layout.
+CREATE PROCEDURE [dbo].[DSG_GridColumnsToAccount_Get] @intIDGrid INT, @intIDAccount INT, @intGridVariation INT AS
+SELECT [C].[intID], [C].[strColumnName], [C].[intColumnNameTextID], [C].[intColumnNameDescID], [C].[intColumnAlignment], [C].[bitCanSort],
+    [A].[bitVisible], [A].[intWidth], [C].[strPropertyFullName], [C].[strPropertyType], [C].[bitMassReplaceDisabled],
+    [A].[bitSortEnabled], [A].[bitSortDirection], [A].[intDisplayIndex]
+FROM [dbo].[DSG_GridColumnsToAccount] [A] INNER JOIN [dbo].[DSG_GridColumns] [C] ON [C].[intID] = [A].[intIDGridColumn]
+WHERE [A].[intIDGrid] = @intIDGrid AND [A].[intIDAccount] = @intIDAccount AND [A].[intGridVariation] = @intGridVariation
+UNION ALL
+SELECT [C].[intID], [C].[strColumnName], [C].[intColumnNameTextID], [C].[intColumnNameDescID], [C].[intColumnAlignment], [C].[bitCanSort],
+    [C].[bitVisible], [C].[intWidth], [C].[strPropertyFullName], [C].[strPropertyType], [C].[bitMassReplaceDisabled],
+    0, 0, [C].[intOrder]
+FROM [dbo].[DSG_GridColumns] [C]
+WHERE [C].[intIDGrid] = @intIDGrid AND NOT EXISTS (SELECT 1 FROM [dbo].[DSG_GridColumnsToAccount] [A]
+    WHERE [A].[intIDGrid] = @intIDGrid AND [A].[intIDAccount] = @intIDAccount AND [A].[intGridVariation] = @intGridVariation)
+ORDER BY [intDisplayIndex]
+GO

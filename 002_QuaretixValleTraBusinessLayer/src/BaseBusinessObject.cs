@@ -214,6 +214,16 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
 
         /// <summary>
+        /// The name of the public int property that orders the object among its siblings
+        /// ("Ordering" where the object has one), or an empty string when it has none.
+        /// </summary>
+        public virtual string GetOrderingProperty()
+        {
+            PropertyInfo property = GetType().GetProperty("Ordering", BindingFlags.Instance | BindingFlags.Public);
+            return property != null && property.CanWrite && property.PropertyType == typeof(int) ? property.Name : string.Empty;
+        }
+
+        /// <summary>
         /// Marks the object to be deleted (or keeps it) on the next Save.
         /// </summary>
         public void SignedAsDeleted(bool Deleted)

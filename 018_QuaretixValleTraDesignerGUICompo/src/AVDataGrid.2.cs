@@ -7,10 +7,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 	using System.Data;
 	using System.Data.SqlClient;
 	
-	using Quaretix.Util;
 	using System.Data.Common;
 	using Quaretix.ValleTra.DatabaseLayer;
-	using Quaretix.ValleTra.Designer.BusinessLayer;
 	
 	public class PaintCellBitmapEventArgs : EventArgs
 	{

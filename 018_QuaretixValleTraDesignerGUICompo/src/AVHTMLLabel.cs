@@ -24,7 +24,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         /// property below hides the inherited one.
         /// </summary>
         private string text = string.Empty;
-        private List<TokenInfo> tokens;
+        // Created here, before the base constructor: Mono's Label constructor already calls OnTextAlignChanged.
+        private List<TokenInfo> tokens = new List<TokenInfo>();
         private ImageList imageList;
         /// <summary>
         /// Index of the line the last token went on. -1 means no line has been started yet, so the

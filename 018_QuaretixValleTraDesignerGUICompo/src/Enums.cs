@@ -44,13 +44,23 @@ namespace Quaretix.ValleTra.Designer.GUI.Components {
 		OrderStatePROCESSING,
 		OrderStateSHIPPED,
 		OrderStateUNEXECUTABLE,
-		OrderStateREACTION
+		OrderStateREACTION,
+		Grid,
+		AlternativeGrid,
+		GridRow,
+		GridAlternatingRow,
+		LightBG,
+		MainBG,
+		DataGridView_Row_Odd,
+		DataGridView_Row_Even
 	}
 	/// <summary>
 	/// Used by AVLabeledDateTimePicker to place the caption label relative to the picker.
 	/// </summary>
 	public enum LabelPosition {
-		Left,Above,Under,Right
+		Left,Above,Under,Right,
+		Top = Above,
+		macLeft = Left
 	}
 	public enum SortDirection {
 		Ascending,

@@ -93,6 +93,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 						if (form.WindowState != FormWindowState.Normal)
 							form.WindowState = FormWindowState.Normal;
 
+						form.Location = new System.Drawing.Point(Convert.ToInt32(reader["intX"]), Convert.ToInt32(reader["intY"]));
+
 						if (form.FormBorderStyle == FormBorderStyle.Sizable || 
 							form.FormBorderStyle == FormBorderStyle.SizableToolWindow)
 						{
@@ -129,8 +131,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 						}
 						else
 						{
-							// Fixed-border forms restore no size or stored position; only their
-							// current position is kept on screen.
+							// Fixed-border forms restore no size; their position is only kept on
+							// screen.
 							Screen Monitor = Screen.FromControl(form);
 							if (Monitor != null)
 							{

@@ -4,7 +4,6 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	
-	using Quaretix.Util;
 
 	
 	public partial class InputQueryForm : Form

@@ -277,6 +277,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 		}
 	}
 
+	// LabelPosition is built from Enums.cs.
+#if false
 	///<summary>
 	///The position of the label in relation to the TextBox
 	///</summary>
@@ -302,4 +304,5 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 		///</summary>
 		Under
 	}
+#endif
 }

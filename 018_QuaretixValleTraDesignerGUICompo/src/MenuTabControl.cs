@@ -5,6 +5,8 @@ using System.ComponentModel;
 
 namespace Quaretix.ValleTra.Designer.GUI.Components
 {
+    // AVTab is built from AVTab.cs.
+#if false
     /// <summary>
     /// Objekt reprezentujici jeden offline tab
     /// </summary>
@@ -94,6 +96,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
  
    
     }
+#endif
    #region OnTabChangingEventArgs
 
     /// <summary>

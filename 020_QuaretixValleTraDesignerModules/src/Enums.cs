@@ -62,7 +62,13 @@ namespace Quaretix.ValleTra.Designer.Modules {
     /// <summary>
     /// Pokud modul existuje jako instance tak se nic nevytvoøí, pokud neexistuje tak se automaticky založí a zobrazí...
     /// </summary>
-    SingleMode
+    SingleMode,
+
+    // The names that modules written against other versions of this contract use.
+    Persistent = PermanentMode,
+    MainModuleInstance = PermanentMode,
+    SingleInstance = SingleMode,
+    dmitSHARED = SingleMode
   }
 
   /// <summary>
@@ -132,7 +138,12 @@ namespace Quaretix.ValleTra.Designer.Modules {
     /// <summary>
     /// Modul nemá layout. Je resp. mùže být plovoucí.
     /// </summary>
-    NoLayout
+    NoLayout,
+
+    // The names that modules written against other versions of this contract use.
+    MDI = ClientArea,
+    SingleContent = ClientArea,
+    dmltCATEGORIES = ClientArea
   }
 
 

@@ -11,7 +11,9 @@ namespace Quaretix.ValleTra.Designer.Modules.Menu
         /// </summary>
         Permanent = 1,
         OnlyIfModuleIsVisible = 2,
-        Never = 3
+        Never = 3,
+        // The name that modules written against another version of this contract use.
+        ApplicationItem = Permanent
     }
 
     /// <summary>
