@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using Quaretix.ValleTra.Designer.Modules;
 using Quaretix.ValleTra.Designer.DesignerGlobalConstants;
+using Constants = Quaretix.ValleTra.Designer.DesignerGlobalConstants.Constants;
 
 namespace Quaretix.ValleTra.Designer.GUI.Components
 {
@@ -267,6 +268,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                 // The passed pictureSize is used only when there is no selection. Because
                 // UpdateGui has just cleared the items, there never is one at this point.
                 if (cbUnits.SelectedIndex == -1) cbUnits.SelectedIndex = (int)pictureSize;
+                nudHeight.Maximum = PictureSize == Constants.EnumPictureSize.Pixels ? _OriginalImage.Height : 100;
+                nudWidth.Maximum = PictureSize == Constants.EnumPictureSize.Pixels ? _OriginalImage.Width : 100;
                 chbProprotional.Checked = Proportional;
 
 

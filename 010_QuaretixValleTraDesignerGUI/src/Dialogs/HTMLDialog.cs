@@ -922,7 +922,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Dialogs
                     }
                 }
 
-                timer.Enabled = true;
+                timer.Enabled = timeOutButton != null;
             }
         }
 
