@@ -80,16 +80,6 @@ namespace Quaretix.ValleTra.Designer
             get { return mainMenu; }
         }
 
-        public TreeView ModuleTree
-        {
-            get { return moduleTree; }
-        }
-
-        public ScrollableControl ClientArea
-        {
-            get { return clientArea; }
-        }
-
         public List<DockPanelInfo> DockPanels
         {
             get { return dockPanels; }
