@@ -61,7 +61,8 @@ CREATE TABLE [dbo].[Currency] (
     [intIDISObject] INT NULL,
     [intIDCurrency] INT IDENTITY(1,1) PRIMARY KEY,
     [numRootCurrencyExchangeRate] FLOAT NULL,
-    [bitIsDefault] BIT NULL
+    [bitIsDefault] BIT NULL,
+    [strSymbol] NVARCHAR(MAX) NULL
 )
 GO
 
@@ -179,22 +180,90 @@ CREATE TABLE [dbo].[CurrenciesForLanguage] (
 GO
 
 CREATE TABLE [dbo].[PriceList] (
-    [intIDPriceList] INT IDENTITY(1,1) PRIMARY KEY
+    [intIDISObject] INT NULL,
+    [intIDPriceList] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDSupplier] INT NULL,
+    [strName] NVARCHAR(MAX) NULL
 )
 GO
 
 CREATE TABLE [dbo].[PaymentMethod] (
-    [intIDPaymentMethod] INT IDENTITY(1,1) PRIMARY KEY
+    [intIDISObject] INT NULL,
+    [intIDPaymentMethod] INT IDENTITY(1,1) PRIMARY KEY,
+    [bitUsageEnabled] BIT NULL,
+    [strPaymentIdent] NVARCHAR(MAX) NULL,
+    [numPaymentPrice] FLOAT NULL,
+    [numPaymentPriceWithVat] FLOAT NULL,
+    [intIDCurrency] INT NULL
 )
 GO
 
 CREATE TABLE [dbo].[DeliveryMethod] (
-    [intIDDeliveryMethod] INT IDENTITY(1,1) PRIMARY KEY
+    [intIDISObject] INT NULL,
+    [intIDDeliveryMethod] INT IDENTITY(1,1) PRIMARY KEY,
+    [numPrice] FLOAT NULL
 )
 GO
 
 CREATE TABLE [dbo].[Country] (
-    [intIDCountry] INT IDENTITY(1,1) PRIMARY KEY
+    [intIDCountry] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL,
+    [strCode] NVARCHAR(MAX) NULL
+)
+GO
+
+-- Codebooks: texts of an ISObject per language, suppliers, manufacturers, VAT rates, property
+-- groups and properties (default value as invariant text), component groups.
+CREATE TABLE [dbo].[LanguageAttrs] (
+    [intIDLanguageAttrs] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDISObject] INT NULL,
+    [intIDLanguage] INT NULL,
+    [strName] NVARCHAR(MAX) NULL,
+    [strDescription] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Supplier] (
+    [intIDISObject] INT NULL,
+    [intIDSupplier] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Manufacturer] (
+    [intIDISObject] INT NULL,
+    [intIDManufacturer] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[VATRate] (
+    [intIDISObject] INT NULL,
+    [intIDVATRate] INT IDENTITY(1,1) PRIMARY KEY,
+    [strDescription] NVARCHAR(MAX) NULL,
+    [numValue] FLOAT NULL
+)
+GO
+
+CREATE TABLE [dbo].[PropertyGroup] (
+    [intIDISObject] INT NULL,
+    [intIDPropertyGroup] INT IDENTITY(1,1) PRIMARY KEY
+)
+GO
+
+CREATE TABLE [dbo].[Property] (
+    [intIDISObject] INT NULL,
+    [intIDProperty] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDPropertyGroup] INT NULL,
+    [intType] INT NULL,
+    [strUnit] NVARCHAR(MAX) NULL,
+    [strDefaultValue] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ComponentGroup] (
+    [intIDISObject] INT NULL,
+    [intIDComponentGroup] INT IDENTITY(1,1) PRIMARY KEY
 )
 GO
 
@@ -374,6 +443,15 @@ GO
 INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (1, N'ACCOUNT')
 INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (11, N'LANGUAGE')
 INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (12, N'CURRENCY')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (13, N'SUPPLIER')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (14, N'MANUFACTURER')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (15, N'PRICELIST')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (16, N'VATRATE')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (17, N'PAYMENTMETHOD')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (18, N'DELIVERYMETHOD')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (19, N'PROPERTYGROUP')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (22, N'PROPERTY')
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (23, N'COMPONENTGROUP')
 INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (20, N'ORDER')
 INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (21, N'PRODUCT')
 INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (30, N'TEMPLATE')
@@ -476,6 +554,54 @@ CREATE TABLE [dbo].[DSG_GridColumnsToAccount] (
     [bitSortDirection] BIT NOT NULL,
     [intGridVariation] INT NOT NULL
 )
+GO
+
+-- The grids of the codebooks: intIDGrid is the hash code of the grid's name (the codebook class
+-- name, string.GetHashCode under Mono, as GridDefinition computes it); the columns name the
+-- property path each shows (none where the codebook fills the cell itself).
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (413620843, N'LanguagesCodebook', N'Quaretix.ValleTra.BusinessLayer.LanguageCollection, Core', N'Quaretix.ValleTra.BusinessLayer.Language, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (413620843, N'name', 6013, 0, 0, 1, 200, 0, N'Name', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (413620843, N'isdefault', 6019, 0, 0, 1, 120, 1, N'IsDefault', N'System.Boolean')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (1534933201, N'CountriesCodebook', N'Quaretix.ValleTra.BusinessLayer.CountryCollection, Core', N'Quaretix.ValleTra.BusinessLayer.Country, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (1534933201, N'name', 6013, 0, 0, 1, 200, 0, N'Name', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (1534933201, N'code', 6016, 0, 0, 1, 120, 1, N'Code', N'System.String')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-707106240, N'CurrenciesCodebook', N'Quaretix.ValleTra.BusinessLayer.CurrencyCollection, Core', N'Quaretix.ValleTra.BusinessLayer.Currency, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-707106240, N'name', 6013, 0, 0, 1, 200, 0, N'SelectedLangAttrs.Name', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-707106240, N'symbol', 6017, 0, 0, 1, 120, 1, N'Symbol', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-707106240, N'rate', 6018, 2, 0, 1, 120, 2, N'RootCurrencyExchangeRate', N'System.Double')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-707106240, N'isdefault', 6019, 0, 0, 1, 120, 3, N'IsDefault', N'System.Boolean')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-69072203, N'SuppliersCodebook', N'Quaretix.ValleTra.BusinessLayer.SupplierCollection, Core', N'Quaretix.ValleTra.BusinessLayer.Supplier, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-69072203, N'name', 6013, 0, 0, 1, 200, 0, N'Name', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-69072203, N'pricelists', 893, 0, 0, 1, 120, 1, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-1816818969, N'ManufacturersCodebook', N'Quaretix.ValleTra.BusinessLayer.ManufacturerCollection, Core', N'Quaretix.ValleTra.BusinessLayer.Manufacturer, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-1816818969, N'name', 6013, 0, 0, 1, 200, 0, N'Name', N'System.String')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-1708789631, N'PriceListsCodebook', N'Quaretix.ValleTra.BusinessLayer.PriceListCollection, Core', N'Quaretix.ValleTra.BusinessLayer.PriceList, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-1708789631, N'name', 6013, 0, 0, 1, 200, 0, N'Name', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-1708789631, N'supplier', 6028, 0, 0, 1, 120, 1, N'Supplier.Name', N'System.String')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (708745868, N'VATRatesCodebook', N'Quaretix.ValleTra.BusinessLayer.VATRateCollection, Core', N'Quaretix.ValleTra.BusinessLayer.VATRate, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (708745868, N'description', 6014, 0, 0, 1, 200, 0, N'Description', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (708745868, N'value', 6015, 2, 0, 1, 120, 1, N'Value', N'System.Double')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-1993879046, N'AccountGroupsCodebook', N'Quaretix.ValleTra.BusinessLayer.AccountGroupCollection, Core', N'Quaretix.ValleTra.BusinessLayer.AccountGroup, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-1993879046, N'name', 6013, 0, 0, 1, 200, 0, N'Name', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-1993879046, N'discount', 6029, 2, 0, 1, 120, 1, N'AccountGroupDiscount', N'System.Double')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-996468106, N'PaymentsCodebook', N'Quaretix.ValleTra.BusinessLayer.PaymentMethodCollection, Core', N'Quaretix.ValleTra.BusinessLayer.PaymentMethod, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-996468106, N'name', 6013, 0, 0, 1, 200, 0, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-996468106, N'usageenabled', 6023, 0, 0, 1, 120, 1, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-996468106, N'price', 6020, 0, 0, 1, 120, 2, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-996468106, N'pricewithvat', 6021, 0, 0, 1, 120, 3, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-996468106, N'currency', 6027, 0, 0, 1, 120, 4, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (1952134039, N'DeliveryMethodsCodebook', N'Quaretix.ValleTra.BusinessLayer.DeliveryMethodCollection, Core', N'Quaretix.ValleTra.BusinessLayer.DeliveryMethod, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (1952134039, N'name', 6013, 0, 0, 1, 200, 0, N'SelectedLangAttrs.Name', N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (1952134039, N'price', 6020, 2, 0, 1, 120, 1, N'Price', N'System.Double')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-2073193440, N'PropertyGroupsCodebook', N'Quaretix.ValleTra.BusinessLayer.PropertyGroupCollection, Core', N'Quaretix.ValleTra.BusinessLayer.PropertyGroup, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-2073193440, N'name', 6013, 0, 0, 1, 200, 0, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-2073193440, N'description', 6014, 0, 0, 1, 120, 1, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-833452020, N'PropertiesCodebook', N'Quaretix.ValleTra.BusinessLayer.PropertyCollection, Core', N'Quaretix.ValleTra.BusinessLayer.Property, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-833452020, N'name', 6013, 0, 0, 1, 200, 0, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-833452020, N'type', 6025, 0, 0, 1, 120, 1, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (-833452020, N'defaultvalue', 6019, 0, 0, 1, 120, 2, NULL, N'System.String')
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (233725151, N'ComponentGroupsCodebook', N'Quaretix.ValleTra.BusinessLayer.ComponentGroupCollection, Core', N'Quaretix.ValleTra.BusinessLayer.ComponentGroup, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (233725151, N'name', 6013, 0, 0, 1, 200, 0, N'SelectedLangAttrs.Name', N'System.String')
 GO
 
 CREATE PROCEDURE [dbo].[DSG_Grid_GetInfo] @intIDGrid INT AS

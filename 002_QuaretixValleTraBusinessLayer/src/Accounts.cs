@@ -259,6 +259,8 @@ namespace Quaretix.ValleTra.BusinessLayer
 
         private AccountGroupAttributes _Attributes = new AccountGroupAttributes();
 
+        public AccountGroup(BusinessCore inBusinessCore) : base(inBusinessCore) { }
+
         public AccountGroup(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
         public AccountGroup(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
@@ -266,6 +268,12 @@ namespace Quaretix.ValleTra.BusinessLayer
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
         public int IDAccountGroup { get { return _Attributes.IDAccountGroup; } }
+
+        public string Name
+        {
+            get { CheckAttributes("Name"); return _Attributes.Name; }
+            set { _Attributes.Name = SetAttrribute(Name, value); }
+        }
 
         public EnumAccountGroupType AccountGroupType
         {
@@ -275,6 +283,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public double AccountGroupDiscount
         {
             get { CheckAttributes("AccountGroupDiscount"); return _Attributes.AccountGroupDiscount; }
+            set { _Attributes.AccountGroupDiscount = SetAttrribute(AccountGroupDiscount, value); }
         }
     }
 

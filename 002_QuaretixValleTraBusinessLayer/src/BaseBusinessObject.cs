@@ -224,11 +224,14 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
 
         /// <summary>
-        /// Marks the object to be deleted (or keeps it) on the next Save.
+        /// Marks the object to be deleted on the next Save; a built-in ISObject only when
+        /// DeleteBuiltIn, else EDeleteBuiltInObject.
         /// </summary>
-        public void SignedAsDeleted(bool Deleted)
+        public void SignedAsDeleted(bool DeleteBuiltIn)
         {
-            _Deleted = Deleted;
+            if (!DeleteBuiltIn && this is ISObjectBase && !ObjectNotSaved && ((ISObjectBase)this).ISObject.BuiltIn)
+                throw new EDeleteBuiltInObject(string.Format("{0} {1} is built in.", GetType().Name, PrimaryKey));
+            _Deleted = true;
         }
 
         internal bool IsSignedAsDeleted

@@ -157,6 +157,74 @@ namespace Quaretix.ValleTra.BusinessLayer
             return new Currency(this, IDCurrency);
         }
 
+        public LanguageCollection GetLanguages() { return new LanguageCollection(this, "Languages"); }
+
+        public CountryCollection GetCountries() { return new CountryCollection(this, "Countries"); }
+
+        public CurrencyCollection GetCurrencies() { return new CurrencyCollection(this, "Currencies"); }
+
+        public SupplierCollection GetSuppliers() { return new SupplierCollection(this, "Suppliers"); }
+
+        public ManufacturerCollection GetManufacturers() { return new ManufacturerCollection(this, "Manufacturers"); }
+
+        public PriceListCollection GetPriceLists() { return new PriceListCollection(this, "PriceLists"); }
+
+        public VATRateCollection GetVATRates() { return new VATRateCollection(this, "VATRates"); }
+
+        public AccountGroupCollection GetAccountGroups() { return new AccountGroupCollection(this, "AccountGroups"); }
+
+        public DeliveryMethodCollection GetDeliveryMethods() { return new DeliveryMethodCollection(this, "DeliveryMethods"); }
+
+        public ComponentGroupCollection GetComponentGroups() { return new ComponentGroupCollection(this, "ComponentGroups"); }
+
+        /// <summary>
+        /// The payment methods, with their texts in the active language when ForCurrentLang.
+        /// </summary>
+        public PaymentMethodCollection GetPayments(bool ForCurrentLang)
+        {
+            PaymentMethodCollection payments = new PaymentMethodCollection(this, "PaymentMethods");
+            payments.DynamicSql.ForCurrentLang = ForCurrentLang;
+            return payments;
+        }
+
+        public PropertyGroupCollection GetPropertyGroups(bool ForCurrentLang)
+        {
+            PropertyGroupCollection groups = new PropertyGroupCollection(this, "PropertyGroups");
+            groups.DynamicSql.ForCurrentLang = ForCurrentLang;
+            return groups;
+        }
+
+        public PropertyCollection GetProperties(bool ForCurrentLang)
+        {
+            PropertyCollection properties = new PropertyCollection(this, "Properties");
+            properties.DynamicSql.ForCurrentLang = ForCurrentLang;
+            return properties;
+        }
+
+        /// <summary>
+        /// The property group with the ID, or null.
+        /// </summary>
+        public PropertyGroup GetPropertyGroup(int IDPropertyGroup)
+        {
+            PropertyGroupCollection groups = GetPropertyGroups(true);
+            for (int i = 0; i < groups.Count; i++)
+                if (groups[i].IDPropertyGroup == IDPropertyGroup)
+                    return groups[i];
+            return null;
+        }
+
+        /// <summary>
+        /// Whether a payment method other than the given one is enabled.
+        /// </summary>
+        public bool AnyPaymentMethodEnabled(int IDPaymentMethodExcept)
+        {
+            PaymentMethodCollection payments = GetPayments(false);
+            for (int i = 0; i < payments.Count; i++)
+                if (payments[i].IDPaymentMethod != IDPaymentMethodExcept && payments[i].UsageEnabled)
+                    return true;
+            return false;
+        }
+
         /// <summary>
         /// Every object of the ISObject type that is not deleted.
         /// </summary>

@@ -141,6 +141,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public int IDCurrency = int.MinValue;
         public double RootCurrencyExchangeRate = 1;
         public bool IsDefault = false;
+        public string Symbol = string.Empty;
 
         public override int GetPrimaryKey() { return IDCurrency; }
         public override void SetPrimaryKey(int Value) { IDCurrency = Value; }
@@ -154,7 +155,7 @@ namespace Quaretix.ValleTra.BusinessLayer
 
         public Currency(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
-        private Currency(BusinessCore inBusinessCore)
+        public Currency(BusinessCore inBusinessCore)
             : base(inBusinessCore.Config.GetBusinessObject(typeof(Currency)).ISObjectType, inBusinessCore)
         {
         }
@@ -169,6 +170,27 @@ namespace Quaretix.ValleTra.BusinessLayer
         public double RootCurrencyExchangeRate
         {
             get { CheckAttributes("RootCurrencyExchangeRate"); return _Attributes.RootCurrencyExchangeRate; }
+            set { _Attributes.RootCurrencyExchangeRate = SetAttrribute(RootCurrencyExchangeRate, value); }
+        }
+
+        public bool IsDefault
+        {
+            get { CheckAttributes("IsDefault"); return _Attributes.IsDefault; }
+            set { _Attributes.IsDefault = SetAttrribute(IsDefault, value); }
+        }
+
+        public string Symbol
+        {
+            get { CheckAttributes("Symbol"); return _Attributes.Symbol; }
+            set { _Attributes.Symbol = SetAttrribute(Symbol, value); }
+        }
+
+        /// <summary>
+        /// The price with two decimals and the currency's symbol.
+        /// </summary>
+        public string FormatPrice(double Price)
+        {
+            return string.Format("{0:N2} {1}", Price, Symbol).TrimEnd();
         }
 
         /// <summary>
@@ -223,80 +245,6 @@ namespace Quaretix.ValleTra.BusinessLayer
         public CurrenciesForLanguageCollection(BusinessCore inpBussinessCore, string inpName, Language Owner) : base(inpBussinessCore, inpName, Owner) { }
 
         public new CurrenciesForLanguage this[int index] { get { return (CurrenciesForLanguage)GetObject(index); } }
-    }
-
-    public class PriceListAttributes : BaseAttributes
-    {
-        public int IDPriceList = int.MinValue;
-
-        public override int GetPrimaryKey() { return IDPriceList; }
-        public override void SetPrimaryKey(int Value) { IDPriceList = Value; }
-    }
-
-    public class PriceList : BaseBusinessObject
-    {
-        private PriceListAttributes _Attributes = new PriceListAttributes();
-
-        public PriceList(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
-
-        protected override BaseAttributes Attributes { get { return _Attributes; } }
-
-        public int IDPriceList { get { return _Attributes.IDPriceList; } }
-    }
-
-    public class PaymentMethodAttributes : BaseAttributes
-    {
-        public int IDPaymentMethod = int.MinValue;
-
-        public override int GetPrimaryKey() { return IDPaymentMethod; }
-        public override void SetPrimaryKey(int Value) { IDPaymentMethod = Value; }
-    }
-
-    public class PaymentMethod : BaseBusinessObject
-    {
-        private PaymentMethodAttributes _Attributes = new PaymentMethodAttributes();
-
-        public PaymentMethod(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
-
-        protected override BaseAttributes Attributes { get { return _Attributes; } }
-
-        public int IDPaymentMethod { get { return _Attributes.IDPaymentMethod; } }
-    }
-
-    public class DeliveryMethodAttributes : BaseAttributes
-    {
-        public int IDDeliveryMethod = int.MinValue;
-
-        public override int GetPrimaryKey() { return IDDeliveryMethod; }
-        public override void SetPrimaryKey(int Value) { IDDeliveryMethod = Value; }
-    }
-
-    public class DeliveryMethod : BaseBusinessObject
-    {
-        private DeliveryMethodAttributes _Attributes = new DeliveryMethodAttributes();
-
-        public DeliveryMethod(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
-
-        protected override BaseAttributes Attributes { get { return _Attributes; } }
-
-        public int IDDeliveryMethod { get { return _Attributes.IDDeliveryMethod; } }
-    }
-
-    public class CountryAttributes : BaseAttributes
-    {
-        public int IDCountry = int.MinValue;
-
-        public override int GetPrimaryKey() { return IDCountry; }
-        public override void SetPrimaryKey(int Value) { IDCountry = Value; }
-    }
-
-    public class Country : BaseBusinessObject
-    {
-        private CountryAttributes _Attributes = new CountryAttributes();
-
-        public Country(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
-
-        protected override BaseAttributes Attributes { get { return _Attributes; } }
     }
 
     public class ComponentGroupForProductAttributes : BaseAttributes
@@ -395,6 +343,9 @@ namespace Quaretix.ValleTra.BusinessLayer
 
     public class LanguageAttrsCollection : BasicCollection
     {
+        public LanguageAttrsCollection(BusinessCore inpBussinessCore, string inpName, ISObject Owner) : base(inpBussinessCore, inpName, Owner) { }
+
+        public new LanguageAttrs this[int index] { get { return (LanguageAttrs)GetObject(index); } }
     }
 
     public class LevelLangAttrsCollection : BasicCollection

@@ -16,6 +16,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     public abstract class ISObjectBase : BaseBusinessObject
     {
         private ISObject _ISObject;
+        private LanguageDependant _LanguageDependant;
 
         public ISObjectBase() { }
 
@@ -70,9 +71,37 @@ namespace Quaretix.ValleTra.BusinessLayer
             get { return ISObject.IsDeleted; }
         }
 
+        /// <summary>
+        /// The object's texts per language.
+        /// </summary>
+        public LanguageDependant LanguageDependant
+        {
+            get { return _LanguageDependant ?? (_LanguageDependant = new LanguageDependant(_BusinessCore, this)); }
+        }
+
+        /// <summary>
+        /// The texts in the active language, or null.
+        /// </summary>
+        public LanguageAttrs SelectedLangAttrs
+        {
+            get { return LanguageDependant.GetLangAttr(_BusinessCore.ActiveLanguage); }
+        }
+
+        /// <summary>
+        /// Adds the object's texts in the language; they are saved with the object.
+        /// </summary>
+        public virtual BaseBusinessObject AddNewLanguageAttrs(Language Language)
+        {
+            LanguageAttrs attrs = new LanguageAttrs(_BusinessCore, Language);
+            LanguageDependant.LanguageAttrs.Add(attrs);
+            return attrs;
+        }
+
         protected override EnumSaveState GetPropertiesState()
         {
             EnumSaveState state = base.GetPropertiesState();
+            if (state == EnumSaveState.UNCHANGED && _LanguageDependant != null && _LanguageDependant.Loaded)
+                state = _LanguageDependant.LanguageAttrs.GetSaveState();
             return state == EnumSaveState.UNCHANGED && _ISObject != null ? _ISObject.SaveState : state;
         }
 
@@ -84,6 +113,8 @@ namespace Quaretix.ValleTra.BusinessLayer
                 ISAttributes.IDISObject = _ISObject.IDISObject;
             }
             base.SaveAttrs(CheckVersion);
+            if (!IsSignedAsDeleted && _LanguageDependant != null && _LanguageDependant.Loaded)
+                _LanguageDependant.LanguageAttrs.SaveCollection(CheckVersion);
         }
 
         protected override void DeleteRow()

@@ -10,7 +10,6 @@ using wwwService = Quaretix.ValleTra.Designer.Codebooks.cz.valletra.www;
 using Quaretix.ValleTra.Designer.WaitForm;
 using Quaretix.ValleTra.Designer.Codebooks.Localizations;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
-using Quaretix.ValleTra.Designer.Codebooks.Localizations.MSServiceStatusPanelLocalization;
 
 namespace Quaretix.ValleTra.Designer.Codebooks
 {

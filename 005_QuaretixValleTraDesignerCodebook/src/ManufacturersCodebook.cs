@@ -8,10 +8,8 @@ using System.Text;
 using System.Windows.Forms;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.GUI.Components;
-using Quaretix.ValleTra.Designer.GUI.FilterToolbar;
 using Quaretix.ValleTra.Designer.Modules;
 using Quaretix.ValleTra.Designer.Codebooks.Properties;
-using Quaretix.ValleTra.ProtocolSender;
 
 namespace Quaretix.ValleTra.Designer.Codebooks
 {

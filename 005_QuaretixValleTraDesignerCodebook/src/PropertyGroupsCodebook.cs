@@ -5,13 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 
 using Quaretix.ValleTra.BusinessLayer;
-using Quaretix.ValleTra.Plugins;
-using Quaretix.ValleTra.Constants;
-using Quaretix.ValleTra.QueryLanguages.DynSql;
-using Quaretix.ValleTra.Designer.Filters;
 using Quaretix.ValleTra.Designer.Modules;
-using Quaretix.ValleTra.SDK.Utils;
-using Quaretix.Core.Data;
 
 namespace Quaretix.ValleTra.Designer.Codebooks
 {
