@@ -169,8 +169,8 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         #region Set-up
 
         /// <summary>
-        /// Builds the screen once the infrastructure is set: the sync structure, the codebook's own
-        /// GUI, the menus and the grid columns of the account's grid definition.
+        /// Builds the screen once the infrastructure is set: the sync structure, the grid columns of
+        /// the account's grid definition, the codebook's own GUI and the menus.
         /// </summary>
         internal void Initialize()
         {
@@ -183,16 +183,16 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                 userToolStrip.Items.Add(strip);
                 userToolStrip.Visible = true;
             }
-            PrepareGUI();
-            filterToolbarControl.Infrastructure = infrastructure;
-            filterToolbarControl.Invoker = invoker;
-            CreateRecordMenu();
-
             dataGrid.Name = GetType().Name;
             dataGrid.GridDefinition.DBEngine = infrastructure.DbEngine;
             dataGrid.GridDefinition.AccountID = infrastructure.BusinessCore.UserSession.IDAccount;
             dataGrid.LoadStructureFromGridDefinition();
             infrastructure.GlobalUtils.SetGridColumnHeaders(infrastructure.LanguageManager, dataGrid);
+
+            PrepareGUI();
+            filterToolbarControl.Infrastructure = infrastructure;
+            filterToolbarControl.Invoker = invoker;
+            CreateRecordMenu();
         }
 
         private void CreateRecordMenu()

@@ -45,6 +45,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             label.Anchor = AnchorStyles.Left;
             control.Dock = DockStyle.Fill;
             control.TextChanged += delegate { DataChanged(); };
+            fields.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             fields.Controls.Add(label);
             fields.Controls.Add(control);
             if (firstField == null)

@@ -43,7 +43,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                 exchangeLogin.CookieContainer = new System.Net.CookieContainer();
 
                 string www = Infrastructure.ConfigManager.ReadValue(section, "WWWAddress").TrimEnd('/');
-                www = www.StartsWith("http://") ? www : "http://" + www;
+                www = www.StartsWith("http://") || www.StartsWith("https://") ? www : "http://" + www;
                 exchangeLogin.Url = www + "/valletra/webservices/exchange.asmx";
 
                 if (!exchangeLogin.SimpleLogin(Infrastructure.ConfigManager.ReadValue(section, "ServerUser"), Infrastructure.ConfigManager.ReadValue(section, "ServerPassword"), "1").Result)

@@ -148,7 +148,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                     exchangeLogin = new wwwService.ExchangeLogin();
 
                     www = domainName.TrimEnd('/');
-                    www = www.StartsWith("http://") ? www : "http://" + www;
+                    www = www.StartsWith("http://") || www.StartsWith("https://") ? www : "http://" + www;
 
                     exchangeLogin.CookieContainer = new System.Net.CookieContainer();
 
@@ -444,7 +444,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                 wwwService.ExchangeLogin exchangeLogin = new wwwService.ExchangeLogin();
 
                 string www = domainName.TrimEnd('/');
-                www = www.StartsWith("http://") ? www : "http://" + www;
+                www = www.StartsWith("http://") || www.StartsWith("https://") ? www : "http://" + www;
 
                 exchangeLogin.CookieContainer = new System.Net.CookieContainer();
 

@@ -211,8 +211,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                 else if (((PaymentMethod)GetItemFromCollection(e.GridViewCellPaintingEventArgs.RowIndex)).ISObject.BuiltIn)
                     e.GridViewCellPaintingEventArgs.CellStyle.ForeColor = Color.Blue;
 
-                // langAttrState is a field. Once a missing translation sets it to 1, nothing shown
-                // here resets it, so later rows keep the grey text.
+                // langAttrState is the state of the name read last: 1 after a missing translation.
                 if (langAttrState != 0)
                 {
                     e.GridViewCellPaintingEventArgs.CellStyle.ForeColor = Color.FromArgb(90, 90, 90);
@@ -242,6 +241,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                         // If reading the name for the selected language throws, the TextID is
                         // shown instead and the missing-translation flag is set.
                         e.Value = pm.Name;
+                        langAttrState = 0;
                     }
                     catch (Exception)
                     {

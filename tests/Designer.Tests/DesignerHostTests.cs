@@ -21,46 +21,17 @@ namespace Designer.Tests
         public DesignerHostTests(SqlServerFixture server)
         {
             this.server = server;
-            BusinessCore core = server.NewCore();
-            if (core.DBEngineMod.ExecuteScalar(CommandType.Text, "SELECT [intIDAccount] FROM [Account] WHERE [strUsername] = N'admin'") == null)
-            {
-                Account admin = new Account(core);
-                admin.Username = "admin";
-                admin.Password = "admin";
-                admin.Save();
-            }
+            Host.AddAdmin(server.NewCore());
         }
 
-        /// <summary>
-        /// An installed layout whose config points at this test's database; its Modules folder holds
-        /// the given module files.
-        /// </summary>
         private string Layout(params string[] modules)
         {
-            string dist = Path.Combine(SqlServerFixture.RepoRoot(), "dist");
-            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            foreach (string folder in new[] { "Bin", "Languages", "serverconfig", "Config" })
-            {
-                Directory.CreateDirectory(Path.Combine(root, folder));
-                foreach (string file in Directory.GetFiles(Path.Combine(dist, folder)))
-                    File.Copy(file, Path.Combine(root, folder, Path.GetFileName(file)));
-            }
-            Directory.CreateDirectory(Path.Combine(root, "Modules"));
-            foreach (string module in modules)
-                File.Copy(Path.Combine(dist, "Modules", module), Path.Combine(root, "Modules", module));
-            ConfigManager config = new ConfigManager();
-            config.LoadConfig(Path.Combine(root, "Config", "config.xml"));
-            config.WriteValue("Shop.DatabaseLayer.ConnectionString.0", "CS", server.ConnectionString);
-            config.SaveConfig(Path.Combine(root, "Config", "config.xml"));
-            return root;
+            return Host.Layout(server, modules);
         }
 
         private static MainForm Start(string root)
         {
-            MainForm form = Program.CreateMainForm(root);
-            form.Show();
-            Application.DoEvents();
-            return form;
+            return Host.Start(root);
         }
 
         [Fact]

@@ -1,0 +1,80 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Core.Tests;
+using Quaretix.ValleTra.BusinessLayer;
+using Quaretix.ValleTra.Designer;
+using Quaretix.ValleTra.Misc.Configuration;
+
+namespace Designer.Tests
+{
+    /// <summary>
+    /// The designer started in the test over a copy of the installed layout.
+    /// </summary>
+    internal static class Host
+    {
+        /// <summary>
+        /// The login of Config/config.xml (admin / admin).
+        /// </summary>
+        public static void AddAdmin(BusinessCore core)
+        {
+            if (core.DBEngineMod.ExecuteScalar(CommandType.Text, "SELECT [intIDAccount] FROM [Account] WHERE [strUsername] = N'admin'") == null)
+            {
+                Account admin = new Account(core);
+                admin.Username = "admin";
+                admin.Password = "admin";
+                admin.Save();
+            }
+        }
+
+        /// <summary>
+        /// An installed layout whose config points at the test's database; its Modules folder holds
+        /// the given module files.
+        /// </summary>
+        public static string Layout(SqlServerFixture server, params string[] modules)
+        {
+            string dist = Path.Combine(SqlServerFixture.RepoRoot(), "dist");
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            foreach (string folder in new[] { "Bin", "Languages", "serverconfig", "Config" })
+            {
+                Directory.CreateDirectory(Path.Combine(root, folder));
+                foreach (string file in Directory.GetFiles(Path.Combine(dist, folder)))
+                    File.Copy(file, Path.Combine(root, folder, Path.GetFileName(file)));
+            }
+            Directory.CreateDirectory(Path.Combine(root, "Modules"));
+            foreach (string module in modules)
+                File.Copy(Path.Combine(dist, "Modules", module), Path.Combine(root, "Modules", module));
+            ConfigManager config = new ConfigManager();
+            config.LoadConfig(Path.Combine(root, "Config", "config.xml"));
+            config.WriteValue("Shop.DatabaseLayer.ConnectionString.0", "CS", server.ConnectionString);
+            config.SaveConfig(Path.Combine(root, "Config", "config.xml"));
+            return root;
+        }
+
+        public static MainForm Start(string root)
+        {
+            MainForm form = Program.CreateMainForm(root);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        /// <summary>Once a visible window of type T is open, lets the user act on it.</summary>
+        public static Timer User<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Stop();
+                act(form);
+            };
+            timer.Start();
+            return timer;
+        }
+    }
+}
