@@ -47,8 +47,8 @@ namespace Quaretix.ValleTra.DataConnectors
         /// </summary>
         protected DataProvider DataProvider
         {
-            // The provider is created lazily on first use and then reused. GetDataProvider is
-            // therefore called at most once, unless it returns null.
+            // The provider is created lazily on first use; every import or export drops it first, so
+            // the handlers each run attaches to it are attached once.
             get
             {
                 if (this._dataProvider == null)
@@ -284,7 +284,7 @@ namespace Quaretix.ValleTra.DataConnectors
             {
                 this.RegisterListener(listener);
             }
-            foreach (ITransformListener listener in ListenerType.GetListenersInstance<IDataConnectorListener>(this.Configuration.Runtime.TransformConfiguration.ListenerTypes))
+            foreach (ITransformListener listener in ListenerType.GetListenersInstance<ITransformListener>(this.Configuration.Runtime.TransformConfiguration.ListenerTypes))
             {
                 this.RegisterListener(listener);
             }
@@ -304,6 +304,7 @@ namespace Quaretix.ValleTra.DataConnectors
             if (this.IsEventCancel(ActionsIdentifier.Import, channel.Entites))
                 return;
             // Přihlásí event handlery a provede vlastní import dat
+            this._dataProvider = null;
             this.DataProvider.SelectCompleted += new EventHandler<EventArgs<Quaretix.ValleTra.DataConnectors.States>>(delegate(object sender, EventArgs<Quaretix.ValleTra.DataConnectors.States> e)
             {
                 this.OnExecuteCompleted(new ExecutedCompletedEventArgs(ActionsIdentifier.DataProviderSelectData, channel.Entites));
@@ -320,7 +321,7 @@ namespace Quaretix.ValleTra.DataConnectors
                 }
                 this.OnExecuteCompleted(new ExecutedCompletedEventArgs(ActionsIdentifier.TransformData, channel.Entites));
                 // skeletonka nedelá nic v metoda => předpokládá přímý import dat.
-                this.OnExecuteCompleted(new ExecutedCompletedEventArgs(ActionsIdentifier.Import, true, States.Success, channel.Entites));
+                this.OnExecuteCompleted(new ExecutedCompletedEventArgs(ActionsIdentifier.Import, true, e.Data, channel.Entites));
             });
             // A select failure is reported only under DataProviderSelectData. No Import failure or
             // completion event follows it.
@@ -361,6 +362,7 @@ namespace Quaretix.ValleTra.DataConnectors
             this.OnExecuteCompleted(new ExecutedCompletedEventArgs(ActionsIdentifier.TransformData, channel.Entites));
 
             // Přihlásí event handlery a provede vlastní export dat
+            this._dataProvider = null;
             this.DataProvider.UpdateCompleted += new EventHandler<EventArgs<Quaretix.ValleTra.DataConnectors.States>>(delegate(object sender, EventArgs<Quaretix.ValleTra.DataConnectors.States> e)
             {
                 this.OnExecuteCompleted(new ExecutedCompletedEventArgs(ActionsIdentifier.DataProviderUpdateData, channel.Entites));

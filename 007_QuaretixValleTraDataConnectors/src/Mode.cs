@@ -40,6 +40,7 @@ namespace Quaretix.ValleTra.DataConnectors
         /// <summary>
         /// Import only new or updated orders with mirroring removed entities and related files.
         /// </summary>
-        OnlyChangeWithFilesMirror
+        OnlyChangeWithFilesMirror,
+        Disabled = None, Enabled = All, UpdateOnly = OnlyChange, EnabledWithFiles = AllWithFiles, UpdateOnlyWithFiles = OnlyChangeWithFiles, Mirror = AllMirror, MirrorWithFiles = AllWithFilesMirror
     }
 }

@@ -28,6 +28,9 @@ namespace Quaretix.ValleTra.DataConnectors
         /// <summary>
         /// The state is ignored and left to the application default settings.
         /// </summary>
-        Ignored
+        Ignored,
+        DataNotFound,
+        Validation,
+        Ok = Success, DataProcessed = Success, Warning = WithErrors, Error = Failed, Fatal = Failed, Unprocessed = Uknow
     }
 }

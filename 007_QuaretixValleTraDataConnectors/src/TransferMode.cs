@@ -14,6 +14,7 @@ namespace Quaretix.ValleTra.DataConnectors
         /// <summary>Mode propoerty Update</summary>
         Update = 2,
         /// <summary>Mode propoerty Delete</summary>
-        Delete = 3
+        Delete = 3,
+        AllMode = Insert, BindMode = Update
     }
 }

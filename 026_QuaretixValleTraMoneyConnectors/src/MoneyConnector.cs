@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Xml.XPath;
 using Quaretix.ValleTra.MoneyConnectors.Utils;
-using Quaretix.ValleTra.Dao;
 using Quaretix.ValleTra.DataConnectors;
 using Quaretix.ValleTra.DataConnectors.Configurations;
 using Quaretix.ValleTra.DataConnectors.DataExchangeLayer;

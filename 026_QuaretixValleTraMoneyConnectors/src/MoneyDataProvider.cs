@@ -5,14 +5,12 @@ using System.Linq;
 using System.Xml;
 using System.Xml.XPath;
 
-using Quaretix.ValleTra.Dao;
 using Quaretix.ValleTra.DataConnectors;
 using Quaretix.ValleTra.DataConnectors.Configurations;
 using Quaretix.ValleTra.DataConnectors.DataExchangeLayer;
 using Quaretix.ValleTra.DataConnectors.Exceptions;
 using Quaretix.ValleTra.DataConnectors.Log;
 using Quaretix.ValleTra.DataConnectors.Relations;
-using Quaretix.ValleTra.Security;
 using Quaretix.ValleTra.Utils;
 
 namespace Quaretix.ValleTra.MoneyConnectors
@@ -39,8 +37,7 @@ namespace Quaretix.ValleTra.MoneyConnectors
 
         this.CallApplication(channel.Binding, channel.Entites);
 
-        // Missing files go to OnSelectFailed. OnSelectCompleted still fires afterwards, with the
-        // state Unprocessed.
+        // Missing files go to OnSelectFailed, and OnSelectCompleted does not fire.
         if (!this.CheckFiles(CheckFilesMethod.Read, this.GetSourceDataFiles(channel, channel.Entites)))
           throw new DataProviderException("Aplikace Money nevyexportovala požadované datové soubory.");
 
@@ -49,6 +46,7 @@ namespace Quaretix.ValleTra.MoneyConnectors
       catch (Exception ex)
       {
         this.OnSelectFailed(new EventArgs<Exception>(ex));
+        return;
       }
 
       this.OnSelectCompleted(new EventArgs<States>(state));
@@ -62,8 +60,8 @@ namespace Quaretix.ValleTra.MoneyConnectors
       {
         this.CallApplication(channel.Binding, channel.Entites);
 
-        // The results are analysed before the files are checked. If the check then throws, the
-        // state already computed is still reported by OnUpdateCompleted after OnUpdateFailed.
+        // The results are analysed before the files are checked. If the check then throws, only
+        // OnUpdateFailed fires.
         state = this.AnalyzeUpdateResult(channel);
 
         if (!this.CheckFiles(CheckFilesMethod.Write, this.GetTargetDataFiles(channel, channel.Entites)))
@@ -72,6 +70,7 @@ namespace Quaretix.ValleTra.MoneyConnectors
       catch (Exception ex)
       {
         this.OnUpdateFailed(new EventArgs<Exception>(ex));
+        return;
       }
 
       this.OnUpdateCompleted(new EventArgs<States>(state));

@@ -4,6 +4,7 @@ using Quaretix.ValleTra.DataConnectors;
 using Quaretix.ValleTra.DataConnectors.Configurations;
 using Quaretix.ValleTra.DataConnectors.Relations;
 using Quaretix.ValleTra.DataConnectors.DataExchangeLayer;
+using Quaretix.ValleTra.DataConnectors.DataTransformLayer;
 
 namespace Quaretix.ValleTra.PohodaConnectors
 {
@@ -86,8 +87,8 @@ namespace Quaretix.ValleTra.PohodaConnectors
 				{
 					// GetTransferByID and GetRouteByID are used without null checks, so the
 					// configuration must contain these ids.
-					entity.GetTransferByID("Product").GetRouteByID("Levels").IsEnable = pw.UseStorageTreeAsLevels;
-					entity.GetTransferByID("Levels").IsEnable = !(pw.UseStorageTreeAsLevels);
+					((Transform)entity.GetTransferByID("Product")).GetRouteByID("Levels").IsEnable = pw.UseStorageTreeAsLevels;
+					((Transform)entity.GetTransferByID("Levels")).IsEnable = !(pw.UseStorageTreeAsLevels);
 				}
 			}
 		}

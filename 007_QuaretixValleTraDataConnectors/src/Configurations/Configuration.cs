@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using Quaretix.ValleTra.DataConnectors.Log;
 using Quaretix.ValleTra.DataConnectors.Relations;
 using Quaretix.ValleTra.DataConnectors.DataExchangeLayer;
-using Quaretix.ValleTra.DataConnectors.DataProviders;
 
 namespace Quaretix.ValleTra.DataConnectors.Configurations {
     /// <summary>

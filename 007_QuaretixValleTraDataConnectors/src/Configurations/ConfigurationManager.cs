@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Xml.Serialization;
-using Quaretix.ValleTra.DataConnectors.Context;
 using Quaretix.ValleTra.DataConnectors.Exceptions;
 using System.Collections.Generic;
 using System.Reflection;
@@ -88,6 +87,15 @@ namespace Quaretix.ValleTra.DataConnectors.Configurations
                 // errors.
                 throw new DataConnectorConfigurationException(ExceptionsMessages.DataConnectorConfigurationExceptionSaveFail, ex);
             }
+        }
+
+        /// <summary>
+        /// Writes only the standalone parts, each into its own file, and leaves the main file as it is.
+        /// </summary>
+        internal static void SaveStandalone(Configuration item)
+        {
+            foreach (StandaloneDefinition standaloneDef in GetStandaloneDefinitions(item, item.Path))
+                Save(standaloneDef.Data.GetType(), standaloneDef.Data, standaloneDef.ConfigurationFile);
         }
 
         public static T Load<T>(string path)

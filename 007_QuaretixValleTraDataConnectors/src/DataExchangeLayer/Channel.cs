@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 
-using Quaretix.ValleTra.DataConnectors.DataProviders;
-using Quaretix.ValleTra.DataConnectors.DataProviders.Xml;
-using Quaretix.ValleTra.DataConnectors.DataProviders.Database;
-using Quaretix.ValleTra.DataConnectors.DataProviders.Http;
 using Quaretix.ValleTra.DataConnectors.DataTransformLayer;
 using Quaretix.ValleTra.DataConnectors.Exceptions;
 

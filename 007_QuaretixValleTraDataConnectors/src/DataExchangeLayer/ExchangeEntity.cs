@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 
 using Quaretix.ValleTra.DataConnectors.Relations;
-using Quaretix.ValleTra.DataConnectors.DataProviders;
 using Quaretix.ValleTra.DataConnectors.DataTransformLayer;
 using Quaretix.ValleTra.DataConnectors.Exceptions;
 

@@ -12,6 +12,9 @@ namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer
         /// <summary>LogFile type.</summary>
         LogFile,
         /// <summary>LogFolder type.</summary>
-        LogFolder
+        LogFolder,
+        ApplicationCommandLine,
+        ApplicationStatusFile,
+        ApplicationResultFolder
     }
 }

@@ -27,7 +27,8 @@ namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer
         public enum CheckFilesMethod
         {
             Exists,
-            NotExists
+            NotExists,
+            Read = Exists, Exist = Exists, Write = NotExists
         }
 
         #endregion
@@ -225,8 +226,7 @@ namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer
 
         public override void Select(Channel channel)
         {
-            // Uknow stays the state when the call fails, and the Completed event fires either way,
-            // after the Failed event.
+            // Uknow stays the state when the call fails; then only the Failed event fires.
             States states = States.Uknow;
             
             try
@@ -237,6 +237,7 @@ namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer
             catch (Exception ex)
             {
                 OnSelectFailed(new EventArgs<Exception>(ex));
+                return;
             }
 
             OnSelectCompleted(new EventArgs<States>(states));
@@ -254,6 +255,7 @@ namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer
             catch (Exception ex)
             {
                 OnUpdateFailed(new EventArgs<Exception>(ex));
+                return;
             }
 
             OnUpdateCompleted(new EventArgs<States>(states));

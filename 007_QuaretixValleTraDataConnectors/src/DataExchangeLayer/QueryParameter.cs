@@ -1,7 +1,5 @@
 using System;
 
-using Quaretix.ValleTra.DataConnectors.DataProviders;
-
 namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer {
 	/// <summary>
 	/// Describes one query parameter read from XML attributes. Value and Type stay strings and are

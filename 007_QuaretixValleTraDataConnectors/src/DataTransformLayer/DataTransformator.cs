@@ -132,9 +132,8 @@ namespace Quaretix.ValleTra.DataConnectors.DataTransformLayer
                         // URL resolver lets imports and includes load.
                         xct.Load(xd.CreateNavigator(), new XsltSettings(true, true), new XmlUrlResolver());
 
-                        // For inline stylesheets the event gets the raw configured file names, not
-                        // the resolved paths used by the file-based branch.
-                        tea = new TransformEventArgs(transform.SourceDataFile, route.TargetDataFile);
+                        // An inline stylesheet has no file, so the event carries no StyleSheetFile.
+                        tea = new TransformEventArgs(sourceDataFile, targetDataFile);
                         tea.StyleSheet = route.Stylesheet;
                     }
                     else
@@ -165,9 +164,7 @@ namespace Quaretix.ValleTra.DataConnectors.DataTransformLayer
                 this.OnAfterTransform(tea);
             }
             
-            // Only a backslash is treated as a separator, so the backup name keeps the whole path
-            // if it has none.
-            string sourceFile = sourceDataFile.Substring(sourceDataFile.LastIndexOf('\\') + 1);
+            string sourceFile = sourceDataFile.Substring(sourceDataFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
             // Ticks make each backup name unique, for example "data.xml.637123456789012345.bak".
             if (transform.CopySourceDataFile) File.Copy(sourceDataFile, Path.Combine(this.SourceDataLocationCopy, string.Format("{0}.{1}.bak", sourceFile, DateTime.Now.Ticks)));
 

@@ -12,6 +12,10 @@ namespace Quaretix.ValleTra.DataConnectors.Log
         /// <summary>This zero based enumeration is the index TargetFiles of LogManager._ - no item indicates backup was disabled.</summary>
         TargetFiles,
         /// <summary>This zero based enumeration is the index Miscellaneously of LogManager._ - no item indicates backup was disabled.</summary>
-        Miscellaneously
+        Miscellaneously,
+        BackupLog,
+        Temp,
+        Gui,
+        RowData
     }
 }

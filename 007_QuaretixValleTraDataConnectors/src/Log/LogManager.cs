@@ -48,11 +48,9 @@ namespace Quaretix.ValleTra.DataConnectors.Log
                     logProtocol.Header.ExchangeEntityInfos.Add(new ExchangeEntityInfo(extis.Name, extis.Mode));
                 }
                         
-                logService = setting.LogService;
-                // This reassigns the configured folder on the shared LogService object, so each
-                // Start nests a new timestamped subfolder (for example "...\31-12-2020-23-59-59")
-                // under whatever the previous run left there.
-                logService.Folder = Path.Combine(logService.Folder, DateTime.Now.ToString("dd-MM-yyyy-HH-mm-ss"));
+                // A copy of the configured LogService with a timestamped subfolder (for example
+                // "...\31-12-2020-23-59-59"), so the configured folder stays as it is.
+                logService = new LogService() { IsEnable = true, Backup = setting.LogService.Backup, Folder = Path.Combine(setting.LogService.Folder, DateTime.Now.ToString("dd-MM-yyyy-HH-mm-ss")) };
                 
                 // This is set before the folders are created because BackupFile below returns
                 // early unless logProcess is true.

@@ -12,6 +12,7 @@ namespace Quaretix.ValleTra.DataConnectors.Log
         /// <summary>Warning message.</summary>
         Warning,
         /// <summary>Error message.</summary>
-        Error
+        Error,
+        Exception = Error, DataRequestError = Error
     }
 }

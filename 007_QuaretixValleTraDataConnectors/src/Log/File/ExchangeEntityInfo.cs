@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Quaretix.ValleTra.DataConnectors.DataProviders;
 
 namespace Quaretix.ValleTra.DataConnectors.Log.File {
     public class ExchangeEntityInfo {

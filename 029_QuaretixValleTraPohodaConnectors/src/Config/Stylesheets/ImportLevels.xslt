@@ -1,0 +1,16 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!-- POHODA's internet categories to the shop's LEVEL data, each under its parent category. -->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:ext="xslExtension"
+  xmlns:ctg="http://www.stormware.cz/schema/category.xsd" exclude-result-prefixes="ext ctg">
+  <xsl:template match="/">
+    <DATA Mode="{ext:GetModeAsXmlModeValue()}">
+      <xsl:for-each select="//ctg:category">
+        <xsl:variable name="id" select="ext:TranslateExternalID(string(ctg:id))" />
+        <LEVEL UniqueID="{$id}" TransferMode="{ext:CreateTransferRecord($id, string(ctg:id), string(ctg:name), '', 'Success')}">
+          <NAME><xsl:value-of select="ctg:name" /></NAME>
+          <PARENT><xsl:if test="../../self::ctg:category"><xsl:value-of select="ext:TranslateExternalID(string(../../ctg:id))" /></xsl:if></PARENT>
+        </LEVEL>
+      </xsl:for-each>
+    </DATA>
+  </xsl:template>
+</xsl:stylesheet>

@@ -1,0 +1,12 @@
+namespace Quaretix.ValleTra.PohodaConnectors.Utils
+{
+    /// <summary>
+    /// The state attribute of POHODA's responses (ok, warning, error).
+    /// </summary>
+    enum ResponseResultState
+    {
+        Ok,
+        Warning,
+        Error
+    }
+}
