@@ -634,3 +634,409 @@ WHERE [C].[intIDGrid] = @intIDGrid AND NOT EXISTS (SELECT 1 FROM [dbo].[DSG_Grid
     WHERE [A].[intIDGrid] = @intIDGrid AND [A].[intIDAccount] = @intIDAccount AND [A].[intGridVariation] = @intGridVariation)
 ORDER BY [intDisplayIndex]
 GO
+
+-- Part 022 (LayoutModule) for the settings (034) and the first-run wizard (038): tag groups with
+-- their tags, whose properties keep a value per profile, and the user texts per profile and
+-- language; the shop's built-in profile, the tag groups FriendlyURL (domain redirection) and
+-- EmailCommunication (the merchant's e-mail addresses).
+CREATE TABLE [dbo].[Lay_TagGroups] (
+    [intIDISObject] INT NULL,
+    [intIDTagGroups] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Lay_Tag] (
+    [intIDTag] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDTagGroups] INT NULL,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+ALTER TABLE [dbo].[Lay_TagProperties] ADD [intIDTag] INT NULL, [strName] NVARCHAR(MAX) NULL, [strDefaultValue] NVARCHAR(MAX) NULL
+GO
+
+CREATE TABLE [dbo].[Lay_UserLanguageText] (
+    [intIDUserLanguageText] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDUserText] INT NULL,
+    [intIDProfile] INT NULL,
+    [intIDLanguage] INT NULL,
+    [strText] NVARCHAR(MAX) NULL,
+    [bitUseUserText] BIT NULL
+)
+GO
+
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (35, N'TAGGROUPS')
+INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (32, N'Default', N'Default', N'Default', 1, 0)
+INSERT INTO [dbo].[Lay_Profile] ([intIDISObject]) VALUES (SCOPE_IDENTITY())
+INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (35, N'FriendlyURL', N'FriendlyURL', N'FriendlyURL', 1, 0)
+INSERT INTO [dbo].[Lay_TagGroups] ([intIDISObject], [strName]) VALUES (SCOPE_IDENTITY(), N'FriendlyURL')
+INSERT INTO [dbo].[Lay_Tag] ([intIDTagGroups], [strName]) VALUES (SCOPE_IDENTITY(), N'FriendlyURLDomains')
+INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'FriendlyURLDomains'), N'DomainRedirection', N'System.Int32', N'0')
+INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'FriendlyURLDomains'), N'TargetDomain', N'System.String', N'')
+INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (35, N'EmailCommunication', N'EmailCommunication', N'EmailCommunication', 1, 0)
+INSERT INTO [dbo].[Lay_TagGroups] ([intIDISObject], [strName]) VALUES (SCOPE_IDENTITY(), N'EmailCommunication')
+INSERT INTO [dbo].[Lay_Tag] ([intIDTagGroups], [strName]) VALUES (SCOPE_IDENTITY(), N'MailBasic')
+INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'MailBasic'), N'RecipientAddress', N'System.String', N'')
+INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'MailBasic'), N'SenderAddress', N'System.String', N'')
+GO
+
+-- The lines of the orders (part 028 lists an account's orders, part 032 prints them): ordered
+-- products, their components, the product data of each line and the properties the customer
+-- decided; the grid of the account's orders (its ID is the hash of "AccountOrders").
+CREATE TABLE [dbo].[OrderedProductBase] (
+    [intIDOrderedProductBase] INT IDENTITY(1,1) PRIMARY KEY,
+    [strProductNameForCust] NVARCHAR(MAX) NULL,
+    [strCatalogueNumber] NVARCHAR(MAX) NULL,
+    [strMeasurementUnit] NVARCHAR(MAX) NULL,
+    [numPieces] FLOAT NULL,
+    [numPiecePrice] FLOAT NULL,
+    [numPiecePriceWithVAT] FLOAT NULL,
+    [numVATRateValue] FLOAT NULL
+)
+GO
+
+CREATE TABLE [dbo].[DecidedProductProperty] (
+    [intIDDecidedProductProperty] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDOrderedProductBase] INT NULL,
+    [strPropertyNameForCust] NVARCHAR(MAX) NULL,
+    [strValueForMerch] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[OrderedProduct] (
+    [intIDOrderedProduct] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDOrder] INT NULL,
+    [intIDOrderedProductBase] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[ComponentOfOrderedProduct] (
+    [intIDComponentOfOrderedProduct] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDOrderedProduct] INT NULL,
+    [intIDComponentGroup] INT NULL,
+    [strComponentGroupNameForCust] NVARCHAR(MAX) NULL,
+    [intIDOrderedProductBase] INT NULL
+)
+GO
+
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (43895147, N'AccountOrders', N'Quaretix.ValleTra.BusinessLayer.OrderCollection, Core', N'Quaretix.ValleTra.BusinessLayer.Order, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (43895147, N'order', 6030, 0, 0, 1, 120, 0, N'IDOrder', N'System.Int32')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (43895147, N'price', 6020, 2, 0, 1, 120, 1, N'MerchantPrice', N'System.Double')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType]) VALUES (43895147, N'pricewithvat', 6021, 2, 0, 1, 120, 2, N'MerchantPriceWithVAT', N'System.Double')
+GO
+
+-- Data exchange (parts 009, 027, 030): when each object was last saved and last sent to the shop's
+-- server; the snapshot of changed objects that an export of changes reads (prepared by the
+-- sp_prepare_changeobjects_* procedures), stamps of the exchanges (SVR_GARBAGE), the search-engine feed's
+-- last run, and the connectors' ValleTraID-ExternalID pairs (DataConnectorRelationDatabase; the code
+-- adds its Updated column itself).
+
+ALTER TABLE [dbo].[ISObject] ADD [datUpdated] DATETIME NULL
+GO
+
+ALTER TABLE [dbo].[ISObject] ADD [datServerUpdating] DATETIME NULL
+GO
+
+CREATE TABLE [dbo].[SVR_GARBAGE] (
+    [strKey] NVARCHAR(255) NOT NULL PRIMARY KEY,
+    [strValue] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[SVR_CHANGEOBJECTS] (
+    [intIDISObject] INT NOT NULL,
+    [datUpdated] DATETIME NULL
+)
+GO
+
+CREATE TABLE [dbo].[DataConnectorRelationDatabase] (
+    [RelationTable] NVARCHAR(255) NOT NULL,
+    [ExternalID] NVARCHAR(255) NULL,
+    [ValleTraID] NVARCHAR(255) NULL,
+    [ConnectorName] NVARCHAR(255) NOT NULL
+)
+GO
+
+-- Every object saved so far; gives the time the export is made.
+CREATE PROCEDURE [dbo].[sp_prepare_changeobjects_client] AS
+DELETE FROM [dbo].[SVR_CHANGEOBJECTS]
+INSERT INTO [dbo].[SVR_CHANGEOBJECTS] ([intIDISObject], [datUpdated]) SELECT [intIDISObject], [datUpdated] FROM [dbo].[ISObject] WHERE [datUpdated] IS NOT NULL
+SELECT GETDATE()
+GO
+
+-- The objects saved after @datFrom (an exchange with an accounting program).
+CREATE PROCEDURE [dbo].[sp_prepare_changeobjects_client_for_es] @datFrom DATETIME AS
+DELETE FROM [dbo].[SVR_CHANGEOBJECTS]
+INSERT INTO [dbo].[SVR_CHANGEOBJECTS] ([intIDISObject], [datUpdated]) SELECT [intIDISObject], [datUpdated] FROM [dbo].[ISObject] WHERE [datUpdated] > @datFrom
+GO
+
+-- The objects of the nest saved since they were last sent to the server.
+CREATE PROCEDURE [dbo].[sp_prepare_changeobjects_server] @strExchangeID NVARCHAR(255), @intNestID INT AS
+DELETE FROM [dbo].[SVR_CHANGEOBJECTS]
+INSERT INTO [dbo].[SVR_CHANGEOBJECTS] ([intIDISObject], [datUpdated]) SELECT [intIDISObject], [datUpdated] FROM [dbo].[ISObject]
+WHERE [intIDNest] = @intNestID AND [datUpdated] > ISNULL([datServerUpdating], '1753-01-01')
+GO
+
+-- Whether any object was saved after the search-engine feed was last generated.
+CREATE PROCEDURE [dbo].[sp_Robots_IsChangeXmlData] AS
+SELECT COUNT(*) FROM [dbo].[ISObject]
+WHERE [datUpdated] > ISNULL((SELECT [strValue] FROM [dbo].[SVR_GARBAGE] WHERE [strKey] = N'ROBOTS_LASTGENERATEXMLDATA'), '1753-01-01')
+GO
+
+CREATE PROCEDURE [dbo].[sp_Robots_WriteLastGenerateXmlData] @date DATETIME AS
+DELETE FROM [dbo].[SVR_GARBAGE] WHERE [strKey] = N'ROBOTS_LASTGENERATEXMLDATA'
+INSERT INTO [dbo].[SVR_GARBAGE] ([strKey], [strValue]) VALUES (N'ROBOTS_LASTGENERATEXMLDATA', @date)
+GO
+
+-- The catalogue (part 033, the products module, and part 003, the category tree): the product's
+-- own values, its texts per language, the levels it is in, its prices per currency and price list,
+-- related products and property values; the level tree (the store, departments, categorizations,
+-- categories) with the names per language; the VAT rates of countries; the files and thumbnails of
+-- the designer's SQL file system (files are keyed by a GUID, listed by level and sub-level ID);
+-- the first letters of a level's product names; the grid of the products (the hash of
+-- "ProductsCodebook").
+ALTER TABLE [dbo].[Product] ADD [strCatalogueNumber] NVARCHAR(MAX) NULL, [strMeasurementUnit] NVARCHAR(MAX) NULL,
+    [strPicture] NVARCHAR(MAX) NULL, [strThumbnail] NVARCHAR(MAX) NULL, [strIDPicture] NVARCHAR(MAX) NULL, [strIDThumbnail] NVARCHAR(MAX) NULL,
+    [bitAction] BIT NULL, [bitHidden] BIT NULL, [bitNew] BIT NULL, [bitNotInStore] BIT NULL, [bitPreparing] BIT NULL, [bitPriceHidden] BIT NULL,
+    [bitSale] BIT NULL, [bitSaleForbidden] BIT NULL, [bitSign1] BIT NULL, [bitSign2] BIT NULL, [bitSign3] BIT NULL, [bitTip] BIT NULL,
+    [bitFreeShipping] BIT NULL, [bitFreeShippingForOrder] BIT NULL, [bitAlwaysSeparatePack] BIT NULL, [bitOnlySellWholePackages] BIT NULL,
+    [bitAllInOnePack] BIT NULL, [bitSupportPartialPacking] BIT NULL, [numAmountUnit] FLOAT NULL, [numPieceAmount] FLOAT NULL,
+    [numGuarantee] FLOAT NULL, [numDeliveryTime] FLOAT NULL, [numAmountInStore] FLOAT NULL, [numWeight] FLOAT NULL, [numPackingWeight] FLOAT NULL,
+    [numPiecesInPackage] FLOAT NULL, [datAddedOn] DATETIME NULL, [datChangedOn] DATETIME NULL, [intType] SMALLINT NULL, [intKind] SMALLINT NULL,
+    [intIDManufacturer] INT NULL, [intIDSupplier] INT NULL, [intIDVATRate] INT NULL, [intIDCurrency] INT NULL,
+    [intIDBuyingPriceList] INT NULL, [intIDEndPriceList] INT NULL, [intIDRecommendedPriceList] INT NULL
+GO
+
+ALTER TABLE [dbo].[Currency] ADD [numRoundProductPrice] FLOAT NULL
+GO
+
+CREATE TABLE [dbo].[ProductLangAttrs] (
+    [intIDProductLangAttrs] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDProduct] INT NULL,
+    [intIDLanguage] INT NULL,
+    [strName] NVARCHAR(MAX) NULL,
+    [strDescription] NVARCHAR(MAX) NULL,
+    [strEnhancedDescription] NVARCHAR(MAX) NULL,
+    [strKeywords] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ProductInLevel] (
+    [intIDProductInLevel] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDProduct] INT NULL,
+    [intIDLevel] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Price] (
+    [intIDPrice] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDProduct] INT NULL,
+    [intIDCurrency] INT NULL,
+    [intIDPriceList] INT NULL,
+    [numValue] FLOAT NULL,
+    [numValueWithVat] FLOAT NULL
+)
+GO
+
+CREATE TABLE [dbo].[CoupledProduct] (
+    [intIDCoupledProduct] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDProduct] INT NULL,
+    [intIDBandedProduct] INT NULL,
+    [intRelationType] INT NULL,
+    [intOrdering] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[ProductParameter] (
+    [intIDProductParameter] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDProduct] INT NULL,
+    [intIDProperty] INT NULL,
+    [strDefaultValue] NVARCHAR(MAX) NULL,
+    [intOrdering] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[Level] (
+    [intIDLevel] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDParentLevel] INT NULL,
+    [intType] SMALLINT NULL,
+    [intOrdering] INT NULL,
+    [bitHidden] BIT NULL,
+    [bitSaleForbidden] BIT NULL
+)
+GO
+
+CREATE TABLE [dbo].[LevelLangAttrs] (
+    [intIDLevelLangAttrs] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDLevel] INT NULL,
+    [intIDLanguage] INT NULL,
+    [strName] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[CountryVATRate] (
+    [intIDCountryVATRate] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDCountry] INT NULL,
+    [intIDVATRate] INT NULL,
+    [numValue] FLOAT NULL
+)
+GO
+
+CREATE TABLE [dbo].[DSG_SQLFile] (
+    [strIDFile] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [intLevel] INT NOT NULL,
+    [intSubLevelID] INT NOT NULL,
+    [strOriginalFileName] NVARCHAR(MAX) NULL,
+    [strOriginalExtension] NVARCHAR(MAX) NULL,
+    [strOriginalPath] NVARCHAR(MAX) NULL,
+    [strFileDescription] NVARCHAR(MAX) NULL,
+    [intSize] INT NULL,
+    [intDataWidth] INT NULL,
+    [intDataHeight] INT NULL,
+    [intImageType] INT NULL,
+    [binData] VARBINARY(MAX) NULL,
+    [binThumbnail] VARBINARY(MAX) NULL
+)
+GO
+
+INSERT INTO [dbo].[Level] ([intType], [intOrdering]) VALUES (3, 0)
+GO
+
+CREATE PROCEDURE [dbo].[DSG_SelectFirstChars_Products] @intIDAccount INT, @intIDLevel INT, @intIDLanguage INT, @intIDDefaultLanguage INT AS
+SELECT DISTINCT UPPER(SUBSTRING(ISNULL((SELECT [A].[strName] FROM [dbo].[ProductLangAttrs] [A] WHERE [A].[intIDProduct] = [P].[intIDProduct] AND [A].[intIDLanguage] = @intIDLanguage), [P].[strName]), 1, 1))
+FROM [dbo].[Product] [P] INNER JOIN [dbo].[ISObject] [S] ON [S].[intIDISObject] = [P].[intIDISObject]
+WHERE ISNULL([S].[bitIsDeleted], 0) = 0 AND (@intIDLevel IN (SELECT [intIDLevel] FROM [dbo].[Level] WHERE [intType] = 3)
+    OR [P].[intIDProduct] IN (SELECT [intIDProduct] FROM [dbo].[ProductInLevel] WHERE [intIDLevel] = @intIDLevel))
+GO
+
+INSERT INTO [dbo].[DSG_Grid] ([intIDGrid], [strGridName], [strCollectionClass], [strCollectionItemClass]) VALUES (-2060429350, N'ProductsCodebook', N'Quaretix.ValleTra.BusinessLayer.ProductCollection, Core', N'Quaretix.ValleTra.BusinessLayer.Product, Core')
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'name', 6013, 0, 0, 1, 220, 0, NULL, N'System.String', 1)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'cataloguenumber', 7050, 0, 0, 1, 100, 1, N'CatalogueNumber', N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'endprice', 6020, 2, 0, 1, 90, 2, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'endpricewithvat', 6021, 2, 0, 1, 90, 3, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'amountinstore', 7051, 2, 0, 1, 80, 4, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'picture', 7052, 0, 0, 1, 100, 5, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'thumbnail', 7053, 0, 0, 1, 100, 6, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'addedon', 7054, 0, 0, 1, 120, 7, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'type', 6025, 0, 0, 1, 70, 8, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'kind', 7055, 0, 0, 1, 70, 9, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'action', 7056, 0, 0, 1, 50, 10, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'new', 7057, 0, 0, 1, 50, 11, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'hidden', 7058, 0, 0, 1, 50, 12, NULL, N'System.String', NULL)
+INSERT INTO [dbo].[DSG_GridColumns] ([intIDGrid], [strColumnName], [intColumnNameTextID], [intColumnAlignment], [bitCanSort], [bitVisible], [intWidth], [intOrder], [strPropertyFullName], [strPropertyType], [bitMassReplaceDisabled]) VALUES (-2060429350, N'sale', 7059, 0, 0, 1, 50, 13, NULL, N'System.String', NULL)
+GO
+
+-- The designer's stored filters (part 016, FilterManager). The constraints a module's filters may use
+-- (names of constraints of the business config that the module's collection queries offer, the data
+-- type as a .NET type name, the possible values and their descriptions '|'-separated); an account's
+-- filters of a module with their first level; the levels (each keeps the first level of its tree in
+-- intRootID) and the conditions of each level.
+CREATE TABLE [dbo].[DSG_FilterConstraint] (
+    [intID] INT IDENTITY(1,1) PRIMARY KEY,
+    [guidModuleID] UNIQUEIDENTIFIER NOT NULL,
+    [strConstraint] NVARCHAR(255) NOT NULL,
+    [strConstraintDescription] NVARCHAR(255) NULL,
+    [strDataType] NVARCHAR(255) NOT NULL,
+    [strPossibleValues] NVARCHAR(MAX) NULL,
+    [strPossibleValuesDescription] NVARCHAR(MAX) NULL
+)
+GO
+
+CREATE TABLE [dbo].[DSG_Filter] (
+    [intID] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(255) NOT NULL,
+    [intFirstLevelID] INT NOT NULL,
+    [intAccountID] INT NOT NULL,
+    [guidModuleID] UNIQUEIDENTIFIER NOT NULL
+)
+GO
+
+CREATE TABLE [dbo].[DSG_FilterLevel] (
+    [intID] INT IDENTITY(1,1) PRIMARY KEY,
+    [intOperator] INT NOT NULL,
+    [intParentID] INT NULL,
+    [intRootID] INT NULL
+)
+GO
+
+CREATE TABLE [dbo].[DSG_FilterCondition] (
+    [intID] INT IDENTITY(1,1) PRIMARY KEY,
+    [intLevelID] INT NOT NULL,
+    [intConstraintID] INT NOT NULL,
+    [intOperator] INT NOT NULL,
+    [intOrder] INT NOT NULL,
+    [strValue] NVARCHAR(MAX) NULL
+)
+GO
+
+-- The constraints of the codebook container module's grids (named queries Countries, Manufacturers,
+-- Suppliers and VATRates of the business config offer them).
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'CountryName', N'Country: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'CountryCode', N'Country: code', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'ManufacturerName', N'Manufacturer: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'SupplierName', N'Supplier: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'VATRateDescription', N'VAT rate: description', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'VATRateValue', N'VAT rate: value', N'System.Double')
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_GetConstraints] @guidModuleID UNIQUEIDENTIFIER AS
+SELECT [intID], [strConstraint], [strConstraintDescription], [strDataType], [strPossibleValues], [strPossibleValuesDescription], [guidModuleID]
+FROM [dbo].[DSG_FilterConstraint] WHERE [guidModuleID] = @guidModuleID ORDER BY [intID]
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_GetAllConstraints] AS
+SELECT [intID], [strConstraint], [strConstraintDescription], [strDataType], [strPossibleValues], [strPossibleValuesDescription], [guidModuleID]
+FROM [dbo].[DSG_FilterConstraint] ORDER BY [intID]
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_SelectModuleFilters] @guidModuleID UNIQUEIDENTIFIER, @intAccountID INT AS
+SELECT [intID], [strName] FROM [dbo].[DSG_Filter] WHERE [guidModuleID] = @guidModuleID AND [intAccountID] = @intAccountID ORDER BY [strName]
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_SelectFilter] @intID INT AS
+SELECT [intAccountID], [strName], [guidModuleID] FROM [dbo].[DSG_Filter] WHERE [intID] = @intID
+GO
+
+-- The filter's levels, parents before their children.
+CREATE PROCEDURE [dbo].[DSG_Filters_SelectLevelsByFilterID] @intID INT AS
+SELECT [L].[intID], [L].[intOperator], [L].[intParentID] FROM [dbo].[DSG_FilterLevel] [L]
+INNER JOIN [dbo].[DSG_Filter] [F] ON [F].[intFirstLevelID] = [L].[intRootID] WHERE [F].[intID] = @intID ORDER BY [L].[intID]
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_SelectConditionsInLevel] @intLevelID INT AS
+SELECT [intID], [intOperator], [intConstraintID], [strValue] FROM [dbo].[DSG_FilterCondition] WHERE [intLevelID] = @intLevelID ORDER BY [intOrder]
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_InsertFilter] @strName NVARCHAR(255), @intFirstLevelID INT, @intAccountID INT, @guidModuleID UNIQUEIDENTIFIER AS
+INSERT INTO [dbo].[DSG_Filter] ([strName], [intFirstLevelID], [intAccountID], [guidModuleID]) VALUES (@strName, @intFirstLevelID, @intAccountID, @guidModuleID)
+SELECT SCOPE_IDENTITY()
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_UpdateFilter] @intID INT, @strName NVARCHAR(255), @intFirstLevelID INT AS
+UPDATE [dbo].[DSG_Filter] SET [strName] = @strName, [intFirstLevelID] = @intFirstLevelID WHERE [intID] = @intID
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_DeleteLevelsTree] @intID INT AS
+DELETE FROM [dbo].[DSG_FilterCondition] WHERE [intLevelID] IN (SELECT [L].[intID] FROM [dbo].[DSG_FilterLevel] [L]
+    INNER JOIN [dbo].[DSG_Filter] [F] ON [F].[intFirstLevelID] = [L].[intRootID] WHERE [F].[intID] = @intID)
+DELETE FROM [dbo].[DSG_FilterLevel] WHERE [intRootID] IN (SELECT [intFirstLevelID] FROM [dbo].[DSG_Filter] WHERE [intID] = @intID)
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_DeleteFilter] @intID INT AS
+EXEC [dbo].[DSG_Filters_DeleteLevelsTree] @intID
+DELETE FROM [dbo].[DSG_Filter] WHERE [intID] = @intID
+GO
+
+-- A level under its parent (NULL: the first level of a new tree).
+CREATE PROCEDURE [dbo].[DSG_Filters_InsertLevel] @intOperator INT, @intParentID INT AS
+INSERT INTO [dbo].[DSG_FilterLevel] ([intOperator], [intParentID], [intRootID])
+VALUES (@intOperator, @intParentID, (SELECT [intRootID] FROM [dbo].[DSG_FilterLevel] WHERE [intID] = @intParentID))
+UPDATE [dbo].[DSG_FilterLevel] SET [intRootID] = [intID] WHERE [intRootID] IS NULL
+SELECT SCOPE_IDENTITY()
+GO
+
+CREATE PROCEDURE [dbo].[DSG_Filters_InsertCondition] @intLevelID INT, @intConstraintID INT, @intOperator INT, @intOrder INT, @strValue NVARCHAR(MAX) AS
+INSERT INTO [dbo].[DSG_FilterCondition] ([intLevelID], [intConstraintID], [intOperator], [intOrder], [strValue]) VALUES (@intLevelID, @intConstraintID, @intOperator, @intOrder, @strValue)
+SELECT SCOPE_IDENTITY()
+GO

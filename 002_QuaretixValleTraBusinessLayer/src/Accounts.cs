@@ -408,6 +408,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     public class Order : ISObjectBase
     {
         private OrderAttributes _Attributes = new OrderAttributes();
+        private OrderedProductCollection _OrderedProducts;
 
         public Order(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
@@ -424,6 +425,17 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
 
         protected override BaseAttributes Attributes { get { return _Attributes; } }
+
+        public int IDOrder { get { return _Attributes.IDOrder; } }
+
+        public double MerchantPrice { get { CheckAttributes("MerchantPrice"); return _Attributes.MerchantPrice; } }
+
+        public double MerchantPriceWithVAT { get { CheckAttributes("MerchantPriceWithVAT"); return _Attributes.MerchantPriceWithVAT; } }
+
+        public OrderedProductCollection OrderedProducts
+        {
+            get { return _OrderedProducts ?? (_OrderedProducts = new OrderedProductCollection(_BusinessCore, "OrderedProducts", this)); }
+        }
     }
 
     public class OrderCollection : BasicCollection

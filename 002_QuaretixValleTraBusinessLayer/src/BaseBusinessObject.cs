@@ -183,6 +183,14 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
         }
 
+        /// <summary>
+        /// The files that belong to the object (exported with it); objects without files have none.
+        /// </summary>
+        public virtual PictureInfo[] GetPictureInfos()
+        {
+            return null;
+        }
+
         #endregion
 
         #region State
@@ -195,6 +203,26 @@ namespace Quaretix.ValleTra.BusinessLayer
         public EnumSaveState SaveState
         {
             get { return _SaveState; }
+        }
+
+        /// <summary>
+        /// The value of the object's public property of the name, or of a path of them
+        /// ("OrderedProductBase.Pieces"; null when a step is null); EPropertyNotFound for a name the
+        /// object has not.
+        /// </summary>
+        public object GetValue(string PropertyName)
+        {
+            object value = this;
+            foreach (string name in PropertyName.Split('.'))
+            {
+                if (value == null)
+                    return null;
+                PropertyInfo property = value.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+                if (property == null)
+                    throw new EPropertyNotFound(string.Format("{0} has no property {1}.", value.GetType().Name, name));
+                value = property.GetValue(value, null);
+            }
+            return value;
         }
 
         /// <summary>

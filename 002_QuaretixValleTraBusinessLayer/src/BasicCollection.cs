@@ -70,6 +70,11 @@ namespace Quaretix.ValleTra.BusinessLayer
             return null;
         }
 
+        /// <summary>
+        /// Whatever the user of the collection keeps with it (printing: the collection's name).
+        /// </summary>
+        public object Tag;
+
         public bool ManuallyFilled
         {
             get { return _ManuallyFilled; }
@@ -118,6 +123,20 @@ namespace Quaretix.ValleTra.BusinessLayer
                 item.SignedAsDeleted(true);
                 _Removed.Add(item);
             }
+        }
+
+        /// <summary>
+        /// Takes every item out; stored ones are deleted by the next SaveCollection.
+        /// </summary>
+        public new void Clear()
+        {
+            while (Count > 0)
+                Remove(0);
+        }
+
+        public void ClearItems()
+        {
+            Clear();
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     /// The business layer: the database, the business config, the cache, the data modules, the
     /// logged-in session and the languages, and the lookups of business objects.
     /// </summary>
-    public class BusinessCore
+    public partial class BusinessCore
     {
         private DBEngine _DBEngineMod;
         private LogObject _LogObject;
@@ -34,6 +34,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         private Quaretix.ValleTra.Modules.PriceModule.PriceModule _PriceModule;
         private Session _UserSession;
         private Language _ActiveLanguage;
+        private ISObjectBase _ActiveProfile;
         internal Language _DefaultLanguage;
         private int _DefaultLangIDForCacheDisabled;
         private bool _ExchangeAllMode;
@@ -62,6 +63,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public CacheManager Cache
         {
             get { return _Cache; }
+            set { _Cache = value; }
         }
 
         public MicroCoreModule MicroCore
@@ -112,6 +114,24 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
             get { return _ActiveLanguage; }
             set { _ActiveLanguage = value; }
+        }
+
+        /// <summary>
+        /// The shop profile the designer works on; until one is set, the first profile.
+        /// </summary>
+        public ISObjectBase ActiveProfile
+        {
+            get
+            {
+                if (_ActiveProfile == null)
+                {
+                    Quaretix.ValleTra.LayoutModule.ProfileCollection profiles = new Quaretix.ValleTra.LayoutModule.ProfileCollection(this, "Profiles");
+                    if (profiles.Count > 0)
+                        _ActiveProfile = profiles[0];
+                }
+                return _ActiveProfile;
+            }
+            set { _ActiveProfile = value; }
         }
 
         /// <summary>
@@ -307,7 +327,7 @@ namespace Quaretix.ValleTra.Modules.PriceModule
     /// <summary>
     /// Prices of the business core: the default currency.
     /// </summary>
-    public class PriceModule
+    public partial class PriceModule
     {
         private BusinessCore _BusinessCore;
         private Currency _DefaultCurrency;
@@ -331,8 +351,65 @@ namespace Quaretix.ValleTra.Modules.PriceModule
         }
     }
 
+    /// <summary>
+    /// A price in a currency without and with the VAT of a country's rate (int.MinValue when not
+    /// set), and the rounding of prices.
+    /// </summary>
     public class CalcPrice
     {
+        /// <summary>
+        /// How RoundValueEx rounds to a multiple of its unit.
+        /// </summary>
+        public enum EnumRoundType
+        {
+            None,
+            Mathematical,
+            Up,
+            Down
+        }
+
+        private Currency _Currency;
+        private CountryVATRate _CountryVatRate;
+        private double _Value = int.MinValue;
+        private double _ValueWithVat = int.MinValue;
+
+        public CalcPrice(BusinessCore inBusinessCore, Currency Currency, CountryVATRate CountryVatRate)
+        {
+            _Currency = Currency;
+            _CountryVatRate = CountryVatRate;
+        }
+
+        public Currency Currency { get { return _Currency; } }
+        public CountryVATRate CountryVatRate { get { return _CountryVatRate; } }
+        public double Value { get { return _Value; } set { _Value = value; } }
+        public double ValueWithVat { get { return _ValueWithVat; } set { _ValueWithVat = value; } }
+
+        /// <summary>
+        /// Takes the rate and computes the price with VAT from the one without it (when that is
+        /// set), else the price without VAT from the one with it; to two decimals.
+        /// </summary>
+        public void CalculatePricesForVat(CountryVATRate CountryVatRate)
+        {
+            _CountryVatRate = CountryVatRate;
+            double factor = 1 + CountryVatRate.Value / 100;
+            if (_Value != int.MinValue)
+                _ValueWithVat = Math.Round(_Value * factor, 2);
+            else if (_ValueWithVat != int.MinValue)
+                _Value = Math.Round(_ValueWithVat / factor, 2);
+        }
+
+        /// <summary>
+        /// The value rounded to a multiple of Unit (as it is for a unit that is not positive).
+        /// </summary>
+        public static double RoundValueEx(double Value, EnumRoundType RoundType, double Unit)
+        {
+            if (Unit <= 0 || RoundType == EnumRoundType.None)
+                return Value;
+            double units = Value / Unit;
+            units = RoundType == EnumRoundType.Up ? Math.Ceiling(units) : RoundType == EnumRoundType.Down ? Math.Floor(units) : Math.Round(units, MidpointRounding.AwayFromZero);
+            return Math.Round(units * Unit, 10);
+        }
+
         /// <summary>
         /// The amount in the root currency, for a currency of the given exchange rate.
         /// </summary>

@@ -10,16 +10,34 @@ namespace Quaretix.ValleTra.BusinessLayer
     {
         public int IDProduct = int.MinValue;
         public string Name = string.Empty;
+        public string CatalogueNumber = string.Empty;
+        public string MeasurementUnit = string.Empty;
+        public string Picture = string.Empty;
+        public string Thumbnail = string.Empty;
+        public string IDPicture = string.Empty;
+        public string IDThumbnail = string.Empty;
+        public bool Action, Hidden, New, NotInStore, Preparing, PriceHidden, Sale, SaleForbidden, Sign1, Sign2, Sign3, Tip,
+            FreeShipping, FreeShippingForOrder, AlwaysSeparatePack, OnlySellWholePackages, AllInOnePack, SupportPartialPacking;
+        public double AmountUnit = int.MinValue, PieceAmount = int.MinValue, Guarantee = int.MinValue, DeliveryTime = int.MinValue,
+            AmountInStore = int.MinValue, Weight = int.MinValue, PackingWeight = int.MinValue, PiecesInPackage = int.MinValue;
+        public DateTime AddedOn = DateTime.MinValue, ChangedOn = DateTime.MinValue;
+        public short Type, Kind;
+        public int IDManufacturer = int.MinValue, IDSupplier = int.MinValue, IDVATRate = int.MinValue, IDCurrency = int.MinValue,
+            IDBuyingPriceList = int.MinValue, IDEndPriceList = int.MinValue, IDRecommendedPriceList = int.MinValue;
 
         public override int GetPrimaryKey() { return IDProduct; }
         public override void SetPrimaryKey(int Value) { IDProduct = Value; }
     }
 
-    public class Product : ISObjectBase
+    public partial class Product : ISObjectBase
     {
         private ProductAttributes _Attributes = new ProductAttributes();
 
         public Product(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
+
+        public Product(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
+
+        public Product(BusinessCore inBusinessCore) : base(inBusinessCore.Config.GetBusinessObject(typeof(Product)).ISObjectType, inBusinessCore) { }
 
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
@@ -142,6 +160,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public double RootCurrencyExchangeRate = 1;
         public bool IsDefault = false;
         public string Symbol = string.Empty;
+        public double RoundProductPrice = int.MinValue;
 
         public override int GetPrimaryKey() { return IDCurrency; }
         public override void SetPrimaryKey(int Value) { IDCurrency = Value; }
@@ -183,6 +202,15 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
             get { CheckAttributes("Symbol"); return _Attributes.Symbol; }
             set { _Attributes.Symbol = SetAttrribute(Symbol, value); }
+        }
+
+        /// <summary>
+        /// The unit that product prices in this currency are rounded to (int.MinValue when not set).
+        /// </summary>
+        public double RoundProductPrice
+        {
+            get { CheckAttributes("RoundProductPrice"); return _Attributes.RoundProductPrice; }
+            set { _Attributes.RoundProductPrice = SetAttrribute(RoundProductPrice, value); }
         }
 
         /// <summary>
@@ -350,10 +378,16 @@ namespace Quaretix.ValleTra.BusinessLayer
 
     public class LevelLangAttrsCollection : BasicCollection
     {
+        public LevelLangAttrsCollection(BusinessCore inpBussinessCore, string inpName, Level Owner) : base(inpBussinessCore, inpName, Owner) { }
+
+        public new LevelLangAttrs this[int index] { get { return (LevelLangAttrs)GetObject(index); } }
     }
 
     public class ProductBaseLangAttrsCollection : BasicCollection
     {
+        public ProductBaseLangAttrsCollection(BusinessCore inpBussinessCore, string inpName, Product Owner) : base(inpBussinessCore, inpName, Owner) { }
+
+        public new ProductLangAttrs this[int index] { get { return (ProductLangAttrs)GetObject(index); } }
     }
 
     public class DecidedProductPropertyLangAttrsCollection : BasicCollection

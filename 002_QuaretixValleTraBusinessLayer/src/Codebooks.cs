@@ -166,6 +166,8 @@ namespace Quaretix.ValleTra.BusinessLayer
 
         public Manufacturer(BusinessCore inBusinessCore) : base(inBusinessCore.Config.GetBusinessObject(typeof(Manufacturer)).ISObjectType, inBusinessCore) { }
 
+        public Manufacturer(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
+
         public Manufacturer(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
         protected override BaseAttributes Attributes { get { return _Attributes; } }
@@ -256,6 +258,8 @@ namespace Quaretix.ValleTra.BusinessLayer
         private VATRateAttributes _Attributes = new VATRateAttributes();
 
         public VATRate(BusinessCore inBusinessCore) : base(inBusinessCore.Config.GetBusinessObject(typeof(VATRate)).ISObjectType, inBusinessCore) { }
+
+        public VATRate(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
         public VATRate(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
@@ -414,6 +418,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     public class Country : BaseBusinessObject
     {
         private CountryAttributes _Attributes = new CountryAttributes();
+        private CountryVATRateCollection _CountryVATRates;
 
         public Country(BusinessCore inBusinessCore) : base(inBusinessCore) { }
 
@@ -431,6 +436,22 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
             get { CheckAttributes("Code"); return _Attributes.Code; }
             set { _Attributes.Code = SetAttrribute(Code, value); }
+        }
+
+        /// <summary>
+        /// The VAT rates of the country.
+        /// </summary>
+        public CountryVATRateCollection CountryVATRates
+        {
+            get { return _CountryVATRates ?? (_CountryVATRates = new CountryVATRateCollection(_BusinessCore, "CountryVATRates", this)); }
+        }
+
+        /// <summary>
+        /// A country is known by its code.
+        /// </summary>
+        public string UniqueID
+        {
+            get { return Code; }
         }
     }
 

@@ -142,6 +142,11 @@ namespace Quaretix.ValleTra.BusinessLayer.DynSql
             return child;
         }
 
+        public void Clear()
+        {
+            _Children.Clear();
+        }
+
         public WhereFilterValue AddFilterValue(ConstraintDef Constraint)
         {
             WhereFilterValue value = new WhereFilterValue(Constraint);

@@ -109,6 +109,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
             if (!IsSignedAsDeleted)
             {
+                ISObject.Updated = DateTime.Now;
                 ISObject.Save(CheckVersion);
                 ISAttributes.IDISObject = _ISObject.IDISObject;
             }
@@ -120,6 +121,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         protected override void DeleteRow()
         {
             ISObject.IsDeleted = true;
+            ISObject.Updated = DateTime.Now;
             ISObject.Save();
         }
 
@@ -155,6 +157,8 @@ namespace Quaretix.ValleTra.BusinessLayer
         public string TextID = string.Empty;
         public bool BuiltIn = false;
         public bool IsDeleted = false;
+        public DateTime Updated = DateTime.MinValue;
+        public DateTime ServerUpdating = DateTime.MinValue;
 
         public override int GetPrimaryKey() { return IDISObject; }
         public override void SetPrimaryKey(int Value) { IDISObject = Value; }
@@ -226,6 +230,23 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
             get { CheckAttributes("IsDeleted"); return _Attributes.IsDeleted; }
             set { _Attributes.IsDeleted = SetAttrribute(_Attributes.IsDeleted, value); }
+        }
+
+        /// <summary>
+        /// When the object was last saved (what exports of changes select by).
+        /// </summary>
+        public DateTime Updated
+        {
+            get { CheckAttributes("Updated"); return _Attributes.Updated; }
+            set { _Attributes.Updated = SetAttrribute(_Attributes.Updated, value); }
+        }
+
+        /// <summary>
+        /// When the object was last sent to the shop's server; DateTime.MinValue when never.
+        /// </summary>
+        public DateTime ServerUpdating
+        {
+            get { CheckAttributes("ServerUpdating"); return _Attributes.ServerUpdating; }
         }
 
         /// <summary>
@@ -325,6 +346,14 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
 
         public int IDAccount
+        {
+            get { return _Account.IDAccount; }
+        }
+
+        /// <summary>
+        /// The session is known by its account: one session per logged-in account.
+        /// </summary>
+        public int IDSession
         {
             get { return _Account.IDAccount; }
         }

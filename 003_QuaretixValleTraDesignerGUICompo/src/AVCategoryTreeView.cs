@@ -162,7 +162,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                     // case-insensitively, so "product" and "PRODUCT" both match.
                     if (dragData.DragName.ToUpper() == "PRODUCT")    // Move/Copy product to category on which it was dropped ...
                     {
-                        Level destinationLevel = ((Level)((TreeItem)dropNode.Tag).Dataobject);
+                        Level destinationLevel = this.GetLevel(dropNode);
 
                         for (int i = 0; i < dragData.Data.Length; i++)
                         {
@@ -182,7 +182,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                             currentProduct.Inlevels.Refresh();
                         }
 
-                        ((Level)(((TreeItem)this.SelectedNode.Tag).Dataobject)).SearchProducts.Refresh();
+                        this.GetSelectedLevel().SearchProducts.Refresh();
+                        InstanceInfo.Instance.ProductsCodebook.RefreshGrid();
                     }
                 }
             }
@@ -270,7 +271,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 
                     if (overNode != null)
                     {
-                        int type = ((Level)((TreeItem)overNode.Tag).Dataobject).Type;
+                        int type = this.GetLevel(overNode).Type;
 
                         // Levels of type 2 refuse products, so the drop is shown as not allowed.
                         if (type == 2)
@@ -830,9 +831,9 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 
                 if (this.saveNodeStates)
                 {
-                    // The saved state is a string of "ID|" entries. The match is a plain substring
-                    // search, so ID 5 also matches inside "15|".
-                    if (expandedNodes.IndexOf(level.IDLevel.ToString() + "|") > -1)
+                    // The saved state is a string of "ID|" entries; an ID is matched between
+                    // separators, so ID 5 does not match inside "15|".
+                    if (("|" + expandedNodes).IndexOf("|" + level.IDLevel.ToString() + "|") > -1)
                         node.Expand();
                     else
                         node.Collapse();
@@ -1178,11 +1179,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                 if (node.Parent == newParent && newParent != this.rootNode)
                     this.RefreshLevel(newParent);
                 else
-                {
-                    this.DoSaveNodeStates();
-
-                    this.LoadTree();
-                }
+                    this.RefreshTree();
                 Cursor.Current = Cursors.Default;
             }
         }
@@ -1230,11 +1227,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                 // Moves among the root's children reload the whole tree, because the root's Tag is
                 // a Level, not a TreeItem, and RefreshLevel would rebuild nothing.
                 if (node.Parent == rootNode)
-                {
-                    this.DoSaveNodeStates();
-
-                    this.LoadTree();
-                }
+                    this.RefreshTree();
                 else
                     RefreshLevel(node.Parent);
 

@@ -65,6 +65,14 @@ namespace Quaretix.ValleTra.Designer.Modules
         }
 
         /// <summary>
+        /// The module's ID for a new codebook: its filter toolbar offers the module's filters.
+        /// </summary>
+        private CodebookParameter ModuleIDParameter
+        {
+            get { return new CodebookParameter("ModuleID", InstanceInfo.ModuleInstance.ModuleUniqueID); }
+        }
+
+        /// <summary>
         /// Projde pole již vytvořených codebooků a pokud vrací v cycklu nalezený.
         /// </summary>
         /// <param name="codebookType">Typ codebooku který je třeba najít.</param>
@@ -121,7 +129,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new LanguagesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 // The instance is cached only after InstantiateCodebook returns. If setup throws,
                 // nothing is cached and the next call tries again.
                 codebooks.Add(codebook);
@@ -140,7 +148,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new CountriesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -157,7 +165,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new CurrenciesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -174,7 +182,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new SuppliersCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -191,7 +199,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new ManufacturersCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -209,7 +217,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new PriceListsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -226,7 +234,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new VATRatesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -243,7 +251,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new AccountGroupsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -260,7 +268,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new DeliveryMethodsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -278,7 +286,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new PropertyGroupsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -295,7 +303,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new PropertiesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -312,7 +320,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new ComponentGroupsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 
@@ -329,7 +337,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new PaymentsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
                 codebooks.Add(codebook);
             }
 

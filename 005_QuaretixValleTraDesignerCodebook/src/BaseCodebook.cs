@@ -20,7 +20,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
     /// client is the codebook's edit control ("{codebook class}Edit" unless the codebook says
     /// otherwise).
     /// </summary>
-    public class BaseCodebook : UserControl
+    public partial class BaseCodebook : UserControl
     {
         /// <summary>
         /// SQLConfig section of a codebook ({0} = the codebook's class name).
@@ -192,7 +192,9 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             PrepareGUI();
             filterToolbarControl.Infrastructure = infrastructure;
             filterToolbarControl.Invoker = invoker;
+            InitializeFilterToolbar();
             CreateRecordMenu();
+            HookDetailParts();
         }
 
         private void CreateRecordMenu()
@@ -234,11 +236,12 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         }
 
         /// <summary>
-        /// Reads the rows again and shows them.
+        /// Reads the rows again (those the active filter lets through) and shows them.
         /// </summary>
         public virtual void RefreshGrid()
         {
             PrepareData();
+            ApplyActiveFilter();
             DataCollection = dataCollection;
         }
 
@@ -466,16 +469,16 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         }
 
         /// <summary>
-        /// Drags the selected rows' objects (a List of BaseBusinessObject).
+        /// Drags the selected rows' objects (a DragData named DragName) when DragAndDropEnabled.
         /// </summary>
         private void dataGrid_MouseMove(object sender, MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Left || dataCollection == null || dataGrid.SelectedRows.Count == 0)
+            if (!DragAndDropEnabled || e.Button != MouseButtons.Left || dataCollection == null || dataGrid.SelectedRows.Count == 0)
                 return;
             List<BaseBusinessObject> items = new List<BaseBusinessObject>();
             foreach (int index in SelectedIndexes())
                 items.Add(dataCollection[index]);
-            dataGrid.DoDragDrop(items, DragDropEffects.Copy | DragDropEffects.Move);
+            dataGrid.DoDragDrop(new DragData() { DragName = DragName, Data = items.ToArray() }, DragDropEffects.Copy | DragDropEffects.Move);
         }
 
         #endregion

@@ -18,6 +18,8 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         private int index = -1;
         private IMasterEditControl editControl;
         private Panel clientArea;
+        private BaseBusinessObject newItem;
+        private bool forceClose;
 
         public MasterEditForm(string typeName, DesignerInfrastructure infrastructure, InterModuleMethodInvoker invoker, EditorModes editorMode)
         {
@@ -109,7 +111,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             editControl.Infrastructure = infrastructure;
             editControl.EditorMode = editorMode;
             editControl.MasterEditForm = this;
-            editControl.ActualItem = editorMode == EditorModes.Add ? editControl.CreateNewItem() : dataCollection[index];
+            editControl.ActualItem = newItem ?? (editorMode == EditorModes.Add ? editControl.CreateNewItem() : dataCollection[index]);
             UpdateCaption();
             editControl.FocusDefaultControl();
         }
@@ -144,9 +146,27 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             return true;
         }
 
+        /// <summary>
+        /// The object that the Add mode adds instead of a new one (a copy).
+        /// </summary>
+        internal BaseBusinessObject NewItem
+        {
+            set { newItem = value; }
+        }
+
+        /// <summary>
+        /// Closes the form without the edit control's closing questions.
+        /// </summary>
+        public void ForceClose()
+        {
+            forceClose = true;
+            Close();
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            editControl.MasterFormClosing();
+            if (!forceClose)
+                editControl.MasterFormClosing();
             base.OnFormClosing(e);
         }
     }

@@ -18,6 +18,11 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             get { return instance; }
         }
 
+        public void LogException(Exception exception)
+        {
+            LogException(exception, null, null);
+        }
+
         public void LogException(Exception exception, DesignerInfrastructure infrastructure)
         {
             LogException(exception, infrastructure, null);
@@ -33,6 +38,11 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         public void Logger(Exception exception, DesignerInfrastructure infrastructure, string message)
         {
             LogException(exception, infrastructure, message);
+        }
+
+        public void Logger(Exception exception, DesignerInfrastructure infrastructure)
+        {
+            LogException(exception, infrastructure, null);
         }
 
         public void LogEvent(string message)

@@ -121,28 +121,23 @@ namespace Quaretix.ValleTra.Designer
         {
             foreach (FilterLevel level in levels)
             {
-                FilterBindOperator childBindOperator = null;
-                // Once parentBind is set, each later level's operator is added under the operator
-                // made for the previous level, not under the root.
-                if (parentBind == null) parentBind = collection.DynamicSql.FilterRoot.AddFilterOperator(GetEnumBindOperator(level.LogicalOperator));
-                else
-                {
-                    parentBind = parentBind.AddFilterOperator(GetEnumBindOperator(level.LogicalOperator));
-                }
+                // Each level's operator is added under its parent level's operator (a top level
+                // under the root), so siblings stay side by side.
+                FilterBindOperator childBindOperator = (parentBind ?? collection.DynamicSql.FilterRoot).AddFilterOperator(GetEnumBindOperator(level.LogicalOperator));
                 foreach (SelectCondition condition in level.SelectConditions)
                 {
                     // The constraint is looked up by name in the core configuration, so
                     // ConstraintName must match a name known there.
-                    WhereFilterValue filterValue = parentBind.AddFilterValue(core.Config.GetConstraint(condition.Constraint.ConstraintName));
+                    WhereFilterValue filterValue = childBindOperator.AddFilterValue(core.Config.GetConstraint(condition.Constraint.ConstraintName));
                     filterValue.CompareOperator = GetEnumCompareOperator(condition.SearchOperator);
                     // Only string values used with LIKE are rewritten. Other operators and
                     // non-string values are passed through unchanged.
                     if ((condition.SearchOperator == EnumSearchOperator.LIKE) && (condition.Value.GetType() == typeof(string)))
                     {
-                        // '%' is bracketed before '*' becomes '%', so a typed percent sign stays
-                        // literal while a typed asterisk becomes a wildcard. Example: " 50%*off "
-                        // becomes "50[%]%off".
-                        string value = ((string)condition.Value).Trim().Replace("%", "[%]").Replace('_', '?').Replace('*', '%');
+                        // '%' and '_' are bracketed before '*' becomes '%', so a typed percent sign
+                        // or underscore stays literal while a typed asterisk becomes a wildcard.
+                        // Example: " 50%*off_ " becomes "50[%]%off[_]".
+                        string value = ((string)condition.Value).Trim().Replace("%", "[%]").Replace("_", "[_]").Replace('*', '%');
                         // Wraps the value for a contains match, so "50[%]%off" becomes
                         // "%50[%]%off%". Blank or whitespace-only input becomes "%", which matches
                         // any value.

@@ -906,6 +906,7 @@ namespace Quaretix.ValleTra.Designer {
 				if (subCondition.Constraint.DataType == typeof(string)) {
 					subCondition.SearchOperator = EnumSearchOperator.LIKE;
 				}
+				subCondition.Value = GetConditionDefaultValue(subCondition.Constraint);
 				FilterLevel parentLevel = (FilterLevel)((Control)sender).Parent.Tag;
 				parentLevel.SelectConditions.Add(subCondition);
 			} else if (draggedObject is FilterVisualiserSelectConditionNode) {

@@ -92,6 +92,8 @@ namespace Quaretix.ValleTra.LayoutModule
 
         public Profile(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
+        public Profile(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
+
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
         public int IDProfile { get { return _Attributes.IDProfile; } }
@@ -104,6 +106,19 @@ namespace Quaretix.ValleTra.LayoutModule
                     _ProfileLanguages = new ProfileLanguageCollection(_BusinessCore, "ProfileLanguages", this);
                 return _ProfileLanguages;
             }
+        }
+
+        protected override EnumSaveState GetPropertiesState()
+        {
+            EnumSaveState state = base.GetPropertiesState();
+            return WriteCollectionToSaveInfos(_ProfileLanguages, "ProfileLanguages") == EnumSaveState.UNCHANGED ? state : EnumSaveState.UPDATED;
+        }
+
+        protected override void SaveAttrs(bool CheckVersion)
+        {
+            base.SaveAttrs(CheckVersion);
+            if (_ProfileLanguages != null)
+                _ProfileLanguages.SaveCollection(CheckVersion);
         }
     }
 
@@ -128,16 +143,20 @@ namespace Quaretix.ValleTra.LayoutModule
 
         public ProfileLanguage(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
+        public ProfileLanguage(BusinessCore inBusinessCore) : base(inBusinessCore) { }
+
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
         public int IDLanguage
         {
             get { CheckAttributes("IDLanguage"); return _Attributes.IDLanguage; }
+            set { _Attributes.IDLanguage = SetAttrribute(_Attributes.IDLanguage, value); }
         }
 
         public bool IsDefault
         {
             get { CheckAttributes("IsDefault"); return _Attributes.IsDefault; }
+            set { _Attributes.IsDefault = SetAttrribute(_Attributes.IsDefault, value); }
         }
 
         public Language Language
@@ -168,7 +187,10 @@ namespace Quaretix.ValleTra.LayoutModule
     public class TagPropertiesAttributes : BaseAttributes
     {
         public int IDTagProperties = int.MinValue;
+        public int IDTag = int.MinValue;
+        public string Name = string.Empty;
         public string Type = string.Empty;
+        public string DefaultValue = string.Empty;
 
         public override int GetPrimaryKey() { return IDTagProperties; }
         public override void SetPrimaryKey(int Value) { IDTagProperties = Value; }
@@ -180,14 +202,77 @@ namespace Quaretix.ValleTra.LayoutModule
     public class TagProperties : BaseBusinessObject
     {
         private TagPropertiesAttributes _Attributes = new TagPropertiesAttributes();
+        private TagPropertiesValues _TagValue;
 
         public TagProperties(BusinessCore inBusinessCore) : base(inBusinessCore) { }
 
         public TagProperties(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
+        public TagProperties(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
+
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
         public int IDTagProperties { get { return _Attributes.IDTagProperties; } }
+
+        public string Name
+        {
+            get { CheckAttributes("Name"); return _Attributes.Name; }
+        }
+
+        public object DefaultValue
+        {
+            get { CheckAttributes("DefaultValue"); return GetOverTypedValue(_Attributes.DefaultValue); }
+        }
+
+        /// <summary>
+        /// The active profile's value, else the default.
+        /// </summary>
+        public object Value
+        {
+            get { return TagValue != null ? TagValue.Value : DefaultValue; }
+        }
+
+        /// <summary>
+        /// The stored value of the active profile, or null.
+        /// </summary>
+        public TagPropertiesValues TagValue
+        {
+            get
+            {
+                int profile = _BusinessCore.ActiveProfile.PrimaryKey;
+                if (_TagValue == null || _TagValue.IDProfile != profile)
+                {
+                    TagPropertiesValues value = new TagPropertiesValues(_BusinessCore, IDTagProperties, profile);
+                    if (value.ObjectNotSaved)
+                        return null;
+                    _TagValue = value;
+                }
+                return _TagValue;
+            }
+        }
+
+        /// <summary>
+        /// A new value of the active profile; it is stored with the property.
+        /// </summary>
+        public TagPropertiesValues CreateTagPropertiesValue()
+        {
+            _TagValue = new TagPropertiesValues(_BusinessCore, IDTagProperties, _BusinessCore.ActiveProfile.PrimaryKey);
+            _TagValue.TagProperties = this;
+            return _TagValue;
+        }
+
+        protected override EnumSaveState GetPropertiesState()
+        {
+            EnumSaveState state = base.GetPropertiesState();
+            return WriteSinglePropertyToSaveInfos(_TagValue, "TagValue") == EnumSaveState.UNCHANGED ? state : EnumSaveState.UPDATED;
+        }
+
+        protected override void SaveAttrs(bool CheckVersion)
+        {
+            base.SaveAttrs(CheckVersion);
+            if (_TagValue != null)
+                _TagValue.Save(CheckVersion);
+        }
 
         /// <summary>
         /// The .NET type name of the values.
@@ -222,6 +307,7 @@ namespace Quaretix.ValleTra.LayoutModule
     public class UserText : ISObjectBase
     {
         private UserTextAttributes _Attributes = new UserTextAttributes();
+        private UserLanguageTextCollection _Texts;
 
         public UserText(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
@@ -237,6 +323,41 @@ namespace Quaretix.ValleTra.LayoutModule
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
         public int IDUserText { get { return _Attributes.IDUserText; } }
+
+        public UserLanguageTextCollection AllUserLanguageTexts
+        {
+            get { return _Texts ?? (_Texts = new UserLanguageTextCollection(_BusinessCore, "UserLanguageTexts", this)); }
+        }
+
+        /// <summary>
+        /// Sets the text of the active profile in the active language (used instead of the default
+        /// text); it is stored with the user text.
+        /// </summary>
+        public string TextValue
+        {
+            set
+            {
+                Profile profile = (Profile)_BusinessCore.ActiveProfile;
+                UserLanguageText text = AllUserLanguageTexts.GetByProfileAndLang(profile, _BusinessCore.ActiveLanguage);
+                if (text == null)
+                    AllUserLanguageTexts.Add(text = new UserLanguageText(_BusinessCore, profile.IDProfile, _BusinessCore.ActiveLanguage.IDLanguage));
+                text.Text = value;
+                text.UseUserText = true;
+            }
+        }
+
+        protected override EnumSaveState GetPropertiesState()
+        {
+            EnumSaveState state = base.GetPropertiesState();
+            return WriteCollectionToSaveInfos(_Texts, "AllUserLanguageTexts") == EnumSaveState.UNCHANGED ? state : EnumSaveState.UPDATED;
+        }
+
+        protected override void SaveAttrs(bool CheckVersion)
+        {
+            base.SaveAttrs(CheckVersion);
+            if (_Texts != null)
+                _Texts.SaveCollection(CheckVersion);
+        }
     }
 
     public class TextGroupAttributes : ISObjectBaseAttributes

@@ -1,4 +1,3 @@
-using Quaretix.ValleTra.Framework.Common.Objects.Configuration.Backends;
 using Quaretix.ValleTra.Designer.Modules;
 
 namespace PreviewModule {

@@ -71,14 +71,14 @@ namespace Quaretix.ValleTra.Designer.Printing
         /// </summary>
         void parser_TagProcessing(object sender, string tagName, Hashtable parameters, bool isEndClosedTag, bool notFlag, out bool handled, out string tagResult, out bool processChildTags, out bool putCloseTag)
         {
-            // Sets the out values for a cancelled run, but execution continues into the switch,
-            // which overwrites them with the normal results.
+            // A cancelled run expands nothing more.
             if (cancelled)
             {
                 processChildTags = false;
                 putCloseTag = false;
                 handled = false;
                 tagResult = string.Empty;
+                return;
             }
 
             processChildTags = true;
@@ -820,7 +820,7 @@ namespace Quaretix.ValleTra.Designer.Printing
         /// <summary>
         /// Classifies the current item in a grid whose column count is stored under the value named
         /// by "colcountname". For example with n=3: index 0 gives F, indexes 2 and 5 give LIIR,
-        /// index 3 gives FIIR, index 7 gives FIIR, and others give I. The tests run in order, so
+        /// indexes 3 and 6 give FIIR, and others give I. The tests run in order, so
         /// the first one that matches wins. A missing or non-numeric count yields empty; a count of
         /// 0 throws DivideByZeroException.
         /// </summary>
@@ -837,7 +837,7 @@ namespace Quaretix.ValleTra.Designer.Printing
                     return "F"; // First
                 else if ((col.RecNo + 1) % n == 0)
                     return "LIIR"; // LastInItemColRow
-                else if ((col.RecNo + 1) % (n + 1) == 0)
+                else if (col.RecNo % n == 0)
                     return "FIIR"; // FirstInItemColRow
                 else if (col.RecNo == col.Count - 1)
                     return "L"; // Last

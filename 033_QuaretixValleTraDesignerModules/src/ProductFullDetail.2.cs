@@ -5,9 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Quaretix.ValleTra.Designer.SQLFS;
 using Quaretix.ValleTra.BusinessLayer;
-using Quaretix.ValleTra.DBEngine;
-using Quaretix.ValleTra.Codebooks;
-using Quaretix.Codebooks.Dialogs;
 namespace Quaretix.ValleTra.Designer.Modules
 {
     public partial class ProductFullDetail : UserControl

@@ -7,12 +7,9 @@ using System.Windows.Forms;
 
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Enums;
-using Quaretix.ValleTra.Designer.Interfaces;
 using Quaretix.ValleTra.Designer.Modules.Properties;
 using Quaretix.ValleTra.Designer.SQLFS;
 using Quaretix.ValleTra.Modules;
-using Quaretix.ValleTra.Designer.Constants;
 using Quaretix.ValleTra.Designer.ImageViewer;
 using Quaretix.ValleTra.Designer.GUI.Components;
 

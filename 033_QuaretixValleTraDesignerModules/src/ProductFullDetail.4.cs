@@ -3,27 +3,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using LanguageManager;
 
-using Quaretix.ValleTra.BusinessLayer.Cache;
-using Quaretix.ValleTra.Components;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Codebooks.Interfaces;
-using Quaretix.ValleTra.Designer.Constants;
-using Quaretix.ValleTra.Designer.DBEngine;
 using Quaretix.ValleTra.Designer.GUI.Components;
-using Quaretix.ValleTra.Designer.Category;
 using Quaretix.ValleTra.Designer.Modules.Properties;
 using Quaretix.ValleTra.Designer.SQLFS;
 using Quaretix.ValleTra.BusinessLayer;
-using Quaretix.ValleTra.BusinessLayer.Connections;
-using Quaretix.ValleTra.BusinessLayer.Tables;
-using Quaretix.ValleTra.BusinessLayer.Statistics;
-using Quaretix.ValleTra.Components.Helpers;
-using Quaretix.ValleTra.BusinessLayer.ComplexActions;
-using Quaretix.ValleTra.BusinessLayer.Filters;
-using Quaretix.ValleTra.BusinessLayer.ProductsConstraints;
-using Quaretix.ValleTra.Designer.SQLFS.ImageSelector;
 
 namespace Quaretix.ValleTra.Designer.Modules
 {
@@ -427,10 +412,10 @@ namespace Quaretix.ValleTra.Designer.Modules
          try
          {
             // Raises the edit request only when a product is loaded and a handler is attached to
-            // a.
+            // EditProductProperty.
             if (product != null)
             {
-               if (a != null) a(sender, e);
+               if (EditProductProperty != null) EditProductProperty(sender, e);
             }
          }
          catch (Exception exception)

@@ -6,15 +6,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
-using Quaretix.ValleTra.Designer.Themes;
-using Quaretix.ValleTra.Designer.Util;
-using BusinessLayer;
-using Quaretix.Util;
 using Quaretix.ValleTra.Designer.GUI;
 using System.Data.SqlClient;
-using Quaretix.ValleTra.Designer.Config;
-using Constants = Quaretix.ValleTra.Designer.DbEngine.Constants;
-using BusinessConfig;
 
 
 #endregion

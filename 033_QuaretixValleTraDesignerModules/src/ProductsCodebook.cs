@@ -507,11 +507,13 @@ namespace Quaretix.ValleTra.Designer.Modules
                                     if (massPrice.ValueWithVat != int.MinValue)
                                     {
                                         if (dstPrice.ValueWithVat != int.MinValue)
+                                        {
                                             dstPrice.ValueWithVat = dstPrice.ValueWithVat + massPrice.ValueWithVat;
-                                    }
 
-                                    if (massPrice.RoundingEnabled)
-                                        dstPrice.ValueWithVat = CalcPrice.RoundValueEx(dstPrice.ValueWithVat, (CalcPrice.EnumRoundType)calcMask, calcValue);
+                                            if (massPrice.RoundingEnabled)
+                                                dstPrice.ValueWithVat = CalcPrice.RoundValueEx(dstPrice.ValueWithVat, (CalcPrice.EnumRoundType)calcMask, calcValue);
+                                        }
+                                    }
                                 }
                             }
 
@@ -853,20 +855,20 @@ namespace Quaretix.ValleTra.Designer.Modules
             {
                 if (sourceLevel != null)
                 {
-                    if (this.sqlFileSystem != null)
-                        this.menu.Enabled = this.sourceLevel.Type != (int)SourceLevelConstants.STORE;
+                    this.menu.Enabled = this.sourceLevel.Type != (int)SourceLevelConstants.STORE;
 
                     this.menuAll.Enabled = this.sourceLevel.Type != (int)SourceLevelConstants.STORE;
                     this.mDeleteFromDep.Enabled = this.sourceLevel.Type != (int)SourceLevelConstants.STORE;
 
-                    // Filters are applied before ProductsInLevel is refreshed and wrapped in a new
-                    // SortedCollection, which replaces the previous DataCollection.
+                    // The level's ProductsInLevel becomes the DataCollection, gets the filters and
+                    // is read again.
                     DataGrid.Rows.Clear();
 
+                    DataCollection = new SortedCollection(sourceLevel.ProductsInLevel);
                     ApplyFirstCharSelection();
 
                     sourceLevel.ProductsInLevel.Refresh();
-                    DataCollection = new SortedCollection(sourceLevel.ProductsInLevel);
+                    DataCollection = DataCollection;
 
                     #region Retain selected row
 
@@ -1209,9 +1211,10 @@ namespace Quaretix.ValleTra.Designer.Modules
         }
 
         /// <summary>
-        /// The source files are read through a new file system instance. The copies are created in
-        /// the edit form's own file system under the duplicate's primary key, so they are saved
-        /// together with that form.
+        /// The source files are read through a new file system instance. Only the pictures the
+        /// duplicate kept (a copy with pictures) are copied; the copies are created in the edit
+        /// form's own file system under the duplicate's primary key, so they are saved together
+        /// with that form.
         /// </summary>
         protected override void CloneFiles(BaseBusinessObject originalProduct, BaseBusinessObject DuplicitProduct, MasterEditForm form)
         {
@@ -1223,12 +1226,12 @@ namespace Quaretix.ValleTra.Designer.Modules
             SQLFile thumbnail = null;
             SQLFile image = null;
 
-            if (((Product)originalProduct).IDThumbnail != string.Empty)
+            if (((Product)DuplicitProduct).IDThumbnail != string.Empty)
             {
                 thumbnail = fs.GetFileByID(((Product)originalProduct).IDThumbnail);
             }
 
-            if (((Product)originalProduct).IDPicture != string.Empty)
+            if (((Product)DuplicitProduct).IDPicture != string.Empty)
             {
                 image = fs.GetFileByID(((Product)originalProduct).IDPicture);
             }
@@ -1784,7 +1787,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                     }
                 }
 
-                if (columnName.CompareTo("addedon") == 0)
+                else if (columnName.CompareTo("addedon") == 0)
                 {
                     Product _data = GetItemFromCollection(e.RowIndex) as Product;
 

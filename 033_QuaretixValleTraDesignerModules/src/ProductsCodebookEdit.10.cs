@@ -6,31 +6,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using Quaretix.Containers;
-using Quaretix.Debug;
-using Quaretix.Utils.Settings;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Clipboards;
-using Quaretix.ValleTra.Designer.Dialogs;
-using Quaretix.ValleTra.Designer.Dialogs.ViewManager;
-using Quaretix.ValleTra.Designer.Dialogs.PublicDialogs;
-using Quaretix.ValleTra.Designer.Dialogs.ProductsModule;
-using Quaretix.ValleTra.Designer.Codebooks.LowLevel;
-using Quaretix.ValleTra.Designer.Modules.PriceConvertor;
-using Quaretix.ValleTra.Designer.Modules.Emails;
 using Quaretix.ValleTra.Designer.GUI.Components;
-using Quaretix.ValleTra.Designer.Modules.Products.PropertyDialogs;
-using Quaretix.ValleTra.Designer.Modules.Products.ProductViews;
-using Quaretix.ValleTra.Designer.Modules.Products.SelectFromGoodsStocks;
-using Quaretix.ValleTra.Designer.Modules.Products.Tools;
-using Quaretix.ValleTra.Designer.Modules.Products.Wizards;
 using Quaretix.ValleTra.Designer.Modules.PropertiesSettings;
-using Quaretix.ValleTra.Designer.Modules.StoreNet;
-using Quaretix.ValleTra.Designer.PublicDialogs;
-using Quaretix.ValleTra.Designer.Themes;
-using Quaretix.ValleTra.ImageViewer;
 
-using DBEngine;
 
 using BusinessLayer = Quaretix.ValleTra.BusinessLayer;
 

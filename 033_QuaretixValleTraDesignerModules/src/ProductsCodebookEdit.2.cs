@@ -12,15 +12,11 @@ using ValleTra = Quaretix.ValleTra.BusinessLayer;
 using ValleTraDesigner = Quaretix.ValleTra.Designer;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.ExceptionLogger;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
-using Quaretix.ValleTra.Designer.Protocol;
-using Quaretix.ValleTra.Designer.Utils;
 using Quaretix.ValleTra.Misc.Exceptions;
 using Quaretix.ValleTra.Designer;
 
 using Quaretix.ValleTra.Misc.Constants;
-using Quaretix.ValleTra.Misc.Utils;
 
 namespace Quaretix.ValleTra.Designer.Modules
 {

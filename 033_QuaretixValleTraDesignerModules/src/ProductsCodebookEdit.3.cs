@@ -6,21 +6,10 @@ using System.Text;
 using System.Windows.Forms;
 
 using Quaretix.ValleTra.Modules;
-using Quaretix.ValleTra.GUI.Dialogs;
 using Quaretix.ValleTra.BusinessLayer;
-using Quaretix.ValleTra.GUI.Components;
 using Quaretix.ValleTra.Designer.Codebooks;
 using Quaretix.ValleTra.Designer.GUI.Components;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
-using Quaretix.Utilities;
-using Quaretix.ValleTra.Constants;
-using Quaretix.ValleTra.DesignerUtilities;
-using Quaretix.ValleTra.Dialogs;
-using Quaretix.ValleTra.Dialogs.Linked;
-using Quaretix.ValleTra.LanguageManager;
-using Quaretix.ValleTra.Designer.GUI.FilterToolbar;
-using Quaretix.SQLStore;
-using Quaretix.ValleTra.BusinessConfig.Modules;
 
 namespace Quaretix.ValleTra.Designer.Modules
 {

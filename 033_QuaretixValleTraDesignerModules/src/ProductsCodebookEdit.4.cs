@@ -8,7 +8,6 @@ using Quaretix.ValleTra.BusinessLayer;
 
 using Quaretix.ValleTra.Designer.Codebooks;
 using Quaretix.ValleTra.Designer.GUI.Components;
-using Quaretix.ValleTra.Designer.GUI.Components.Codebooks;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
 using Quaretix.ValleTra.Modules;
 

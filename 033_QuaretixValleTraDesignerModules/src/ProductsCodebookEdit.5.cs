@@ -8,7 +8,6 @@ using Quaretix.ValleTra.Designer.Codebooks;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
 using Quaretix.ValleTra.Modules.PriceModule;
 using Quaretix.ValleTra.Designer.GUI.Components;
-using Quaretix.ValleTra.BusinessLayer.CodeBooks;
 using Quaretix.ValleTra.Designer.SQLFS;
 
 namespace Quaretix.ValleTra.Designer.Modules

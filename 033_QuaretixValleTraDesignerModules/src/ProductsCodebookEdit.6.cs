@@ -6,15 +6,10 @@ using System.Data;
 using System.Windows.Forms;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.DBAccess;
-using Quaretix.ValleTra.Designer.DBAccess.Constants;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
-using Quaretix.ValleTra.Designer.LanguageManager;
 using Quaretix.ValleTra.Designer.Modules;
 using Quaretix.ValleTra.Designer.Modules.Properties;
-using Quaretix.ValleTra.Designer.Utils;
 using Quaretix.ValleTra.Misc.Exceptions;
-using Quaretix.Tools.Logging.ProviderData;
 
 namespace Quaretix.ValleTra.Designer.Modules
 {
@@ -300,7 +295,6 @@ namespace Quaretix.ValleTra.Designer.Modules
 			}
 		}
 
-		bool disableAssemblyEvents = false;
 		private void ShowActualAssemblyInfo()
 		{
 			if (disableAssemblyEvents)

@@ -13,10 +13,6 @@ using Quaretix.ValleTra.Designer.WaitForm;
 using Quaretix.ValleTra.Designer.ImageSelector;
 using Quaretix.ValleTra.Designer.SQLFS;
 using Quaretix.ValleTra.Misc.Exceptions;
-using Quaretix.ValleTra.Designer.Codebooks.Categories;
-using Quaretix.ValleTra.Designer.Interfaces.FilterToolbar;
-using Quaretix.ValleTra.Designer.Constants.FilterToolbar;
-using Quaretix.ValleTra.BusinessLayer.Query;
 
 namespace Quaretix.ValleTra.Designer.Modules
 {

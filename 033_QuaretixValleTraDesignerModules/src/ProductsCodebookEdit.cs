@@ -6,11 +6,6 @@ using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.GUI.Components;
 using Quaretix.ValleTra.Designer.SQLFS;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Dialogs;
-using Quaretix.ValleTra.Designer.LanguageManager;
-using Quaretix.ValleTra.Designer.BConfig;
-using Quaretix.ValleTra.Designer.Utils;
-using Quaretix.ValleTra.Designer.Constants;
 using Quaretix.ValleTra.Designer.ImageViewer;
 
 namespace Quaretix.ValleTra.Designer.Modules

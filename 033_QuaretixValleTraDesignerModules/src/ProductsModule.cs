@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
 
-using Quaretix.ValleTra.Designer.Codebooks.LowLevel;
-using Quaretix.ValleTra.Designer.Dialogs;
 using Quaretix.ValleTra.Designer.Modules;
 using Quaretix.ValleTra.Designer.Modules.Menu;
 using Quaretix.ValleTra.Designer.Modules.Products;

@@ -526,7 +526,7 @@ namespace Quaretix.ValleTra.Designer.Modules
       this.lPicture.Name = "lPicture";
       this.lPicture.Size = new Size(94, 13);
       this.lPicture.TabIndex = 2;
-      this.lPicture.Tag = "V";
+      this.lPicture.Tag = "Velký obrázek: {0}";
       this.lPicture.Text = "Velký obrázek: {0}";
       // 
       // hScrollBar

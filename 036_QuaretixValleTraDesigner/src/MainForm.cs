@@ -180,6 +180,10 @@ namespace Quaretix.ValleTra.Designer
             if (item == null)
                 return;
             moduleManager.InvokeModuleMethod(item.ModuleID, true, "ContentTreeNodeSelected", item);
+            // The selected module's screen comes to the front of the client area.
+            UserControl control = moduleManager.GetModuleInfo(item.ModuleID).ModuleInstance.ClientInstance;
+            if (control != null)
+                control.BringToFront();
             UpdateVisibility();
         }
 
@@ -273,12 +277,17 @@ namespace Quaretix.ValleTra.Designer
         private void MainForm_Load(object sender, EventArgs e)
         {
             infrastructure.FormPlacementManager.LoadFormPlacement(this, infrastructure.Session.IDAccount);
+            foreach (ModuleInfo info in moduleManager.Modules)
+                if (info.ModuleInstance is IWizardModule && ((IWizardModule)info.ModuleInstance).ShowFirstRunWizardNeeded())
+                    moduleManager.StartModule(info);
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             infrastructure.FormPlacementManager.SaveFormPlacement(this, infrastructure.Session.IDAccount);
             moduleManager.DisposeModules();
+            // What the modules left in SQLConfig when they closed (tree states, filters) is kept.
+            infrastructure.SQLConfig.ApplyChanges();
             infrastructure.Dispose();
         }
 

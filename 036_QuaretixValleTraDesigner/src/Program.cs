@@ -25,12 +25,15 @@ namespace Quaretix.ValleTra.Designer
         public static void Main()
         {
             Application.EnableVisualStyles();
-            Application.Run(CreateMainForm(Directory.GetParent(Path.GetDirectoryName(Application.ExecutablePath)).FullName));
+            MainForm form = CreateMainForm(Directory.GetParent(Path.GetDirectoryName(Application.ExecutablePath)).FullName);
+            if (form != null)
+                Application.Run(form);
         }
 
         /// <summary>
         /// The infrastructure over the installed layout under applicationRoot, for the first shop of
-        /// the local config, and the main window with the modules loaded.
+        /// the local config, and the main window with the modules loaded; null when the config names
+        /// no data store and the data store wizard was cancelled.
         /// </summary>
         public static MainForm CreateMainForm(string applicationRoot)
         {
@@ -42,11 +45,21 @@ namespace Quaretix.ValleTra.Designer
             paths.Log = Path.Combine(applicationRoot, DefaultDirectorySettings.LogFileDirectory);
             paths.Appdata = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             paths.LocalUser = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            paths.Temp = Path.Combine(paths.LocalUser, DefaultDirectorySettings.TempDirectory);
+            // Native code (GDI+ saving pictures) is given this path as it is, so it takes this
+            // system's separators.
+            paths.Temp = Path.Combine(paths.LocalUser, DefaultDirectorySettings.TempDirectory.Replace('\\', Path.DirectorySeparatorChar));
+            Directory.CreateDirectory(paths.Temp);
             paths.Cache = Path.Combine(paths.LocalUser, DefaultDirectorySettings.CacheDirectory);
 
             ConfigManager configManager = new ConfigManager();
             configManager.LoadConfig(Path.Combine(applicationRoot, DefaultDirectorySettings.ConfigFileName));
+            LanguageManager languageManager = new LanguageManager();
+            languageManager.LanguageDirectory = paths.Languages;
+            languageManager.LoadLanguages();
+            languageManager.SelectLanguage(languageManager.AvailableLanguages[0].LanguageCode);
+
+            if (new SQLInstaller(new DesignerInfrastructure(null, null, null, configManager, null, languageManager, paths, null, null, null, null, null)).CheckConfig() != SQLInstaller.EnumInstallerResult.OK)
+                return null;
             int warehouseIndex = 0;
             string shopSection = "Shop.DatabaseLayer.ConnectionString." + warehouseIndex;
 
@@ -59,17 +72,13 @@ namespace Quaretix.ValleTra.Designer
             BusinessCore businessCore = new BusinessCore(dbEngine, logObject, cacheManager, businessDllAttributes, new BusinessLayerConfig(serverConfig));
             Session session = businessCore.Login(configManager.ReadValue(shopSection, "BusinessLayerUID"), configManager.ReadValue(shopSection, "BusinessLayerPWD"));
 
-            LanguageManager languageManager = new LanguageManager();
-            languageManager.LanguageDirectory = paths.Languages;
-            languageManager.LoadLanguages();
-            languageManager.SelectLanguage(languageManager.AvailableLanguages[0].LanguageCode);
-
             FormPlacementManager formPlacementManager = new FormPlacementManager();
             formPlacementManager.DBEngine = dbEngine;
             ModuleManager moduleManager = new ModuleManager();
             DesignerInfrastructure infrastructure = new DesignerInfrastructure(dbEngine, logObject, cacheManager, configManager, businessCore,
                 languageManager, paths, new ConfigManager(), formPlacementManager, new SQLConfig(dbEngine), new GlobalUtils(), moduleManager);
             infrastructure.InterModuleMethodInvoker = new InterModuleMethodInvoker(moduleManager);
+            infrastructure.SetObjectToHashtable(DesignerInfrastructure.ObjectIdentifier.FilterManager, new FilterManager(infrastructure));
             int defaultLanguageID = businessCore.GetDefaultLanguageID();
             if (defaultLanguageID != int.MinValue)
             {

@@ -114,7 +114,7 @@ namespace Quaretix.ValleTra.DatabaseLayer
             return ExecuteNonQuery(commandType, commandText, (SqlParameter[])null);
         }
 
-        public int ExecuteNonQuery(CommandType commandType, string commandText, SqlParameter[] parameters)
+        public int ExecuteNonQuery(CommandType commandType, string commandText, params SqlParameter[] parameters)
         {
             SqlCommand command = CreateCommand(commandType, commandText, parameters);
             try

@@ -145,7 +145,9 @@ namespace Quaretix.ValleTra.Designer.SettingControls {
         /// StringValues picker; otherwise each type has its own editor.
         /// </summary>
         public void ActivateValueControl() {
-            UserControl activeControl = (UserControl)valueControls[condition.Constraint.DataType];
+            // One editor per kind: the picker of possible values, else the editor of the data type.
+            object kind = condition.Constraint.PossibleValues.Count > 0 ? typeof(StringValues) : condition.Constraint.DataType;
+            UserControl activeControl = (UserControl)valueControls[kind];
             if (activeControl == null) {
                 UserControl control = null;
                 if (condition.Constraint.DataType == typeof(string)) {
@@ -171,6 +173,7 @@ namespace Quaretix.ValleTra.Designer.SettingControls {
                     ((IConditionSettingControlInterface)control).OnDataChanged += new EventHandler(ValueControl_OnDataChanged);
                     ThemeColorManager.ThemeForm(control);
                     pnlValueContainer.Controls.Add(control);
+                    valueControls[kind] = control;
                     activeControl = control;
                 }
             }

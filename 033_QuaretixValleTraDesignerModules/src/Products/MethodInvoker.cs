@@ -1,6 +1,5 @@
 using System;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Infrastructure;
 using Quaretix.ValleTra.Designer.Modules.Actions;
 using Quaretix.ValleTra.Designer.Modules.Menu;
 using Quaretix.ValleTra.Designer.Modules.Products;

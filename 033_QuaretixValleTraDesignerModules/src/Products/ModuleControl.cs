@@ -162,14 +162,13 @@ namespace Quaretix.ValleTra.Designer.Modules.Products
 
                     this.productsCodebook.HeaderText = name;
 
-                    // Data is reloaded only when the selected category differs by primary key;
-                    // reselecting the same node just refreshes the header, and a null SourceLevel
-                    // skips loading.
-                    if (productsCodebook.SourceLevel != null && level != null)
-                        if (productsCodebook.SourceLevel.PrimaryKey != level.PrimaryKey)
+                    // Data (with the level's first letters) is loaded on the first selection and
+                    // reloaded only when the selected category differs by primary key; reselecting
+                    // the same node just refreshes the header.
+                    if (productsCodebook.SourceLevel == null || productsCodebook.SourceLevel.PrimaryKey != level.PrimaryKey)
                         {
                             productsCodebook.SourceLevel = level;
-                            productsCodebook.PrepareData();
+                            productsCodebook.DoPrepareData();
                         }
                 }
                        

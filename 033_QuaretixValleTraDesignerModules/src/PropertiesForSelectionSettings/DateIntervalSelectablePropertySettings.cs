@@ -5,10 +5,8 @@ using System.Windows.Forms;
 
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.GUI.Infrastructure;
 
 using WinFormsGui = Quaretix.ValleTra.Designer.GUI;
-using CodebookPane = Quaretix.ValleTra.Designer.GUI.Codebooks;
 
 namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 {

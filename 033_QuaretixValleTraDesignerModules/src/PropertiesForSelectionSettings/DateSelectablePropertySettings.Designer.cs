@@ -75,6 +75,6 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
       private System.Windows.Forms.Label lblValue;
       private Quaretix.ValleTra.Designer.GUI.Components.UnderlineLabel ulPropertyName;
       private System.Windows.Forms.DateTimePicker dtpDate;
-      private Quaretix.ValleTra.Designer.Codebooks.ProductsCodebookEdit codebookEdit;
+      private Quaretix.ValleTra.Designer.Modules.ProductsCodebookEdit codebookEdit;
    }
 }

@@ -3,10 +3,7 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
-using Quaretix.ValleTra.BusinessLayer.Filters;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Codebooks.Interfaces;
-using Quaretix.ValleTra.Designer.DBEngine;
 
 namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 {

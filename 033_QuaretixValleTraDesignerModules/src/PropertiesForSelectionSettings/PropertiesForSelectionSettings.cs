@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Dialogs;
 using Quaretix.ValleTra.Designer.GUI.Components;
 
 namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings

@@ -120,6 +120,6 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
       private System.Windows.Forms.CheckBox cbUseDefault;
       private Quaretix.ValleTra.Designer.GUI.Components.LabeledCurrencyEdit leMaxValue;
       private Quaretix.ValleTra.Designer.GUI.Components.LabeledCurrencyEdit leMinValue;
-      private Quaretix.ValleTra.Designer.Codebooks.ProductsCodebookEdit codebookEdit;
+      private Quaretix.ValleTra.Designer.Modules.ProductsCodebookEdit codebookEdit;
    }
 }

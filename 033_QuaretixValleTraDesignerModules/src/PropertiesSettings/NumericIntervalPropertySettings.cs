@@ -3,13 +3,8 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
-using LanguageManager;
 
-using Quaretix.ValleTra.BusinessLayer.Filters;
-using Quaretix.ValleTra.Components.Helpers;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Codebooks.Interfaces;
-using Quaretix.ValleTra.Designer.DBEngine;
 
 namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 {

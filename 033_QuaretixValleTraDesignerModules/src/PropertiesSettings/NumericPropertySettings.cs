@@ -4,9 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using Quaretix.ValleTra.BusinessLayer;
-using Quaretix.ValleTra.Designer.Dialogs;
-using Quaretix.ValleTra.Designer.Interfaces;
-using Quaretix.ValleTra.Designer.Base.Managers;
 
 namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 {

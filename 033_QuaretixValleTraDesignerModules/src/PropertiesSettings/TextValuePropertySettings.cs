@@ -5,10 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.Codebooks;
-using Quaretix.ValleTra.Designer.Codebooks.LowLevel;
 using Quaretix.ValleTra.Designer.GUI.Components;
-using Quaretix.ValleTra.Designer.Themes;
-using Quaretix.ValleTra.Designer.ProductPropertyStructureRepresentation;
 
 namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 {

@@ -626,17 +626,17 @@ namespace Quaretix.ValleTra.Designer.Modules.Settings.SettingsControls
         URL.Append(strDomain);
       }
 
-      if (rbDomainRedirection1.Checked)
+      else if (rbDomainRedirection1.Checked)
       {
         URL.Append(strDomain);
       }
 
-      if (rbDomainRedirection2.Checked)
+      else if (rbDomainRedirection2.Checked)
       {
         URL.Append(strWWW);
         URL.Append(strDomain);
       }
-      if (rbDomainRedirection3.Checked)
+      else if (rbDomainRedirection3.Checked)
       {
         // An empty target shows the sample host instead. The text is not trimmed here.
         if (!string.IsNullOrEmpty(tbTargetDomain.Text))

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 using Quaretix.ValleTra.Misc.General;
 
@@ -19,9 +20,15 @@ namespace Quaretix.ValleTra.BusinessLayer.DataExchangeConfig
 
         private string _Property;
         private EnumItemImportMode _ImportMode;
+        private string _Name;
+        private List<ExchConfigItem> _Items = new List<ExchConfigItem>();
 
         public ExchConfigItem(XmlNode Node)
         {
+            _Name = Node.Name;
+            foreach (XmlNode child in Node.ChildNodes)
+                if (child.NodeType == XmlNodeType.Element)
+                    _Items.Add(new ExchConfigItem(child));
             _Property = StaticFunctions.GetAttributeValue(Node, "Property") ?? Node.Name;
             string mode = StaticFunctions.GetAttributeValue(Node, "ItemImportMode");
             _ImportMode = string.IsNullOrEmpty(mode) ? EnumItemImportMode.UPDATE : (EnumItemImportMode)Enum.Parse(typeof(EnumItemImportMode), mode, true);
@@ -30,6 +37,22 @@ namespace Quaretix.ValleTra.BusinessLayer.DataExchangeConfig
         public string Property
         {
             get { return _Property; }
+        }
+
+        /// <summary>
+        /// The element name the item is exchanged under.
+        /// </summary>
+        public string Name
+        {
+            get { return _Name; }
+        }
+
+        /// <summary>
+        /// The items of the object's properties (child nodes); none means every exchanged property.
+        /// </summary>
+        public List<ExchConfigItem> Items
+        {
+            get { return _Items; }
         }
 
         /// <summary>

@@ -1,0 +1,334 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Core.Tests;
+using Quaretix.ValleTra.BusinessLayer;
+using Quaretix.ValleTra.BusinessLayer.DynSql;
+using Quaretix.ValleTra.Designer;
+using Quaretix.ValleTra.Designer.Codebooks;
+using Quaretix.ValleTra.Designer.GUI.Components;
+using Quaretix.ValleTra.Designer.GUI.Dialogs;
+using Quaretix.ValleTra.Misc.Configuration;
+using Xunit;
+
+// The designer runs in the test process with its own windows: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Designer.Tests
+{
+    /// <summary>
+    /// The filters of the codebook grids (the filter toolbar, the filter designer, the filters put on
+    /// the grid's collection) and the grid definition editor module, on the SQL Server stand-in.
+    /// </summary>
+    public class FilterTests : IClassFixture<SqlServerFixture>
+    {
+        private readonly SqlServerFixture server;
+        private readonly BusinessCore core;
+
+        public FilterTests(SqlServerFixture server)
+        {
+            this.server = server;
+            core = server.NewCore();
+            Host.AddAdmin(core);
+            if (core.GetCountries().Count > 0)
+                return;
+            foreach (string[] country in new[] { new[] { "Česko", "CZ" }, new[] { "Slovensko", "SK" }, new[] { "Rakousko", "AT" }, new[] { "Polsko", "PL" }, new[] { "Německo", "DE" } })
+                new Country(core) { Name = country[0], Code = country[1] }.Save();
+            foreach (double value in new[] { 10, 15, 21 })
+                new VATRate(core) { Description = "Sazba " + value, Value = value }.Save();
+            Account eva = new Account(core);
+            eva.Username = "eva";
+            eva.Password = "eva";
+            eva.Save();
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in All(control))
+                    yield return child;
+            }
+        }
+
+        private MainForm Start(string root, string user)
+        {
+            ConfigManager config = new ConfigManager();
+            config.LoadConfig(Path.Combine(root, "Config", "config.xml"));
+            config.WriteValue("Shop.DatabaseLayer.ConnectionString.0", "BusinessLayerUID", user);
+            config.WriteValue("Shop.DatabaseLayer.ConnectionString.0", "BusinessLayerPWD", user);
+            config.SaveConfig(Path.Combine(root, "Config", "config.xml"));
+            return Host.Start(root);
+        }
+
+        private static BaseCodebook Open(MainForm form, string nodeText)
+        {
+            TreeView tree = All(form).OfType<TreeView>().Single();
+            tree.ExpandAll();
+            tree.SelectedNode = Flatten(tree.Nodes).Single(n => n.Text == nodeText);
+            Application.DoEvents();
+            return All(form).OfType<BaseCodebook>().Single(c => c.Visible);
+        }
+
+        private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Flatten(node.Nodes))
+                    yield return child;
+            }
+        }
+
+        private static string[] Rows(BaseCodebook codebook)
+        {
+            return Enumerable.Range(0, codebook.DataGrid.RowCount).Select(r => Convert.ToString(codebook.DataGrid.Rows[r].Cells[0].Value).Trim()).ToArray();
+        }
+
+        private static void Click(BaseCodebook codebook, string item)
+        {
+            codebook.FilterToolbarControl.ToolBar.Items[item].PerformClick();
+        }
+
+        /// <summary>
+        /// Once the window of the type name is open, lets the user act on it.
+        /// </summary>
+        private static Timer User(string typeName, Action<Form> act)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f.GetType().Name == typeName || All(f).OfType<FilterConstructor>().Any()));
+                if (form == null) return;
+                timer.Stop();
+                act(form);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Answers each message box with the button, keeping its text.
+        /// </summary>
+        private static Timer Answer(List<string> messages, string button)
+        {
+            HashSet<Form> answered = new HashSet<Form>();
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                DropShadowForm dialog = Application.OpenForms.OfType<DropShadowForm>().FirstOrDefault(f => f.Visible && !answered.Contains(f));
+                if (dialog == null) return;
+                answered.Add(dialog);
+                messages.Add(All(dialog).OfType<AVHTMLLabel>().Single().Text);
+                ((Button)dialog.Controls.Find(button, true).Single()).PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Drops the field (by its constraint name) or the operator on the block, as the designer's drag
+        /// and drop does.
+        /// </summary>
+        private static void Drop(FilterConstructor constructor, object dragged, Control block)
+        {
+            if (dragged is string)
+                dragged = All(constructor).OfType<ListBox>().SelectMany(l => l.Items.OfType<Quaretix.ValleTra.Designer.Constraint>()).Single(c => c.ConstraintName == (string)dragged);
+            typeof(FilterConstructor).GetField("draggedObject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(constructor, dragged);
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(block, new object[] { new DragEventArgs(null, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+        }
+
+        /// <summary>
+        /// The block of the filter (root) or the innermost level block.
+        /// </summary>
+        private static Control Block(FilterConstructor constructor, bool root)
+        {
+            return All(constructor).OfType<FilterVisualiserSelectConditionNode>().Last(n => root ? n.Tag is Filter : n.Tag is FilterLevel);
+        }
+
+        private static void PressOK(Form dialog)
+        {
+            All(dialog).OfType<Button>().Single(b => b.Text == "#6005").PerformClick();
+        }
+
+        private long Count(string table)
+        {
+            return Convert.ToInt64(core.DBEngineMod.ExecuteScalar(CommandType.Text, "SELECT COUNT(*) FROM [" + table + "]"));
+        }
+
+        [Fact]
+        public void AFilterOfTwoLevelsIsSavedActivatedEditedAndDeletedForItsAccountOnly()
+        {
+            string root = Host.Layout(server, "CodebookContainer.dll");
+            MainForm form = Start(root, "admin");
+            BaseCodebook countries = Open(form, "#275");
+            using (User("", dialog =>
+            {
+                FilterConstructor constructor = All(dialog).OfType<FilterConstructor>().Single();
+                Drop(constructor, "CountryName", Block(constructor, true));
+                Drop(constructor, EnumLogicalOperator.OR, Block(constructor, false));
+                Drop(constructor, "CountryCode", Block(constructor, false));
+                Drop(constructor, "CountryCode", Block(constructor, false));
+                FilterLevel and = constructor.Filter.Levels.Single();
+                and.SelectConditions.Single().Value = "sko";
+                and.ChildLevels.Single().SelectConditions[0].Value = "CZ";
+                and.ChildLevels.Single().SelectConditions[1].Value = "SK";
+                constructor.Filter.Name = "Česko a Slovensko";
+                PressOK(dialog);
+            }))
+                Click(countries, "tsbAddFilter");
+            Assert.Equal(new[] { "Česko a Slovensko" }, countries.FilterToolbarControl.Filters);
+            Click(countries, "tsbActivateFilter");
+            Assert.Equal(new[] { "Česko", "Slovensko" }, Rows(countries));
+
+            using (User("", dialog =>
+            {
+                FilterConstructor constructor = All(dialog).OfType<FilterConstructor>().Single();
+                Drop(constructor, "CountryCode", Block(constructor, false));
+                constructor.Filter.Levels[0].ChildLevels[0].SelectConditions[2].Value = "AT";
+                PressOK(dialog);
+            }))
+                Click(countries, "tsbEditFilter");
+            Assert.Equal(new[] { "Česko", "Slovensko", "Rakousko" }, Rows(countries));
+            form.Close();
+
+            form = Start(root, "eva");
+            Assert.Equal(new[] { "#174" }, Open(form, "#275").FilterToolbarControl.Filters);
+            form.Close();
+
+            form = Start(root, "admin");
+            countries = Open(form, "#275");
+            Click(countries, "tsbActivateFilter");
+            Assert.Equal(3, Rows(countries).Length);
+            using (Answer(new List<string>(), "yesButton"))
+                Click(countries, "btnDeleteFilter");
+            Assert.Equal(new[] { "#174" }, countries.FilterToolbarControl.Filters);
+            Assert.Equal(5, Rows(countries).Length);
+            Assert.Equal(0L, Count("DSG_Filter") + Count("DSG_FilterLevel") + Count("DSG_FilterCondition"));
+            form.Close();
+        }
+
+        [Fact]
+        public void AFilterWithoutANameOrAConditionWithoutAValueIsRefused()
+        {
+            MainForm form = Start(Host.Layout(server, "CodebookContainer.dll"), "admin");
+            BaseCodebook countries = Open(form, "#275");
+            List<string> messages = new List<string>();
+            using (Answer(messages, "okButton"))
+            using (User("", dialog =>
+            {
+                FilterConstructor constructor = All(dialog).OfType<FilterConstructor>().Single();
+                Drop(constructor, "CountryName", Block(constructor, true));
+                Drop(constructor, "CountryCode", All(constructor).OfType<FilterVisualiserSelectCondition>().Single());
+                constructor.Filter.Levels[0].SelectConditions[0].Value = "sko";
+                PressOK(dialog);
+                constructor.Filter.Levels[0].SelectConditions[1].Value = "SK";
+                constructor.Filter.Name = " ";
+                PressOK(dialog);
+                dialog.Close();
+            }))
+                Click(countries, "tsbAddFilter");
+            Assert.Equal(new[] { "#6061", "#6060" }, messages);
+            Assert.Equal(0L, Count("DSG_Filter"));
+            form.Close();
+        }
+
+        [Fact]
+        public void TheGridEditorHidesAndReordersColumnsAndTheGridKeepsThem()
+        {
+            string root = Host.Layout(server, "CodebookContainer.dll", "GridDefinitionEditor.dll");
+            MainForm form = Start(root, "admin");
+            BaseCodebook currencies = Open(form, "#300");
+            using (User("GridDefinitionEditorForm", editor =>
+            {
+                CheckedListBox columns = All(editor).OfType<CheckedListBox>().Single();
+                columns.SetItemChecked(1, false);
+                columns.SelectedIndex = 3;
+                Button up = All(editor).OfType<Button>().Single(b => b.Text == "\u25b2");
+                up.PerformClick();
+                up.PerformClick();
+                ((Button)editor.AcceptButton).PerformClick();
+            }))
+                Click(currencies, "tsbEditGrid");
+            Func<BaseCodebook, string[]> visible = c => c.DataGrid.Columns.Cast<DataGridViewColumn>().Where(k => k.Visible).OrderBy(k => k.DisplayIndex).Select(k => k.Name).ToArray();
+            Assert.Equal(new[] { "name", "isdefault", "rate" }, visible(currencies));
+            form.Close();
+
+            form = Start(root, "admin");
+            Assert.Equal(new[] { "name", "isdefault", "rate" }, visible(Open(form, "#300")));
+            form.Close();
+        }
+
+        /// <summary>
+        /// The rows of the codebook collection that the filter of one level (with the child levels)
+        /// lets through.
+        /// </summary>
+        private static string[] Filtered<T>(T collection, Func<T, int, string> name, FilterLevel level, BusinessCore core) where T : BasicCollection
+        {
+            Filter filter = new Filter();
+            filter.Levels.Add(level);
+            filter.ApplyFilter(collection, core);
+            return Enumerable.Range(0, collection.Count).Select(i => name(collection, i)).ToArray();
+        }
+
+        private static FilterLevel Level(EnumLogicalOperator op, params object[] conditionsAndLevels)
+        {
+            FilterLevel level = new FilterLevel { LogicalOperator = op };
+            level.SelectConditions.AddRange(conditionsAndLevels.OfType<SelectCondition>());
+            level.ChildLevels.AddRange(conditionsAndLevels.OfType<FilterLevel>());
+            return level;
+        }
+
+        private static SelectCondition Condition(string constraint, EnumSearchOperator op, object value)
+        {
+            return new SelectCondition { Constraint = new Quaretix.ValleTra.Designer.Constraint { ConstraintName = constraint }, SearchOperator = op, Value = value };
+        }
+
+        [Theory]
+        [InlineData(EnumLogicalOperator.AND, EnumLogicalOperator.OR)]
+        [InlineData(EnumLogicalOperator.NAND, EnumLogicalOperator.NOR)]
+        public void LevelsNestUnderTheirParentAndSiblingsStaySideBySide(EnumLogicalOperator and, EnumLogicalOperator or)
+        {
+            FilterLevel level = Level(and,
+                Level(or, Condition("CountryCode", EnumSearchOperator.ISEQUAL, "CZ"), Condition("CountryCode", EnumSearchOperator.ISEQUAL, "SK")),
+                Level(or, Condition("CountryCode", EnumSearchOperator.ISEQUAL, "SK"), Condition("CountryCode", EnumSearchOperator.ISEQUAL, "AT")));
+            Assert.Equal(new[] { "Slovensko" }, Filtered(core.GetCountries(), (c, i) => c[i].Name, level, core));
+            level = Level(or, Condition("CountryCode", EnumSearchOperator.ISEQUAL, "PL"),
+                Level(and, Condition("CountryName", EnumSearchOperator.LIKE, "ko"), Condition("CountryCode", EnumSearchOperator.NONEQUAL, "SK")));
+            Assert.Equal(new[] { "Česko", "Rakousko", "Polsko", "Německo" }, Filtered(core.GetCountries(), (c, i) => c[i].Name, level, core));
+        }
+
+        [Theory]
+        [InlineData(EnumSearchOperator.ISEQUAL, "15")]
+        [InlineData(EnumSearchOperator.NONEQUAL, "10 21")]
+        [InlineData(EnumSearchOperator.LESS, "10")]
+        [InlineData(EnumSearchOperator.LESSEQUAL, "10 15")]
+        [InlineData(EnumSearchOperator.HIGHER, "21")]
+        [InlineData(EnumSearchOperator.HIGHEREQUAL, "15 21")]
+        [InlineData(EnumSearchOperator.LIKE, "21")]
+        public void EachCompareOperatorSelectsItsRows(EnumSearchOperator op, string values)
+        {
+            SelectCondition condition = op == EnumSearchOperator.LIKE ? Condition("VATRateDescription", op, "2*1") : Condition("VATRateValue", op, 15.0);
+            Assert.Equal(values, string.Join(" ", Filtered(core.GetVATRates(), (c, i) => c[i].Value.ToString(), Level(EnumLogicalOperator.AND, condition), core)));
+        }
+
+        [Fact]
+        public void LikeKeepsTypedPercentAndUnderscoreLiteralAndMakesAsteriskTheWildcard()
+        {
+            CountryCollection countries = core.GetCountries();
+            Filter filter = new Filter();
+            filter.Levels.Add(Level(EnumLogicalOperator.AND, Condition("CountryName", EnumSearchOperator.LIKE, " 50%*off_ "), Condition("CountryName", EnumSearchOperator.LIKE, "  ")));
+            filter.ApplyFilter(countries, core);
+            FieldInfo children = typeof(FilterBindOperator).GetField("_Children", BindingFlags.NonPublic | BindingFlags.Instance);
+            FilterBindOperator level = (FilterBindOperator)((List<object>)children.GetValue(countries.DynamicSql.FilterRoot)).Single();
+            Assert.Equal(new object[] { "%50[%]%off[_]%", "%" }, ((List<object>)children.GetValue(level)).Select(v => ((WhereFilterValue)v).Value).ToArray());
+        }
+    }
+}

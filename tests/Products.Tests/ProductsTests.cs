@@ -1,0 +1,400 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Core.Tests;
+using Designer.Tests;
+using Quaretix.ValleTra.BusinessLayer;
+using Quaretix.ValleTra.Designer;
+using Quaretix.ValleTra.Designer.Codebooks;
+using Quaretix.ValleTra.Designer.GUI.Components;
+using Quaretix.ValleTra.Designer.GUI.Dialogs;
+using Quaretix.ValleTra.Designer.Modules;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Products.Tests
+{
+    /// <summary>
+    /// The products module as the designer joins it (the module tree node, the category tree, the
+    /// product list and its detail, menus and dialogs), each test on a new shop.
+    /// </summary>
+    public class ProductsTests : IDisposable
+    {
+        private readonly SqlServerFixture server = new SqlServerFixture();
+        private readonly BusinessCore core;
+        private readonly Catalogue shop;
+        private MainForm form;
+
+        public ProductsTests()
+        {
+            core = server.NewCore();
+            Host.AddAdmin(core);
+            new Language(core) { Name = "Čeština", IsDefault = true }.Save();
+            shop = new Catalogue(core);
+        }
+
+        public void Dispose()
+        {
+            if (form != null && !form.IsDisposed)
+                form.Close();
+            server.Dispose();
+        }
+
+        private void Start()
+        {
+            form = Host.Start(Host.Layout(server, "ProductsModule.dll"));
+            TreeView modules = All(form).OfType<TreeView>().First(t => t.Nodes.Count > 0 && t.Nodes[0].Text == "#660");
+            modules.SelectedNode = modules.Nodes[0];
+            Application.DoEvents();
+        }
+
+        private void AddPicture(Product product, Color colour)
+        {
+            Catalogue.AddPicture(new DesignerInfrastructure(core.DBEngineMod, null, null, null, core, null, null, null, null, null, null, null), product, colour);
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in All(control))
+                    yield return child;
+            }
+        }
+
+        private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Flatten(node.Nodes))
+                    yield return child;
+            }
+        }
+
+        private TreeView Tree
+        {
+            get { return All(form).OfType<TreeView>().Single(t => t.GetType().Name == "AVCategoryTreeView"); }
+        }
+
+        private BaseCodebook Codebook
+        {
+            get { return All(form).OfType<BaseCodebook>().Single(); }
+        }
+
+        private Control Detail(string name)
+        {
+            return form.Controls.Find(name, true).Single();
+        }
+
+        private TreeNode Node(string text)
+        {
+            return Flatten(Tree.Nodes).Single(n => n.Text.Trim() == text);
+        }
+
+        private void SelectLevel(string text)
+        {
+            Tree.SelectedNode = Node(text);
+            Application.DoEvents();
+        }
+
+        private string[] Names()
+        {
+            return Enumerable.Range(0, Codebook.DataGrid.RowCount).Select(r => Convert.ToString(Codebook.DataGrid.Rows[r].Cells[0].Value).Trim()).ToArray();
+        }
+
+        private void SelectRows(params string[] names)
+        {
+            Codebook.DataGrid.ClearSelection();
+            foreach (string name in names)
+                Codebook.DataGrid.Rows[Array.IndexOf(Names(), name)].Selected = true;
+            Application.DoEvents();
+        }
+
+        private void Click(IEnumerable<ToolStripItem> items, string text)
+        {
+            items.Single(i => i.Text == text || i.Text == text + "...").PerformClick();
+            Application.DoEvents();
+        }
+
+        private static object Call(object target, string method, params object[] arguments)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, arguments);
+        }
+
+        private object Scalar(string sql)
+        {
+            return core.DBEngineMod.ExecuteScalar(CommandType.Text, sql);
+        }
+
+        private long Count(string sql)
+        {
+            return Convert.ToInt64(Scalar("SELECT COUNT(*) " + sql));
+        }
+
+        private double Price(Product product, Currency currency, bool withVat)
+        {
+            return Convert.ToDouble(Scalar(string.Format("SELECT [{0}] FROM [Price] WHERE [intIDProduct] = {1} AND [intIDCurrency] = {2} AND [intIDPriceList] = {3}",
+                withVat ? "numValueWithVat" : "numValue", product.IDProduct, currency.IDCurrency, shop.EndList.IDPriceList)));
+        }
+
+        /// <summary>
+        /// Answers the message boxes that open with the buttons in turn, keeping their texts.
+        /// </summary>
+        private static Timer Answer(List<string> messages, params string[] buttons)
+        {
+            Queue<string> queue = new Queue<string>(buttons);
+            HashSet<Form> answered = new HashSet<Form>();
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                DropShadowForm dialog = Application.OpenForms.OfType<DropShadowForm>().FirstOrDefault(f => f.Visible && !answered.Contains(f));
+                if (dialog == null || queue.Count == 0) return;
+                answered.Add(dialog);
+                messages.Add(All(dialog).OfType<AVHTMLLabel>().Single().Text);
+                ((Button)dialog.Controls.Find(queue.Dequeue(), true).Single()).PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void TheCategoryTreeLoadsRenamesAddsMovesAndKeepsItsExpandedNodes()
+        {
+            Start();
+            Assert.Equal(new[] { "Oblečení", "Elektronika" }, Tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text.Trim()));
+            Assert.Equal("Podle druhu", Node("Trička").Parent.Text.Trim());
+
+            Call(Tree, "OnAfterLabelEdit", new NodeLabelEditEventArgs(Node("Telefony"), "Mobily"));
+            Assert.Equal("Mobily", Scalar("SELECT [strName] FROM [LevelLangAttrs] WHERE [intIDLevel] = " + shop.Phones.IDLevel));
+
+            SelectLevel("Telefony");
+            Click(All(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "#7400");
+            Tree.SelectedNode.EndEdit(true);
+            Assert.Equal(1L, Count("FROM [Level] WHERE [intType] = 1 AND [intIDParentLevel] = " + shop.Phones.IDLevel));
+            Assert.Equal("Telefony", Tree.SelectedNode.Parent.Text.Trim());
+
+            Call(Tree, "MoveNodeToAnotherLevel", Node("Značky"), Node("Oblečení"), 0);
+            Assert.Equal("Oblečení", Node("Značky").Parent.Text.Trim());
+            Assert.Equal(shop.Clothes.IDLevel, Convert.ToInt32(Scalar("SELECT [intIDParentLevel] FROM [Level] WHERE [intIDLevel] = " + shop.Brands.IDLevel)));
+
+            Node("Oblečení").Expand();
+            Node("Podle druhu").Collapse();
+            form.Close();
+            Start();
+            Assert.True(Node("Oblečení").IsExpanded);
+            Assert.False(Node("Podle druhu").IsExpanded);
+        }
+
+        [Fact]
+        public void TheProductListShowsALevelFilteredByTheFirstLetterAndTheUnsortedProducts()
+        {
+            Start();
+            SelectLevel("Trička");
+            Assert.Equal("Trička", Codebook.HeaderText);
+            Assert.Equal(new[] { "Dárkový poukaz", "Tričko červené", "Tričko modré" }, Names().OrderBy(n => n));
+            Assert.Equal("name", Codebook.DataGrid.GridDefinition.Columns[0].Name);
+            Assert.Equal(string.Format("{0:N2} Kč", 121.0), Codebook.DataGrid.Rows[Array.IndexOf(Names(), "Tričko modré")].Cells[3].Value);
+            Assert.StartsWith("        ", Convert.ToString(Codebook.DataGrid.Rows[0].Cells[0].Value));
+            Assert.Single(Codebook.ImageList.Images);
+
+            Click(All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "D");
+            Assert.Equal(new[] { "Dárkový poukaz" }, Names());
+
+            Click(All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "*");
+            SelectLevel("#440");
+            Assert.Equal(6, Names().Length);
+            Codebook.FilterToolbarControl.ViewSortedButtonChecked = true;
+            Call(Codebook, "FilterToolbarControl_OnViewSortedClick", Codebook, EventArgs.Empty);
+            Assert.Equal(new[] { "Nezařazený produkt" }, Names());
+        }
+
+        [Fact]
+        public void TheSelectedProductShowsItsDetailAndPictureToolTips()
+        {
+            AddPicture(shop.BlueShirt, Color.RoyalBlue);
+            Start();
+            SelectLevel("Trička");
+            SelectRows("Tričko modré");
+            Assert.Equal("Tričko modré", Detail("tbProductName").Text);
+            Assert.Equal("T-001", Detail("tbCatalogueNumber").Text);
+            Assert.Equal(1, ((ListBox)Detail("imageListBox")).Items.Count);
+            Assert.Equal("K-001", ((DataGridView)Detail("dgRelations")).Rows[0].Cells[0].Value);
+
+            Panel prices = (Panel)Detail("pnlPrices");
+            int height = prices.Height;
+            Detail("gpProductsConstraints").Controls.OfType<Button>().Single(b => b.Visible).PerformClick();
+            Assert.True(prices.Height < height);
+            Detail("gpProductsConstraints").Controls.OfType<Button>().Single(b => b.Visible).PerformClick();
+            Assert.Equal(height, prices.Height);
+
+            int row = Array.IndexOf(Names(), "Tričko modré");
+            int column = Codebook.DataGrid.GridDefinition.Columns.FindIndex(c => c.Name == "picture");
+            Call(Codebook, "CellToolTipTextNeeded", Codebook.DataGrid, new DataGridViewCellMouseEventArgs(column, row, 0, 0, new MouseEventArgs(MouseButtons.None, 0, 0, 0, 0)));
+            Assert.NotNull(Codebook.Tip.Image);
+            Assert.Equal("T-001.png", Codebook.Tip.GetToolTip(Codebook.DataGrid));
+        }
+
+        [Fact]
+        public void AProductIsDeletedFromItsLevelFromAllLevelsFromTheDepartmentOrForGood()
+        {
+            AddPicture(shop.BlueShirt, Color.RoyalBlue);
+            Start();
+            SelectLevel("Trička");
+            List<string> messages = new List<string>();
+            SelectRows("Tričko červené");
+            using (Answer(messages, "noButton"))
+                Codebook.DeleteItem();
+            Assert.DoesNotContain("Tričko červené", Names());
+            Assert.Equal(0L, Count("FROM [ProductInLevel] WHERE [intIDProduct] = " + shop.RedShirt.IDProduct));
+
+            SelectRows("Tričko modré");
+            using (Answer(messages, "yesButton"))
+                Codebook.DeleteItem();
+            Assert.True(Convert.ToBoolean(Scalar("SELECT [bitIsDeleted] FROM [ISObject] WHERE [intIDISObject] = " + shop.BlueShirt.ISObject.IDISObject)));
+            Assert.Equal(0L, Count("FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + shop.BlueShirt.IDProduct));
+
+            SelectRows("Dárkový poukaz");
+            using (Answer(messages, "yesButton", "okButton"))
+                Codebook.DeleteItem();
+            Assert.Equal("#6010", messages.Last());
+            Assert.Contains("Dárkový poukaz", Names());
+
+            SelectLevel("Kalhoty");
+            SelectRows("Kalhoty černé");
+            using (Answer(messages, "yesButton"))
+                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7023");
+            Assert.Empty(Names());
+
+            SelectLevel("Telefony");
+            using (Answer(messages, "yesButton"))
+                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7012");
+            Assert.Equal(0L, Count("FROM [ProductInLevel] WHERE [intIDLevel] = " + shop.Phones.IDLevel));
+        }
+
+        [Fact]
+        public void AProductIsClonedWithAndWithoutItsPictures()
+        {
+            AddPicture(shop.BlueShirt, Color.RoyalBlue);
+            Start();
+            SelectLevel("Trička");
+            SelectRows("Tričko modré");
+            Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7007");
+            Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible).AcceptButton.PerformClick();
+            int copy = Convert.ToInt32(Scalar("SELECT MAX([intIDProduct]) FROM [Product]"));
+            Assert.Equal("T-001", Scalar("SELECT [strCatalogueNumber] FROM [Product] WHERE [intIDProduct] = " + copy));
+            Assert.Equal(121.0, Convert.ToDouble(Scalar("SELECT [numValueWithVat] FROM [Price] WHERE [intIDProduct] = " + copy)));
+            Assert.Equal(2L, Count("FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + copy));
+            Assert.Equal(Scalar("SELECT [strIDPicture] FROM [Product] WHERE [intIDProduct] = " + copy), Scalar("SELECT [strIDFile] FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + copy + " AND [strOriginalFileName] = N'T-001'"));
+            Assert.Equal(2, Names().Count(n => n == "Tričko modré"));
+
+            SelectRows("Tričko modré");
+            Click(Codebook.ContextMenuStrip.Items.Cast<ToolStripItem>(), "#7008");
+            Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible).AcceptButton.PerformClick();
+            copy = Convert.ToInt32(Scalar("SELECT MAX([intIDProduct]) FROM [Product]"));
+            Assert.Equal(string.Empty, Convert.ToString(Scalar("SELECT [strIDPicture] FROM [Product] WHERE [intIDProduct] = " + copy)));
+            Assert.Equal(0L, Count("FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + copy));
+        }
+
+        [Fact]
+        public void PricesChangeByAPercentageAndAreConvertedIntoAnotherCurrency()
+        {
+            Start();
+            SelectLevel("Trička");
+            SelectRows("Tričko modré", "Tričko červené");
+            using (Host.User<MassPriceReplace>(dialog =>
+            {
+                All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7309").Checked = true;
+                All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7302").Checked = true;
+                All(dialog).OfType<TextBox>().First().Text = "10";
+                dialog.AcceptButton.PerformClick();
+            }))
+                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7014");
+            Assert.Equal(110.0, Price(shop.BlueShirt, shop.Czk, false));
+            Assert.Equal(133.0, Price(shop.BlueShirt, shop.Czk, true));
+            Assert.Equal(266.0, Price(shop.RedShirt, shop.Czk, true));
+
+            SelectRows("Tričko modré");
+            List<string> messages = new List<string>();
+            using (Answer(messages, "okButton"))
+            using (Host.User<CurrencyRate>(dialog =>
+            {
+                All(dialog).OfType<ComboBox>().ElementAt(2).SelectedIndex = 1;
+                All(dialog).OfType<TextBox>().Single().Text = "25";
+                dialog.AcceptButton.PerformClick();
+            }))
+                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7009");
+            Assert.Equal(4.4, Price(shop.BlueShirt, shop.Eur, false), 6);
+            Assert.Equal(5.32, Price(shop.BlueShirt, shop.Eur, true), 6);
+            Assert.Equal(new[] { "#7035" }, messages);
+        }
+
+        [Fact]
+        public void AThumbnailIsMadeForTheSelectedProduct()
+        {
+            AddPicture(shop.RedShirt, Color.Crimson);
+            string oldThumbnail = Convert.ToString(Scalar("SELECT [strIDThumbnail] FROM [Product] WHERE [intIDProduct] = " + shop.RedShirt.IDProduct));
+            Start();
+            SelectLevel("Trička");
+            SelectRows("Tričko červené");
+            Timer user = new Timer() { Interval = 100 };
+            user.Tick += delegate
+            {
+                Form thumbnails = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "ThumbFormAll" && f.Visible);
+                if (thumbnails == null) return;
+                user.Stop();
+                ((Button)thumbnails.Controls.Find("btnApply", true).Single()).PerformClick();
+            };
+            user.Start();
+            using (user)
+                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7015");
+            string thumbnail = Convert.ToString(Scalar("SELECT [strIDThumbnail] FROM [Product] WHERE [intIDProduct] = " + shop.RedShirt.IDProduct));
+            Assert.NotEqual(oldThumbnail, thumbnail);
+            Assert.Equal("T-002_thumb.jpg", Scalar("SELECT [strThumbnail] FROM [Product] WHERE [intIDProduct] = " + shop.RedShirt.IDProduct));
+            Assert.Equal(1L, Count("FROM [DSG_SQLFile] WHERE [binThumbnail] IS NOT NULL AND [strIDFile] = N'" + thumbnail + "'"));
+            Assert.Equal(0L, Count("FROM [DSG_SQLFile] WHERE [strIDFile] = N'" + oldThumbnail + "'"));
+        }
+
+        [Fact]
+        public void ProductsDraggedOntoACategoryMoveThere()
+        {
+            Start();
+            SelectLevel("Trička");
+            BaseCodebook.DragData products = new BaseCodebook.DragData() { DragName = "PRODUCT", Data = new object[] { Codebook.DataCollection[Array.IndexOf(Names(), "Tričko modré")] } };
+            Tree.ExpandAll();
+            foreach (string level in new[] { "Podle druhu", "Kalhoty" })
+            {
+                Point point = Tree.PointToScreen(new Point(Node(level).Bounds.X + 5, Node(level).Bounds.Y + 5));
+                DragEventArgs drag = new DragEventArgs(new DataObject(products), 4, point.X, point.Y, DragDropEffects.All, DragDropEffects.None);
+                Call(Tree, "OnDragOver", drag);
+                Assert.Equal(level == "Kalhoty" ? DragDropEffects.Move : DragDropEffects.None, drag.Effect);
+                if (drag.Effect == DragDropEffects.Move)
+                    Call(Tree, "OnDragDrop", drag);
+            }
+            Assert.Equal(shop.Trousers.IDLevel, Convert.ToInt32(Scalar("SELECT [intIDLevel] FROM [ProductInLevel] WHERE [intIDProduct] = " + shop.BlueShirt.IDProduct)));
+            Assert.Equal("Kalhoty", Codebook.HeaderText);
+            Assert.Contains("Tričko modré", Names());
+        }
+
+        [Fact]
+        public void AProductIsAddedWhileTheLicenceDataIsRefused()
+        {
+            Start();
+            SelectLevel("Kalhoty");
+            Codebook.AddItem();
+            MasterEditForm add = Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible);
+            All(add).OfType<TextBox>().Single().Text = "Kraťasy";
+            add.AcceptButton.PerformClick();
+            Assert.False(MSRestrictions.Instance.Loaded);
+            Assert.Contains("Kraťasy", Names());
+            Assert.Equal(1L, Count("FROM [ProductInLevel] [I] INNER JOIN [ProductLangAttrs] [A] ON [A].[intIDProduct] = [I].[intIDProduct] WHERE [A].[strName] = N'Kraťasy' AND [I].[intIDLevel] = " + shop.Trousers.IDLevel));
+        }
+    }
+}
