@@ -198,7 +198,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
     }
 
-    public class DiscountAttributes : BaseAttributes
+    public partial class DiscountAttributes : BaseAttributes
     {
         public int IDDiscount = int.MinValue;
         public int IDRightsHolder = int.MinValue;
@@ -208,7 +208,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public override void SetPrimaryKey(int Value) { IDDiscount = Value; }
     }
 
-    public class Discount : BaseBusinessObject
+    public partial class Discount : BaseBusinessObject
     {
         private DiscountAttributes _Attributes = new DiscountAttributes();
 

@@ -37,7 +37,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     /// in its attribute record. The record is read when first needed (CheckAttributes), kept in the
     /// core's cache, and written by Save as an insert or an update according to the save state.
     /// </summary>
-    public abstract class BaseBusinessObject : EnumBaseBusinessObject, IValleTraItem
+    public abstract partial class BaseBusinessObject : EnumBaseBusinessObject, IValleTraItem
     {
         protected BusinessCore _BusinessCore;
         protected string _Prefix = string.Empty;
@@ -279,7 +279,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         /// <summary>
         /// The state of the object with its dependent parts.
         /// </summary>
-        internal EnumSaveState GetTotalSaveState()
+        public EnumSaveState GetTotalSaveState()
         {
             return _Deleted ? EnumSaveState.CHANGED : GetPropertiesState();
         }

@@ -106,6 +106,14 @@ namespace Quaretix.ValleTra.BusinessLayer
             return Items[index];
         }
 
+        /// <summary>
+        /// The items (what foreach goes through).
+        /// </summary>
+        public new System.Collections.IEnumerator GetEnumerator()
+        {
+            return Items.GetEnumerator();
+        }
+
         public void Add(BaseBusinessObject Item)
         {
             Items.Add(Item);

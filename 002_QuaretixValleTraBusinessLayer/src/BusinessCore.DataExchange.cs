@@ -65,6 +65,69 @@ namespace Quaretix.ValleTra.BusinessLayer
             _ExchangeCollections.Clear();
         }
 
+        /// <summary>
+        /// The shop's web domain, where the feeds name none.
+        /// </summary>
+        public string TargetWebAppDomain { get; set; }
+        public string WebAppDomain { get; set; }
+
+        /// <summary>
+        /// What the feed being written uses: the domain of its links, its category root, feed mode.
+        /// </summary>
+        public string DomainForSEO { get; set; }
+        public Level LevelRootForSEO { get; set; }
+        public bool XmlFeedMode { get; set; }
+
+        public Language GetDefaultLanguage()
+        {
+            return DefaultLanguage;
+        }
+
+        /// <summary>
+        /// The language of the unique ID (its code, e.g. "CS"), or null.
+        /// </summary>
+        public Language GetLanguageByExtID(string UniqueID)
+        {
+            LanguageCollection languages = GetLanguages();
+            for (int i = 0; i < languages.Count; i++)
+                if (String.Compare(((Language)languages.GetObject(i)).UniqueID, UniqueID, true) == 0)
+                    return (Language)languages.GetObject(i);
+            return null;
+        }
+
+        /// <summary>
+        /// The currency of the unique ID (its code, e.g. "CZK"), or null.
+        /// </summary>
+        public Currency GetCurrency(string UniqueID)
+        {
+            CurrencyCollection currencies = GetCurrencies();
+            for (int i = 0; i < currencies.Count; i++)
+                if (String.Compare(((Currency)currencies.GetObject(i)).UniqueID, UniqueID, true) == 0)
+                    return (Currency)currencies.GetObject(i);
+            return null;
+        }
+
+        /// <summary>
+        /// The level of the unique ID, or null.
+        /// </summary>
+        public Level GetLevelByExternalID(string UniqueID)
+        {
+            int id;
+            if (!int.TryParse(UniqueID, out id) || _DBEngineMod.ExecuteScalar(System.Data.CommandType.Text, "SELECT [intIDLevel] FROM [Level] WHERE [intIDLevel] = @id",
+                new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@id", id) }) == null)
+                return null;
+            return new Level(this, id);
+        }
+
+        /// <summary>
+        /// Forgets what the exchange kept: the collections and the unique IDs by property values.
+        /// </summary>
+        public void ClearContainer()
+        {
+            ClearCollectionStore();
+            ClearColumnMappingTable();
+        }
+
         private static string MappingKey(string TypeName, string Property, object Value)
         {
             return TypeName.ToUpper() + "\n" + Property.ToUpper() + "\n" + Convert.ToString(Value);

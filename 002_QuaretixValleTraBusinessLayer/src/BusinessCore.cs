@@ -355,7 +355,7 @@ namespace Quaretix.ValleTra.Modules.PriceModule
     /// A price in a currency without and with the VAT of a country's rate (int.MinValue when not
     /// set), and the rounding of prices.
     /// </summary>
-    public class CalcPrice
+    public partial class CalcPrice
     {
         /// <summary>
         /// How RoundValueEx rounds to a multiple of its unit.

@@ -6,7 +6,7 @@ namespace Quaretix.ValleTra.BusinessLayer
 {
     // Products, bookmarks, currencies and the codebook objects that accounts and languages refer to.
 
-    public class ProductAttributes : ISObjectBaseAttributes
+    public partial class ProductAttributes : ISObjectBaseAttributes
     {
         public int IDProduct = int.MinValue;
         public string Name = string.Empty;
@@ -273,9 +273,20 @@ namespace Quaretix.ValleTra.BusinessLayer
         public CurrenciesForLanguageCollection(BusinessCore inpBussinessCore, string inpName, Language Owner) : base(inpBussinessCore, inpName, Owner) { }
 
         public new CurrenciesForLanguage this[int index] { get { return (CurrenciesForLanguage)GetObject(index); } }
+
+        /// <summary>
+        /// The language's entry of the currency, or null when the language does not offer it.
+        /// </summary>
+        public CurrenciesForLanguage FindByCurrency(int IDCurrency)
+        {
+            for (int i = 0; i < Count; i++)
+                if (this[i].IDCurrency == IDCurrency)
+                    return this[i];
+            return null;
+        }
     }
 
-    public class ComponentGroupForProductAttributes : BaseAttributes
+    public partial class ComponentGroupForProductAttributes : BaseAttributes
     {
         public int IDComponentGroupForProduct = int.MinValue;
         public int IDProductAssembly = int.MinValue;
@@ -288,7 +299,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     /// <summary>
     /// A component group of a product assembly.
     /// </summary>
-    public class ComponentGroupForProduct : BaseBusinessObject
+    public partial class ComponentGroupForProduct : BaseBusinessObject
     {
         private ComponentGroupForProductAttributes _Attributes = new ComponentGroupForProductAttributes();
 
@@ -367,6 +378,9 @@ namespace Quaretix.ValleTra.BusinessLayer
 
     public class PropertyTextValueLangAttrsCollection : BasicCollection
     {
+        public PropertyTextValueLangAttrsCollection(BusinessCore inpBussinessCore, string inpName, PropertyTextValue Owner) : base(inpBussinessCore, inpName, Owner) { }
+
+        public new PropertyTextValueLangAttrs this[int index] { get { return (PropertyTextValueLangAttrs)GetObject(index); } }
     }
 
     public class LanguageAttrsCollection : BasicCollection
@@ -381,13 +395,24 @@ namespace Quaretix.ValleTra.BusinessLayer
         public LevelLangAttrsCollection(BusinessCore inpBussinessCore, string inpName, Level Owner) : base(inpBussinessCore, inpName, Owner) { }
 
         public new LevelLangAttrs this[int index] { get { return (LevelLangAttrs)GetObject(index); } }
+
+        /// <summary>
+        /// The level's names in the language, or null.
+        /// </summary>
+        public LevelLangAttrs FindValueByLanguage(int IDLanguage)
+        {
+            for (int i = 0; i < Count; i++)
+                if (this[i].IDLanguage == IDLanguage)
+                    return this[i];
+            return null;
+        }
     }
 
     public class ProductBaseLangAttrsCollection : BasicCollection
     {
         public ProductBaseLangAttrsCollection(BusinessCore inpBussinessCore, string inpName, Product Owner) : base(inpBussinessCore, inpName, Owner) { }
 
-        public new ProductLangAttrs this[int index] { get { return (ProductLangAttrs)GetObject(index); } }
+        public new ProductBaseLangAttrs this[int index] { get { return (ProductBaseLangAttrs)GetObject(index); } }
     }
 
     public class DecidedProductPropertyLangAttrsCollection : BasicCollection

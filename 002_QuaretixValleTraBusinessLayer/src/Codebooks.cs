@@ -101,7 +101,10 @@ namespace Quaretix.ValleTra.BusinessLayer
         Int,
         Money,
         String,
-        DateTime
+        DateTime,
+        ValueList,
+        NumericInterval,
+        DateInterval
     }
 
     public class SupplierAttributes : ISObjectBaseAttributes
@@ -516,7 +519,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public override void SetPrimaryKey(int Value) { IDProperty = Value; }
     }
 
-    public class Property : ISObjectBase
+    public partial class Property : ISObjectBase
     {
         private PropertyAttributes _Attributes = new PropertyAttributes();
         private PropertyGroup _PropertyGroup;
@@ -607,7 +610,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public override void SetPrimaryKey(int Value) { IDComponentGroup = Value; }
     }
 
-    public class ComponentGroup : ISObjectBase
+    public partial class ComponentGroup : ISObjectBase
     {
         private ComponentGroupAttributes _Attributes = new ComponentGroupAttributes();
 

@@ -20,7 +20,9 @@ namespace Quaretix.ValleTra.BusinessLayer.DynSql
         LESS,
         LESSEQUAL,
         LIKE,
-        NONEQUAL
+        NONEQUAL,
+        NotEqualOrNull,
+        Equal = EQUAL, LessEqual = LESSEQUAL, NotEqual = NONEQUAL
     }
 
     /// <summary>
@@ -126,7 +128,7 @@ namespace Quaretix.ValleTra.BusinessLayer.DynSql
     /// </summary>
     public class FilterBindOperator
     {
-        private static readonly string[] CompareSql = { "=", ">", ">=", "<", "<=", "LIKE", "<>" };
+        private static readonly string[] CompareSql = { "=", ">", ">=", "<", "<=", "LIKE", "<>", "<>" };
         private EnumBindOperator _Operator;
         private List<object> _Children = new List<object>();
 
@@ -177,7 +179,7 @@ namespace Quaretix.ValleTra.BusinessLayer.DynSql
                 constraint.Operator = CompareSql[(int)value.CompareOperator];
                 constraint.SqlExpression = "@F" + parameters.Count;
                 parameters.Add(new SqlParameter(constraint.SqlExpression, value.Value ?? DBNull.Value));
-                parts.Add(constraint.ToStoreProcSql());
+                parts.Add(value.CompareOperator == EnumCompareOperator.NotEqualOrNull ? "(" + constraint.ToStoreProcSql() + " OR " + available.SqlExpression + " IS NULL)" : constraint.ToStoreProcSql());
             }
             return parts.Count == 0 ? string.Empty : "(" + string.Join(" " + bind.Operator + " ", parts.ToArray()) + ")";
         }

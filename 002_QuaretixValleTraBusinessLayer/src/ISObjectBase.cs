@@ -226,6 +226,11 @@ namespace Quaretix.ValleTra.BusinessLayer
             get { CheckAttributes("BuiltIn"); return _Attributes.BuiltIn; }
         }
 
+        public void AssignAsBultIn()
+        {
+            _Attributes.BuiltIn = SetAttrribute(_Attributes.BuiltIn, true);
+        }
+
         public bool IsDeleted
         {
             get { CheckAttributes("IsDeleted"); return _Attributes.IsDeleted; }

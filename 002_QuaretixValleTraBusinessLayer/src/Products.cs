@@ -146,12 +146,12 @@ namespace Quaretix.ValleTra.BusinessLayer
         /// <summary>
         /// The texts in the active language, or null.
         /// </summary>
-        public ProductLangAttrs SelectedProductLangAttrs
+        public ProductBaseLangAttrs SelectedProductLangAttrs
         {
             get { return GetLangAttrs(_BusinessCore.ActiveLanguage == null ? int.MinValue : _BusinessCore.ActiveLanguage.IDLanguage); }
         }
 
-        public ProductLangAttrs GetLangAttrs(int IDLanguage)
+        public ProductBaseLangAttrs GetLangAttrs(int IDLanguage)
         {
             for (int i = 0; i < ProductLangAttrs.Count; i++)
                 if (ProductLangAttrs[i].IDLanguage == IDLanguage)
@@ -159,9 +159,9 @@ namespace Quaretix.ValleTra.BusinessLayer
             return null;
         }
 
-        public ProductLangAttrs AddNewProductAttrs(Language Language)
+        public ProductBaseLangAttrs AddNewProductAttrs(Language Language)
         {
-            ProductLangAttrs attrs = new ProductLangAttrs(_BusinessCore);
+            ProductBaseLangAttrs attrs = new ProductBaseLangAttrs(_BusinessCore);
             attrs.IDLanguage = Language.IDLanguage;
             ProductLangAttrs.Add(attrs);
             return attrs;
@@ -294,7 +294,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         protected override EnumSaveState GetPropertiesState()
         {
             EnumSaveState state = base.GetPropertiesState();
-            foreach (BasicCollection collection in new BasicCollection[] { _ProductLangAttrs, _Inlevels, _Prices, _UrlReferences, _CoupledProducts, _ProductParameters })
+            foreach (BasicCollection collection in new BasicCollection[] { _ProductLangAttrs, _Inlevels, _Prices, _UrlReferences, _CoupledProducts, _ProductParameters, _SelectableProps, _ComponentGroupForProducts, _ProductInDiscounts, _PriceAdjustments })
                 if (state == EnumSaveState.UNCHANGED)
                     state = WriteCollectionToSaveInfos(collection, null);
             return state;
@@ -302,9 +302,11 @@ namespace Quaretix.ValleTra.BusinessLayer
 
         protected override void SaveAttrs(bool CheckVersion)
         {
+            CheckBeforeSave(CheckVersion);
             _Attributes.ChangedOn = DateTime.Now;
             base.SaveAttrs(CheckVersion);
-            foreach (BasicCollection collection in new BasicCollection[] { _ProductLangAttrs, _Inlevels, _Prices, _CoupledProducts, _ProductParameters })
+            SetAssemblyKeys();
+            foreach (BasicCollection collection in new BasicCollection[] { _ProductLangAttrs, _Inlevels, _Prices, _CoupledProducts, _ProductParameters, _SelectableProps, _ComponentGroupForProducts, _ProductInDiscounts, _PriceAdjustments })
                 if (collection != null)
                     collection.SaveCollection(CheckVersion);
             if (_UrlReferences != null)
@@ -360,7 +362,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
     }
 
-    public class ProductLangAttrsAttributes : BaseAttributes
+    public partial class ProductLangAttrsAttributes : BaseAttributes
     {
         public int IDProductLangAttrs = int.MinValue;
         public int IDProduct = int.MinValue;
@@ -377,13 +379,13 @@ namespace Quaretix.ValleTra.BusinessLayer
     /// <summary>
     /// A product's texts in one language.
     /// </summary>
-    public class ProductLangAttrs : BaseBusinessObject
+    public partial class ProductBaseLangAttrs : BaseBusinessObject
     {
         private ProductLangAttrsAttributes _Attributes = new ProductLangAttrsAttributes();
 
-        public ProductLangAttrs(BusinessCore inBusinessCore) : base(inBusinessCore) { }
+        public ProductBaseLangAttrs(BusinessCore inBusinessCore) : base(inBusinessCore) { }
 
-        public ProductLangAttrs(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
+        public ProductBaseLangAttrs(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
@@ -393,9 +395,9 @@ namespace Quaretix.ValleTra.BusinessLayer
         public string EnhancedDescription { get { CheckAttributes(); return _Attributes.EnhancedDescription; } set { _Attributes.EnhancedDescription = SetAttrribute(EnhancedDescription, value); } }
         public string Keywords { get { CheckAttributes(); return _Attributes.Keywords; } set { _Attributes.Keywords = SetAttrribute(Keywords, value); } }
 
-        internal ProductLangAttrs Copy()
+        internal ProductBaseLangAttrs Copy()
         {
-            ProductLangAttrs copy = new ProductLangAttrs(_BusinessCore);
+            ProductBaseLangAttrs copy = new ProductBaseLangAttrs(_BusinessCore);
             copy.IDLanguage = IDLanguage;
             copy.Name = Name;
             copy.Description = Description;
@@ -551,7 +553,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     /// <summary>
     /// A product related to a product (recommended, specially recommended, alternative).
     /// </summary>
-    public class CoupledProduct : BaseBusinessObject
+    public partial class CoupledProduct : BaseBusinessObject
     {
         private CoupledProductAttributes _Attributes = new CoupledProductAttributes();
         private Product _BandedProduct;
@@ -561,7 +563,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
         public int RelationType { get { CheckAttributes(); return _Attributes.RelationType; } }
-        public int Ordering { get { CheckAttributes(); return _Attributes.Ordering; } }
+        public short Ordering { get { CheckAttributes(); return (short)_Attributes.Ordering; } set { _Attributes.Ordering = SetAttrribute(_Attributes.Ordering, (int)value); } }
 
         public Product BandedProduct
         {
@@ -574,71 +576,6 @@ namespace Quaretix.ValleTra.BusinessLayer
         public CoupledProductCollection(BusinessCore inpBussinessCore, string inpName, Product Owner) : base(inpBussinessCore, inpName, Owner) { }
 
         public new CoupledProduct this[int index] { get { return (CoupledProduct)GetObject(index); } }
-    }
-
-    public class ProductParameterAttributes : BaseAttributes
-    {
-        public int IDProductParameter = int.MinValue;
-        public int IDProduct = int.MinValue;
-        public int IDProperty = int.MinValue;
-        public string DefaultValue = string.Empty;
-        public int Ordering = 0;
-
-        public override int GetPrimaryKey() { return IDProductParameter; }
-        public override void SetPrimaryKey(int Value) { IDProductParameter = Value; }
-    }
-
-    /// <summary>
-    /// A property value of a product.
-    /// </summary>
-    public class ProductParameter : BaseBusinessObject
-    {
-        private ProductParameterAttributes _Attributes = new ProductParameterAttributes();
-        private Property _Property;
-
-        public ProductParameter(BusinessCore inBusinessCore) : base(inBusinessCore) { }
-
-        public ProductParameter(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
-
-        protected override BaseAttributes Attributes { get { return _Attributes; } }
-
-        public string DefaultValue { get { CheckAttributes(); return _Attributes.DefaultValue; } }
-        public int Ordering { get { CheckAttributes(); return _Attributes.Ordering; } }
-
-        /// <summary>
-        /// The parameter's index in its product's collection.
-        /// </summary>
-        public int CollectionIndex;
-
-        public Property Property
-        {
-            get { CheckAttributes(); return _Property = (Property)GetPropertyValue("Property", _Property, _Attributes.IDProperty); }
-        }
-
-        internal ProductParameter Copy()
-        {
-            CheckAttributes();
-            ProductParameter copy = new ProductParameter(_BusinessCore);
-            copy._Attributes.IDProperty = _Attributes.IDProperty;
-            copy._Attributes.DefaultValue = _Attributes.DefaultValue;
-            copy._Attributes.Ordering = _Attributes.Ordering;
-            return copy;
-        }
-    }
-
-    public class ProductParameterCollection : BasicCollection
-    {
-        public ProductParameterCollection(BusinessCore inpBussinessCore, string inpName, Product Owner) : base(inpBussinessCore, inpName, Owner) { }
-
-        public new ProductParameter this[int index]
-        {
-            get
-            {
-                ProductParameter parameter = (ProductParameter)GetObject(index);
-                parameter.CollectionIndex = index;
-                return parameter;
-            }
-        }
     }
 
     public class LevelAttributes : BaseAttributes
@@ -675,6 +612,12 @@ namespace Quaretix.ValleTra.BusinessLayer
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
         public int IDLevel { get { return _Attributes.IDLevel; } }
+
+        /// <summary>
+        /// A level is known by its ID.
+        /// </summary>
+        public string UniqueID { get { return IDLevel.ToString(); } }
+
         public short Type { get { CheckAttributes(); return _Attributes.Type; } set { _Attributes.Type = SetAttrribute(Type, value); } }
         public int Ordering { get { CheckAttributes(); return _Attributes.Ordering; } set { _Attributes.Ordering = SetAttrribute(Ordering, value); } }
         public bool Hidden { get { CheckAttributes(); return _Attributes.Hidden; } set { _Attributes.Hidden = SetAttrribute(Hidden, value); } }
@@ -768,6 +711,14 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
 
         /// <summary>
+        /// The level's products as the search engines' feeds list them.
+        /// </summary>
+        public SearchSelectedProductCollection SearchSelectedProducts
+        {
+            get { return new SearchSelectedProductCollection(_BusinessCore, "SearchSelectedProducts", this); }
+        }
+
+        /// <summary>
         /// A new level under this one: a department under the store, a categorization under a
         /// department, a category under the others; it comes last among its siblings.
         /// </summary>
@@ -829,6 +780,17 @@ namespace Quaretix.ValleTra.BusinessLayer
         public Tree GetTree(int Depth)
         {
             return new Tree(this, Depth);
+        }
+
+        /// <summary>
+        /// The index of the level of the ID, or -1.
+        /// </summary>
+        public int IndexOf(int IDLevel)
+        {
+            for (int i = 0; i < Count; i++)
+                if (this[i].IDLevel == IDLevel)
+                    return i;
+            return -1;
         }
     }
 

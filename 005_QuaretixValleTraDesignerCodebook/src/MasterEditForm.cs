@@ -20,6 +20,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         private Panel clientArea;
         private BaseBusinessObject newItem;
         private bool forceClose;
+        private System.Collections.Generic.List<BasicCollection> registeredCollections = new System.Collections.Generic.List<BasicCollection>();
 
         public MasterEditForm(string typeName, DesignerInfrastructure infrastructure, InterModuleMethodInvoker invoker, EditorModes editorMode)
         {
@@ -152,6 +153,37 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         internal BaseBusinessObject NewItem
         {
             set { newItem = value; }
+        }
+
+        /// <summary>
+        /// Shows the stored version of the edited row again (the edits are dropped).
+        /// </summary>
+        public void RefreshActualItem()
+        {
+            BaseBusinessObject item = editControl.ActualItem;
+            editControl.ActualItem = item.ObjectNotSaved ? item : (BaseBusinessObject)Activator.CreateInstance(item.GetType(), infrastructure.BusinessCore, item.PrimaryKey);
+            UpdateCaption();
+        }
+
+        /// <summary>
+        /// The collections the edit control registered with the core's event listener; those left
+        /// are unregistered when the form closes.
+        /// </summary>
+        public void AddRegisteredCollection(BasicCollection collection)
+        {
+            registeredCollections.Add(collection);
+        }
+
+        public void RemoveRegisteredCollection(BasicCollection collection)
+        {
+            registeredCollections.Remove(collection);
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            foreach (BasicCollection collection in registeredCollections)
+                infrastructure.BusinessCore.EventListener.UnRegisterObject(collection);
+            base.OnFormClosed(e);
         }
 
         /// <summary>

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Quaretix.ValleTra.DataConnectors;
 using Quaretix.ValleTra.DataConnectors.DataExchangeLayer;
 using Quaretix.ValleTra.DataConnectors.Log;
-using Quaretix.ValleTra.DataConnectors.Log.IO;
 
 
 namespace Quaretix.ValleTra.Designer.Modules.DataConnectorModuleLibrary

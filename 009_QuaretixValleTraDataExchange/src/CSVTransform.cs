@@ -4,22 +4,15 @@ using System.Data;
 using LumenWorks.Framework.IO.Csv;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.DataTransfer;
-using ConfigManager;
 using System.Xml;
 using System.IO;
 using System.Text;
-using Logging;
-using Quaretix.ValleTra.Misc.Repository;
 using Quaretix.ValleTra.Misc.General;
-using Quaretix.Common.Text;
 using System.Windows.Forms;
 using ZI3DElib;
-using Quaretix.ValleTra.Misc.DynSql;
 using System.Reflection;
 using System.Collections.Specialized;
 using System.Collections.Generic;
-using Quaretix.Common.Repository;
-using Quaretix.Common.Data;
 
 
 namespace Quaretix.ValleTra.DataExchange

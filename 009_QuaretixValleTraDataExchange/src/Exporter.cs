@@ -9,6 +9,7 @@ using Quaretix.ValleTra.Misc;
 using Quaretix.ValleTra.DataTransfer;
 using System.IO;
 using System.Xml.Xsl;
+using DataExchangeConfig = Quaretix.ValleTra.BusinessLayer.DataExchangeConfig;
 
 namespace Quaretix.ValleTra.DataExchange
 {

@@ -12,19 +12,12 @@ namespace Quaretix.ValleTra.DataExchange
   using System.Xml.XPath;
   using System.Xml.Xsl;
 
-  using Quaretix.Data;
-  using Quaretix.Data.SqlClient;
   using Quaretix.ValleTra.BusinessLayer;
   using Quaretix.ValleTra.DataConnectors;
   using Quaretix.ValleTra.DataConnectors.Configurations;
-  using Quaretix.ValleTra.DataConnectors.Configurations.Fields;
   using Quaretix.ValleTra.DataTransfer;
-  using Quaretix.ValleTra.DynamicSql;
-  using Quaretix.ValleTra.Locales.BizTypes;
   using Quaretix.ValleTra.Misc.General;
   using Quaretix.ValleTra.Misc.XML;
-  using Quaretix.ValleTra.Perfomance.Providers;
-  using Quaretix.Security;
 
   /// <summary>
   /// Akce exportu

@@ -6,12 +6,6 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
-using Quaretix.ValleTra.Codebooks;
-using Quaretix.ValleTra.DBEngine;
-using Quaretix.ValleTra.CacheManager;
-using Quaretix.ValleTra.LogFile;
-using Quaretix.ValleTra.ConfigManager;
-using Quaretix.ValleTra.Codebooks.Codebooks;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
 using Quaretix.ValleTra.Designer.GUI.Components;
@@ -981,7 +975,7 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
             {
               case CZECH:
                 update = UpdateText(requestServer.DefaultTextCS, newValue);
-                requestServer.DefaultTextCS = (update.CompareTo("(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")") <= 0) ? string.Empty : update;
+                requestServer.DefaultTextCS = (update == "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")") ? string.Empty : update;
 
                 // An emptied cell is refilled with the placeholder, matching what LoadLanguages
                 // shows for an empty stored value.
@@ -991,7 +985,7 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
 
               case SLOVAK:
                 update = UpdateText(requestServer.DefaultTextSK, newValue);
-                requestServer.DefaultTextSK = (update.CompareTo("(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")") <= 0) ? string.Empty : update;
+                requestServer.DefaultTextSK = (update == "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")") ? string.Empty : update;
 
                 if (string.IsNullOrEmpty(newValue))
                   dgvHeureka.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")";
@@ -999,7 +993,7 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
 
               case ENGLISH:
                 update = UpdateText(requestServer.DefaultTextEN, newValue);
-                requestServer.DefaultTextEN = (update.CompareTo("(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")") <= 0) ? string.Empty : update;
+                requestServer.DefaultTextEN = (update == "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")") ? string.Empty : update;
 
                 if (string.IsNullOrEmpty(newValue))
                   dgvHeureka.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")";
@@ -1007,7 +1001,7 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
 
               case DEUTCH:
                 update = UpdateText(requestServer.DefaultTextDE, newValue);
-                requestServer.DefaultTextDE = (update.CompareTo("(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")") <= 0) ? string.Empty : update;
+                requestServer.DefaultTextDE = (update == "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")") ? string.Empty : update;
 
                 if (string.IsNullOrEmpty(newValue))
                   dgvHeureka.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3670) + ")";

@@ -38,7 +38,14 @@ namespace Quaretix.ValleTra.LayoutModule
         H_LEVY_HLAVNI,
         H_LEVY_HLAVNI_F,
         H_HLAVNI_PRAVY,
-        H_HLAVNI_PRAVY_F
+        H_HLAVNI_PRAVY_F,
+        // The placement of the layout module's preview window (023).
+        NotSet,
+        Bottom,
+        Left,
+        Left25,
+        Left75,
+        Right
     }
 
     /// <summary>
@@ -51,6 +58,14 @@ namespace Quaretix.ValleTra.LayoutModule
         DOWN,
         LEFT,
         RIGHT,
-        CENTER
+        CENTER,
+        TopLeft,
+        TopCenter,
+        BottomLeft,
+        BottomRight,
+        Top = UP,
+        Bottom = DOWN,
+        Left = LEFT,
+        Right = RIGHT
     }
 }

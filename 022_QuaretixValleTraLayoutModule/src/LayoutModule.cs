@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.DatabaseLayer;
 using Quaretix.ValleTra.MicroCore;
@@ -31,6 +33,78 @@ namespace Quaretix.ValleTra.LayoutModule
         }
 
         /// <summary>
+        /// The tag group of the name, or null.
+        /// </summary>
+        public TagGroups GetTagGroups(string Name)
+        {
+            return GetTagGroups().FindTagGroup(Name);
+        }
+
+        public TagGroups CreateTagGroup()
+        {
+            return new TagGroups(_BusinessCore);
+        }
+
+        /// <summary>
+        /// The user text of the identifier, or null.
+        /// </summary>
+        public UserText GetUserText(string Identifier)
+        {
+            UserText text = new UserText(_BusinessCore, Identifier);
+            return text.ObjectNotSaved ? null : text;
+        }
+
+        public UserText CreateUserText()
+        {
+            return new UserText(_BusinessCore);
+        }
+
+        public SkinCollection GetAllSkins()
+        {
+            return new SkinCollection(_BusinessCore, "Skins");
+        }
+
+        public TemplateSetCollection GetTemplateSets()
+        {
+            return new TemplateSetCollection(_BusinessCore, "TemplateSets");
+        }
+
+        public SchemaCollection GetSchemata()
+        {
+            return new SchemaCollection(_BusinessCore, "Schemata");
+        }
+
+        public SkinUsageCondition CreateSkinUsageCondition()
+        {
+            return new SkinUsageCondition(_BusinessCore);
+        }
+
+        /// <summary>
+        /// The image identifiers; their selected images are those of the active skin's scheme.
+        /// </summary>
+        public ImageIdentifierCollection GetAllImageIdentifiers()
+        {
+            return new ImageIdentifierCollection(_BusinessCore, "ImageIdentifiers");
+        }
+
+        public Image GetImage(int IDImage)
+        {
+            return new Image(_BusinessCore, IDImage);
+        }
+
+        /// <summary>
+        /// True when an image other than the given one (of any identifier and scheme) still shows
+        /// the given image's file.
+        /// </summary>
+        public bool IsImageUsedByOtherIdentifier(Image Image, ImageIdentifier Identifier, Schema Schema, Language Language)
+        {
+            return Convert.ToInt32(_BusinessCore.DBEngineMod.ExecuteScalar(CommandType.Text,
+                "SELECT COUNT(*) FROM [Lay_Image] [I] INNER JOIN [ISObject] [S] ON [S].[intIDISObject] = [I].[intIDISObject] "
+                + "WHERE [I].[strGuid] = @guid AND [I].[intIDImage] <> @id AND [I].[intIDImageIdentifier] IS NOT NULL AND ISNULL([S].[bitIsDeleted], 0) = 0",
+                new SqlParameter[] { new SqlParameter("@guid", Image.Guid), new SqlParameter("@id", Image.PrimaryKey) })) > 0;
+        }
+
+        /// <summary>
         /// The tag of the name in any group, or null.
         /// </summary>
         public Tag GetTag(string Name)
@@ -57,6 +131,8 @@ namespace Quaretix.ValleTra.LayoutModule
     {
         public int IDTagGroups = int.MinValue;
         public string Name = string.Empty;
+        public string Description = string.Empty;
+        public int Priority = 0;
 
         public override int GetPrimaryKey() { return IDTagGroups; }
         public override void SetPrimaryKey(int Value) { IDTagGroups = Value; }
@@ -70,6 +146,9 @@ namespace Quaretix.ValleTra.LayoutModule
         private TagGroupsAttributes _Attributes = new TagGroupsAttributes();
         private TagCollection _Tags;
 
+        public TagGroups(BusinessCore inBusinessCore)
+            : base(inBusinessCore.Config.GetBusinessObject(typeof(TagGroups)).ISObjectType, inBusinessCore) { }
+
         public TagGroups(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
         protected override BaseAttributes Attributes { get { return _Attributes; } }
@@ -77,6 +156,13 @@ namespace Quaretix.ValleTra.LayoutModule
         public string Name
         {
             get { CheckAttributes("Name"); return _Attributes.Name; }
+            set { _Attributes.Name = SetAttrribute(_Attributes.Name, value); }
+        }
+
+        public string Description
+        {
+            get { CheckAttributes("Description"); return _Attributes.Description; }
+            set { _Attributes.Description = SetAttrribute(_Attributes.Description, value); }
         }
 
         public TagCollection Tags
@@ -98,7 +184,7 @@ namespace Quaretix.ValleTra.LayoutModule
         }
     }
 
-    public class TagGroupsCollection : BasicCollection
+    public class TagGroupsCollection : PriorityCollection
     {
         public TagGroupsCollection(BusinessCore inpBussinessCore, string inpName) : base(inpBussinessCore, inpName) { }
 
@@ -118,6 +204,9 @@ namespace Quaretix.ValleTra.LayoutModule
         public int IDTag = int.MinValue;
         public int IDTagGroups = int.MinValue;
         public string Name = string.Empty;
+        public string Description = string.Empty;
+        public int Priority = 0;
+        public int Using = 0;
 
         public override int GetPrimaryKey() { return IDTag; }
         public override void SetPrimaryKey(int Value) { IDTag = Value; }
@@ -130,6 +219,9 @@ namespace Quaretix.ValleTra.LayoutModule
     {
         private TagAttributes _Attributes = new TagAttributes();
         private TagPropertiesCollection _TagProperties;
+        private TagGroups _TagGroups;
+
+        public Tag(BusinessCore inBusinessCore) : base(inBusinessCore) { }
 
         public Tag(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
@@ -138,6 +230,19 @@ namespace Quaretix.ValleTra.LayoutModule
         public string Name
         {
             get { CheckAttributes("Name"); return _Attributes.Name; }
+            set { _Attributes.Name = SetAttrribute(_Attributes.Name, value); }
+        }
+
+        public string Description
+        {
+            get { CheckAttributes("Description"); return _Attributes.Description; }
+            set { _Attributes.Description = SetAttrribute(_Attributes.Description, value); }
+        }
+
+        public TagGroups TagGroups
+        {
+            get { CheckAttributes(); return _TagGroups = (TagGroups)GetPropertyValue("TagGroups", _TagGroups, _Attributes.IDTagGroups); }
+            set { _TagGroups = (TagGroups)SetProperty(_TagGroups, value, ref _Attributes.IDTagGroups, value.PrimaryKey); }
         }
 
         public TagPropertiesCollection TagProperties
@@ -177,7 +282,7 @@ namespace Quaretix.ValleTra.LayoutModule
         }
     }
 
-    public class TagCollection : BasicCollection
+    public class TagCollection : PriorityCollection
     {
         public TagCollection(BusinessCore inpBussinessCore, string inpName, TagGroups Owner) : base(inpBussinessCore, inpName, Owner) { }
 
@@ -192,7 +297,7 @@ namespace Quaretix.ValleTra.LayoutModule
         }
     }
 
-    public class TagPropertiesCollection : BasicCollection
+    public class TagPropertiesCollection : PriorityCollection
     {
         public TagPropertiesCollection(BusinessCore inpBussinessCore, string inpName, Tag Owner) : base(inpBussinessCore, inpName, Owner) { }
 
@@ -258,6 +363,14 @@ namespace Quaretix.ValleTra.LayoutModule
         {
             get { CheckAttributes("UseUserText"); return _Attributes.UseUserText; }
             set { _Attributes.UseUserText = SetAttrribute(_Attributes.UseUserText, value); }
+        }
+
+        /// <summary>
+        /// The user text's built-in text in this text's language.
+        /// </summary>
+        public string DefaultText
+        {
+            get { CheckAttributes(); return new UserText(_BusinessCore, _Attributes.IDUserText).GetDefaultText(new Language(_BusinessCore, IDLanguage)); }
         }
     }
 

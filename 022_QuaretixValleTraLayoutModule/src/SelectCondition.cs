@@ -100,6 +100,7 @@ namespace Quaretix.ValleTra.LayoutModule
     {
         public SchemaCollection(BusinessCore inpBussinessCore, string inpName) : base(inpBussinessCore, inpName) { }
         public SchemaCollection(BusinessCore inpBussinessCore, string inpName, Skin Owner) : base(inpBussinessCore, inpName, Owner) { }
+        public new Schema this[int index] { get { return (Schema)GetObject(index); } }
         /// <summary>
         /// Protected so that a TemplateSet owner is only passed through
         /// SchemaForTemplateSetCollection.

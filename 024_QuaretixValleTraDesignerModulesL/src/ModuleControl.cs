@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Quaretix.ValleTra.Designer.Modules;
-using Quaretix.ValleTra.Designer.Modules.AddInModules;
 using Quaretix.ValleTra.LayoutModule;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Misc.General;
@@ -92,6 +91,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
 
         private void cbProfiles_SelectedIndexChanged(object sender, EventArgs e)
         {
+            SelectedProfile = cbProfiles.SelectedItem as Profile;
             LoadTags();
         }
 
@@ -404,6 +404,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
                     // for false; with fewer than two texts the generic yes/no strings are used.
                     if (tagProperty.PossibleTexts.Count >= 2)
                     {
+                        isValue = true;
                         if (boolValue) return tagProperty.PossibleTexts[0]; else return tagProperty.PossibleTexts[1];
                     }
 

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using Quaretix.ValleTra.Designer.GUI.Components;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
-using Quaretix.ValleTra.Designer.Modules.InfrastructureLibrary.CacheManager;
 using Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties.TagValueEditControls;
 using Quaretix.ValleTra.LayoutModule;
 
@@ -576,6 +575,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
                     // empty string is returned.
                     if (tagProperty.PossibleTexts.Count >= 2)
                     {
+                        isValue = true;
                         if (_Value)
                             return tagProperty.PossibleTexts[0];
                         else

@@ -1,6 +1,5 @@
 using Quaretix.ValleTra.Designer.Modules.WizardModule;
 using System;
-using Quaretix.Pohoda.BusinessLayer;
 using System.Text;
 using System.Windows.Forms;
 using system=System;
@@ -11,12 +10,9 @@ using da=Quaretix.ValleTra.DataExchange;
 using dc=Quaretix.ValleTra.DataExchange.DataConnectors;
 using ccdd = Quaretix.ValleTra.DataConnectors.Configurations.Designer;
 using System.Data;
-using Quaretix.ValleTra.DataExchange.Pohoda;
 using System.Data.SqlClient;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
-using Quaretix.LibSys.Win.Debug;
 using System.ComponentModel.Design;
-using Quaretix.LibSys.Symbols;
 namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
 {
   public partial class SettingForExport : UserControl ,
@@ -162,7 +158,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
 	  if (dtLastDateDelivery > dtLastDateExp)
 		lblLastChangeDate.Text = InstanceInfo.Infrastructure.LanguageManager.GetString(4021) + " " + dtLastDateDelivery.ToShortDateString();
       else
-        lblLastChangeDate.Text = InstanceInfo.Infrastructure.LanguageManager.GetString(4021) + " " + dtLastDateExp;
+        lblLastChangeDate.Text = InstanceInfo.Infrastructure.LanguageManager.GetString(4021) + " " + dtLastDateExp.ToShortDateString();
 
       lblLastDate.Text = InstanceInfo.Infrastructure.LanguageManager.GetString(4022) + " " + dtLastDateDelivery.ToShortDateString();
       this.cbWithExportedObj.Checked = this.ExchangeWizard.ConnectorManager.Settings.WithAlreadyExportedOrders;

@@ -361,7 +361,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 		public BaseBusinessObject ActualItem
 		{
 			get { return actualItem; }
-			set { actualItem = value; }
+			set { actualItem = value; UpdateGUIData(); }
 		}
 		public Product ActualItemObject
 		{
@@ -461,9 +461,9 @@ namespace Quaretix.ValleTra.Designer.Modules
                         (ex.InnerException != null && ex.InnerException.Message.Contains("DUPLICATECATALOGUENUMBER")))
                     {
                         StandardHTMLDialog.Show(
-                            ValleTraDesigner.InstanceInfo.Infrastructure.LanguageManager.GetString(
+                            InstanceInfo.Infrastructure.LanguageManager.GetString(
                                 2270),
-                            ValleTraDesigner.InstanceInfo.Infrastructure.LanguageManager.GetString(
+                            InstanceInfo.Infrastructure.LanguageManager.GetString(
                                 StringId.DUPLCATECATALOGNUMBER),
                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                         leCatalogueNumber.Focus();
@@ -489,8 +489,8 @@ namespace Quaretix.ValleTra.Designer.Modules
 			catch(EObjectOldVersion)
 			{
 				if (StandardHTMLDialog.Show(
-					this.infrastructure.LanguageManager.GetString(StringId.EObjectOldVersion),
 					this.infrastructure.LanguageManager.GetString(StringId.EObjectOldVersionTitle),
+					this.infrastructure.LanguageManager.GetString(StringId.EObjectOldVersion),
 					MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
 					// Retrying with checkVersion false saves over the newer stored version. This

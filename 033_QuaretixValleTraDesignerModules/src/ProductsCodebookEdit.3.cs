@@ -34,7 +34,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 					if (StandardHTMLDialog.Show(
 						infrastructure.LanguageManager.GetString(186),
 						string.Format(infrastructure.LanguageManager.GetString(188),
-							((ProductBaseLangAttrs)tbLangAttrs.GetLanguageAttribute(ActualItemObject.LanguageAttrs, tbLangAttrs.GetSelectedLanguageID())).Language.Name),
+							((ProductBaseLangAttrs)tbLangAttrs.GetLanguageAttribute(ActualItemObject.ProductBase.ProductBaseLangAttrs, tbLangAttrs.GetSelectedLanguageID())).Language.Name),
 						MessageBoxButtons.YesNo,
 						MessageBoxIcon.Question, infrastructure.LanguageManager) == DialogResult.Yes)
 					{

@@ -208,10 +208,9 @@ namespace Quaretix.ValleTra.Designer.Modules
                 // ziska cenu pro zjistenou bunku v tabulce cen
                 Price currPrice = GetPrice(dgPriceLists.SelectedCells[0].RowIndex, infrastructure.DefaultCurrency.IDCurrency);
 
-                // stripBuying.Checked is read before this click is applied, so an unchecked state
-                // means the user is assigning this price list as the buying one, and a checked
-                // state means the assignment is being removed.
-                if (!stripBuying.Checked)
+                // btnNakupniCenik.Checked tells whether the selected row is the buying price list:
+                // unchecked means the user is assigning it, checked that the assignment is removed.
+                if (!btnNakupniCenik.Checked)
                 {
                     // The price list is assigned only when at least one of the net and gross
                     // values in the default currency is set; when both equal int.MinValue, a
@@ -263,7 +262,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 
                 // Same rule as for the buying price list: an unchecked state means assigning, a
                 // checked state means removing.
-                if (!stripEndPrice.Checked)
+                if (!btnKoncovyCenik.Checked)
                 {
                     if (currPrice == null || (currPrice.Value == -2147483648.0 && currPrice.ValueWithVat == -2147483648.0))
                     {
@@ -308,7 +307,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 
                 // Same rule as for the buying price list: an unchecked state means assigning, a
                 // checked state means removing.
-                if (!stripRecPrice.Checked)
+                if (!btnDoporucenyKoncovyCenik.Checked)
                 {
                     if (currPrice == null || (currPrice.Value == -2147483648.0 && currPrice.ValueWithVat == -2147483648.0))
                     {

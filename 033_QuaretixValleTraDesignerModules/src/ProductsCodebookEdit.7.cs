@@ -65,11 +65,8 @@ namespace Quaretix.ValleTra.Designer.Modules
             {
                 if (!disableAssemblyEvents)
                 {
-                    // A zero or negative amount is replaced by the same value that ShowProductInfo
-                    // shows when no component is selected and that CheckAssemblies compares prices
-                    // against. Setting Value here can raise this event again. On that second pass
-                    // the value is still not above zero, so it is assigned again.
-                    if (leAmount.Value <= 0) leAmount.Value = -2.147483648e+009;
+                    // A zero or negative amount is replaced by 1, as the group's default amount is.
+                    if (leAmount.Value <= 0) leAmount.Value = 1;
 
                     // Returns null when the selected product has no ComponentOfProduct in the
                     // current group, and then nothing is stored.

@@ -36,12 +36,12 @@ namespace Quaretix.ValleTra.Designer.Modules
                 if (actionDiscount == null)
                 {
                     cbUseActionDiscount.Checked = false;
-                    // The pickers are set to Now before MinValue, so the later assignment is a
-                    // real change of value.
+                    // The pickers are set to Now before their earliest date, so the later assignment
+                    // is a real change of value.
                     dtpActionDiscountValidSince.Value = DateTime.Now;
                     dtpActionDiscountValidThru.Value = DateTime.Now;
-                    dtpActionDiscountValidSince.Value = DateTime.MinValue;
-                    dtpActionDiscountValidThru.Value = DateTime.MinValue;
+                    dtpActionDiscountValidSince.Value = DateTimePicker.MinimumDateTime;
+                    dtpActionDiscountValidThru.Value = DateTimePicker.MinimumDateTime;
                     ceDiscountValue.Value = ceActionDiscount.Value = ceFinallyValue.Value = 0;
                 }
                 else

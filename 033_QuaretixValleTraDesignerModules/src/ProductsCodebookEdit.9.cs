@@ -13,6 +13,7 @@ using Quaretix.ValleTra.Designer.WaitForm;
 using Quaretix.ValleTra.Designer.ImageSelector;
 using Quaretix.ValleTra.Designer.SQLFS;
 using Quaretix.ValleTra.Misc.Exceptions;
+using EnumSaveState = Quaretix.ValleTra.BusinessLayer.EnumBaseBusinessObject.EnumSaveState;
 
 namespace Quaretix.ValleTra.Designer.Modules
 {
@@ -151,7 +152,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                 }
                 if ((item != null) && (item.PictureFile != null) && (item.PictureFile.OriginalImage != null) && (item.PictureFile.Size > 0))
                 {
-                    using (MemoryStream sr = new MemoryStream(item.PictureFile.OriginalImage))
+                    using (MemoryStream sr = new MemoryStream(item.PictureFile.Data))
                     {
                         img = Image.FromStream(sr);
                         sr.Close();
@@ -333,7 +334,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             bool tmpDisableEvents = disableEvents;
             try
             {
-                PriceModule.CalcPrice i = new PriceModule.CalcPrice(infrastructure.BusinessCore,
+                ValleTra.Modules.PriceModule.CalcPrice i = new ValleTra.Modules.PriceModule.CalcPrice(infrastructure.BusinessCore,
                     infrastructure.BusinessCore.PriceModule.ActiveCurrency,
                     infrastructure.BusinessCore.PriceModule.ActiveVatCountry.CountryVATRates.
                                                                 FindValueByVATRate(ActualItemObject.IDVATRate));

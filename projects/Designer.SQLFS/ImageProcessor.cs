@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Net;
 using Quaretix.ValleTra.Designer.Modules;
 
 namespace Quaretix.ValleTra.Designer.ImageSelector
@@ -50,6 +51,52 @@ namespace Quaretix.ValleTra.Designer.ImageSelector
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// The same for a picture on the web: 0 done, 1 the address gives no picture, 2 it cannot
+        /// be downloaded.
+        /// </summary>
+        public static int CreateThumbnailFromURL(string url, MemoryStream thumbnail, DesignerInfrastructure infrastructure, out int width, out int height, out int size)
+        {
+            width = height = size = 0;
+            string file = Path.GetTempFileName();
+            try
+            {
+                using (WebClient client = new WebClient())
+                    client.DownloadFile(url, file);
+                return CreateThumbnailFromFile(file, thumbnail, infrastructure, out width, out height, out size) ? 0 : 1;
+            }
+            catch (WebException)
+            {
+                return 2;
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Downloads the picture at the address; false when it cannot be had or is no picture.
+        /// </summary>
+        public static bool GetImageFromUrl(string url, DesignerInfrastructure infrastructure, out Image image)
+        {
+            image = null;
+            try
+            {
+                using (WebClient client = new WebClient())
+                    image = Image.FromStream(new MemoryStream(client.DownloadData(url)));
+                return true;
+            }
+            catch (WebException)
+            {
+                return false;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
     }
 }

@@ -16,6 +16,9 @@ namespace Quaretix.ValleTra.Designer.SQLFS
         Products = 1,
         URLReferences = 2,
         URLReferencesLang = 3,
+        BaseStyle = 4,
+        Css = 5,
+        Images = BaseStyle,
         Product = Products,
         slProduct = Products
     }
@@ -88,6 +91,40 @@ namespace Quaretix.ValleTra.Designer.SQLFS
             Thumbnail = new byte[stream.Length];
             stream.Position = 0;
             stream.Read(Thumbnail, 0, Thumbnail.Length);
+        }
+
+        public bool IsThumbnailAssigned()
+        {
+            return Thumbnail != null;
+        }
+
+        public bool IsDataAssigned()
+        {
+            return Data != null;
+        }
+
+        public string GetFileSizeString()
+        {
+            return Size < 1024 ? Size + " B" : (Size / 1024.0).ToString("0.#") + " kB";
+        }
+
+        /// <summary>
+        /// New data of the file; ApplyChanges stores it (a stored file is replaced).
+        /// </summary>
+        public void AssignDataFromArray(byte[] data)
+        {
+            Data = data;
+            Size = data.Length;
+            DataAssigned = true;
+            Stored = false;
+        }
+
+        /// <summary>
+        /// The kind of a file by its extension (".jpg" gives "JPG").
+        /// </summary>
+        public static string GetFileDescription(string extension)
+        {
+            return (extension ?? string.Empty).TrimStart('.').ToUpperInvariant();
         }
 
         public void AssignDataFromFile(string fileName)
@@ -196,6 +233,14 @@ namespace Quaretix.ValleTra.Designer.SQLFS
         }
 
         /// <summary>
+        /// Forgets the loaded files.
+        /// </summary>
+        public void InternalDeleteFiles()
+        {
+            files.Clear();
+        }
+
+        /// <summary>
         /// Forgets the loaded files and the changes not yet applied.
         /// </summary>
         public void Clear()
@@ -205,7 +250,7 @@ namespace Quaretix.ValleTra.Designer.SQLFS
         }
 
         /// <summary>
-        /// Deletes the deleted files and stores the new ones.
+        /// Deletes the deleted files and stores the new and changed ones.
         /// </summary>
         public void ApplyChanges()
         {
@@ -222,7 +267,7 @@ namespace Quaretix.ValleTra.Designer.SQLFS
                 for (int i = 0; i < values.Length; i++)
                     parameters[i] = new SqlParameter("@p" + i, values[i] ?? DBNull.Value);
                 parameters[11].SqlDbType = parameters[12].SqlDbType = SqlDbType.VarBinary;
-                infrastructure.DbEngine.ExecuteNonQuery(CommandType.Text, "INSERT INTO [DSG_SQLFile] (" + COLUMNS + ") VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12)", parameters);
+                infrastructure.DbEngine.ExecuteNonQuery(CommandType.Text, "DELETE FROM [DSG_SQLFile] WHERE [strIDFile] = @p0; INSERT INTO [DSG_SQLFile] (" + COLUMNS + ") VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12)", parameters);
                 file.Stored = true;
             }
         }

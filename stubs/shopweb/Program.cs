@@ -136,6 +136,42 @@ namespace ShopWebStandIn
             return "true";
         }
 
+        // The designer's data of a sync type (data/table[@name,@key]/row): an upload of all replaces the
+        // server's copy, an upload of changes replaces its rows of the same keys; a download gives the copy.
+        static readonly Dictionary<string, XmlDocument> synced = new Dictionary<string, XmlDocument>();
+
+        public static string UploadData(XmlElement call, HttpListenerContext context)
+        {
+            CheckSession(context);
+            XmlDocument data = new XmlDocument();
+            data.LoadXml(Arg(call, "data"));
+            XmlDocument copy;
+            if (Arg(call, "changes") != "true" || !synced.TryGetValue(Arg(call, "type"), out copy))
+                synced[Arg(call, "type")] = copy = data;
+            else
+                foreach (XmlElement table in data.SelectNodes("data/table"))
+                {
+                    XmlElement target = (XmlElement)copy.SelectSingleNode("data/table[@name='" + table.GetAttribute("name") + "']")
+                        ?? (XmlElement)copy.DocumentElement.AppendChild(copy.ImportNode(table.CloneNode(false), false));
+                    foreach (XmlElement row in table.SelectNodes("row"))
+                    {
+                        XmlNode old = target.SelectSingleNode("row[@" + table.GetAttribute("key") + "='" + row.GetAttribute(table.GetAttribute("key")) + "']");
+                        if (old != null)
+                            target.RemoveChild(old);
+                        target.AppendChild(copy.ImportNode(row, true));
+                    }
+                }
+            Console.WriteLine("UploadData " + Arg(call, "type") + " " + data.SelectNodes("data/table/row").Count);
+            return "true";
+        }
+
+        public static string DownloadData(XmlElement call, HttpListenerContext context)
+        {
+            CheckSession(context);
+            XmlDocument copy;
+            return SecurityElement.Escape(synced.TryGetValue(Arg(call, "type"), out copy) ? copy.OuterXml : "<data/>");
+        }
+
         // The licence data is never granted.
         public static string GetRestrictions(XmlElement call, HttpListenerContext context)
         {

@@ -590,6 +590,7 @@ namespace SqlServerStandIn
                     continue;
                 }
                 if (u == "SCOPE_IDENTITY" && emptyCall) { o.Add("last_insert_rowid()"); i += 2; continue; }
+                if (u == "NEWID" && emptyCall) { o.Add("lower(hex(randomblob(4)) || '-' || hex(randomblob(2)) || '-' || hex(randomblob(2)) || '-' || hex(randomblob(2)) || '-' || hex(randomblob(6)))"); i += 2; continue; }
                 if (k.K == TK.SysVar)
                 {
                     string sv = k.T.ToUpperInvariant();

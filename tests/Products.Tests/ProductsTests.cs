@@ -128,6 +128,16 @@ namespace Products.Tests
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, arguments);
         }
 
+        /// <summary>
+        /// Types the text into the box of the product edit form and leaves it.
+        /// </summary>
+        private static void Type(MasterEditForm form, string box, string text)
+        {
+            TextBox control = (TextBox)form.ClientUserControl.GetType().GetField(box, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.ClientUserControl);
+            control.Text = text;
+            Call(control, "OnLeave", EventArgs.Empty);
+        }
+
         private object Scalar(string sql)
         {
             return core.DBEngineMod.ExecuteScalar(CommandType.Text, sql);
@@ -287,9 +297,11 @@ namespace Products.Tests
             SelectLevel("Trička");
             SelectRows("Tričko modré");
             Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7007");
-            Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible).AcceptButton.PerformClick();
+            MasterEditForm clone = Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible);
+            Type(clone, "leCatalogueNumber", "T-001A");
+            clone.AcceptButton.PerformClick();
             int copy = Convert.ToInt32(Scalar("SELECT MAX([intIDProduct]) FROM [Product]"));
-            Assert.Equal("T-001", Scalar("SELECT [strCatalogueNumber] FROM [Product] WHERE [intIDProduct] = " + copy));
+            Assert.Equal("T-001A", Scalar("SELECT [strCatalogueNumber] FROM [Product] WHERE [intIDProduct] = " + copy));
             Assert.Equal(121.0, Convert.ToDouble(Scalar("SELECT [numValueWithVat] FROM [Price] WHERE [intIDProduct] = " + copy)));
             Assert.Equal(2L, Count("FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + copy));
             Assert.Equal(Scalar("SELECT [strIDPicture] FROM [Product] WHERE [intIDProduct] = " + copy), Scalar("SELECT [strIDFile] FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + copy + " AND [strOriginalFileName] = N'T-001'"));
@@ -297,7 +309,9 @@ namespace Products.Tests
 
             SelectRows("Tričko modré");
             Click(Codebook.ContextMenuStrip.Items.Cast<ToolStripItem>(), "#7008");
-            Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible).AcceptButton.PerformClick();
+            clone = Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible);
+            Type(clone, "leCatalogueNumber", "T-001B");
+            clone.AcceptButton.PerformClick();
             copy = Convert.ToInt32(Scalar("SELECT MAX([intIDProduct]) FROM [Product]"));
             Assert.Equal(string.Empty, Convert.ToString(Scalar("SELECT [strIDPicture] FROM [Product] WHERE [intIDProduct] = " + copy)));
             Assert.Equal(0L, Count("FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + copy));
@@ -390,7 +404,9 @@ namespace Products.Tests
             SelectLevel("Kalhoty");
             Codebook.AddItem();
             MasterEditForm add = Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible);
-            All(add).OfType<TextBox>().Single().Text = "Kraťasy";
+            ((Product)((IMasterEditControl)add.ClientUserControl).ActualItem).VATRate = shop.Vat;
+            Type(add, "leProductName", "Kraťasy");
+            Type(add, "leCatalogueNumber", "K-002");
             add.AcceptButton.PerformClick();
             Assert.False(MSRestrictions.Instance.Loaded);
             Assert.Contains("Kraťasy", Names());

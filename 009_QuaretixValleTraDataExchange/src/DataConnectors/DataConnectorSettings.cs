@@ -547,14 +547,12 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
             }
 
             /// <summary>
-            /// Null becomes an empty list, but an empty string becomes a list with one empty item,
-            /// because Split on "" returns [""]. So an empty list saved as "" loads back with one
-            /// element.
+            /// Null and an empty string (an empty list saved) become an empty list.
             /// </summary>
             public object Deserialize(object sourceValue, Type targetValueType, string propertyName)
             {
                 string data = sourceValue as string;
-                if (data == null)
+                if (string.IsNullOrEmpty(data))
                     return new List<string>();
 
                 // Empty segments are kept: "a;;b" yields three items, the middle one empty.

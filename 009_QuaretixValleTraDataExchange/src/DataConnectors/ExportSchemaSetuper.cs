@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaretix.ValleTra.DataConnectors.DataExchangeLayer;
 using Quaretix.ValleTra.DatabaseLayer;
+using Quaretix.ValleTra.Misc.Configuration;
 
 namespace Quaretix.ValleTra.DataExchange.DataConnectors
 {

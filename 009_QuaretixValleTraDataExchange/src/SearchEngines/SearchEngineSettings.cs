@@ -302,7 +302,8 @@ namespace Quaretix.ValleTra.DataExchange.SearchEngines
                     }
                 }
 
-                core.PriceModule.ActiveCurrency = core.ActiveLanguage.Currency;
+                if (String.IsNullOrEmpty(item.CurrencyCode) || core.GetCurrency(item.CurrencyCode) == null)
+                    core.PriceModule.ActiveCurrency = core.ActiveLanguage.Currency;
                 if (core.PriceModule.ActiveCurrency == null)
                     core.PriceModule.ActiveCurrency = core.PriceModule.DefaultCurrency;
 

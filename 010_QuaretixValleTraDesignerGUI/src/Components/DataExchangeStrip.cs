@@ -6,8 +6,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 {
     /// <summary>
     /// Toolbar item with the data exchange buttons of one data kind (SyncStructure.SyncType). Each
-    /// button raises BeforeAction (the button is the sender). The transfer itself belongs to the data
-    /// exchange parts (009, 011, 019), which are not in the build yet.
+    /// button raises BeforeAction (the button is the sender), then moves the data to or from the
+    /// shop's web server (ShopDataTransfer).
     /// </summary>
     public class DataExchangeStrip : ToolStripControlHost
     {
@@ -33,6 +33,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 
         private ToolStrip strip;
         private DesignerInfrastructure infrastructure;
+        private string syncType;
 
         /// <summary>
         /// Raised before a transfer starts, so that the screen can save its pending changes.
@@ -69,6 +70,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         /// </summary>
         public void LoadStrips(SyncStructure syncStructure)
         {
+            syncType = syncStructure.SyncType;
             SetButton("tsSync", syncStructure.SyncEnabled, StrSync);
             SetButton("tsDownloadAll", syncStructure.DownloadAll, StrDownloadAll);
             SetButton("tsDownloadChanges", syncStructure.DownloadChanges, StrDownloadChanges);
@@ -90,6 +92,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         {
             if (BeforeAction != null)
                 BeforeAction(sender, EventArgs.Empty);
+            new ShopDataTransfer(infrastructure, syncType).Run((string)((ToolStripItem)sender).Tag);
         }
     }
 }

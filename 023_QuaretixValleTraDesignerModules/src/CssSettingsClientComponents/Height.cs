@@ -92,8 +92,8 @@ namespace Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents
         disableEvents = true;
 
         string number = string.Empty, unit = string.Empty;
-        // Digits and '.' go to the number and every other character goes to the unit. For example
-        // "12.5 px" gives "12.5" and "px", and "-5px" gives "5" and "-px".
+        // Digits and '.' go to the number and every other character goes to the unit; a unit not in
+        // cbUnits becomes "px". For example "12.5 pt" gives 12.5pt, "12" and "-5px" give 12px and 5px.
         for (int i = 0; i <= value.Length - 1; i++)
         {
           if (".0123456789".IndexOf(value[i]) > -1)
@@ -103,10 +103,12 @@ namespace Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents
         }
         number = number.Trim();
         unit = unit.Trim().ToLower();
+        if (cbUnits.Items.IndexOf(unit) < 0)
+          unit = "px";
 
         double dNumber;
-        // An empty or unparsable number becomes 0, so "auto" yields 0 with unit "auto".
-        if (!Double.TryParse(number, out dNumber))
+        // An empty or unparsable number becomes 0, so "auto" yields 0px.
+        if (!Double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out dNumber))
           dNumber = 0;
 
         ceValue.Value = dNumber;

@@ -185,7 +185,7 @@ namespace Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents
       unit = unit.Trim().ToLower();
 
       double tmpNumber;
-      if (!double.TryParse(tmpVal, out tmpNumber))
+      if (!double.TryParse(tmpVal, NumberStyles.Float, CultureInfo.InvariantCulture, out tmpNumber))
         tmpNumber = 0;
       number = tmpNumber;
 

@@ -5,22 +5,13 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
 	using System.Drawing.Drawing2D;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using Quaretix.ValleTra.Codebooks;
-	using Quaretix.ValleTra.Utils;
 	using Quaretix.ValleTra.BusinessLayer;
-	using Quaretix.ValleTra.CacheManager;
-	using Quaretix.ValleTra.Interfaces.Modules;
-	using Quaretix.ValleTra.Constants;
-	using Quaretix.ValleTra.DBEngine;
 	using Quaretix.ValleTra.Designer.GUI.Dialogs;
 	using Quaretix.ValleTra.Designer.GUI.Components;
 	using Quaretix.ValleTra.Designer.Modules;
-	using Quaretix.ValleTra.Designer.Modules.LayoutModuleCategories;
 	using Quaretix.ValleTra.LayoutModule;
-	using Quaretix.ValleTra.CSSParser;
-	using Quaretix.ValleTra.Designer.Assist;
-	using Quaretix.ValleTra.Categories;
 	using Quaretix.ValleTra.Designer.SQLFS;
+	using Image = System.Drawing.Image;
 
 	public partial class ModuleControl : UserControl
 	{		

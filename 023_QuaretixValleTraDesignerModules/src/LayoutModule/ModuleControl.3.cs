@@ -1,24 +1,13 @@
 using System;
 using System.Text;
 using Quaretix.ValleTra.BusinessLayer;
-using Quaretix.ValleTra.Codebooks;
-using Quaretix.ValleTra.Interfaces.LayoutModuleEntry;
-using Quaretix.ValleTra.Logging;
-using Quaretix.ValleTra.Utils;
-using Quaretix.ValleTra.Utils.Infrastructure;
-using Quaretix.ValleTra.LanguageManager;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Quaretix.ValleTra.Constants;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
-using Quaretix.ValleTra.Designer.CacheManager;
 using Quaretix.ValleTra.Designer.Modules.Properties;
-using Quaretix.Windows.Helpers;
-using Quaretix.ValleTra.Designer.LayoutModule;
 using Quaretix.ValleTra.Designer.GUI.Components;
 using Quaretix.ValleTra.Designer.SQLFS;
-using Quaretix.ValleTra.Designer.Categories;
 using Quaretix.ValleTra.Designer.ImageSelector;
 using System.Drawing.Drawing2D;
 using System.IO;
@@ -684,10 +673,12 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
                             image.SignedAsDeleted(false);
                             image.Save();
                             sqlFileSystem.ApplyChanges();
-                        }
-                        finally
-                        {
                             InstanceInfo.Infrastructure.DbEngine.CommitTransaction();
+                        }
+                        catch
+                        {
+                            InstanceInfo.Infrastructure.DbEngine.RollbackTransaction();
+                            throw;
                         }
                     }
                 }
@@ -742,7 +733,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
                 ShowSelectedLayout();
             else
             {
-                if ((btnPosLayout.Tag as Layout) != (cbSchemata.SelectedItem as Schema).SelectedLayout)
+                if ((Layout)btnPosLayout.Tag != (cbSchemata.SelectedItem as Schema).SelectedLayout)
                 {
                     btnSave.Enabled = true;
                 }

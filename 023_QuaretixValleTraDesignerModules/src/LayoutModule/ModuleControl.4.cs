@@ -16,9 +16,7 @@ using Quaretix.ValleTra.Designer.GUI.Dialogs;
 using Quaretix.ValleTra.Designer.SQLFS;
 using Quaretix.ValleTra.Designer.Modules;
 using Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents;
-using Quaretix.ValleTra.Designer.Modules.LayoutCategory;
 using Quaretix.ValleTra.Designer.WaitForm;
-using Quaretix.ValleTra.Infrastructure;
 using Quaretix.ValleTra.LayoutModule;
 using Quaretix.Utils;
 
@@ -39,28 +37,28 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
       string layoutName = string.Empty;
       switch (layout)
       {
-          case Layout.NotSet:
+          case Quaretix.ValleTra.LayoutModule.Layout.NotSet:
           layoutName = InstanceInfo.Infrastructure.LanguageManager.GetString(1477); //lmgr_layoutModule_LayoutModuleBaseControl_LoadImages_noLayout_Toolbar
           imageIndex = 0;
           break;
-        case Layout.Bottom:
+        case Quaretix.ValleTra.LayoutModule.Layout.Bottom:
           layoutName = InstanceInfo.Infrastructure.LanguageManager.GetString(1478); //lmgr_layoutModule_LayoutModuleBaseControl_LoadImages_layoutBottom_Toolbar
           imageIndex = 1;
           break;
-        case Layout.Left:
+        case Quaretix.ValleTra.LayoutModule.Layout.Left:
           layoutName = InstanceInfo.Infrastructure.LanguageManager.GetString(1479);// lmgr_layoutModule_LayoutModuleBaseControl_LoadImages_layoutLeft_Toolbar
           imageIndex = 2;
           break;
-        case Layout.Left25:
+        case Quaretix.ValleTra.LayoutModule.Layout.Left25:
           layoutName = InstanceInfo.Infrastructure.LanguageManager.GetString(1480); //lmgr_layoutModule_LayoutModuleBaseControl_LoadImages_layoutLeft25_Toolbar
 
           imageIndex = 3;
           break;
-        case Layout.Left75:
+        case Quaretix.ValleTra.LayoutModule.Layout.Left75:
           layoutName = InstanceInfo.Infrastructure.LanguageManager.GetString(1481); //lmgr_layoutModule_LayoutModuleBaseControl_LoadImages_layoutLeft75_Toolbar
           imageIndex = 4;
           break;
-        case Layout.Right:
+        case Quaretix.ValleTra.LayoutModule.Layout.Right:
           layoutName = InstanceInfo.Infrastructure.LanguageManager.GetString(1482); //lmgr_layoutModule_LayoutModuleBaseControl_LoadImages_layoutRight_Toolbar
           imageIndex = 5;
           break;
@@ -532,9 +530,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
 
       Schema activeSchema = (Schema)cbSchemata.SelectedItem;
 
-      // A result of -1 passes this check and then indexes the list with -1, which throws
-      // ArgumentOutOfRangeException.
-      if (activeIndex < activeSchema.PossibleSchemata.Count)
+      if (activeIndex >= 0 && activeIndex < activeSchema.PossibleSchemata.Count)
         return activeSchema.Directory + "/" + activeSchema.PossibleSchemata[activeIndex];
       else
         return string.Empty;
@@ -567,7 +563,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
 
       Schema activeSchema = (Schema)cbSchemata.SelectedItem;
 
-      if (activeIndex < activeSchema.PossibleSchemata.Count)
+      if (activeIndex >= 0 && activeIndex < activeSchema.PossibleSchemata.Count)
         return activeSchema.Directory + "/" + activeSchema.PossibleSchemata[activeIndex];
       else
         return string.Empty;
@@ -627,9 +623,6 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
               ((Schema)cbSchemata.SelectedItem).SelectedLayout = (Layout)btnPosLayout.Tag;
               // Prida do aktualniho schematu do instance vlastnosti nazev cesty css k aktualni velikosti a orientaci 
               ((Schema)cbSchemata.SelectedItem).FilesPath = Path.GetFileName(CSSFolderPath);
-          // This message is shown even after the tree has been filled from the original CSS, so
-          // the editor stays usable for a layout that has no stored file yet.
-          MessageBox.Show("CSS soubor neni v databazi: " + CSSFolderPath+"\nID:"+CSSFilesDirectoryID.ToString());
       }
       else
       {

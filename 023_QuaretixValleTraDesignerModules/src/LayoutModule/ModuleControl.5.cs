@@ -17,7 +17,6 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Data;
 using System.Resources;
-using Quaretix.ValleTra.Designer.Utilities;
 using Quaretix.Utils;
 #endregion
 
@@ -45,6 +44,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
         // Clone took the normalized identifier, which also names the new file paths below; the
         // visible TextID is set back to what the user typed, diacritics included.
         newSchema.TextID = stringID;
+        newSchema.Save();
         for (int i = 0; i < schema.PossibleSchemata.Count; i++)
         { // copy all files of schema
           string path = schema.Directory + @"/" + schema.PossibleSchemata[i];
@@ -189,7 +189,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
     {
       // The suggested file name is the schema file of the active layout.
       int i = GetActiveLayoutIndex();
-      string file = ((Schema)cbSchemata.SelectedItem).PossibleSchemata[i];
+      string file = i < 0 ? string.Empty : ((Schema)cbSchemata.SelectedItem).PossibleSchemata[i];
 
       saveFileDialog.Filter = InstanceInfo.Infrastructure.LanguageManager.GetString(Constants.STTemplateXMLFilter);
       saveFileDialog.FileName = file;

@@ -40,5 +40,10 @@ namespace Quaretix.ValleTra.Designer.Modules.Properties
         internal static Bitmap square_bw { get { return Get("square_bw"); } }
         internal static Bitmap square_red { get { return Get("square_red"); } }
         internal static Bitmap square_yellow { get { return Get("square_yellow"); } }
+        internal static Bitmap cube_bw { get { return Get("cube_bw"); } }
+        internal static Bitmap shadow_cube_orange { get { return Get("shadow_cube_orange"); } }
+        internal static Bitmap shadow_cube_red { get { return Get("shadow_cube_red"); } }
+        internal static Bitmap square_green { get { return Get("square_green"); } }
+        internal static Bitmap square_yellow1 { get { return Get("square_yellow1"); } }
     }
 }

@@ -52,8 +52,11 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
       /// <summary>
       /// Nacte data (pouzite pro inicializaci)
       /// </summary>
+      private bool showing;
+
       public void ShowData()
       {
+         showing = true;
          ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString(806);
          // With no selectable property loaded, the picker is disabled so the ValueChanged handler
          // cannot write to a null object.
@@ -63,20 +66,21 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
             if (codebookEdit.ActualObjectSelectableProperty.DefaultDate != DateTime.MinValue)
                dtpDate.Value = codebookEdit.ActualObjectSelectableProperty.DefaultDate;
             else
-               dtpDate.Value = codebookEdit.ActualObjectSelectableProperty.DefaultDate;
+               dtpDate.Value = DateTimePicker.MinimumDateTime;
          }
          else
             dtpDate.Enabled = lblValue.Enabled = false;
+         showing = false;
       }
 
       #endregion
 
       /// <summary>
-      /// Writes the picked date straight into the property and marks the codebook dirty. Setting
-      /// dtpDate.Value in ShowData raises this too, because there is no suppression flag here.
+      /// Writes the picked date straight into the property and marks the codebook dirty.
       /// </summary>
       private void dtpDate_ValueChanged(object sender, EventArgs e)
       {
+         if (showing) return;
          codebookEdit.ActualObjectSelectableProperty.DB_DefaultDate = dtpDate.Value;
          codebookEdit.DataChanged();
       }

@@ -61,8 +61,11 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 		/// Loads the controls from the selected property. With no property selected, every input is
 		/// disabled rather than cleared.
 		/// </summary>
+		private bool showing;
+
 		public void ShowData()
 		{
+			showing = true;
 			this.ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString(810);
 
 			if (codebookEdit.ActualObjectSelectableProperty != null)
@@ -97,6 +100,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 				this.lblValue.Enabled = this.ceValue.Enabled = false;
 				this.gbCharges.Enabled = this.cbUseCharges.Enabled = this.leCharge.Enabled = this.lblChargeUnit.Enabled = this.lblChargeStep.Enabled = this.ceChargeStep.Enabled = false;
 			}
+			showing = false;
 		}
 
 		/// <summary>
@@ -105,6 +109,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 		/// </summary>
 		private void ceValue_OnValueChanged_1(object sender, EventArgs e)
 		{
+			if (showing) return;
 			if (ceValue.Value == int.MinValue) ceValue.Value = codebookEdit.ActualObjectSelectableProperty.NumberFrom;
 			if (ceValue.Value < codebookEdit.ActualObjectSelectableProperty.NumberFrom) ceValue.Value = codebookEdit.ActualObjectSelectableProperty.NumberFrom;
 			if (ceValue.Value > codebookEdit.ActualObjectSelectableProperty.NumberTo) ceValue.Value = codebookEdit.ActualObjectSelectableProperty.NumberTo;
@@ -119,6 +124,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 		/// </summary>
 		private void cbUseCharges_CheckedChanged(object sender, EventArgs e)
 		{
+			if (showing) return;
 			ceChargeStep.Enabled = lblChargeStep.Enabled = lblChargeUnit.Enabled = leCharge.Enabled = cbUseCharges.Checked;
 			
 			if (cbUseCharges.Checked)

@@ -415,6 +415,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 	/// </summary>
 	public class NumericSelectablePropertySettings : UserControl, IProductSelectablePropertyInterface
 	{
+		private bool showing;
 		private Label lblValue;
 		private UnderlineLabel ulPropertyName;
 		private Quaretix.ValleTra.Designer.GUI.Components.CurrencyEdit ceValue;
@@ -464,6 +465,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 		/// </summary>
 		public void ShowData()
 		{
+			showing = true;
 			ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString((int)EnumLangKey.Numeric);
 			if (codebookEdit.ActualObjectSelectableProperty != null)
 			{
@@ -474,8 +476,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 			}
 			else
 				ceValue.Enabled = lblValue.Enabled = false;
-
-
+			showing = false;
 		}
 
 		/// <summary>
@@ -485,6 +486,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 		/// <param name="e"></param>
 		private void ceValue_OnValueChanged(object sender, EventArgs e)
 		{
+			if (showing) return;
 			// int.MinValue is turned into 0 before it is written, so this handler never stores
 			// int.MinValue.
 			if (ceValue.Value == int.MinValue) ceValue.Value = 0;
@@ -581,6 +583,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 	/// </summary>
 	public class BooleanSelectablePropertySettings : UserControl, IProductSelectablePropertyInterface
 	{
+		private bool showing;
 		private UnderlineLabel ulPropertyName;
 		private System.Windows.Forms.RadioButton rbOff;
 		private System.Windows.Forms.RadioButton rbOn;
@@ -633,6 +636,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 		/// </summary>
 		public void ShowData()
 		{
+			showing = true;
 			ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString((int)EnumLangKey.YesNo);
 			if (codebookEdit.ActualObjectSelectableProperty != null)
 			{
@@ -645,6 +649,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 			}
 			else
 				lblValue.Enabled = rbOn.Enabled = rbOff.Enabled = false;
+			showing = false;
 		}
 
 		/// <summary>
@@ -655,6 +660,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 			// Both radio buttons use this handler, and a switch raises CheckedChanged on each of
 			// them, so this runs twice per switch; rbOn.Checked is read every time, so the stored
 			// value follows the checked button.
+			if (showing) return;
 			codebookEdit.ActualObjectSelectableProperty.DB_DefaultBool = rbOn.Checked;
 			codebookEdit.DataChanged();
 		}

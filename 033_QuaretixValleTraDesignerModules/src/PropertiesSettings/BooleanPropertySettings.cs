@@ -17,6 +17,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
         /// dereferences it.
         /// </summary>
         private ProductsCodebookEdit codebookEdit;
+        private bool showing;
 
         #endregion
 
@@ -47,6 +48,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
         /// </summary>
         public void ShowData()
         {
+            showing = true;
             ulPropertyName.Text = this.codebookEdit.Infrastructure.LanguageManager.GetString(808);
             if (this.codebookEdit.ActualObjectProperty != null)
             {
@@ -71,7 +73,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
                         this.rbOff.Checked = true;
                 }
             }
-          
+            showing = false;
         }
 
         /// <summary>
@@ -79,6 +81,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
         /// </summary>
         private void cbUseDefault_CheckedChanged(object sender, EventArgs e)
         {
+            if (showing) return;
             // Checking clears the own value so the inherited one applies; unchecking stores
             // whichever radio is currently shown.
             if (cbUseDefault.Checked)
@@ -97,6 +100,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
         {
             // Switching radios raises this for both buttons, so it runs twice per click and writes
             // the same value twice.
+            if (showing) return;
             this.codebookEdit.ActualObjectProperty.DB_DefaultBool = rbOn.Checked;
             this.codebookEdit.DataChanged();
         }

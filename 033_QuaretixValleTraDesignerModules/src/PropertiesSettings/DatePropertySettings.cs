@@ -62,7 +62,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 				{
 					cbUseDefault.Checked = true;
 					lblValue.Enabled = dtpDate.Enabled = false;
-					dtpDate.Value = codebookEdit.ActualObjectProperty.DefaultDate;
+					dtpDate.Value = codebookEdit.ActualObjectProperty.DefaultDate == DateTime.MinValue ? DateTimePicker.MinimumDateTime : codebookEdit.ActualObjectProperty.DefaultDate;
 				}
 				else
 				{

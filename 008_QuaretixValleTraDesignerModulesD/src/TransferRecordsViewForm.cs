@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Quaretix.ValleTra.DataConnectors.DataExchangeLayer;
+
+namespace Quaretix.ValleTra.Designer.Modules.DataConnectorModuleLibrary
+{
+    /// <summary>
+    /// The transfer records of an exchange, one row each: the table, the name, the shop's and the
+    /// external ID, the state and the message.
+    /// </summary>
+    public class TransferRecordsViewForm : Form
+    {
+        public TransferRecordsViewForm(List<TransferRecord> records)
+        {
+            ListView list = new ListView();
+            list.Dock = DockStyle.Fill;
+            list.View = View.Details;
+            list.FullRowSelect = true;
+            foreach (string column in new[] { "Table", "Name", "ValleTraID", "ExternalID", "TransferState", "Message" })
+                list.Columns.Add(column, 120);
+            foreach (TransferRecord record in records)
+                list.Items.Add(new ListViewItem(new[] { record.Table, record.Name, record.ValleTraID, record.ExternalID, record.TransferState.ToString(), record.Message }));
+            Controls.Add(list);
+            ClientSize = new System.Drawing.Size(720, 360);
+            StartPosition = FormStartPosition.CenterParent;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Quaretix.ValleTra.DataExchange.ValleTraServices
+{
+    public delegate void LogRecordCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
+}

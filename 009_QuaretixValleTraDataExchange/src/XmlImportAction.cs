@@ -1,0 +1,123 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Reflection;
+using System.Xml;
+using Quaretix.ValleTra.BusinessLayer;
+using Quaretix.ValleTra.BusinessLayer.BusinessConfig;
+using Quaretix.ValleTra.BusinessLayer.DataExchangeConfig;
+using Quaretix.ValleTra.Misc.General;
+using Quaretix.ValleTra.Misc.Xml;
+
+namespace Quaretix.ValleTra.DataExchange
+{
+    /// <summary>
+    /// Reads the exchange's data files into the shop: per node of the exchange config its file
+    /// (IMPORTFile in InputDir) of DATA with one element per object (named by Property) and the
+    /// object's UniqueID. The object of that UniqueID is updated, or made when there is none, with the
+    /// node's values (child element name, property path); Deleted="true" deletes it. A record that
+    /// cannot be saved is noted and the action ends WITHERRORS.
+    /// </summary>
+    public class XmlImportAction : BaseExchangeAction
+    {
+        private BusinessCore _Core;
+        private ExchangeConfig _ExchCfg;
+        private string _InputDir;
+        private int _Imported;
+
+        public XmlImportAction(BusinessCore Core, ExchangeConfig ExchCfg, string InputDir)
+        {
+            _Core = Core;
+            _ExchCfg = ExchCfg;
+            _InputDir = InputDir;
+        }
+
+        /// <summary>
+        /// The number of objects saved.
+        /// </summary>
+        public int Imported
+        {
+            get { return _Imported; }
+        }
+
+        protected override void Load()
+        {
+            _Count = _ExchCfg.Configuration.ChildNodes.Count;
+            base.Load();
+        }
+
+        protected override EnumFinishState ProcessAction()
+        {
+            EnumFinishState result = EnumFinishState.SUCCESS;
+            foreach (XmlNode node in _ExchCfg.Configuration.ChildNodes)
+            {
+                if (node.NodeType != XmlNodeType.Element)
+                    continue;
+                string file = Path.Combine(_InputDir, StaticFunctions.GetAttributeValue(node, "IMPORTFile", node.Name + ".xml"));
+                if (!File.Exists(file))
+                    continue;
+                ExchConfigItem item = new ExchConfigItem(node);
+                BusinessObjectConfig config = ObjectConfig(StaticFunctions.GetAttributeValue(node, "ISOBJECTTYPE", node.Name));
+                XmlDocument data = new XmlDocument();
+                data.Load(file);
+                XmlNodeList records = data.DocumentElement.SelectNodes(item.Property);
+                Next(node.Name, records.Count, out _Cancel, EnumFinishState.UNDEFINED);
+                for (int i = 0; i < records.Count && !_Cancel; i++)
+                {
+                    XmlElement record = (XmlElement)records[i];
+                    try
+                    {
+                        Import(config, item, record);
+                        _Imported++;
+                    }
+                    catch (Exception e)
+                    {
+                        result = EnumFinishState.WITHERRORS;
+                        Notes.Add(string.Format("{0} {1}: {2}", item.Property, record.GetAttribute("UniqueID"), (e.InnerException ?? e).Message));
+                    }
+                    Progress(i + 1, record.GetAttribute("UniqueID"), out _Cancel);
+                }
+                RunFinishSubAction(result);
+                if (_Cancel)
+                    return EnumFinishState.CANCELLED;
+            }
+            return result;
+        }
+
+        private void Import(BusinessObjectConfig Config, ExchConfigItem Item, XmlElement Record)
+        {
+            string uniqueID = Record.GetAttribute("UniqueID");
+            object key = _Core.DBEngineMod.ExecuteScalar(CommandType.Text,
+                string.Format("SELECT [T].[{0}] FROM [{1}] [T] INNER JOIN [ISObject] [O] ON [O].[intIDISObject] = [T].[intIDISObject] WHERE [O].[strUniqueID] = @uid", Config.PrimaryKey, Config.TableName),
+                new SqlParameter[] { new SqlParameter("@uid", uniqueID) });
+            Type type = typeof(BusinessCore).Assembly.GetType(Config.Type, true);
+            ISObjectBase target = (ISObjectBase)(key == null ? Activator.CreateInstance(type, _Core) : Activator.CreateInstance(type, _Core, Convert.ToInt32(key)));
+            if (key == null)
+                target.ISObject.UniqueID = uniqueID;
+            if (Record.GetAttribute("Deleted") == "true")
+                target.SignedAsDeleted(false);
+            foreach (ExchConfigItem value in Item.Items)
+            {
+                XmlElement element = Record[value.Name];
+                if (element == null)
+                    continue;
+                int dot = value.Property.LastIndexOf('.');
+                object owner = dot < 0 ? target : target.GetValue(value.Property.Substring(0, dot));
+                PropertyInfo property = owner == null ? null : owner.GetType().GetProperty(value.Property.Substring(dot + 1));
+                if (property != null && property.CanWrite)
+                    property.SetValue(owner, XmlFormatter.Parse(element.InnerText, property.PropertyType), null);
+            }
+            target.Save();
+        }
+
+        private BusinessObjectConfig ObjectConfig(string ISObjectType)
+        {
+            int type = _Core.GetISObjectTypeByConfigName(ISObjectType.ToUpper()).IDISObjectType;
+            foreach (BusinessObjectConfig config in _Core.Config.BusinessObjects.Values)
+                if (config.ISObjectType == type)
+                    return config;
+            throw new EISObjectTypeNotExists(ISObjectType);
+        }
+    }
+}

@@ -1,0 +1,111 @@
+namespace Quaretix.ValleTra.Misc.Constants
+{
+    /// <summary>
+    /// String ids of the product edit form's texts (language pack); TabInfo is the first of the
+    /// twelve tab titles.
+    /// </summary>
+    public class StringId
+    {
+        public const int ActionDiscount = 7200;
+        public const int ActionSeason = 7201;
+        public const int Add = 7202;
+        public const int AddFromGroup = 7203;
+        public const int AllInOnePack = 7204;
+        public const int AllPrices = 7205;
+        public const int AlternativeProducts = 7206;
+        public const int Amount = 7207;
+        public const int BindAll = 7208;
+        public const int BindSelected = 7209;
+        public const int CanChooseDifferentAmount = 7210;
+        public const int CanChooseMoreParts = 7211;
+        public const int CatalogueNumber = 7212;
+        public const int ChoosingList = 7213;
+        public const int ChoosingOptions = 7214;
+        public const int ChoosingType = 7215;
+        public const int DUPLCATECATALOGNUMBER = 7216;
+        public const int DataChangedSave = 7217;
+        public const int DefaultAmount = 7218;
+        public const int DefaultPriceList = 7219;
+        public const int DefaultniJednotky = 7220;
+        public const int Delete = 7221;
+        public const int DeleteKeywordText = 7222;
+        public const int DiscountApplyComponent = 7223;
+        public const int DiscountApplyProduct = 7224;
+        public const int DiscountApplyWay = 7225;
+        public const int DiscountToRecommendedPrice = 7226;
+        public const int DiscountValue = 7227;
+        public const int DiscountsDisabled = 7228;
+        public const int DoporucenyKoncovyCenik_CenikIMena = 7229;
+        public const int Down = 7230;
+        public const int ENTER_PRODUCTCAT_ERROR = 7231;
+        public const int ENTER_PRODUCTNAME_ERROR = 7232;
+        public const int EObjectOldVersion = 7233;
+        public const int EObjectOldVersionTitle = 7234;
+        public const int ERROR = 7235;
+        public const int Edit = 7236;
+        public const int EndPriceList = 7237;
+        public const int EndPricesOnly = 7238;
+        public const int EnhancedName = 7239;
+        public const int EnterNewKeyword = 7240;
+        public const int FriendlyName = 7241;
+        public const int GenerateThumbnail = 7242;
+        public const int IncludeInWeight = 7243;
+        public const int Information = 7244;
+        public const int InputLabel = 7245;
+        public const int ItemsInPackage = 7246;
+        public const int KoncovyCenik_CenikIMena = 7247;
+        public const int MarginToBuyingPrice = 7248;
+        public const int Mass = 7249;
+        public const int MinimalMarginToBuyingPrice = 7250;
+        public const int MustChoose = 7251;
+        public const int NakupniCenik_CenikIMena = 7252;
+        public const int None = 7253;
+        public const int NotAvailableForPriceLists = 7254;
+        public const int NotUse = 7255;
+        public const int OnePackage = 7256;
+        public const int OnlyWholePackDisabled = 7257;
+        public const int Optional = 7258;
+        public const int PackageMass = 7259;
+        public const int PageDescription = 7260;
+        public const int ParametrJizExistuje_Nadpis = 7261;
+        public const int ParametrJizExistuje_Text = 7262;
+        public const int Picture = 7263;
+        public const int PrazdnaHTML = 7264;
+        public const int PrepoctenaCena = 7265;
+        public const int PriceAmount = 7266;
+        public const int PriceList = 7267;
+        public const int PriceRounding = 7268;
+        public const int PriceWithVAT = 7269;
+        public const int PriceWithoutVAT = 7270;
+        public const int ProductName = 7271;
+        public const int ProductNumber = 7272;
+        public const int QuestionTitle = 7273;
+        public const int RecommendedPriceList = 7274;
+        public const int RecommendedProducts = 7275;
+        public const int Refresh = 7276;
+        public const int RoundingDown = 7277;
+        public const int RoundingMathematical = 7278;
+        public const int RoundingNone = 7279;
+        public const int RoundingUp = 7280;
+        public const int SaveChanges = 7281;
+        public const int SelectPriceList = 7282;
+        public const int SetAsDefault = 7283;
+        public const int SpeciallyRecommendedProducts = 7284;
+        public const int StoreItemPriceList = 7285;
+        public const int SupportPartialPacking = 7286;
+        public const int TabInfo = 7287;
+        public const int TextBoxCaption = 7299;
+        public const int Thumbnail = 7300;
+        public const int Title = 7301;
+        public const int TypeCombination = 7302;
+        public const int TypeUniversal = 7303;
+        public const int UnitAmount = 7304;
+        public const int Up = 7305;
+        public const int UpdateKeywordCaption = 7306;
+        public const int UpdateKeywordText = 7307;
+        public const int UseGivenPrice = 7308;
+        public const int VATRateNotSelected = 7309;
+        public const int WholePackage = 7310;
+        public const int WithoutVAT = 7311;
+    }
+}
