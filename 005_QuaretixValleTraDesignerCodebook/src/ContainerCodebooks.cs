@@ -1,38 +1,50 @@
 using System;
 using System.Windows.Forms;
+using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.Codebooks.Properties;
 using Quaretix.ValleTra.Designer.GUI.Components;
 
 namespace Quaretix.ValleTra.Designer.Codebooks
 {
-    // The codebooks of the codebook container that part 005 does not hold, in the pattern of
-    // SuppliersCodebook: the grid's columns come from its grid definition, the rows from the business
-    // core, the icon is drawn in the first column, and rows are edited by "{codebook}Edit".
-
     /// <summary>
-    /// Languages of the shop.
+    /// A codebook of the codebook container that part 005 does not hold, in the pattern of
+    /// SuppliersCodebook: the grid's columns come from its grid definition, the rows from the business
+    /// core, the icon is drawn in the first column, and rows are edited by "{codebook}Edit". Its texts
+    /// are the header id, the caption (id + 1) and the delete question (id + 2).
     /// </summary>
-    public class LanguagesCodebook : BaseCodebook
+    public abstract class ContainerCodebook : BaseCodebook
     {
+        private int headerTextID;
+
+        protected ContainerCodebook(int headerTextID)
+        {
+            this.headerTextID = headerTextID;
+        }
+
+        /// <summary>
+        /// The codebook's rows.
+        /// </summary>
+        protected abstract BasicCollection GetRows();
+
         public override string ModalWindowCaption
         {
-            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(292) : string.Empty; }
+            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(headerTextID + 1) : string.Empty; }
         }
 
         public override void PrepareGUI()
         {
-            HeaderText = Infrastructure.LanguageManager.GetString(291);
+            HeaderText = Infrastructure.LanguageManager.GetString(headerTextID);
             ImageList.Images.Add(Resources.kostka);
         }
 
         public override void PrepareData()
         {
-            DataCollection = new SortedCollection(Infrastructure.BusinessCore.GetLanguages());
+            DataCollection = new SortedCollection(GetRows());
         }
 
         public override void DeleteItem()
         {
-            DeleteItem(Infrastructure.LanguageManager.GetString(293));
+            DeleteItem(Infrastructure.LanguageManager.GetString(headerTextID + 2));
         }
 
         protected override void PaintCellBitmap(object sender, PaintCellBitmapEventArgs e)
@@ -55,341 +67,85 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                 ProtocolSender.Instance.LogException(ex, Infrastructure);
             }
         }
+    }
+
+    /// <summary>
+    /// Languages of the shop.
+    /// </summary>
+    public class LanguagesCodebook : ContainerCodebook
+    {
+        public LanguagesCodebook() : base(291) { }
+
+        protected override BasicCollection GetRows() { return Infrastructure.BusinessCore.GetLanguages(); }
     }
 
     /// <summary>
     /// Countries of the shop's addresses.
     /// </summary>
-    public class CountriesCodebook : BaseCodebook
+    public class CountriesCodebook : ContainerCodebook
     {
-        public override string ModalWindowCaption
-        {
-            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(276) : string.Empty; }
-        }
+        public CountriesCodebook() : base(275) { }
 
-        public override void PrepareGUI()
-        {
-            HeaderText = Infrastructure.LanguageManager.GetString(275);
-            ImageList.Images.Add(Resources.kostka);
-        }
-
-        public override void PrepareData()
-        {
-            DataCollection = new SortedCollection(Infrastructure.BusinessCore.GetCountries());
-        }
-
-        public override void DeleteItem()
-        {
-            DeleteItem(Infrastructure.LanguageManager.GetString(277));
-        }
-
-        protected override void PaintCellBitmap(object sender, PaintCellBitmapEventArgs e)
-        {
-            base.PaintCellBitmap(sender, e);
-            if (e.GridViewCellPaintingEventArgs.ColumnIndex == 0)
-                e.ImageIndex = 0;
-        }
-
-        protected override void CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
-        {
-            try
-            {
-                base.CellValueNeeded(sender, e);
-                if (e.ColumnIndex == 0)
-                    e.Value = "       " + e.Value;
-            }
-            catch (Exception ex)
-            {
-                ProtocolSender.Instance.LogException(ex, Infrastructure);
-            }
-        }
+        protected override BasicCollection GetRows() { return Infrastructure.BusinessCore.GetCountries(); }
     }
 
     /// <summary>
     /// Currencies with their symbols and rates to the root currency.
     /// </summary>
-    public class CurrenciesCodebook : BaseCodebook
+    public class CurrenciesCodebook : ContainerCodebook
     {
-        public override string ModalWindowCaption
-        {
-            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(301) : string.Empty; }
-        }
+        public CurrenciesCodebook() : base(300) { }
 
-        public override void PrepareGUI()
-        {
-            HeaderText = Infrastructure.LanguageManager.GetString(300);
-            ImageList.Images.Add(Resources.kostka);
-        }
-
-        public override void PrepareData()
-        {
-            DataCollection = new SortedCollection(Infrastructure.BusinessCore.GetCurrencies());
-        }
-
-        public override void DeleteItem()
-        {
-            DeleteItem(Infrastructure.LanguageManager.GetString(302));
-        }
-
-        protected override void PaintCellBitmap(object sender, PaintCellBitmapEventArgs e)
-        {
-            base.PaintCellBitmap(sender, e);
-            if (e.GridViewCellPaintingEventArgs.ColumnIndex == 0)
-                e.ImageIndex = 0;
-        }
-
-        protected override void CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
-        {
-            try
-            {
-                base.CellValueNeeded(sender, e);
-                if (e.ColumnIndex == 0)
-                    e.Value = "       " + e.Value;
-            }
-            catch (Exception ex)
-            {
-                ProtocolSender.Instance.LogException(ex, Infrastructure);
-            }
-        }
+        protected override BasicCollection GetRows() { return Infrastructure.BusinessCore.GetCurrencies(); }
     }
 
     /// <summary>
     /// Price lists and the suppliers they belong to.
     /// </summary>
-    public class PriceListsCodebook : BaseCodebook
+    public class PriceListsCodebook : ContainerCodebook
     {
-        public override string ModalWindowCaption
-        {
-            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(894) : string.Empty; }
-        }
+        public PriceListsCodebook() : base(893) { }
 
-        public override void PrepareGUI()
-        {
-            HeaderText = Infrastructure.LanguageManager.GetString(893);
-            ImageList.Images.Add(Resources.kostka);
-        }
-
-        public override void PrepareData()
-        {
-            DataCollection = new SortedCollection(Infrastructure.BusinessCore.GetPriceLists());
-        }
-
-        public override void DeleteItem()
-        {
-            DeleteItem(Infrastructure.LanguageManager.GetString(895));
-        }
-
-        protected override void PaintCellBitmap(object sender, PaintCellBitmapEventArgs e)
-        {
-            base.PaintCellBitmap(sender, e);
-            if (e.GridViewCellPaintingEventArgs.ColumnIndex == 0)
-                e.ImageIndex = 0;
-        }
-
-        protected override void CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
-        {
-            try
-            {
-                base.CellValueNeeded(sender, e);
-                if (e.ColumnIndex == 0)
-                    e.Value = "       " + e.Value;
-            }
-            catch (Exception ex)
-            {
-                ProtocolSender.Instance.LogException(ex, Infrastructure);
-            }
-        }
+        protected override BasicCollection GetRows() { return Infrastructure.BusinessCore.GetPriceLists(); }
     }
 
     /// <summary>
     /// VAT rates.
     /// </summary>
-    public class VATRatesCodebook : BaseCodebook
+    public class VATRatesCodebook : ContainerCodebook
     {
-        public override string ModalWindowCaption
-        {
-            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(391) : string.Empty; }
-        }
+        public VATRatesCodebook() : base(390) { }
 
-        public override void PrepareGUI()
-        {
-            HeaderText = Infrastructure.LanguageManager.GetString(390);
-            ImageList.Images.Add(Resources.kostka);
-        }
-
-        public override void PrepareData()
-        {
-            DataCollection = new SortedCollection(Infrastructure.BusinessCore.GetVATRates());
-        }
-
-        public override void DeleteItem()
-        {
-            DeleteItem(Infrastructure.LanguageManager.GetString(392));
-        }
-
-        protected override void PaintCellBitmap(object sender, PaintCellBitmapEventArgs e)
-        {
-            base.PaintCellBitmap(sender, e);
-            if (e.GridViewCellPaintingEventArgs.ColumnIndex == 0)
-                e.ImageIndex = 0;
-        }
-
-        protected override void CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
-        {
-            try
-            {
-                base.CellValueNeeded(sender, e);
-                if (e.ColumnIndex == 0)
-                    e.Value = "       " + e.Value;
-            }
-            catch (Exception ex)
-            {
-                ProtocolSender.Instance.LogException(ex, Infrastructure);
-            }
-        }
+        protected override BasicCollection GetRows() { return Infrastructure.BusinessCore.GetVATRates(); }
     }
 
     /// <summary>
     /// Groups of customer accounts with their discounts.
     /// </summary>
-    public class AccountGroupsCodebook : BaseCodebook
+    public class AccountGroupsCodebook : ContainerCodebook
     {
-        public override string ModalWindowCaption
-        {
-            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(411) : string.Empty; }
-        }
+        public AccountGroupsCodebook() : base(410) { }
 
-        public override void PrepareGUI()
-        {
-            HeaderText = Infrastructure.LanguageManager.GetString(410);
-            ImageList.Images.Add(Resources.kostka);
-        }
-
-        public override void PrepareData()
-        {
-            DataCollection = new SortedCollection(Infrastructure.BusinessCore.GetAccountGroups());
-        }
-
-        public override void DeleteItem()
-        {
-            DeleteItem(Infrastructure.LanguageManager.GetString(412));
-        }
-
-        protected override void PaintCellBitmap(object sender, PaintCellBitmapEventArgs e)
-        {
-            base.PaintCellBitmap(sender, e);
-            if (e.GridViewCellPaintingEventArgs.ColumnIndex == 0)
-                e.ImageIndex = 0;
-        }
-
-        protected override void CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
-        {
-            try
-            {
-                base.CellValueNeeded(sender, e);
-                if (e.ColumnIndex == 0)
-                    e.Value = "       " + e.Value;
-            }
-            catch (Exception ex)
-            {
-                ProtocolSender.Instance.LogException(ex, Infrastructure);
-            }
-        }
+        protected override BasicCollection GetRows() { return Infrastructure.BusinessCore.GetAccountGroups(); }
     }
 
     /// <summary>
     /// Delivery methods with their prices.
     /// </summary>
-    public class DeliveryMethodsCodebook : BaseCodebook
+    public class DeliveryMethodsCodebook : ContainerCodebook
     {
-        public override string ModalWindowCaption
-        {
-            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(591) : string.Empty; }
-        }
+        public DeliveryMethodsCodebook() : base(590) { }
 
-        public override void PrepareGUI()
-        {
-            HeaderText = Infrastructure.LanguageManager.GetString(590);
-            ImageList.Images.Add(Resources.kostka);
-        }
-
-        public override void PrepareData()
-        {
-            DataCollection = new SortedCollection(Infrastructure.BusinessCore.GetDeliveryMethods());
-        }
-
-        public override void DeleteItem()
-        {
-            DeleteItem(Infrastructure.LanguageManager.GetString(592));
-        }
-
-        protected override void PaintCellBitmap(object sender, PaintCellBitmapEventArgs e)
-        {
-            base.PaintCellBitmap(sender, e);
-            if (e.GridViewCellPaintingEventArgs.ColumnIndex == 0)
-                e.ImageIndex = 0;
-        }
-
-        protected override void CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
-        {
-            try
-            {
-                base.CellValueNeeded(sender, e);
-                if (e.ColumnIndex == 0)
-                    e.Value = "       " + e.Value;
-            }
-            catch (Exception ex)
-            {
-                ProtocolSender.Instance.LogException(ex, Infrastructure);
-            }
-        }
+        protected override BasicCollection GetRows() { return Infrastructure.BusinessCore.GetDeliveryMethods(); }
     }
 
     /// <summary>
     /// Groups of the components of product assemblies.
     /// </summary>
-    public class ComponentGroupsCodebook : BaseCodebook
+    public class ComponentGroupsCodebook : ContainerCodebook
     {
-        public override string ModalWindowCaption
-        {
-            get { return Infrastructure != null ? Infrastructure.LanguageManager.GetString(878) : string.Empty; }
-        }
+        public ComponentGroupsCodebook() : base(877) { }
 
-        public override void PrepareGUI()
-        {
-            HeaderText = Infrastructure.LanguageManager.GetString(877);
-            ImageList.Images.Add(Resources.kostka);
-        }
-
-        public override void PrepareData()
-        {
-            DataCollection = new SortedCollection(Infrastructure.BusinessCore.GetComponentGroups());
-        }
-
-        public override void DeleteItem()
-        {
-            DeleteItem(Infrastructure.LanguageManager.GetString(879));
-        }
-
-        protected override void PaintCellBitmap(object sender, PaintCellBitmapEventArgs e)
-        {
-            base.PaintCellBitmap(sender, e);
-            if (e.GridViewCellPaintingEventArgs.ColumnIndex == 0)
-                e.ImageIndex = 0;
-        }
-
-        protected override void CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
-        {
-            try
-            {
-                base.CellValueNeeded(sender, e);
-                if (e.ColumnIndex == 0)
-                    e.Value = "       " + e.Value;
-            }
-            catch (Exception ex)
-            {
-                ProtocolSender.Instance.LogException(ex, Infrastructure);
-            }
-        }
+        protected override BasicCollection GetRows() { return Infrastructure.BusinessCore.GetComponentGroups(); }
     }
 }
