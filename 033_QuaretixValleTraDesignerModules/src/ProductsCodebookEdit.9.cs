@@ -214,6 +214,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             try
             {
                 ThumbForm f = new ThumbForm();
+                f.Tool.Infrastructure = infrastructure;
 
                 f.Tool.UpdateGuiData(img);
 

@@ -388,8 +388,10 @@ namespace Quaretix.ValleTra.Designer.Modules
 			ceFinallyValue.OnValueChanged += ceFinallyValue_OnValueChanged;
 			gbActionSeason = Put(tpDiscounts, new GroupBox(), 380, 30, 360, 60);
 			dtpActionDiscountValidSince = Put(gbActionSeason, new DateTimePicker(), 10, 24, 160, 21);
+			dtpActionDiscountValidSince.Format = DateTimePickerFormat.Short;
 			dtpActionDiscountValidSince.ValueChanged += dtpActionDiscountValidSince_ValueChanged;
 			dtpActionDiscountValidThru = Put(gbActionSeason, new DateTimePicker(), 185, 24, 160, 21);
+			dtpActionDiscountValidThru.Format = DateTimePickerFormat.Short;
 			dtpActionDiscountValidThru.ValueChanged += dtpActionDiscountValidThru_ValueChanged;
 			lblShowDiscountPrice = Put(tpDiscounts, new Label(), 10, 94, 730, 16);
 			chbDiscountsDisabled = Put(tpDiscounts, new CheckBox(), 10, 116, 360, 20);
@@ -415,6 +417,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 			ceMinimalMarginToBuyingPrice = Put(tpDiscounts, new CurrencyEdit(), 270, 200, 100, 21);
 			ceMinimalMarginToBuyingPrice.OnValueChanged += ceMinimalMarginToBuyingPrice_OnValueChanged;
 			pnlExtraPay = Put(tpDiscounts, new Panel(), 10, 230, 730, 200);
+			ceActionDiscount.CurrencyFormat = ceDiscountToRecommendedPrice.CurrencyFormat = ceMarginToBuyingPrice.CurrencyFormat = ceMinimalMarginToBuyingPrice.CurrencyFormat = "{0} %";
 
 			// Search engines
 			avleEnhancedProductName = Put(tabSEO, new AVLabeledEdit(), 10, 22, 500, 21);
@@ -474,6 +477,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 			Panel pnlComponent = Dock(pnlAssArea, new Panel(), DockStyle.Fill, 0);
 			leAmount = Put(pnlComponent, new LabeledCurrencyEdit(), 8, 22, 100, 21);
 			leAmount.OnValueChanged += leAmount_OnValueChanged;
+			leDefaultAmount.CurrencyFormat = leAmount.CurrencyFormat = "{0}";
 			cbUseGivenPrice = Put(pnlComponent, new CheckBox(), 8, 50, 200, 20);
 			cbUseGivenPrice.CheckedChanged += cbUseGivenPrice_CheckedChanged;
 			lePrice = Put(pnlComponent, new LabeledCurrencyEdit(), 8, 92, 100, 21);
@@ -527,6 +531,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 			if (sqlFileSystem == null)
 			{
 				sqlFileSystem = new SQLFileSystem(infrastructure);
+				categoryTreeView.CheckBoxes = true;
 				Form form = FindForm();
 				if (form != null)
 					form.Size = new Size(820, 660);

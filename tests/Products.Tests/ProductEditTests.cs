@@ -319,7 +319,7 @@ namespace Products.Tests
         }
 
         [Fact]
-        public void RelationsAndPicturesAreSaved()
+        public void RelationsPicturesAndOtherReferencesAreSaved()
         {
             UserControl edit = Open(shop.Shirts, shop.BlueShirt);
             Tab(edit, "tpRelations");
@@ -339,12 +339,19 @@ namespace Products.Tests
             Tab(edit, "tpPictures");
             Call(edit, "AddPictureFile", file, false);
             Call(edit, "AddPictureFile", file, true);
+            Tab(edit, "tpOtherRefers");
+            DataGridView links = All(F<TabPage>(edit, "tpOtherRefers")).OfType<DataGridView>().Single();
+            links.Rows.Add();
+            links[0, 0].Value = "https://example.com/blue";
+            links[1, 0].Value = "Maker";
             Assert.True(Save(edit));
 
             CoupledProductCollection coupled = new Product(core, shop.BlueShirt.IDProduct).CoupledProducts;
             Assert.Equal(shown, Enumerable.Range(0, coupled.Count).Select(i => coupled[i]).OrderBy(c => c.Ordering).Select(c => c.BandedProduct.CatalogueNumber));
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + shop.BlueShirt.IDProduct)));
             edit = Open(shop.Shirts, shop.BlueShirt);
+            Tab(edit, "tpOtherRefers");
+            Assert.Equal("Maker", All(F<TabPage>(edit, "tpOtherRefers")).OfType<DataGridView>().Single()[1, 0].Value);
             Tab(edit, "tpPictures");
             Assert.Equal(1, F<ListBox>(edit, "imageListBox").Items.Count);
             Call(edit, "DeletePicture", true);
