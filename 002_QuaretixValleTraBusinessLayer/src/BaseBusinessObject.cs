@@ -24,7 +24,7 @@ namespace Quaretix.ValleTra.BusinessLayer
             UPDATED,
             INSERTED,
             CHANGED,
-            Default = UNCHANGED
+            Default = INSERTED
         }
     }
 

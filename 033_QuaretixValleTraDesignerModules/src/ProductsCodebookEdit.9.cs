@@ -368,9 +368,6 @@ namespace Quaretix.ValleTra.Designer.Modules
         {
             try
             {
-                // The transaction is opened before the save prompt. BindItems commits it, and only
-                // the general exception handler rolls it back.
-                infrastructure.BusinessCore.DBEngineMod.BeginTransaction();
                 // Default save state is treated as a product that has never been saved. Linking
                 // needs a stored product, so the user must save it first or the operation stops.
                 if (actualItem.GetTotalSaveState() == EnumSaveState.Default)
@@ -468,6 +465,9 @@ namespace Quaretix.ValleTra.Designer.Modules
         {
             BasicCollection relations = (BasicCollection)dgRelations.Tag;
             WaitFormHelper wait;
+            // The links are written in one transaction, committed below; only the general exception
+            // handler of tsbBindCopyItem_Click rolls it back.
+            infrastructure.BusinessCore.DBEngineMod.BeginTransaction();
 
             if (dgRelations.SelectedRows.Count > 0)
             {
@@ -491,8 +491,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                 wait.Hide();
                 wait.Dispose();
             }
-            // Commits the transaction opened in tsbBindCopyItem_Click. The commit runs even when
-            // no row is selected.
+            // The commit runs even when no row is selected.
             infrastructure.BusinessCore.DBEngineMod.CommitTransaction();
             StandardHTMLDialog.Show(infrastructure.LanguageManager.GetString((int)LangPhrases.ErrorTitle), infrastructure.LanguageManager.GetString((int)LangPhrases.MenuSelectProductsCopyAllDescription), MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

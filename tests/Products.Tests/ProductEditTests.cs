@@ -501,5 +501,34 @@ namespace Products.Tests
             Assert.Equal(new[] { "#7233", "#7233" }, messages.Skip(1));
             Assert.Equal("Tričko tmavě modré", Scalar("SELECT [strName] FROM [ProductLangAttrs] WHERE [intIDProduct] = " + shop.BlueShirt.IDProduct));
         }
+            [Fact]
+        public void TheSelectedRelatedProductsAreLinkedBackOnceTheProductIsStored()
+        {
+            UserControl edit = Open(shop.Shirts, shop.BlueShirt);
+            Tab(edit, "tpRelations");
+            F<DataGridView>(edit, "dgRelations").Rows[0].Selected = true;
+            using (Answer("okButton"))
+                F<ToolStripButton>(edit, "tsbBindCopyItem").PerformClick();
+            Assert.Equal("#7325", messages.Single());
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [CoupledProduct] c JOIN [Product] p ON p.[intIDProduct] = c.[intIDProduct] WHERE p.[strCatalogueNumber] = 'K-001' AND c.[intIDBandedProduct] = " + shop.BlueShirt.IDProduct)));
+            Save(edit);
+
+            // A new product is to be saved first; cancelling leaves no transaction open, so its later
+            // save is seen by another connection.
+            edit = Open(shop.Shirts, null);
+            Type(edit, "leProductName", "Mikina");
+            Type(edit, "leCatalogueNumber", "M-100");
+            using (Pick(0))
+                F<Button>(edit, "btnSelectVATRate").PerformClick();
+            Tab(edit, "tpRelations");
+            using (PickProducts("T-002"))
+                F<ToolStripButton>(edit, "btnAddRelation").PerformClick();
+            F<DataGridView>(edit, "dgRelations").Rows[0].Selected = true;
+            using (Answer("cancelButton"))
+                F<ToolStripButton>(edit, "tsbBindCopyItem").PerformClick();
+            Assert.Equal("#7330", messages.Last());
+            Assert.True(Save(edit));
+            Assert.Equal(1L, Convert.ToInt64(server.NewCore().DBEngineMod.ExecuteScalar(CommandType.Text, "SELECT COUNT(*) FROM [Product] WHERE [strCatalogueNumber] = 'M-100'")));
+        }
     }
 }
