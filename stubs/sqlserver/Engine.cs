@@ -25,8 +25,50 @@ namespace SqlServerStandIn
         public int ReturnValue;
     }
 
+    // T-SQL LIKE in place of SQLite's (which knows no [...] sets, so a bracketed [%] or [_] was a
+    // wildcard): % any run, _ one character, [abc], [a-z], [^a] one character of a set; case-insensitive.
+    [SqliteFunction(Name = "like", Arguments = 2, FuncType = FunctionType.Scalar)]
+    class TsqlLike : SqliteFunction
+    {
+        static readonly Dictionary<string, Regex> Patterns = new Dictionary<string, Regex>();
+
+        public override object Invoke(object[] args)
+        {
+            if (args[0] == null || args[0] is DBNull || args[1] == null || args[1] is DBNull) return null;
+            string pattern = Convert.ToString(args[0], CultureInfo.InvariantCulture);
+            Regex regex;
+            lock (Patterns)
+                if (!Patterns.TryGetValue(pattern, out regex))
+                    Patterns[pattern] = regex = new Regex(ToRegex(pattern), RegexOptions.Singleline | RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+            return regex.IsMatch(Convert.ToString(args[1], CultureInfo.InvariantCulture)) ? 1 : 0;
+        }
+
+        static string ToRegex(string pattern)
+        {
+            var sb = new StringBuilder("^");
+            for (int i = 0; i < pattern.Length; i++)
+            {
+                char c = pattern[i];
+                int close = c == '[' ? pattern.IndexOf(']', i + 2) : -1;
+                if (c == '%') sb.Append(".*");
+                else if (c == '_') sb.Append('.');
+                else if (close < 0) sb.Append(Regex.Escape(c.ToString()));
+                else
+                {
+                    string set = pattern.Substring(i + 1, close - i - 1);
+                    bool not = set.StartsWith("^") && set.Length > 1;
+                    sb.Append(not ? "[^" : "[").Append(Regex.Escape(not ? set.Substring(1) : set).Replace("]", @"\]")).Append(']');
+                    i = close;
+                }
+            }
+            return sb.Append('$').ToString();
+        }
+    }
+
     class Engine : IDisposable
     {
+        static Engine() { SqliteFunction.RegisterFunction(typeof(TsqlLike)); }
+
         const string DateFormat = "yyyy-MM-dd HH:mm:ss.fff";
         static readonly Regex DateText = new Regex(@"^\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}(\.\d{1,3})?$");
         const string NowExpr = "(strftime('%Y-%m-%d %H:%M:%f','now','localtime'))";

@@ -329,6 +329,22 @@ namespace Designer.Tests
             FieldInfo children = typeof(FilterBindOperator).GetField("_Children", BindingFlags.NonPublic | BindingFlags.Instance);
             FilterBindOperator level = (FilterBindOperator)((List<object>)children.GetValue(countries.DynamicSql.FilterRoot)).Single();
             Assert.Equal(new object[] { "%50[%]%off[_]%", "%" }, ((List<object>)children.GetValue(level)).Select(v => ((WhereFilterValue)v).Value).ToArray());
+            // On the stand-in too: the other tests of the class share its countries, so these go again.
+            Country[] added = new[] { "Sleva 50% a off_", "Sleva 50 a off_", "Sleva 50% a off1" }.Select(name => new Country(core) { Name = name, Code = "X" }).ToArray();
+            try
+            {
+                foreach (Country country in added)
+                    country.Save();
+                Assert.Equal(new[] { "Sleva 50% a off_" }, Filtered(core.GetCountries(), (c, i) => c[i].Name, Level(EnumLogicalOperator.AND, Condition("CountryName", EnumSearchOperator.LIKE, "50%*off_")), core));
+            }
+            finally
+            {
+                foreach (Country country in added)
+                {
+                    country.SignedAsDeleted(true);
+                    country.Save();
+                }
+            }
         }
     }
 }
