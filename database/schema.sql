@@ -62,7 +62,8 @@ CREATE TABLE [dbo].[Currency] (
     [intIDCurrency] INT IDENTITY(1,1) PRIMARY KEY,
     [numRootCurrencyExchangeRate] FLOAT NULL,
     [bitIsDefault] BIT NULL,
-    [strSymbol] NVARCHAR(MAX) NULL
+    [strSymbol] NVARCHAR(MAX) NULL,
+    [numRoundProductPrice] FLOAT NULL
 )
 GO
 
@@ -85,7 +86,55 @@ GO
 CREATE TABLE [dbo].[Product] (
     [intIDISObject] INT NULL,
     [intIDProduct] INT IDENTITY(1,1) PRIMARY KEY,
-    [strName] NVARCHAR(MAX) NULL
+    [strName] NVARCHAR(MAX) NULL,
+    [strCatalogueNumber] NVARCHAR(MAX) NULL,
+    [strMeasurementUnit] NVARCHAR(MAX) NULL,
+    [strPicture] NVARCHAR(MAX) NULL,
+    [strThumbnail] NVARCHAR(MAX) NULL,
+    [strIDPicture] NVARCHAR(MAX) NULL,
+    [strIDThumbnail] NVARCHAR(MAX) NULL,
+    [bitAction] BIT NULL,
+    [bitHidden] BIT NULL,
+    [bitNew] BIT NULL,
+    [bitNotInStore] BIT NULL,
+    [bitPreparing] BIT NULL,
+    [bitPriceHidden] BIT NULL,
+    [bitSale] BIT NULL,
+    [bitSaleForbidden] BIT NULL,
+    [bitSign1] BIT NULL,
+    [bitSign2] BIT NULL,
+    [bitSign3] BIT NULL,
+    [bitTip] BIT NULL,
+    [bitFreeShipping] BIT NULL,
+    [bitFreeShippingForOrder] BIT NULL,
+    [bitAlwaysSeparatePack] BIT NULL,
+    [bitOnlySellWholePackages] BIT NULL,
+    [bitAllInOnePack] BIT NULL,
+    [bitSupportPartialPacking] BIT NULL,
+    [numAmountUnit] FLOAT NULL,
+    [numPieceAmount] FLOAT NULL,
+    [numGuarantee] FLOAT NULL,
+    [numDeliveryTime] FLOAT NULL,
+    [numAmountInStore] FLOAT NULL,
+    [numWeight] FLOAT NULL,
+    [numPackingWeight] FLOAT NULL,
+    [numPiecesInPackage] FLOAT NULL,
+    [datAddedOn] DATETIME NULL,
+    [datChangedOn] DATETIME NULL,
+    [intType] SMALLINT NULL,
+    [intKind] SMALLINT NULL,
+    [intIDManufacturer] INT NULL,
+    [intIDSupplier] INT NULL,
+    [intIDVATRate] INT NULL,
+    [intIDCurrency] INT NULL,
+    [intIDBuyingPriceList] INT NULL,
+    [intIDEndPriceList] INT NULL,
+    [intIDRecommendedPriceList] INT NULL,
+    [strEAN] NVARCHAR(MAX) NULL,
+    [strProductNo] NVARCHAR(MAX) NULL,
+    [bitForbidden] BIT NULL,
+    [bitXMLForbidden] BIT NULL,
+    [bitDiscountsDisabled] BIT NULL
 )
 GO
 
@@ -97,7 +146,9 @@ CREATE TABLE [dbo].[ISObject] (
     [strUniqueID] NVARCHAR(MAX) NULL,
     [strTextID] NVARCHAR(MAX) NULL,
     [bitBuiltIn] BIT NULL,
-    [bitIsDeleted] BIT NULL
+    [bitIsDeleted] BIT NULL,
+    [datUpdated] DATETIME NULL,
+    [datServerUpdating] DATETIME NULL
 )
 GO
 
@@ -146,7 +197,8 @@ GO
 CREATE TABLE [dbo].[Discount] (
     [intIDDiscount] INT IDENTITY(1,1) PRIMARY KEY,
     [intIDRightsHolder] INT NULL,
-    [numValue] FLOAT NULL
+    [numValue] FLOAT NULL,
+    [intDiscountType] INT NULL
 )
 GO
 
@@ -270,7 +322,13 @@ GO
 CREATE TABLE [dbo].[ComponentGroupForProduct] (
     [intIDComponentGroupForProduct] INT IDENTITY(1,1) PRIMARY KEY,
     [intIDProductAssembly] INT NULL,
-    [intIDComponentGroup] INT NULL
+    [intIDComponentGroup] INT NULL,
+    [intGroupOrdering] INT NULL,
+    [bitCanChooseMoreParts] BIT NULL,
+    [bitCanChooseDifferentAmountThanDefault] BIT NULL,
+    [bitRequired] BIT NULL,
+    [intChoosingMethod] INT NULL,
+    [numDefaultAmount] FLOAT NULL
 )
 GO
 
@@ -336,13 +394,20 @@ GO
 
 CREATE TABLE [dbo].[Lay_Skin] (
     [intIDISObject] INT NULL,
-    [intIDSkin] INT IDENTITY(1,1) PRIMARY KEY
+    [intIDSkin] INT IDENTITY(1,1) PRIMARY KEY,
+    [strName] NVARCHAR(MAX) NULL,
+    [intIDTemplateSet] INT NULL,
+    [intIDDefaultTemplateSet] INT NULL,
+    [intIDSchema] INT NULL,
+    [intIDDefaultSchema] INT NULL
 )
 GO
 
 CREATE TABLE [dbo].[Lay_Profile] (
     [intIDISObject] INT NULL,
-    [intIDProfile] INT IDENTITY(1,1) PRIMARY KEY
+    [intIDProfile] INT IDENTITY(1,1) PRIMARY KEY,
+    [intIDDefaultPriceList] INT NULL,
+    [intIDDefaultLevel] INT NULL
 )
 GO
 
@@ -372,7 +437,16 @@ GO
 
 CREATE TABLE [dbo].[Lay_TagProperties] (
     [intIDTagProperties] INT IDENTITY(1,1) PRIMARY KEY,
-    [strType] NVARCHAR(MAX) NULL
+    [strType] NVARCHAR(MAX) NULL,
+    [intIDTag] INT NULL,
+    [strName] NVARCHAR(MAX) NULL,
+    [strDefaultValue] NVARCHAR(MAX) NULL,
+    [strTextID] NVARCHAR(MAX) NULL,
+    [strDescription] NVARCHAR(MAX) NULL,
+    [strPossibleValues] NVARCHAR(MAX) NULL,
+    [strPossibleTexts] NVARCHAR(MAX) NULL,
+    [intPriority] INT NULL,
+    [intUsing] INT NULL
 )
 GO
 
@@ -387,7 +461,11 @@ GO
 CREATE TABLE [dbo].[Lay_UserText] (
     [intIDISObject] INT NULL,
     [intIDUserText] INT IDENTITY(1,1) PRIMARY KEY,
-    [strUserTextIdentifier] NVARCHAR(MAX) NULL
+    [strUserTextIdentifier] NVARCHAR(MAX) NULL,
+    [strDefaultTextCS] NVARCHAR(MAX) NULL,
+    [strDefaultTextEN] NVARCHAR(MAX) NULL,
+    [strDefaultTextSK] NVARCHAR(MAX) NULL,
+    [strDefaultTextDE] NVARCHAR(MAX) NULL
 )
 GO
 
@@ -642,18 +720,20 @@ GO
 CREATE TABLE [dbo].[Lay_TagGroups] (
     [intIDISObject] INT NULL,
     [intIDTagGroups] INT IDENTITY(1,1) PRIMARY KEY,
-    [strName] NVARCHAR(MAX) NULL
+    [strName] NVARCHAR(MAX) NULL,
+    [strDescription] NVARCHAR(MAX) NULL,
+    [intPriority] INT NULL
 )
 GO
 
 CREATE TABLE [dbo].[Lay_Tag] (
     [intIDTag] INT IDENTITY(1,1) PRIMARY KEY,
     [intIDTagGroups] INT NULL,
-    [strName] NVARCHAR(MAX) NULL
+    [strName] NVARCHAR(MAX) NULL,
+    [strDescription] NVARCHAR(MAX) NULL,
+    [intPriority] INT NULL,
+    [intUsing] INT NULL
 )
-GO
-
-ALTER TABLE [dbo].[Lay_TagProperties] ADD [intIDTag] INT NULL, [strName] NVARCHAR(MAX) NULL, [strDefaultValue] NVARCHAR(MAX) NULL
 GO
 
 CREATE TABLE [dbo].[Lay_UserLanguageText] (
@@ -670,15 +750,15 @@ INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (32, N'Default', N'Default', N'Default', 1, 0)
 INSERT INTO [dbo].[Lay_Profile] ([intIDISObject]) VALUES (SCOPE_IDENTITY())
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (35, N'FriendlyURL', N'FriendlyURL', N'FriendlyURL', 1, 0)
-INSERT INTO [dbo].[Lay_TagGroups] ([intIDISObject], [strName]) VALUES (SCOPE_IDENTITY(), N'FriendlyURL')
-INSERT INTO [dbo].[Lay_Tag] ([intIDTagGroups], [strName]) VALUES (SCOPE_IDENTITY(), N'FriendlyURLDomains')
-INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'FriendlyURLDomains'), N'DomainRedirection', N'System.Int32', N'0')
-INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'FriendlyURLDomains'), N'TargetDomain', N'System.String', N'')
+INSERT INTO [dbo].[Lay_TagGroups] ([intIDISObject], [strName], [strDescription]) VALUES (SCOPE_IDENTITY(), N'FriendlyURL', N'FriendlyURL')
+INSERT INTO [dbo].[Lay_Tag] ([intIDTagGroups], [strName], [strDescription]) VALUES (SCOPE_IDENTITY(), N'FriendlyURLDomains', N'FriendlyURLDomains')
+INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strDescription], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'FriendlyURLDomains'), N'DomainRedirection', N'DomainRedirection', N'System.Int32', N'0')
+INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strDescription], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'FriendlyURLDomains'), N'TargetDomain', N'TargetDomain', N'System.String', N'')
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (35, N'EmailCommunication', N'EmailCommunication', N'EmailCommunication', 1, 0)
-INSERT INTO [dbo].[Lay_TagGroups] ([intIDISObject], [strName]) VALUES (SCOPE_IDENTITY(), N'EmailCommunication')
-INSERT INTO [dbo].[Lay_Tag] ([intIDTagGroups], [strName]) VALUES (SCOPE_IDENTITY(), N'MailBasic')
-INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'MailBasic'), N'RecipientAddress', N'System.String', N'')
-INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'MailBasic'), N'SenderAddress', N'System.String', N'')
+INSERT INTO [dbo].[Lay_TagGroups] ([intIDISObject], [strName], [strDescription]) VALUES (SCOPE_IDENTITY(), N'EmailCommunication', N'EmailCommunication')
+INSERT INTO [dbo].[Lay_Tag] ([intIDTagGroups], [strName], [strDescription]) VALUES (SCOPE_IDENTITY(), N'MailBasic', N'MailBasic')
+INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strDescription], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'MailBasic'), N'RecipientAddress', N'RecipientAddress', N'System.String', N'')
+INSERT INTO [dbo].[Lay_TagProperties] ([intIDTag], [strName], [strDescription], [strType], [strDefaultValue]) VALUES ((SELECT [intIDTag] FROM [dbo].[Lay_Tag] WHERE [strName] = N'MailBasic'), N'SenderAddress', N'SenderAddress', N'System.String', N'')
 GO
 
 -- The lines of the orders (part 028 lists an account's orders, part 032 prints them): ordered
@@ -731,12 +811,6 @@ GO
 -- sp_prepare_changeobjects_* procedures), stamps of the exchanges (SVR_GARBAGE), the search-engine feed's
 -- last run, and the connectors' ValleTraID-ExternalID pairs (DataConnectorRelationDatabase; the code
 -- adds its Updated column itself).
-
-ALTER TABLE [dbo].[ISObject] ADD [datUpdated] DATETIME NULL
-GO
-
-ALTER TABLE [dbo].[ISObject] ADD [datServerUpdating] DATETIME NULL
-GO
 
 CREATE TABLE [dbo].[SVR_GARBAGE] (
     [strKey] NVARCHAR(255) NOT NULL PRIMARY KEY,
@@ -796,21 +870,6 @@ GO
 -- the designer's SQL file system (files are keyed by a GUID, listed by level and sub-level ID);
 -- the first letters of a level's product names; the grid of the products (the hash of
 -- "ProductsCodebook").
-ALTER TABLE [dbo].[Product] ADD [strCatalogueNumber] NVARCHAR(MAX) NULL, [strMeasurementUnit] NVARCHAR(MAX) NULL,
-    [strPicture] NVARCHAR(MAX) NULL, [strThumbnail] NVARCHAR(MAX) NULL, [strIDPicture] NVARCHAR(MAX) NULL, [strIDThumbnail] NVARCHAR(MAX) NULL,
-    [bitAction] BIT NULL, [bitHidden] BIT NULL, [bitNew] BIT NULL, [bitNotInStore] BIT NULL, [bitPreparing] BIT NULL, [bitPriceHidden] BIT NULL,
-    [bitSale] BIT NULL, [bitSaleForbidden] BIT NULL, [bitSign1] BIT NULL, [bitSign2] BIT NULL, [bitSign3] BIT NULL, [bitTip] BIT NULL,
-    [bitFreeShipping] BIT NULL, [bitFreeShippingForOrder] BIT NULL, [bitAlwaysSeparatePack] BIT NULL, [bitOnlySellWholePackages] BIT NULL,
-    [bitAllInOnePack] BIT NULL, [bitSupportPartialPacking] BIT NULL, [numAmountUnit] FLOAT NULL, [numPieceAmount] FLOAT NULL,
-    [numGuarantee] FLOAT NULL, [numDeliveryTime] FLOAT NULL, [numAmountInStore] FLOAT NULL, [numWeight] FLOAT NULL, [numPackingWeight] FLOAT NULL,
-    [numPiecesInPackage] FLOAT NULL, [datAddedOn] DATETIME NULL, [datChangedOn] DATETIME NULL, [intType] SMALLINT NULL, [intKind] SMALLINT NULL,
-    [intIDManufacturer] INT NULL, [intIDSupplier] INT NULL, [intIDVATRate] INT NULL, [intIDCurrency] INT NULL,
-    [intIDBuyingPriceList] INT NULL, [intIDEndPriceList] INT NULL, [intIDRecommendedPriceList] INT NULL
-GO
-
-ALTER TABLE [dbo].[Currency] ADD [numRoundProductPrice] FLOAT NULL
-GO
-
 CREATE TABLE [dbo].[ProductLangAttrs] (
     [intIDProductLangAttrs] INT IDENTITY(1,1) PRIMARY KEY,
     [intIDProduct] INT NULL,
@@ -818,7 +877,11 @@ CREATE TABLE [dbo].[ProductLangAttrs] (
     [strName] NVARCHAR(MAX) NULL,
     [strDescription] NVARCHAR(MAX) NULL,
     [strEnhancedDescription] NVARCHAR(MAX) NULL,
-    [strKeywords] NVARCHAR(MAX) NULL
+    [strKeywords] NVARCHAR(MAX) NULL,
+    [strEnhancedName] NVARCHAR(MAX) NULL,
+    [strFriendlyName] NVARCHAR(MAX) NULL,
+    [strTitle] NVARCHAR(MAX) NULL,
+    [strPageDescription] NVARCHAR(MAX) NULL
 )
 GO
 
@@ -853,7 +916,19 @@ CREATE TABLE [dbo].[ProductParameter] (
     [intIDProduct] INT NULL,
     [intIDProperty] INT NULL,
     [strDefaultValue] NVARCHAR(MAX) NULL,
-    [intOrdering] INT NULL
+    [intOrdering] INT NULL,
+    [bitSelectable] BIT NULL,
+    [bitMustChoose] BIT NULL,
+    [intDefaultBool] INT NULL,
+    [datDateFrom] DATETIME NULL,
+    [datDateTo] DATETIME NULL,
+    [datDefaultDate] DATETIME NULL,
+    [numNumberFrom] FLOAT NULL,
+    [numNumberTo] FLOAT NULL,
+    [numDefaultNumber] FLOAT NULL,
+    [numIntervalStep] FLOAT NULL,
+    [numIntervalStepExtraCharge] FLOAT NULL,
+    [intIDDefaultPropertyTextValue] INT NULL
 )
 GO
 
@@ -1049,24 +1124,6 @@ GO
 -- descriptions, order and use of the tag groups, tags and properties, the user texts' built-in texts
 -- per language. Seeds: the template set Standard with the built-in schemes Blue and Green, the
 -- built-in skin Standard (the default of the profile Default) and three image identifiers.
-ALTER TABLE [dbo].[Lay_Skin] ADD [strName] NVARCHAR(MAX) NULL, [intIDTemplateSet] INT NULL, [intIDDefaultTemplateSet] INT NULL, [intIDSchema] INT NULL, [intIDDefaultSchema] INT NULL
-GO
-
-ALTER TABLE [dbo].[Lay_Profile] ADD [intIDDefaultPriceList] INT NULL, [intIDDefaultLevel] INT NULL
-GO
-
-ALTER TABLE [dbo].[Lay_TagGroups] ADD [strDescription] NVARCHAR(MAX) NULL, [intPriority] INT NULL
-GO
-
-ALTER TABLE [dbo].[Lay_Tag] ADD [strDescription] NVARCHAR(MAX) NULL, [intPriority] INT NULL, [intUsing] INT NULL
-GO
-
-ALTER TABLE [dbo].[Lay_TagProperties] ADD [strTextID] NVARCHAR(MAX) NULL, [strDescription] NVARCHAR(MAX) NULL, [strPossibleValues] NVARCHAR(MAX) NULL, [strPossibleTexts] NVARCHAR(MAX) NULL, [intPriority] INT NULL, [intUsing] INT NULL
-GO
-
-ALTER TABLE [dbo].[Lay_UserText] ADD [strDefaultTextCS] NVARCHAR(MAX) NULL, [strDefaultTextEN] NVARCHAR(MAX) NULL, [strDefaultTextSK] NVARCHAR(MAX) NULL, [strDefaultTextDE] NVARCHAR(MAX) NULL
-GO
-
 CREATE TABLE [dbo].[Lay_SkinUsageCondition] (
     [intIDSkinUsageCondition] INT IDENTITY(1,1) PRIMARY KEY,
     [intIDProfile] INT NULL,
@@ -1114,9 +1171,6 @@ SELECT NEWID(), [intLevel], @intNewID, [strOriginalFileName], [strOriginalExtens
 FROM [dbo].[DSG_SQLFile] WHERE [intLevel] = 5 AND [intSubLevelID] = @intOldID
 GO
 
-UPDATE [dbo].[Lay_TagGroups] SET [strDescription] = [strName] WHERE [strDescription] IS NULL
-UPDATE [dbo].[Lay_Tag] SET [strDescription] = [strName] WHERE [strDescription] IS NULL
-UPDATE [dbo].[Lay_TagProperties] SET [strDescription] = [strName] WHERE [strDescription] IS NULL
 INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (60, N'SCHEMA')
 INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (61, N'IMAGE')
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (30, N'Standard', N'Standard', N'Standard', 1, 0)
@@ -1147,21 +1201,6 @@ GO
 -- component groups and the products a group offers; the product's price adjustments (action
 -- discount, margins, discount off the recommended price), discounts and surcharges with their
 -- types; the values of the shop's own fields of an object.
-ALTER TABLE [dbo].[Product] ADD [strEAN] NVARCHAR(MAX) NULL, [strProductNo] NVARCHAR(MAX) NULL, [bitForbidden] BIT NULL, [bitXMLForbidden] BIT NULL, [bitDiscountsDisabled] BIT NULL
-GO
-
-ALTER TABLE [dbo].[ProductLangAttrs] ADD [strEnhancedName] NVARCHAR(MAX) NULL, [strFriendlyName] NVARCHAR(MAX) NULL, [strTitle] NVARCHAR(MAX) NULL, [strPageDescription] NVARCHAR(MAX) NULL
-GO
-
-ALTER TABLE [dbo].[ProductParameter] ADD [bitSelectable] BIT NULL, [bitMustChoose] BIT NULL, [intDefaultBool] INT NULL, [datDateFrom] DATETIME NULL, [datDateTo] DATETIME NULL, [datDefaultDate] DATETIME NULL, [numNumberFrom] FLOAT NULL, [numNumberTo] FLOAT NULL, [numDefaultNumber] FLOAT NULL, [numIntervalStep] FLOAT NULL, [numIntervalStepExtraCharge] FLOAT NULL, [intIDDefaultPropertyTextValue] INT NULL
-GO
-
-ALTER TABLE [dbo].[ComponentGroupForProduct] ADD [intGroupOrdering] INT NULL, [bitCanChooseMoreParts] BIT NULL, [bitCanChooseDifferentAmountThanDefault] BIT NULL, [bitRequired] BIT NULL, [intChoosingMethod] INT NULL, [numDefaultAmount] FLOAT NULL
-GO
-
-ALTER TABLE [dbo].[Discount] ADD [intDiscountType] INT NULL
-GO
-
 CREATE TABLE [dbo].[PropertyTextValue] (
     [intIDPropertyTextValue] INT IDENTITY(1,1) PRIMARY KEY,
     [intIDProperty] INT NULL,

@@ -222,15 +222,11 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
 
         /// <summary>
-        /// The property group with the ID, or null.
+        /// The property group with the ID.
         /// </summary>
         public PropertyGroup GetPropertyGroup(int IDPropertyGroup)
         {
-            PropertyGroupCollection groups = GetPropertyGroups(true);
-            for (int i = 0; i < groups.Count; i++)
-                if (groups[i].IDPropertyGroup == IDPropertyGroup)
-                    return groups[i];
-            return null;
+            return new PropertyGroup(this, IDPropertyGroup);
         }
 
         /// <summary>
@@ -250,10 +246,21 @@ namespace Quaretix.ValleTra.BusinessLayer
         /// </summary>
         public BasicCollection GetCollectionByISObjectType(int ISObjectType)
         {
+            BusinessObjectConfig boConfig = GetObjectConfig(ISObjectType);
+            if (boConfig == null)
+                throw new EConstraintMissing(string.Format("ISObject type {0} is not defined in the business configuration.", ISObjectType));
+            return new BasicCollection(this, boConfig);
+        }
+
+        /// <summary>
+        /// The business configuration of the objects of the ISObject type, or null.
+        /// </summary>
+        public BusinessObjectConfig GetObjectConfig(int ISObjectType)
+        {
             foreach (BusinessObjectConfig boConfig in _Config.BusinessObjects.Values)
                 if (boConfig.ISObjectType == ISObjectType)
-                    return new BasicCollection(this, boConfig);
-            throw new EConstraintMissing(string.Format("ISObject type {0} is not defined in the business configuration.", ISObjectType));
+                    return boConfig;
+            return null;
         }
 
         public ISObjectType GetISObjectTypeByConfigName(string ConfigName)

@@ -242,12 +242,7 @@ namespace Quaretix.ValleTra.BusinessLayer
             ProductBaseLangAttrs source = GetLangAttrs(_BusinessCore.GetDefaultLanguageID());
             if (source == null || source.IDLanguage == Language.IDLanguage)
                 return;
-            ProductBaseLangAttrs target = GetLangAttrs(Language.IDLanguage) ?? AddNewProductAttrs(Language);
-            foreach (string name in new string[] { "Name", "Description", "EnhancedDescription", "Keywords", "EnhancedName", "FriendlyName", "Title", "PageDescription" })
-            {
-                PropertyInfo property = typeof(ProductBaseLangAttrs).GetProperty(name);
-                property.SetValue(target, property.GetValue(source, null), null);
-            }
+            BusinessLayer.ProductBaseLangAttrs.CopyTexts(source, GetLangAttrs(Language.IDLanguage) ?? AddNewProductAttrs(Language));
         }
 
         /// <summary>
@@ -296,6 +291,18 @@ namespace Quaretix.ValleTra.BusinessLayer
         public string FriendlyName { get { CheckAttributes(); return _Attributes.FriendlyName; } set { _Attributes.FriendlyName = SetAttrribute(FriendlyName, value); } }
         public string Title { get { CheckAttributes(); return _Attributes.Title; } set { _Attributes.Title = SetAttrribute(Title, value); } }
         public string PageDescription { get { CheckAttributes(); return _Attributes.PageDescription; } set { _Attributes.PageDescription = SetAttrribute(PageDescription, value); } }
+
+        /// <summary>
+        /// The texts of one language (names, descriptions, keywords, SEO texts) onto another's.
+        /// </summary>
+        internal static void CopyTexts(ProductBaseLangAttrs source, ProductBaseLangAttrs target)
+        {
+            foreach (string name in new string[] { "Name", "Description", "EnhancedDescription", "Keywords", "EnhancedName", "FriendlyName", "Title", "PageDescription" })
+            {
+                PropertyInfo property = typeof(ProductBaseLangAttrs).GetProperty(name);
+                property.SetValue(target, property.GetValue(source, null), null);
+            }
+        }
 
         public Language Language
         {

@@ -399,10 +399,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
             ProductBaseLangAttrs copy = new ProductBaseLangAttrs(_BusinessCore);
             copy.IDLanguage = IDLanguage;
-            copy.Name = Name;
-            copy.Description = Description;
-            copy.EnhancedDescription = EnhancedDescription;
-            copy.Keywords = Keywords;
+            CopyTexts(this, copy);
             return copy;
         }
     }
@@ -673,10 +670,7 @@ namespace Quaretix.ValleTra.BusinessLayer
 
         public LevelLangAttrs GetLevelLangAttrs(int IDLanguage)
         {
-            for (int i = 0; i < LevelLangAttrs.Count; i++)
-                if (LevelLangAttrs[i].IDLanguage == IDLanguage)
-                    return LevelLangAttrs[i];
-            return null;
+            return LevelLangAttrs.FindValueByLanguage(IDLanguage);
         }
 
         public LevelLangAttrs AddNewLanguageAttrs(Language Language)

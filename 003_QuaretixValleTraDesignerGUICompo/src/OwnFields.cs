@@ -17,6 +17,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 
         private DataGridView grid = new DataGridView();
         private OwnFieldValueCollection values;
+        private ISObject owner;
         private int idLanguage = int.MinValue;
         private bool loading;
 
@@ -48,12 +49,18 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             grid.Columns[0].HeaderText = Infrastructure.LanguageManager.GetString(NAME_TEXT);
             grid.Columns[1].HeaderText = Infrastructure.LanguageManager.GetString(VALUE_TEXT);
             grid.Columns[2].HeaderText = Infrastructure.LanguageManager.GetString(LANGUAGE_VALUE_TEXT);
-            values = new OwnFieldValueCollection(Infrastructure.BusinessCore, "OwnFieldValues", Object.ISObject);
+            // The object's values are read once; shown again (another language) they keep the edits.
+            if (values == null || owner != Object.ISObject)
+                values = new OwnFieldValueCollection(Infrastructure.BusinessCore, "OwnFieldValues", owner = Object.ISObject);
             loading = true;
             grid.Rows.Clear();
             for (int i = 0; i < values.Count; i++)
                 if (Row(values[i].Name) < 0)
-                    grid.Rows.Add(values[i].Name, Find(values[i].Name, int.MinValue, false).Value);
+                {
+                    // A field may have values in some languages only.
+                    OwnFieldValue all = Find(values[i].Name, int.MinValue, false);
+                    grid.Rows.Add(values[i].Name, all == null ? null : all.Value);
+                }
             loading = false;
         }
 

@@ -273,11 +273,10 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             GridColumn column = dataGrid.GridDefinition.GetColumnByIndex(e.ColumnIndex);
             if (dataCollection == null || e.RowIndex >= dataCollection.Count || column == null || string.IsNullOrEmpty(column.PropertyFullName))
                 return;
-            object value = dataCollection[e.RowIndex];
+            object value;
             try
             {
-                foreach (string part in column.PropertyFullName.Split('.'))
-                    value = value == null ? null : value.GetType().GetProperty(part).GetValue(value, null);
+                value = ((BaseBusinessObject)dataCollection[e.RowIndex]).GetValue(column.PropertyFullName);
             }
             catch (TargetInvocationException)
             {

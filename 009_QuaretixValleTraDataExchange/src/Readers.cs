@@ -101,10 +101,7 @@ namespace Quaretix.ValleTra.DataExchange
 
         protected static BusinessObjectConfig ObjectConfig(BusinessCore Core, int ISObjectType)
         {
-            foreach (BusinessObjectConfig boConfig in Core.Config.BusinessObjects.Values)
-                if (boConfig.ISObjectType == ISObjectType)
-                    return boConfig;
-            throw new EISObjectTypeNotExists(ISObjectType.ToString());
+            return Core.GetObjectConfig(ISObjectType) ?? throw new EISObjectTypeNotExists(ISObjectType.ToString());
         }
     }
 
@@ -134,7 +131,7 @@ namespace Quaretix.ValleTra.DataExchange
 
         private static BasicCollection Changed(BusinessCore Core, DateTime From, BusinessObjectConfig Config)
         {
-            Type type = string.IsNullOrEmpty(Config.Assembly) ? typeof(BusinessCore).Assembly.GetType(Config.Type, true) : Type.GetType(Config.Type + ", " + Config.Assembly, true);
+            Type type = Config.ObjectType;
             List<int> keys = new List<int>();
             string sql = string.Format("SELECT [T].[{0}] FROM [{1}] [T] INNER JOIN [SVR_CHANGEOBJECTS] [C] ON [C].[intIDISObject] = [T].[intIDISObject] WHERE [C].[datUpdated] > @datFrom ORDER BY [C].[datUpdated]",
                 Config.PrimaryKey, Config.TableName);

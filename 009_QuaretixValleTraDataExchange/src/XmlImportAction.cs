@@ -24,21 +24,12 @@ namespace Quaretix.ValleTra.DataExchange
         private BusinessCore _Core;
         private ExchangeConfig _ExchCfg;
         private string _InputDir;
-        private int _Imported;
 
         public XmlImportAction(BusinessCore Core, ExchangeConfig ExchCfg, string InputDir)
         {
             _Core = Core;
             _ExchCfg = ExchCfg;
             _InputDir = InputDir;
-        }
-
-        /// <summary>
-        /// The number of objects saved.
-        /// </summary>
-        public int Imported
-        {
-            get { return _Imported; }
         }
 
         protected override void Load()
@@ -69,7 +60,6 @@ namespace Quaretix.ValleTra.DataExchange
                     try
                     {
                         Import(config, item, record);
-                        _Imported++;
                     }
                     catch (Exception e)
                     {
@@ -91,8 +81,7 @@ namespace Quaretix.ValleTra.DataExchange
             object key = _Core.DBEngineMod.ExecuteScalar(CommandType.Text,
                 string.Format("SELECT [T].[{0}] FROM [{1}] [T] INNER JOIN [ISObject] [O] ON [O].[intIDISObject] = [T].[intIDISObject] WHERE [O].[strUniqueID] = @uid", Config.PrimaryKey, Config.TableName),
                 new SqlParameter[] { new SqlParameter("@uid", uniqueID) });
-            Type type = typeof(BusinessCore).Assembly.GetType(Config.Type, true);
-            ISObjectBase target = (ISObjectBase)(key == null ? Activator.CreateInstance(type, _Core) : Activator.CreateInstance(type, _Core, Convert.ToInt32(key)));
+            ISObjectBase target = (ISObjectBase)(key == null ? Activator.CreateInstance(Config.ObjectType, _Core) : Activator.CreateInstance(Config.ObjectType, _Core, Convert.ToInt32(key)));
             if (key == null)
                 target.ISObject.UniqueID = uniqueID;
             if (Record.GetAttribute("Deleted") == "true")
@@ -113,11 +102,7 @@ namespace Quaretix.ValleTra.DataExchange
 
         private BusinessObjectConfig ObjectConfig(string ISObjectType)
         {
-            int type = _Core.GetISObjectTypeByConfigName(ISObjectType.ToUpper()).IDISObjectType;
-            foreach (BusinessObjectConfig config in _Core.Config.BusinessObjects.Values)
-                if (config.ISObjectType == type)
-                    return config;
-            throw new EISObjectTypeNotExists(ISObjectType);
+            return _Core.GetObjectConfig(_Core.GetISObjectTypeByConfigName(ISObjectType.ToUpper()).IDISObjectType) ?? throw new EISObjectTypeNotExists(ISObjectType);
         }
     }
 }

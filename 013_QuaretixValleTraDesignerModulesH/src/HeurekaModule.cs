@@ -70,7 +70,6 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
 
         public bool Show(ScrollableControl clientArea)
         {
-            InstanceInfo.Instance.Dock = DockStyle.Fill;
             return true;
         }
 
@@ -89,11 +88,6 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
 
     public class MethodInvoker : ModuleMethodInvoker
     {
-        public void ContentTreeNodeSelected(TreeItemInfo treeItemInfo)
-        {
-            InstanceInfo.Instance.BringToFront();
-        }
-
         public void ActiveLanguageChanged(Language language)
         {
             InstanceInfo.Instance.ChangeLanguage();

@@ -69,7 +69,6 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
 
         public bool Show(ScrollableControl clientArea)
         {
-            InstanceInfo.Instance.Dock = DockStyle.Fill;
             InstanceInfo.Instance.LoadSettings();
             return true;
         }
@@ -84,15 +83,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
 
         public object InvokeMethod(string methodName, params object[] parameters)
         {
-            return new MethodInvoker().InvokeMethod(methodName, parameters);
-        }
-    }
-
-    public class MethodInvoker : ModuleMethodInvoker
-    {
-        public void ContentTreeNodeSelected(TreeItemInfo treeItemInfo)
-        {
-            InstanceInfo.Instance.BringToFront();
+            return null;
         }
     }
 

@@ -34,11 +34,6 @@ namespace Quaretix.ValleTra.Designer.Modules.Orders
         {
             HeaderText = WindowCaption;
         }
-
-        public override void PrepareData()
-        {
-            DataCollection = new SortedCollection(new OrderCollection(Infrastructure.BusinessCore, "AllOrders"));
-        }
     }
 
     internal static class StringId

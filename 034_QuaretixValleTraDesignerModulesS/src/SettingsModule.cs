@@ -73,7 +73,6 @@ namespace Quaretix.ValleTra.Designer.Modules.Settings
 
         public bool Show(ScrollableControl clientArea)
         {
-            InstanceInfo.Instance.Dock = DockStyle.Fill;
             return true;
         }
 
@@ -86,15 +85,7 @@ namespace Quaretix.ValleTra.Designer.Modules.Settings
 
         public object InvokeMethod(string methodName, params object[] parameters)
         {
-            return new MethodInvoker().InvokeMethod(methodName, parameters);
-        }
-    }
-
-    public class MethodInvoker : ModuleMethodInvoker
-    {
-        public void ContentTreeNodeSelected(TreeItemInfo treeItemInfo)
-        {
-            InstanceInfo.Instance.BringToFront();
+            return null;
         }
     }
 

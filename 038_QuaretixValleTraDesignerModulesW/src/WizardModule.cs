@@ -10,9 +10,6 @@ namespace Quaretix.ValleTra.Designer.Modules.WizardModule
     /// </summary>
     public class WizardModule : IDesignerModule, IWizardModule
     {
-        private const string CONFIG_SECTION_NAME = "Modules.WizardModule.FirstRunWizard";
-        private const string SHOW_WIZARD_COMPUTER_USER_KEY = "DontShowFirstRunWizardAgain.{0}.{1}";
-
         public Guid ModuleUniqueID
         {
             get { return new Guid("{5F0C9E2A-7B43-4D8E-A1F6-3C9D2B038038}"); }
@@ -48,8 +45,9 @@ namespace Quaretix.ValleTra.Designer.Modules.WizardModule
         /// </summary>
         public bool ShowFirstRunWizardNeeded()
         {
-            string key = string.Format(SHOW_WIZARD_COMPUTER_USER_KEY, Environment.MachineName, Environment.UserName);
-            return !InstanceInfo.Infrastructure.SQLConfig.ValueExists(CONFIG_SECTION_NAME, key) || !InstanceInfo.Infrastructure.SQLConfig.ReadBoolean(CONFIG_SECTION_NAME, key);
+            // The key that the start page's "don't show again" writes.
+            string key = string.Format(WizardPageStart.SHOW_WIZARD_COMPUTER_USER_KEY, Environment.MachineName, Environment.UserName);
+            return !InstanceInfo.Infrastructure.SQLConfig.ValueExists(WizardPageStart.CONFIG_SECTION_NAME, key) || !InstanceInfo.Infrastructure.SQLConfig.ReadBoolean(WizardPageStart.CONFIG_SECTION_NAME, key);
         }
 
         public void InitInfrastructure(DesignerInfrastructure infrastructure, IDesignerModule moduleInstance, InterModuleMethodInvoker invoker)

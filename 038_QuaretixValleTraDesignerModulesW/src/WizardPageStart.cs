@@ -17,8 +17,8 @@ namespace Quaretix.ValleTra.Designer.Modules.WizardModule
           bool enableEvents = true;
           private const string EmailPattern =
                                "^[a-zA-Z][\\w\\.-]*@[a-zA-Z0-9][\\w\\.-]*\\.[a-zA-Z][a-zA-Z\\.]*[a-zA-Z]$";
-        const string CONFIG_SECTION_NAME = "Modules.WizardModule.FirstRunWizard";
-        const string SHOW_WIZARD_COMPUTER_USER_KEY = "DontShowFirstRunWizardAgain.{0}.{1}";
+        internal const string CONFIG_SECTION_NAME = "Modules.WizardModule.FirstRunWizard";
+        internal const string SHOW_WIZARD_COMPUTER_USER_KEY = "DontShowFirstRunWizardAgain.{0}.{1}";
 
         public WizardPageStart()
         {

@@ -117,6 +117,7 @@ namespace Core.Tests
             Product original = NewProduct("Míč", level);
             original.IDPicture = "P1";
             original.Picture = "mic.png";
+            original.GetLangAttrs(core.ActiveLanguage.IDLanguage).Title = "Míč na pláž";
             Price price = original.AddNewPrice(currency, list);
             price.Value = 50;
             price.ValueWithVat = 60.5;
@@ -129,6 +130,7 @@ namespace Core.Tests
             Product loaded = new Product(core, copy.IDProduct);
             Assert.NotEqual(original.IDProduct, copy.IDProduct);
             Assert.Equal("Míč", loaded.Name);
+            Assert.Equal("Míč na pláž", loaded.GetLangAttrs(core.ActiveLanguage.IDLanguage).Title);
             Assert.Equal("P1", loaded.IDPicture);
             Assert.Equal(60.5, loaded.Prices.FindPrice(currency.IDCurrency, list.IDPriceList).ValueWithVat);
             Assert.Equal(level.IDLevel, loaded.Inlevels[0].IDLevel);

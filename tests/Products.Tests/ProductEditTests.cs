@@ -48,7 +48,7 @@ namespace Products.Tests
 
         private BaseCodebook Codebook
         {
-            get { return All(main).OfType<BaseCodebook>().Single(); }
+            get { return Host.All(main).OfType<BaseCodebook>().Single(); }
         }
 
         /// <summary>
@@ -60,12 +60,12 @@ namespace Products.Tests
             if (main == null)
             {
                 main = Host.Start(Host.Layout(server, "ProductsModule.dll"));
-                TreeView modules = All(main).OfType<TreeView>().First(t => t.Nodes.Count > 0 && t.Nodes[0].Text == "#660");
+                TreeView modules = Host.All(main).OfType<TreeView>().First(t => t.Nodes.Count > 0 && t.Nodes[0].Text == "#660");
                 modules.SelectedNode = modules.Nodes[0];
                 Application.DoEvents();
             }
-            TreeView tree = All(main).OfType<TreeView>().Single(t => t.GetType().Name == "AVCategoryTreeView");
-            tree.SelectedNode = Flatten(tree.Nodes).Single(n => n.Text.Trim() == level.Name);
+            TreeView tree = Host.All(main).OfType<TreeView>().Single(t => t.GetType().Name == "AVCategoryTreeView");
+            tree.SelectedNode = Host.Flatten(tree.Nodes).Single(n => n.Text.Trim() == level.Name);
             Application.DoEvents();
             if (product == null)
                 Codebook.AddItem();
@@ -79,25 +79,6 @@ namespace Products.Tests
             return Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible).ClientUserControl;
         }
 
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                yield return control;
-                foreach (Control child in All(control))
-                    yield return child;
-            }
-        }
-
-        private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode node in nodes)
-            {
-                yield return node;
-                foreach (TreeNode child in Flatten(node.Nodes))
-                    yield return child;
-            }
-        }
 
         private static T F<T>(object owner, string name)
         {
@@ -149,10 +130,10 @@ namespace Products.Tests
             Timer timer = new Timer() { Interval = 100 };
             timer.Tick += delegate
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && All(f).OfType<BaseCodebook>().Any());
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && Host.All(f).OfType<BaseCodebook>().Any());
                 if (dialog == null) return;
                 timer.Stop();
-                BaseCodebook codebook = All(dialog).OfType<BaseCodebook>().Single();
+                BaseCodebook codebook = Host.All(dialog).OfType<BaseCodebook>().Single();
                 codebook.DataGrid.ClearSelection();
                 foreach (DataGridViewRow row in codebook.DataGrid.Rows)
                     row.Selected = take(codebook, row.Index);
@@ -180,7 +161,7 @@ namespace Products.Tests
                 DropShadowForm dialog = Application.OpenForms.OfType<DropShadowForm>().FirstOrDefault(f => f.Visible && !answered.Contains(f));
                 if (dialog == null || queue.Count == 0) return;
                 answered.Add(dialog);
-                messages.Add(string.Join("|", All(dialog).OfType<AVHTMLLabel>().Select(l => l.Text)));
+                messages.Add(string.Join("|", Host.All(dialog).OfType<AVHTMLLabel>().Select(l => l.Text)));
                 ((Button)dialog.Controls.Find(queue.Dequeue(), true).Single()).PerformClick();
             };
             timer.Start();
@@ -279,7 +260,7 @@ namespace Products.Tests
             new Language(core) { Name = "English" }.Save();
             UserControl edit = Open(shop.Shirts, shop.RedShirt);
             Tab(edit, "tpCategories");
-            Flatten(F<TreeView>(edit, "categoryTreeView").Nodes).Single(n => n.Text.Trim() == "Kalhoty").Checked = true;
+            Host.Flatten(F<TreeView>(edit, "categoryTreeView").Nodes).Single(n => n.Text.Trim() == "Kalhoty").Checked = true;
 
             Tab(edit, "tpPrices");
             DataGridView prices = F<DataGridView>(edit, "dgPriceLists");
@@ -296,6 +277,9 @@ namespace Products.Tests
             F<CheckBox>(edit, "chbTitleEnabled").Checked = true;
             Type(edit, "tbTitle", "Červené tričko | Obchod");
             Type(edit, "tbPageDescription", "Tričko z bavlny");
+            // An own field with a value in this language only.
+            Tab(edit, "tbOwnFields");
+            F<DataGridView>(F<object>(edit, "ownfields"), "grid").Rows.Add("Barva", null, "červená");
 
             using (Pick(delegate(BaseCodebook codebook, int r) { return ((Language)codebook.DataCollection[r]).Name == "English"; }))
                 F<ToolStrip>(edit, "tbLangAttrs").Items.Cast<ToolStripItem>().Single(i => i.Text == "#7410").PerformClick();
@@ -316,6 +300,9 @@ namespace Products.Tests
             edit = Open(shop.Shirts, saved);
             Tab(edit, "tpDescription");
             Assert.Equal(new object[] { "léto", "bavlna" }, F<ListBox>(edit, "lbKeyWords").Items.Cast<object>());
+            Tab(edit, "tbOwnFields");
+            DataGridView own = F<DataGridView>(F<object>(edit, "ownfields"), "grid");
+            Assert.Equal(new object[] { "Barva", null, "červená" }, new[] { own[0, 0].Value, own[1, 0].Value, own[2, 0].Value });
         }
 
         [Fact]
@@ -340,7 +327,7 @@ namespace Products.Tests
             Call(edit, "AddPictureFile", file, false);
             Call(edit, "AddPictureFile", file, true);
             Tab(edit, "tpOtherRefers");
-            DataGridView links = All(F<TabPage>(edit, "tpOtherRefers")).OfType<DataGridView>().Single();
+            DataGridView links = Host.All(F<TabPage>(edit, "tpOtherRefers")).OfType<DataGridView>().Single();
             links.Rows.Add();
             links[0, 0].Value = "https://example.com/blue";
             links[1, 0].Value = "Maker";
@@ -351,7 +338,7 @@ namespace Products.Tests
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [DSG_SQLFile] WHERE [intSubLevelID] = " + shop.BlueShirt.IDProduct)));
             edit = Open(shop.Shirts, shop.BlueShirt);
             Tab(edit, "tpOtherRefers");
-            Assert.Equal("Maker", All(F<TabPage>(edit, "tpOtherRefers")).OfType<DataGridView>().Single()[1, 0].Value);
+            Assert.Equal("Maker", Host.All(F<TabPage>(edit, "tpOtherRefers")).OfType<DataGridView>().Single()[1, 0].Value);
             Tab(edit, "tpPictures");
             Assert.Equal(1, F<ListBox>(edit, "imageListBox").Items.Count);
             Call(edit, "DeletePicture", true);

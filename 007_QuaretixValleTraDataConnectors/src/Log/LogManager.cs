@@ -222,7 +222,8 @@ namespace Quaretix.ValleTra.DataConnectors.Log
 
         public static void BackupFile(BackupFolder backupFolder, string file)
         {
-            if (!logProcess) return;
+            // An inline stylesheet or a configuration made in memory has no file.
+            if (!logProcess || string.IsNullOrEmpty(file)) return;
 
             // The backup keeps only the file name, so two sources with the same name in one folder
             // overwrite each other.

@@ -97,7 +97,7 @@ namespace Quaretix.ValleTra.DataConnectors.Log
 
             if (e.JustCopy)
                 LogManager.TransformMessage(String.Format("Zdrojový soubor {0} nemá být transformován, ale pouze zkopírován jako {1}.",e.SourceDataFile,e.TargetDataFile));
-            else if (e.StyleSheetFile != null)
+            else
                 LogManager.BackupFile(BackupFolder.StyleSheet, e.StyleSheetFile);
         }
 

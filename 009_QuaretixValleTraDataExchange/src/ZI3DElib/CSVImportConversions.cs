@@ -35,16 +35,11 @@ namespace ZI3DElib
     /// </summary>
     public class CSVImportConversions
     {
-        private ZI3Context _Context;
-
+        /// <summary>
+        /// The import makes it with its context; converting needs none of it.
+        /// </summary>
         public CSVImportConversions(ZI3Context Context)
         {
-            _Context = Context;
-        }
-
-        public ZI3Context Context
-        {
-            get { return _Context; }
         }
 
         /// <summary>

@@ -21,7 +21,6 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
     /// </summary>
     internal class ShopDataTransfer
     {
-        private const string ServiceNs = "urn:shop-exchange";
         private static readonly Dictionary<string, string> TablePrefixes = new Dictionary<string, string> { { "LAYOUT", "Lay_" } };
 
         private DesignerInfrastructure infrastructure;
@@ -120,30 +119,11 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             }
         }
 
-        /// <summary>
-        /// A call of the exchange service with its arguments as name, value pairs; gives its result.
-        /// </summary>
         private string Call(string method, params string[] arguments)
         {
-            StringBuilder body = new StringBuilder();
-            for (int i = 0; i < arguments.Length; i += 2)
-                body.AppendFormat("<{0}>{1}</{0}>", arguments[i], SecurityElement.Escape(arguments[i + 1]));
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
             request.CookieContainer = cookies;
-            request.Method = "POST";
-            request.ContentType = "text/xml; charset=utf-8";
-            request.Headers.Add("SOAPAction", "\"" + ServiceNs + "/" + method + "\"");
-            byte[] envelope = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><"
-                + method + " xmlns=\"" + ServiceNs + "\">" + body + "</" + method + "></soap:Body></soap:Envelope>");
-            using (Stream stream = request.GetRequestStream())
-                stream.Write(envelope, 0, envelope.Length);
-            XmlDocument response = new XmlDocument();
-            using (WebResponse answer = request.GetResponse())
-                response.Load(answer.GetResponseStream());
-            XmlNamespaceManager ns = new XmlNamespaceManager(response.NameTable);
-            ns.AddNamespace("x", ServiceNs);
-            XmlNode result = response.SelectSingleNode("//x:" + method + "Result", ns);
-            return result == null ? string.Empty : result.InnerText;
+            return Quaretix.ValleTra.Misc.General.ExchangeSoap.Call(request, method, arguments);
         }
     }
 }

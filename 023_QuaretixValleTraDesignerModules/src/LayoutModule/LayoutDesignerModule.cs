@@ -73,7 +73,6 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
 
         public bool Show(ScrollableControl clientArea)
         {
-            InstanceInfo.Instance.Dock = DockStyle.Fill;
             InstanceInfo.Instance.LoadSettings();
             return true;
         }
@@ -88,15 +87,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
 
         public object InvokeMethod(string methodName, params object[] parameters)
         {
-            return new MethodInvoker().InvokeMethod(methodName, parameters);
-        }
-    }
-
-    public class MethodInvoker : ModuleMethodInvoker
-    {
-        public void ContentTreeNodeSelected(TreeItemInfo treeItemInfo)
-        {
-            InstanceInfo.Instance.BringToFront();
+            return null;
         }
     }
 

@@ -171,7 +171,7 @@ namespace Quaretix.ValleTra.BusinessLayer.BusinessConfig
         /// <summary>
         /// The class named by Type (in Assembly when one is given).
         /// </summary>
-        internal System.Type ObjectType
+        public System.Type ObjectType
         {
             get { return System.Type.GetType(string.IsNullOrEmpty(Assembly) ? _Type : _Type + ", " + Assembly, true); }
         }

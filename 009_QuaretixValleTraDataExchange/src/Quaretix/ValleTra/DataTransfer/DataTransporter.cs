@@ -22,7 +22,6 @@ namespace Quaretix.ValleTra.DataTransfer
         public event InitDownloadFiles OnInitDownloadFiles;
         public event DownloadingFiles OnDownloadingFiles;
 
-        private const string ServiceNs = "urn:shop-exchange";
         private UserData _UserData;
         private CookieContainer _Cookies;
 
@@ -89,29 +88,9 @@ namespace Quaretix.ValleTra.DataTransfer
             }
         }
 
-        /// <summary>
-        /// A call of the exchange web service with its arguments as name, value pairs; gives the text of
-        /// its result.
-        /// </summary>
         private string Call(string Method, params string[] Arguments)
         {
-            StringBuilder body = new StringBuilder();
-            for (int i = 0; i < Arguments.Length; i += 2)
-                body.AppendFormat("<{0}>{1}</{0}>", Arguments[i], SecurityElement.Escape(Arguments[i + 1]));
-            byte[] request = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><"
-                + Method + " xmlns=\"" + ServiceNs + "\">" + body + "</" + Method + "></soap:Body></soap:Envelope>");
-            HttpWebRequest web = NewRequest(_UserData.ConfigTable.WWWAddress + "/valletra/webservices/exchange.asmx");
-            web.Method = "POST";
-            web.ContentType = "text/xml; charset=utf-8";
-            web.Headers.Add("SOAPAction", "\"" + ServiceNs + "/" + Method + "\"");
-            using (Stream stream = web.GetRequestStream())
-                stream.Write(request, 0, request.Length);
-            XmlDocument response = new XmlDocument();
-            using (WebResponse answer = web.GetResponse())
-                response.Load(answer.GetResponseStream());
-            XmlNamespaceManager ns = new XmlNamespaceManager(response.NameTable);
-            ns.AddNamespace("x", ServiceNs);
-            return response.SelectSingleNode("//x:" + Method + "Result", ns).InnerText;
+            return Quaretix.ValleTra.Misc.General.ExchangeSoap.Call(NewRequest(_UserData.ConfigTable.WWWAddress + "/valletra/webservices/exchange.asmx"), Method, Arguments);
         }
 
         private WebResponse Get(string Path)
