@@ -70,11 +70,11 @@ namespace DataExchange.Tests
                 Timer poll = new Timer { Interval = 100 };
                 poll.Tick += delegate
                 {
-                    ActionResult result = Ui.All(wizard).OfType<ActionResult>().FirstOrDefault(r => r.Visible);
-                    if (result == null || !Ui.All(result).Any(c => c.Text.StartsWith("#38")))
+                    ActionResult result = Host.All(wizard).OfType<ActionResult>().FirstOrDefault(r => r.Visible);
+                    if (result == null || !Host.All(result).Any(c => c.Text.StartsWith("#38")))
                         return;
                     poll.Stop();
-                    texts = Ui.All(result).Select(c => c.Text).ToList();
+                    texts = Host.All(result).Select(c => c.Text).ToList();
                     wizard.Close();
                 };
                 poll.Start();

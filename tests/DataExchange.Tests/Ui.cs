@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Designer.Tests;
 
 namespace DataExchange.Tests
 {
@@ -44,19 +45,9 @@ namespace DataExchange.Tests
             return timer;
         }
 
-        public static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in All(child))
-                    yield return grandChild;
-            }
-        }
-
         public static T Find<T>(Control parent, System.Func<T, bool> match) where T : Control
         {
-            return All(parent).OfType<T>().First(match);
+            return Host.All(parent).OfType<T>().First(match);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Designer.Tests
             find = nodes => nodes.Cast<TreeNode>().Select(n => n.Text == node ? n : find(n.Nodes)).FirstOrDefault(n => n != null);
             tree.SelectedNode = find(tree.Nodes);
             Application.DoEvents();
-            return Ui.All(form).OfType<UserControl>().Single(c => c.GetType().FullName == screenType);
+            return Host.All(form).OfType<UserControl>().Single(c => c.GetType().FullName == screenType);
         }
 
         public static void Click(Control screen, string strip, string button)
@@ -275,7 +275,7 @@ namespace Designer.Tests
                 MainForm form = Host.Start(LayoutUi.Layout(server, port, "LayoutModule.dll"));
                 UserControl screen = Open(form);
                 LayoutUi.Select(Ui.Named<ComboBox>(screen, "cbSchemata"), "Green");
-                ToolStrip strip = Ui.All(screen).OfType<ToolStrip>().Single(s => s.Items.ContainsKey("tsUploadAll"));
+                ToolStrip strip = Host.All(screen).OfType<ToolStrip>().Single(s => s.Items.ContainsKey("tsUploadAll"));
                 strip.Items["tsUploadAll"].PerformClick();
                 string schema = "SELECT [S].[strTextID] FROM [Lay_Skin] [K] INNER JOIN [Lay_Schema] [C] ON [C].[intIDSchema] = [K].[intIDSchema] INNER JOIN [ISObject] [S] ON [S].[intIDISObject] = [C].[intIDISObject]";
                 Assert.Equal("Green", LayoutUi.Scalar(core, schema));
@@ -410,7 +410,7 @@ namespace Designer.Tests
             form = Host.Start(LayoutUi.Layout(server, webPort, "HeurekaModule.dll"));
             UserControl screen = LayoutUi.Open(form, "#3524", Screen);
             // The status panel asks the shop's server whether its Heureka service is enabled.
-            Label status = Ui.All(screen).OfType<MSServiceStatusPanel>().Single().Controls.OfType<Label>().Single();
+            Label status = Host.All(screen).OfType<MSServiceStatusPanel>().Single().Controls.OfType<Label>().Single();
             for (int i = 0; i < 100 && status.Text != "#6045"; i++)
             {
                 Thread.Sleep(50);
@@ -476,10 +476,11 @@ namespace Designer.Tests
             }
             Ui.Named<CheckBox>(screen, "chbHeurekaEnabled").Checked = true;
             Ui.Named<AVLabeledEdit>(screen, "avleHeurekaMainId").Text = " ";
+            object stored = LayoutUi.Scalar(core, "SELECT COUNT(*) FROM [Lay_TagPropertiesValues]");
             using (LayoutUi.Answer("okButton"))
                 LayoutUi.Click(screen, "toolStrip1", "btnSaveChanges");
             Assert.True(Ui.Named<ToolStrip>(screen, "toolStrip1").Items["btnSaveChanges"].Enabled);
-            Assert.Equal(0, Convert.ToInt32(LayoutUi.Scalar(core, "SELECT COUNT(*) FROM [Lay_TagPropertiesValues] WHERE [strValue] = N' '")));
+            Assert.Equal(stored, LayoutUi.Scalar(core, "SELECT COUNT(*) FROM [Lay_TagPropertiesValues]"));
             form.Close();
         }
     }

@@ -40,8 +40,9 @@ namespace Designer.Tests
             MainForm form = Host.Start(Host.Layout(server, "Orders.dll"));
             Account account = new Account(form.Infrastructure.BusinessCore, customer.PrimaryKey);
             UserControl codebook = (UserControl)form.Infrastructure.InterModuleMethodInvoker.InvokeModuleMethod(OrdersID, "ShowAccountOrders", account);
-            DataGridView grid = Ui.All(codebook).OfType<DataGridView>().Single();
-            Assert.Equal(string.Format("#5101", "novak"), ((Label)Ui.All(codebook).OfType<Label>().First()).Text);
+            DataGridView grid = Host.All(codebook).OfType<DataGridView>().Single();
+            // The caption is the account's orders text (#5101); the placeholder text has no place for the name.
+            Assert.Equal("#5101", ((Label)Host.All(codebook).OfType<Label>().First()).Text);
             Assert.Equal(new object[] { first.IDOrder, 120.0 }, new[] { grid.Rows[0].Cells[0].Value, grid.Rows[0].Cells[1].Value });
             Assert.Equal(1, grid.RowCount);
 

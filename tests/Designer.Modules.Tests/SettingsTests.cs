@@ -15,19 +15,10 @@ namespace Designer.Tests
 {
     internal static class Ui
     {
-        public static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                yield return control;
-                foreach (Control child in All(control))
-                    yield return child;
-            }
-        }
 
         public static T Named<T>(Control parent, string name) where T : Control
         {
-            return All(parent).OfType<T>().Single(c => c.Name == name);
+            return Host.All(parent).OfType<T>().Single(c => c.Name == name);
         }
 
         /// <summary>Once a visible window that matches is open, lets the user act on it.</summary>
@@ -48,7 +39,7 @@ namespace Designer.Tests
 
         public static void Click(Control parent, string text)
         {
-            All(parent).OfType<Button>().Single(b => b.Text == text && b.Visible).PerformClick();
+            Host.All(parent).OfType<Button>().Single(b => b.Text == text && b.Visible).PerformClick();
         }
 
         /// <summary>The text of the next message box, which is closed.</summary>
@@ -89,7 +80,7 @@ namespace Designer.Tests
 
         private static UserControl OpenSeo(MainForm form)
         {
-            TreeView tree = Ui.All(form).OfType<TreeView>().Single();
+            TreeView tree = Host.All(form).OfType<TreeView>().Single();
             tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "#2865");
             Application.DoEvents();
             return Ui.Named<UserControl>(form, "SeoSettings");

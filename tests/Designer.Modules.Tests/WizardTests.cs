@@ -61,16 +61,16 @@ namespace Designer.Tests
         private static Control ChooseServer(Form wizard, bool existing, string server)
         {
             if (existing)
-                Ui.All(wizard).OfType<RadioButton>().Single(r => r.Name == "rbAddWarehouse").Checked = true;
+                Host.All(wizard).OfType<RadioButton>().Single(r => r.Name == "rbAddWarehouse").Checked = true;
             Ui.Click(wizard, "#1665");
-            Control servers = Ui.All(wizard).Single(c => c.GetType().Name == "WizardPage1");
+            Control servers = Host.All(wizard).Single(c => c.GetType().Name == "WizardPage1");
             Assert.True(servers.Visible);
             Assert.Empty(servers.Controls.OfType<ComboBox>().Single().Items);
             servers.Controls.OfType<ComboBox>().Single().Text = server;
             servers.Controls.OfType<TextBox>().Last().Text = "sa";
             servers.Controls.OfType<TextBox>().First().Text = "x";
             Ui.Click(wizard, "#1665");
-            return Ui.All(wizard).Single(c => c.GetType().Name == "WizardPageDataStore" && c.Visible);
+            return Host.All(wizard).Single(c => c.GetType().Name == "WizardPageDataStore" && c.Visible);
         }
 
         [Fact]
@@ -134,7 +134,7 @@ namespace Designer.Tests
             string refusal = null;
             Ui.When(f => f.GetType().Name == "DefaultWizard", wizard =>
             {
-                Func<string, AVLabeledEdit> field = name => Ui.All(wizard).OfType<AVLabeledEdit>().Single(e => e.Name == name);
+                Func<string, AVLabeledEdit> field = name => Host.All(wizard).OfType<AVLabeledEdit>().Single(e => e.Name == name);
                 field("tbShopName").Text = "Můj obchod";
                 field("txMerchantReceiver").Text = "orders@shop.example";
                 field("txMerchantSender").Text = "shop@";
@@ -145,7 +145,7 @@ namespace Designer.Tests
                 });
                 Ui.Click(wizard, "…");
                 Assert.Equal("Čeština", field("leDefaultLanguage").Text);
-                Ui.All(wizard).OfType<CheckBox>().Single(c => c.Name == "cbDontShowAgain").Checked = true;
+                Host.All(wizard).OfType<CheckBox>().Single(c => c.Name == "cbDontShowAgain").Checked = true;
 
                 Ui.When(f => f.GetType().Name == "DropShadowForm", dialog => { refusal = dialog.Controls.OfType<AVHTMLLabel>().Single().Text; dialog.Close(); });
                 Ui.Click(wizard, "Další >");

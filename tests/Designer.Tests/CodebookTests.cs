@@ -42,36 +42,16 @@ namespace Designer.Tests
             core.ActiveLanguage = core.GetLanguages()[0];
         }
 
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                yield return control;
-                foreach (Control child in All(control))
-                    yield return child;
-            }
-        }
-
         /// <summary>
         /// Selects the tree node with the text and gives the codebook it shows.
         /// </summary>
         private static BaseCodebook Open(MainForm form, string nodeText)
         {
-            TreeView tree = All(form).OfType<TreeView>().Single();
+            TreeView tree = Host.All(form).OfType<TreeView>().Single();
             tree.ExpandAll();
-            tree.SelectedNode = Flatten(tree.Nodes).Single(n => n.Text == nodeText);
+            tree.SelectedNode = Host.Flatten(tree.Nodes).Single(n => n.Text == nodeText);
             Application.DoEvents();
-            return All(form).OfType<BaseCodebook>().Single(c => c.Visible);
-        }
-
-        private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode node in nodes)
-            {
-                yield return node;
-                foreach (TreeNode child in Flatten(node.Nodes))
-                    yield return child;
-            }
+            return Host.All(form).OfType<BaseCodebook>().Single(c => c.Visible);
         }
 
         private static string[] Column(BaseCodebook codebook, int column)
@@ -87,7 +67,7 @@ namespace Designer.Tests
 
         private static TextBox Field(Form form, int index)
         {
-            return All(form).OfType<TextBox>().ElementAt(index);
+            return Host.All(form).OfType<TextBox>().ElementAt(index);
         }
 
         /// <summary>
@@ -104,7 +84,7 @@ namespace Designer.Tests
                 DropShadowForm dialog = Application.OpenForms.OfType<DropShadowForm>().FirstOrDefault(f => f.Visible && !answered.Contains(f));
                 if (dialog == null || queue.Count == 0) return;
                 answered.Add(dialog);
-                messages.Add(All(dialog).OfType<AVHTMLLabel>().Single().Text);
+                messages.Add(Host.All(dialog).OfType<AVHTMLLabel>().Single().Text);
                 ((Button)dialog.Controls.Find(queue.Dequeue(), true).Single()).PerformClick();
             };
             timer.Start();

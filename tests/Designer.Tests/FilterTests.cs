@@ -46,16 +46,6 @@ namespace Designer.Tests
             eva.Save();
         }
 
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                yield return control;
-                foreach (Control child in All(control))
-                    yield return child;
-            }
-        }
-
         private MainForm Start(string root, string user)
         {
             ConfigManager config = new ConfigManager();
@@ -68,21 +58,11 @@ namespace Designer.Tests
 
         private static BaseCodebook Open(MainForm form, string nodeText)
         {
-            TreeView tree = All(form).OfType<TreeView>().Single();
+            TreeView tree = Host.All(form).OfType<TreeView>().Single();
             tree.ExpandAll();
-            tree.SelectedNode = Flatten(tree.Nodes).Single(n => n.Text == nodeText);
+            tree.SelectedNode = Host.Flatten(tree.Nodes).Single(n => n.Text == nodeText);
             Application.DoEvents();
-            return All(form).OfType<BaseCodebook>().Single(c => c.Visible);
-        }
-
-        private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode node in nodes)
-            {
-                yield return node;
-                foreach (TreeNode child in Flatten(node.Nodes))
-                    yield return child;
-            }
+            return Host.All(form).OfType<BaseCodebook>().Single(c => c.Visible);
         }
 
         private static string[] Rows(BaseCodebook codebook)
@@ -104,7 +84,7 @@ namespace Designer.Tests
             timer.Interval = 100;
             timer.Tick += delegate
             {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f.GetType().Name == typeName || All(f).OfType<FilterConstructor>().Any()));
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f.GetType().Name == typeName || Host.All(f).OfType<FilterConstructor>().Any()));
                 if (form == null) return;
                 timer.Stop();
                 act(form);
@@ -126,7 +106,7 @@ namespace Designer.Tests
                 DropShadowForm dialog = Application.OpenForms.OfType<DropShadowForm>().FirstOrDefault(f => f.Visible && !answered.Contains(f));
                 if (dialog == null) return;
                 answered.Add(dialog);
-                messages.Add(All(dialog).OfType<AVHTMLLabel>().Single().Text);
+                messages.Add(Host.All(dialog).OfType<AVHTMLLabel>().Single().Text);
                 ((Button)dialog.Controls.Find(button, true).Single()).PerformClick();
             };
             timer.Start();
@@ -140,7 +120,7 @@ namespace Designer.Tests
         private static void Drop(FilterConstructor constructor, object dragged, Control block)
         {
             if (dragged is string)
-                dragged = All(constructor).OfType<ListBox>().SelectMany(l => l.Items.OfType<Quaretix.ValleTra.Designer.Constraint>()).Single(c => c.ConstraintName == (string)dragged);
+                dragged = Host.All(constructor).OfType<ListBox>().SelectMany(l => l.Items.OfType<Quaretix.ValleTra.Designer.Constraint>()).Single(c => c.ConstraintName == (string)dragged);
             typeof(FilterConstructor).GetField("draggedObject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(constructor, dragged);
             typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(block, new object[] { new DragEventArgs(null, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
         }
@@ -150,12 +130,12 @@ namespace Designer.Tests
         /// </summary>
         private static Control Block(FilterConstructor constructor, bool root)
         {
-            return All(constructor).OfType<FilterVisualiserSelectConditionNode>().Last(n => root ? n.Tag is Filter : n.Tag is FilterLevel);
+            return Host.All(constructor).OfType<FilterVisualiserSelectConditionNode>().Last(n => root ? n.Tag is Filter : n.Tag is FilterLevel);
         }
 
         private static void PressOK(Form dialog)
         {
-            All(dialog).OfType<Button>().Single(b => b.Text == "#6005").PerformClick();
+            Host.All(dialog).OfType<Button>().Single(b => b.Text == "#6005").PerformClick();
         }
 
         private long Count(string table)
@@ -171,7 +151,7 @@ namespace Designer.Tests
             BaseCodebook countries = Open(form, "#275");
             using (User("", dialog =>
             {
-                FilterConstructor constructor = All(dialog).OfType<FilterConstructor>().Single();
+                FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
                 Drop(constructor, "CountryName", Block(constructor, true));
                 Drop(constructor, EnumLogicalOperator.OR, Block(constructor, false));
                 Drop(constructor, "CountryCode", Block(constructor, false));
@@ -190,7 +170,7 @@ namespace Designer.Tests
 
             using (User("", dialog =>
             {
-                FilterConstructor constructor = All(dialog).OfType<FilterConstructor>().Single();
+                FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
                 Drop(constructor, "CountryCode", Block(constructor, false));
                 constructor.Filter.Levels[0].ChildLevels[0].SelectConditions[2].Value = "AT";
                 PressOK(dialog);
@@ -224,9 +204,9 @@ namespace Designer.Tests
             using (Answer(messages, "okButton"))
             using (User("", dialog =>
             {
-                FilterConstructor constructor = All(dialog).OfType<FilterConstructor>().Single();
+                FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
                 Drop(constructor, "CountryName", Block(constructor, true));
-                Drop(constructor, "CountryCode", All(constructor).OfType<FilterVisualiserSelectCondition>().Single());
+                Drop(constructor, "CountryCode", Host.All(constructor).OfType<FilterVisualiserSelectCondition>().Single());
                 constructor.Filter.Levels[0].SelectConditions[0].Value = "sko";
                 PressOK(dialog);
                 constructor.Filter.Levels[0].SelectConditions[1].Value = "SK";
@@ -248,10 +228,10 @@ namespace Designer.Tests
             BaseCodebook currencies = Open(form, "#300");
             using (User("GridDefinitionEditorForm", editor =>
             {
-                CheckedListBox columns = All(editor).OfType<CheckedListBox>().Single();
+                CheckedListBox columns = Host.All(editor).OfType<CheckedListBox>().Single();
                 columns.SetItemChecked(1, false);
                 columns.SelectedIndex = 3;
-                Button up = All(editor).OfType<Button>().Single(b => b.Text == "\u25b2");
+                Button up = Host.All(editor).OfType<Button>().Single(b => b.Text == "\u25b2");
                 up.PerformClick();
                 up.PerformClick();
                 ((Button)editor.AcceptButton).PerformClick();

@@ -16,6 +16,32 @@ namespace Designer.Tests
     internal static class Host
     {
         /// <summary>
+        /// The controls under the parent, at every depth.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in All(control))
+                    yield return child;
+            }
+        }
+
+        /// <summary>
+        /// The nodes, at every depth.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Flatten(node.Nodes))
+                    yield return child;
+            }
+        }
+
+        /// <summary>
         /// The login of Config/config.xml (admin / admin).
         /// </summary>
         public static void AddAdmin(BusinessCore core)

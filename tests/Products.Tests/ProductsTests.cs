@@ -48,7 +48,7 @@ namespace Products.Tests
         private void Start()
         {
             form = Host.Start(Host.Layout(server, "ProductsModule.dll"));
-            TreeView modules = All(form).OfType<TreeView>().First(t => t.Nodes.Count > 0 && t.Nodes[0].Text == "#660");
+            TreeView modules = Host.All(form).OfType<TreeView>().First(t => t.Nodes.Count > 0 && t.Nodes[0].Text == "#660");
             modules.SelectedNode = modules.Nodes[0];
             Application.DoEvents();
         }
@@ -58,34 +58,15 @@ namespace Products.Tests
             Catalogue.AddPicture(new DesignerInfrastructure(core.DBEngineMod, null, null, null, core, null, null, null, null, null, null, null), product, colour);
         }
 
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                yield return control;
-                foreach (Control child in All(control))
-                    yield return child;
-            }
-        }
-
-        private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode node in nodes)
-            {
-                yield return node;
-                foreach (TreeNode child in Flatten(node.Nodes))
-                    yield return child;
-            }
-        }
 
         private TreeView Tree
         {
-            get { return All(form).OfType<TreeView>().Single(t => t.GetType().Name == "AVCategoryTreeView"); }
+            get { return Host.All(form).OfType<TreeView>().Single(t => t.GetType().Name == "AVCategoryTreeView"); }
         }
 
         private BaseCodebook Codebook
         {
-            get { return All(form).OfType<BaseCodebook>().Single(); }
+            get { return Host.All(form).OfType<BaseCodebook>().Single(); }
         }
 
         private Control Detail(string name)
@@ -95,7 +76,7 @@ namespace Products.Tests
 
         private TreeNode Node(string text)
         {
-            return Flatten(Tree.Nodes).Single(n => n.Text.Trim() == text);
+            return Host.Flatten(Tree.Nodes).Single(n => n.Text.Trim() == text);
         }
 
         private void SelectLevel(string text)
@@ -168,7 +149,7 @@ namespace Products.Tests
                 DropShadowForm dialog = Application.OpenForms.OfType<DropShadowForm>().FirstOrDefault(f => f.Visible && !answered.Contains(f));
                 if (dialog == null || queue.Count == 0) return;
                 answered.Add(dialog);
-                messages.Add(All(dialog).OfType<AVHTMLLabel>().Single().Text);
+                messages.Add(Host.All(dialog).OfType<AVHTMLLabel>().Single().Text);
                 ((Button)dialog.Controls.Find(queue.Dequeue(), true).Single()).PerformClick();
             };
             timer.Start();
@@ -186,7 +167,7 @@ namespace Products.Tests
             Assert.Equal("Mobily", Scalar("SELECT [strName] FROM [LevelLangAttrs] WHERE [intIDLevel] = " + shop.Phones.IDLevel));
 
             SelectLevel("Telefony");
-            Click(All(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "#7400");
+            Click(Host.All(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "#7400");
             Tree.SelectedNode.EndEdit(true);
             Assert.Equal(1L, Count("FROM [Level] WHERE [intType] = 1 AND [intIDParentLevel] = " + shop.Phones.IDLevel));
             Assert.Equal("Telefony", Tree.SelectedNode.Parent.Text.Trim());
@@ -215,10 +196,10 @@ namespace Products.Tests
             Assert.StartsWith("        ", Convert.ToString(Codebook.DataGrid.Rows[0].Cells[0].Value));
             Assert.Single(Codebook.ImageList.Images);
 
-            Click(All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "D");
+            Click(Host.All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "D");
             Assert.Equal(new[] { "Dárkový poukaz" }, Names());
 
-            Click(All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "*");
+            Click(Host.All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "*");
             SelectLevel("#440");
             Assert.Equal(6, Names().Length);
             Codebook.FilterToolbarControl.ViewSortedButtonChecked = true;
@@ -325,9 +306,9 @@ namespace Products.Tests
             SelectRows("Tričko modré", "Tričko červené");
             using (Host.User<MassPriceReplace>(dialog =>
             {
-                All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7309").Checked = true;
-                All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7302").Checked = true;
-                All(dialog).OfType<TextBox>().First().Text = "10";
+                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7309").Checked = true;
+                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7302").Checked = true;
+                Host.All(dialog).OfType<TextBox>().First().Text = "10";
                 dialog.AcceptButton.PerformClick();
             }))
                 Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7014");
@@ -340,8 +321,8 @@ namespace Products.Tests
             using (Answer(messages, "okButton"))
             using (Host.User<CurrencyRate>(dialog =>
             {
-                All(dialog).OfType<ComboBox>().ElementAt(2).SelectedIndex = 1;
-                All(dialog).OfType<TextBox>().Single().Text = "25";
+                Host.All(dialog).OfType<ComboBox>().ElementAt(2).SelectedIndex = 1;
+                Host.All(dialog).OfType<TextBox>().Single().Text = "25";
                 dialog.AcceptButton.PerformClick();
             }))
                 Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7009");
