@@ -565,21 +565,26 @@ namespace Quaretix.ValleTra.BusinessLayer
             get
             {
                 CheckAttributes("DefaultValue");
-                string value = _Attributes.DefaultValue;
-                if (value == null)
-                    return null;
-                switch ((PropertyTypes)Type)
-                {
-                    case PropertyTypes.Boolean: return bool.Parse(value);
-                    case PropertyTypes.Date:
-                    case PropertyTypes.DateTime: return DateTime.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
-                    case PropertyTypes.Int: return int.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
-                    case PropertyTypes.Float:
-                    case PropertyTypes.Money: return double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
-                    default: return value;
-                }
+                return _Attributes.DefaultValue == null ? null : ParseValue((PropertyTypes)Type, _Attributes.DefaultValue);
             }
             set { _Attributes.DefaultValue = SetAttrribute(_Attributes.DefaultValue, value == null ? null : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture)); }
+        }
+
+        /// <summary>
+        /// The text as a value of the type (invariant culture); FormatException when it is none.
+        /// </summary>
+        public static object ParseValue(PropertyTypes Type, string Value)
+        {
+            switch (Type)
+            {
+                case PropertyTypes.Boolean: return bool.Parse(Value);
+                case PropertyTypes.Date:
+                case PropertyTypes.DateTime: return DateTime.Parse(Value, System.Globalization.CultureInfo.InvariantCulture);
+                case PropertyTypes.Int: return int.Parse(Value, System.Globalization.CultureInfo.InvariantCulture);
+                case PropertyTypes.Float:
+                case PropertyTypes.Money: return double.Parse(Value, System.Globalization.CultureInfo.InvariantCulture);
+                default: return Value;
+            }
         }
 
         public PropertyGroup PropertyGroup

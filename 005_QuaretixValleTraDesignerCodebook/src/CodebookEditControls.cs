@@ -389,17 +389,16 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             if (!Required(tbName))
                 return false;
             string text = tbDefault.Text.Trim();
-            bool valid = true;
-            switch ((PropertyTypes)cbType.SelectedIndex)
+            try
             {
-                case PropertyTypes.Boolean: bool b; valid = bool.TryParse(text, out b); break;
-                case PropertyTypes.Date:
-                case PropertyTypes.DateTime: DateTime d; valid = DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out d); break;
-                case PropertyTypes.Int: int i; valid = int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i); break;
-                case PropertyTypes.Float:
-                case PropertyTypes.Money: double f; valid = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f); break;
+                if (text.Length > 0)
+                    Property.ParseValue((PropertyTypes)cbType.SelectedIndex, text);
+                return true;
             }
-            return text.Length == 0 || valid || Refuse(tbDefault, LanguageConstants.INVALID_NUMBER);
+            catch (Exception e) when (e is FormatException || e is OverflowException)
+            {
+                return Refuse(tbDefault, LanguageConstants.INVALID_NUMBER);
+            }
         }
 
         protected override void WriteItem()

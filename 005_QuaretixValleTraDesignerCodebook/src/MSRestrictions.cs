@@ -42,9 +42,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                 wwwService.ExchangeLogin exchangeLogin = new wwwService.ExchangeLogin();
                 exchangeLogin.CookieContainer = new System.Net.CookieContainer();
 
-                string www = Infrastructure.ConfigManager.ReadValue(section, "WWWAddress").TrimEnd('/');
-                www = www.StartsWith("http://") || www.StartsWith("https://") ? www : "http://" + www;
-                exchangeLogin.Url = www + "/valletra/webservices/exchange.asmx";
+                exchangeLogin.Url = Quaretix.ValleTra.Misc.General.ExchangeSoap.ServiceUrl(Infrastructure.ConfigManager.ReadValue(section, "WWWAddress"));
 
                 if (!exchangeLogin.SimpleLogin(Infrastructure.ConfigManager.ReadValue(section, "ServerUser"), Infrastructure.ConfigManager.ReadValue(section, "ServerPassword"), "1").Result)
                     return;

@@ -139,8 +139,7 @@ namespace Quaretix.ValleTra.DataExchange
             string connection = "Shop.Connection." + WarehouseIndex;
             if (ConfigManager.ValueExists(connection, "WWWAddress"))
             {
-                string www = ConfigManager.ReadValue(connection, "WWWAddress").TrimEnd('/');
-                InstanceInfo.WWWAddress = userData.ConfigTable.WWWAddress = www.Contains("://") ? www : "http://" + www;
+                InstanceInfo.WWWAddress = userData.ConfigTable.WWWAddress = Quaretix.ValleTra.Misc.General.ExchangeSoap.WebAddress(ConfigManager.ReadValue(connection, "WWWAddress"));
                 userData.ServerUser = ConfigManager.ReadValue(connection, "ServerUser");
                 userData.ServerPassword = ConfigManager.ReadValue(connection, "ServerPassword");
             }

@@ -41,8 +41,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         public void Run(string action)
         {
             string section = "Shop.Connection." + infrastructure.WarehouseIndex;
-            address = infrastructure.ConfigManager.ReadValue(section, "WWWAddress");
-            address = (address.Contains("://") ? address : "http://" + address) + "/valletra/webservices/exchange.asmx";
+            address = Quaretix.ValleTra.Misc.General.ExchangeSoap.ServiceUrl(infrastructure.ConfigManager.ReadValue(section, "WWWAddress"));
             if (!bool.Parse(Call("SimpleLogin", "user", infrastructure.ConfigManager.ReadValue(section, "ServerUser"),
                 "password", infrastructure.ConfigManager.ReadValue(section, "ServerPassword"), "version", "1")))
                 throw new WebException("The shop's server refused the login.");

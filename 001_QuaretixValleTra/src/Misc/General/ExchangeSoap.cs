@@ -14,6 +14,23 @@ namespace Quaretix.ValleTra.Misc.General
         private const string ServiceNs = "urn:shop-exchange";
 
         /// <summary>
+        /// The shop's web address with http:// when it names no scheme, without a trailing slash.
+        /// </summary>
+        public static string WebAddress(string WWWAddress)
+        {
+            WWWAddress = WWWAddress.TrimEnd('/');
+            return WWWAddress.Contains("://") ? WWWAddress : "http://" + WWWAddress;
+        }
+
+        /// <summary>
+        /// The address of the exchange service on the shop's web server.
+        /// </summary>
+        public static string ServiceUrl(string WWWAddress)
+        {
+            return WebAddress(WWWAddress) + "/valletra/webservices/exchange.asmx";
+        }
+
+        /// <summary>
         /// Posts the method with its arguments as name, value pairs on the request (address, session
         /// cookies, proxy set by the caller); gives the text of its result, empty when it has none.
         /// </summary>

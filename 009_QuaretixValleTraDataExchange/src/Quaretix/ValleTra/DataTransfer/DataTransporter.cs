@@ -90,7 +90,7 @@ namespace Quaretix.ValleTra.DataTransfer
 
         private string Call(string Method, params string[] Arguments)
         {
-            return Quaretix.ValleTra.Misc.General.ExchangeSoap.Call(NewRequest(_UserData.ConfigTable.WWWAddress + "/valletra/webservices/exchange.asmx"), Method, Arguments);
+            return Quaretix.ValleTra.Misc.General.ExchangeSoap.Call(NewRequest(Quaretix.ValleTra.Misc.General.ExchangeSoap.ServiceUrl(_UserData.ConfigTable.WWWAddress)), Method, Arguments);
         }
 
         private WebResponse Get(string Path)
