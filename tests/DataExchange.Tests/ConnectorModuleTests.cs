@@ -168,6 +168,8 @@ namespace DataExchange.Tests
             Assert.Equal("True", form.Infrastructure.SQLConfig.ReadString("Modules.EconomicsSystems.PohodaConnectorModule", "ExportOrders"));
             Assert.Equal("True", form.Infrastructure.SQLConfig.ReadString("Modules.EconomicsSystems.PohodaConnectorModule", "WithAlreadyExportedOrders"));
             Assert.Contains("OrderDateTimeIgnoreTo", File.ReadAllText(Path.Combine(bin, "PohodaConnector.config.xml")));
+            // The connector reads the settings of the page as its preferences.
+            Assert.True(Quaretix.ValleTra.DataConnectors.Configurations.ConfigurationManager.Load(Path.Combine(bin, "PohodaConnector.config.xml")).PreferenceWraper.WithAlreadyExportedOrders);
 
             string confirm = null;
             using (Ui.OnWindow("DataConvertorForm", window =>

@@ -70,12 +70,15 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors.Pohoda
         }
 
         /// <summary>
-        /// The connector takes orders from OrderDateTimeIgnoreTo on; with WithAlreadyExportedOrders the
-        /// stamp of the last order export is dropped, so the next export starts there again.
+        /// The connector takes orders from OrderDateTimeIgnoreTo on, already exported ones and customers
+        /// without an account as the settings say; with WithAlreadyExportedOrders the stamp of the last
+        /// order export is dropped, so the next export starts there again.
         /// </summary>
         protected override ValidResult WritePreferences(PreferenceWraper Preferences)
         {
             Preferences.SavePreference("OrderDateTimeIgnoreTo", Settings.OrderDateTimeIgnoreTo.ToString("s"));
+            Preferences.SavePreference("WithAlreadyExportedOrders", Settings.WithAlreadyExportedOrders);
+            Preferences.SavePreference("UnregisteredToAddressbook", Settings.UnregisteredToAddressbook);
             if (Settings.WithAlreadyExportedOrders)
                 Infrastructure.BusinessCore.DBEngineMod.ExecuteNonQuery(CommandType.Text, "DELETE FROM [SVR_GARBAGE] WHERE [strKey] = @key", new SqlParameter("@key", "ES_EXPORT_ORDER"));
             return new ValidResult();
