@@ -1045,14 +1045,48 @@ CREATE TABLE [dbo].[DSG_FilterCondition] (
 )
 GO
 
--- The constraints of the codebook container module's grids (named queries Countries, Manufacturers,
--- Suppliers and VATRates of the business config offer them).
-INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'CountryName', N'Country: name', N'System.String')
-INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'CountryCode', N'Country: code', N'System.String')
-INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'ManufacturerName', N'Manufacturer: name', N'System.String')
-INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'SupplierName', N'Supplier: name', N'System.String')
-INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'VATRateDescription', N'VAT rate: description', N'System.String')
-INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('fdfe6679-f551-4773-96a9-3e84b009e92f', N'VATRateValue', N'VAT rate: value', N'System.Double')
+-- The constraints of the filter toolbars' grids: each codebook of the codebook container module has
+-- an ID of its own (004 ModuleControl), the products grid the products module's ID; each grid's
+-- constraints are the columns it shows, offered by its collection's named query in the business
+-- config (the products grid: ProductsInLevel).
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('b4d8d13a-d6fd-4090-8ae2-cd749b483683', N'LanguageName', N'Language: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('b4d8d13a-d6fd-4090-8ae2-cd749b483683', N'LanguageIsDefault', N'Language: default', N'System.Boolean')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('a08fd58e-2117-4352-9916-2cf99bf383d9', N'CountryName', N'Country: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('a08fd58e-2117-4352-9916-2cf99bf383d9', N'CountryCode', N'Country: code', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('60b6a809-e34c-454c-ba7a-2a7a4904213b', N'CurrencyName', N'Currency: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('60b6a809-e34c-454c-ba7a-2a7a4904213b', N'CurrencySymbol', N'Currency: symbol', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('60b6a809-e34c-454c-ba7a-2a7a4904213b', N'CurrencyRate', N'Currency: rate', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('60b6a809-e34c-454c-ba7a-2a7a4904213b', N'CurrencyIsDefault', N'Currency: default', N'System.Boolean')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('c924da68-6079-426e-8ec9-b55ef026b8e7', N'SupplierName', N'Supplier: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('41a246a7-6dbe-4119-be35-a29e9e517b3f', N'ManufacturerName', N'Manufacturer: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('9d85bf03-ade9-45cc-94cd-00f37adb1213', N'PriceListName', N'Price list: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('9d85bf03-ade9-45cc-94cd-00f37adb1213', N'PriceListSupplier', N'Price list: supplier', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('c5903333-0622-4e6d-95d9-797e477b39e9', N'VATRateDescription', N'VAT rate: description', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('c5903333-0622-4e6d-95d9-797e477b39e9', N'VATRateValue', N'VAT rate: value', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('8326b997-b69b-4e90-8e60-e3077faa8fba', N'AccountGroupName', N'Account group: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('8326b997-b69b-4e90-8e60-e3077faa8fba', N'AccountGroupDiscount', N'Account group: discount', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('818f5fe0-c7ca-44b9-b8a3-8e3a15924b9b', N'DeliveryMethodName', N'Delivery method: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('818f5fe0-c7ca-44b9-b8a3-8e3a15924b9b', N'DeliveryMethodPrice', N'Delivery method: price', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1ca7514c-05a1-4f78-a703-34c67e5264d9', N'PropertyGroupName', N'Property group: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1ca7514c-05a1-4f78-a703-34c67e5264d9', N'PropertyGroupDescription', N'Property group: description', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('b258de52-214e-4631-8685-4b393873d41a', N'PropertyName', N'Property: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType], [strPossibleValues], [strPossibleValuesDescription]) VALUES ('b258de52-214e-4631-8685-4b393873d41a', N'PropertyType', N'Property: type', N'System.Int32', N'0|1|2|3|4|5|6|7|8|9', N'Boolean|Date|Float|Int|Money|String|DateTime|ValueList|NumericInterval|DateInterval')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('b258de52-214e-4631-8685-4b393873d41a', N'PropertyDefaultValue', N'Property: default value', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('f8d0b803-33ad-481e-807c-4fe19f35690d', N'ComponentGroupName', N'Component group: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('3e91ca72-c76f-44ea-961b-f1ad62b0e569', N'PaymentMethodName', N'Payment method: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('3e91ca72-c76f-44ea-961b-f1ad62b0e569', N'PaymentMethodEnabled', N'Payment method: enabled', N'System.Boolean')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('3e91ca72-c76f-44ea-961b-f1ad62b0e569', N'PaymentMethodPrice', N'Payment method: price', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('3e91ca72-c76f-44ea-961b-f1ad62b0e569', N'PaymentMethodPriceWithVat', N'Payment method: price with VAT', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('3e91ca72-c76f-44ea-961b-f1ad62b0e569', N'PaymentMethodCurrency', N'Payment method: currency', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'ProductNameStartsWith', N'Product: name', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'ProductCatalogueNumber', N'Product: catalogue number', N'System.String')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'ProductEndPrice', N'Product: price', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'ProductEndPriceWithVat', N'Product: price with VAT', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'ProductAmountInStore', N'Product: amount in store', N'System.Double')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'ProductAction', N'Product: action', N'System.Boolean')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'ProductNew', N'Product: new', N'System.Boolean')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'Hidden', N'Product: hidden', N'System.Boolean')
+INSERT INTO [dbo].[DSG_FilterConstraint] ([guidModuleID], [strConstraint], [strConstraintDescription], [strDataType]) VALUES ('1d518f87-cd77-405d-97ee-c0621487b75a', N'ProductSale', N'Product: sale', N'System.Boolean')
 GO
 
 CREATE PROCEDURE [dbo].[DSG_Filters_GetConstraints] @guidModuleID UNIQUEIDENTIFIER AS

@@ -348,9 +348,14 @@ namespace Quaretix.ValleTra.BusinessLayer
             set { _ShowUnSorted = value; SetFilter(); }
         }
 
+        /// <summary>
+        /// Builds the whole filter tree again, so the conditions of a grid filter applied before
+        /// (the filter toolbar's, applied again while it is active) are dropped.
+        /// </summary>
         private void SetFilter()
         {
-            _Filter.Clear();
+            DynamicSql.FilterRoot.Clear();
+            _Filter = DynamicSql.FilterRoot.AddFilterOperator(EnumBindOperator.BIND_AND);
             if (_StartsWith != null)
             {
                 WhereFilterValue value = _Filter.AddFilterValue(_BusinessCore.Config.GetConstraint("ProductNameStartsWith"));

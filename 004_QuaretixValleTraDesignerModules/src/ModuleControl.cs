@@ -65,11 +65,12 @@ namespace Quaretix.ValleTra.Designer.Modules
         }
 
         /// <summary>
-        /// The module's ID for a new codebook: its filter toolbar offers the module's filters.
+        /// The ID of one codebook for its filter toolbar: the toolbar offers the filters and the
+        /// fields (DSG_FilterConstraint) stored under that ID, so each grid has its own.
         /// </summary>
-        private CodebookParameter ModuleIDParameter
+        private static CodebookParameter ModuleIDParameter(string codebookID)
         {
-            get { return new CodebookParameter("ModuleID", InstanceInfo.ModuleInstance.ModuleUniqueID); }
+            return new CodebookParameter("ModuleID", new Guid(codebookID));
         }
 
         /// <summary>
@@ -129,7 +130,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new LanguagesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("b4d8d13a-d6fd-4090-8ae2-cd749b483683"));
                 // The instance is cached only after InstantiateCodebook returns. If setup throws,
                 // nothing is cached and the next call tries again.
                 codebooks.Add(codebook);
@@ -148,7 +149,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new CountriesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("a08fd58e-2117-4352-9916-2cf99bf383d9"));
                 codebooks.Add(codebook);
             }
 
@@ -165,7 +166,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new CurrenciesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("60b6a809-e34c-454c-ba7a-2a7a4904213b"));
                 codebooks.Add(codebook);
             }
 
@@ -182,7 +183,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new SuppliersCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("c924da68-6079-426e-8ec9-b55ef026b8e7"));
                 codebooks.Add(codebook);
             }
 
@@ -199,7 +200,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new ManufacturersCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("41a246a7-6dbe-4119-be35-a29e9e517b3f"));
                 codebooks.Add(codebook);
             }
 
@@ -217,7 +218,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new PriceListsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("9d85bf03-ade9-45cc-94cd-00f37adb1213"));
                 codebooks.Add(codebook);
             }
 
@@ -234,7 +235,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new VATRatesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("c5903333-0622-4e6d-95d9-797e477b39e9"));
                 codebooks.Add(codebook);
             }
 
@@ -251,7 +252,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new AccountGroupsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("8326b997-b69b-4e90-8e60-e3077faa8fba"));
                 codebooks.Add(codebook);
             }
 
@@ -268,7 +269,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new DeliveryMethodsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("818f5fe0-c7ca-44b9-b8a3-8e3a15924b9b"));
                 codebooks.Add(codebook);
             }
 
@@ -286,7 +287,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new PropertyGroupsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("1ca7514c-05a1-4f78-a703-34c67e5264d9"));
                 codebooks.Add(codebook);
             }
 
@@ -303,7 +304,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new PropertiesCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("b258de52-214e-4631-8685-4b393873d41a"));
                 codebooks.Add(codebook);
             }
 
@@ -320,7 +321,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new ComponentGroupsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("f8d0b803-33ad-481e-807c-4fe19f35690d"));
                 codebooks.Add(codebook);
             }
 
@@ -337,7 +338,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             if(codebook == null)
             {
                 codebook = new PaymentsCodebook();
-                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter);
+                CodebookHelper.InstantiateCodebook(this, true, codebook, InstanceInfo.Infrastructure, InstanceInfo.Invoker, ModuleIDParameter("3e91ca72-c76f-44ea-961b-f1ad62b0e569"));
                 codebooks.Add(codebook);
             }
 

@@ -39,7 +39,10 @@ namespace Quaretix.ValleTra.Designer.Codebooks
 
         public override void PrepareData()
         {
-            DataCollection = new SortedCollection(GetRows());
+            BasicCollection rows = GetRows();
+            // The filters' name fields compare the texts of the active language, those the grid shows.
+            rows.DynamicSql.ForCurrentLang = true;
+            DataCollection = new SortedCollection(rows);
         }
 
         public override void DeleteItem()

@@ -40,10 +40,23 @@ namespace Designer.Tests
                 new Country(core) { Name = country[0], Code = country[1] }.Save();
             foreach (double value in new[] { 10, 15, 21 })
                 new VATRate(core) { Description = "Sazba " + value, Value = value }.Save();
+            Language czech = new Language(core) { Name = "Čeština", IsDefault = true };
+            czech.Save();
+            core.ActiveLanguage = czech;
+            foreach (object[] currency in new[] { new object[] { "Koruna", 1.0 }, new object[] { "Euro", 25.0 }, new object[] { "Dolar", 20.0 } })
+                Named(new Currency(core) { Symbol = (string)currency[0], RootCurrencyExchangeRate = (double)currency[1] }, (string)currency[0]);
+            Named(new PaymentMethod(core) { UsageEnabled = true }, "Dobírka");
+            Named(new PaymentMethod(core) { UsageEnabled = false }, "Převodem");
             Account eva = new Account(core);
             eva.Username = "eva";
             eva.Password = "eva";
             eva.Save();
+        }
+
+        private void Named(ISObjectBase item, string name)
+        {
+            ((LanguageAttrs)item.AddNewLanguageAttrs(core.ActiveLanguage)).Name = name;
+            item.Save();
         }
 
         private MainForm Start(string root, string user)
@@ -76,24 +89,6 @@ namespace Designer.Tests
         }
 
         /// <summary>
-        /// Once the window of the type name is open, lets the user act on it.
-        /// </summary>
-        private static Timer User(string typeName, Action<Form> act)
-        {
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f.GetType().Name == typeName || Host.All(f).OfType<FilterConstructor>().Any()));
-                if (form == null) return;
-                timer.Stop();
-                act(form);
-            };
-            timer.Start();
-            return timer;
-        }
-
-        /// <summary>
         /// Answers each message box with the button, keeping its text.
         /// </summary>
         private static Timer Answer(List<string> messages, string button)
@@ -113,31 +108,6 @@ namespace Designer.Tests
             return timer;
         }
 
-        /// <summary>
-        /// Drops the field (by its constraint name) or the operator on the block, as the designer's drag
-        /// and drop does.
-        /// </summary>
-        private static void Drop(FilterConstructor constructor, object dragged, Control block)
-        {
-            if (dragged is string)
-                dragged = Host.All(constructor).OfType<ListBox>().SelectMany(l => l.Items.OfType<Quaretix.ValleTra.Designer.Constraint>()).Single(c => c.ConstraintName == (string)dragged);
-            typeof(FilterConstructor).GetField("draggedObject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(constructor, dragged);
-            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(block, new object[] { new DragEventArgs(null, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
-        }
-
-        /// <summary>
-        /// The block of the filter (root) or the innermost level block.
-        /// </summary>
-        private static Control Block(FilterConstructor constructor, bool root)
-        {
-            return Host.All(constructor).OfType<FilterVisualiserSelectConditionNode>().Last(n => root ? n.Tag is Filter : n.Tag is FilterLevel);
-        }
-
-        private static void PressOK(Form dialog)
-        {
-            Host.All(dialog).OfType<Button>().Single(b => b.Text == "#6005").PerformClick();
-        }
-
         private long Count(string table)
         {
             return Convert.ToInt64(core.DBEngineMod.ExecuteScalar(CommandType.Text, "SELECT COUNT(*) FROM [" + table + "]"));
@@ -149,31 +119,31 @@ namespace Designer.Tests
             string root = Host.Layout(server, "CodebookContainer.dll");
             MainForm form = Start(root, "admin");
             BaseCodebook countries = Open(form, "#275");
-            using (User("", dialog =>
+            using (Host.User("", dialog =>
             {
                 FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
-                Drop(constructor, "CountryName", Block(constructor, true));
-                Drop(constructor, EnumLogicalOperator.OR, Block(constructor, false));
-                Drop(constructor, "CountryCode", Block(constructor, false));
-                Drop(constructor, "CountryCode", Block(constructor, false));
+                Host.Drop(constructor, "CountryName", Host.Block(constructor, true));
+                Host.Drop(constructor, EnumLogicalOperator.OR, Host.Block(constructor, false));
+                Host.Drop(constructor, "CountryCode", Host.Block(constructor, false));
+                Host.Drop(constructor, "CountryCode", Host.Block(constructor, false));
                 FilterLevel and = constructor.Filter.Levels.Single();
                 and.SelectConditions.Single().Value = "sko";
                 and.ChildLevels.Single().SelectConditions[0].Value = "CZ";
                 and.ChildLevels.Single().SelectConditions[1].Value = "SK";
                 constructor.Filter.Name = "Česko a Slovensko";
-                PressOK(dialog);
+                Host.PressOK(dialog);
             }))
                 Click(countries, "tsbAddFilter");
             Assert.Equal(new[] { "Česko a Slovensko" }, countries.FilterToolbarControl.Filters);
             Click(countries, "tsbActivateFilter");
             Assert.Equal(new[] { "Česko", "Slovensko" }, Rows(countries));
 
-            using (User("", dialog =>
+            using (Host.User("", dialog =>
             {
                 FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
-                Drop(constructor, "CountryCode", Block(constructor, false));
+                Host.Drop(constructor, "CountryCode", Host.Block(constructor, false));
                 constructor.Filter.Levels[0].ChildLevels[0].SelectConditions[2].Value = "AT";
-                PressOK(dialog);
+                Host.PressOK(dialog);
             }))
                 Click(countries, "tsbEditFilter");
             Assert.Equal(new[] { "Česko", "Slovensko", "Rakousko" }, Rows(countries));
@@ -196,22 +166,45 @@ namespace Designer.Tests
         }
 
         [Fact]
+        public void FiltersOfCurrenciesAndOfPaymentMethodsStayOnTheirOwnGridAcrossAStart()
+        {
+            string root = Host.Layout(server, "CodebookContainer.dll");
+            MainForm form = Start(root, "admin");
+            Host.AddFilter(Open(form, "#300").FilterToolbarControl.ToolBar, "Dražší", "CurrencyRate", EnumSearchOperator.HIGHER, 10.0);
+            BaseCodebook payments = Open(form, "#961");
+            Assert.Equal(new[] { "#174" }, payments.FilterToolbarControl.Filters);
+            Host.AddFilter(payments.FilterToolbarControl.ToolBar, "Zapnuté", "PaymentMethodEnabled", EnumSearchOperator.ISEQUAL, true);
+            Click(payments, "tsbActivateFilter");
+            Assert.Equal(new[] { "Dobírka" }, Rows(payments));
+            form.Close();
+
+            form = Start(root, "admin");
+            BaseCodebook currencies = Open(form, "#300");
+            Assert.Equal(new[] { "Dražší" }, currencies.FilterToolbarControl.Filters);
+            Click(currencies, "tsbActivateFilter");
+            Assert.Equal(new[] { "Euro", "Dolar" }, Rows(currencies));
+            Assert.Equal(new[] { "Zapnuté" }, Open(form, "#961").FilterToolbarControl.Filters);
+            form.Close();
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "DELETE FROM [DSG_FilterCondition]; DELETE FROM [DSG_FilterLevel]; DELETE FROM [DSG_Filter]");
+        }
+
+        [Fact]
         public void AFilterWithoutANameOrAConditionWithoutAValueIsRefused()
         {
             MainForm form = Start(Host.Layout(server, "CodebookContainer.dll"), "admin");
             BaseCodebook countries = Open(form, "#275");
             List<string> messages = new List<string>();
             using (Answer(messages, "okButton"))
-            using (User("", dialog =>
+            using (Host.User("", dialog =>
             {
                 FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
-                Drop(constructor, "CountryName", Block(constructor, true));
-                Drop(constructor, "CountryCode", Host.All(constructor).OfType<FilterVisualiserSelectCondition>().Single());
+                Host.Drop(constructor, "CountryName", Host.Block(constructor, true));
+                Host.Drop(constructor, "CountryCode", Host.All(constructor).OfType<FilterVisualiserSelectCondition>().Single());
                 constructor.Filter.Levels[0].SelectConditions[0].Value = "sko";
-                PressOK(dialog);
+                Host.PressOK(dialog);
                 constructor.Filter.Levels[0].SelectConditions[1].Value = "SK";
                 constructor.Filter.Name = " ";
-                PressOK(dialog);
+                Host.PressOK(dialog);
                 dialog.Close();
             }))
                 Click(countries, "tsbAddFilter");
@@ -226,7 +219,7 @@ namespace Designer.Tests
             string root = Host.Layout(server, "CodebookContainer.dll", "GridDefinitionEditor.dll");
             MainForm form = Start(root, "admin");
             BaseCodebook currencies = Open(form, "#300");
-            using (User("GridDefinitionEditorForm", editor =>
+            using (Host.User("GridDefinitionEditorForm", editor =>
             {
                 CheckedListBox columns = Host.All(editor).OfType<CheckedListBox>().Single();
                 columns.SetItemChecked(1, false);

@@ -2,10 +2,12 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Core.Tests;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer;
+using Quaretix.ValleTra.Designer.GUI.Components;
 using Quaretix.ValleTra.Misc.Configuration;
 
 namespace Designer.Tests
@@ -101,6 +103,67 @@ namespace Designer.Tests
             };
             timer.Start();
             return timer;
+        }
+
+        /// <summary>
+        /// Once the window of the type name is open, lets the user act on it.
+        /// </summary>
+        public static Timer User(string typeName, Action<Form> act)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f.GetType().Name == typeName || Host.All(f).OfType<FilterConstructor>().Any()));
+                if (form == null) return;
+                timer.Stop();
+                act(form);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Drops the field (by its constraint name) or the operator on the block, as the designer's drag
+        /// and drop does.
+        /// </summary>
+        public static void Drop(FilterConstructor constructor, object dragged, Control block)
+        {
+            if (dragged is string)
+                dragged = Host.All(constructor).OfType<ListBox>().SelectMany(l => l.Items.OfType<Quaretix.ValleTra.Designer.Constraint>()).Single(c => c.ConstraintName == (string)dragged);
+            typeof(FilterConstructor).GetField("draggedObject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(constructor, dragged);
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(block, new object[] { new DragEventArgs(null, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+        }
+
+        /// <summary>
+        /// The block of the filter (root) or the innermost level block.
+        /// </summary>
+        public static Control Block(FilterConstructor constructor, bool root)
+        {
+            return Host.All(constructor).OfType<FilterVisualiserSelectConditionNode>().Last(n => root ? n.Tag is Filter : n.Tag is FilterLevel);
+        }
+
+        public static void PressOK(Form dialog)
+        {
+            Host.All(dialog).OfType<Button>().Single(b => b.Text == "#6005").PerformClick();
+        }
+
+        /// <summary>
+        /// A new filter with one condition on the field, saved from the codebook's filter toolbar.
+        /// </summary>
+        public static void AddFilter(ToolStrip filterToolBar, string name, string field, EnumSearchOperator op, object value)
+        {
+            using (User("", dialog =>
+            {
+                FilterConstructor constructor = All(dialog).OfType<FilterConstructor>().Single();
+                Drop(constructor, field, Block(constructor, true));
+                SelectCondition condition = constructor.Filter.Levels.Single().SelectConditions.Single();
+                condition.SearchOperator = op;
+                condition.Value = value;
+                constructor.Filter.Name = name;
+                PressOK(dialog);
+            }))
+                filterToolBar.Items["tsbAddFilter"].PerformClick();
         }
     }
 }
