@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.GUI.Components;
 using Quaretix.ValleTra.Designer.Modules;
 using Quaretix.ValleTra.Designer.Modules.Actions;
@@ -29,6 +30,12 @@ namespace Quaretix.ValleTra.Designer
         private Panel clientArea = new Panel();
         private StatusStrip statusStrip = new StatusStrip();
         private ToolStripStatusLabel statusLabel = new ToolStripStatusLabel();
+        private ToolStrip choiceStrip = new ToolStrip();
+        private ToolStripComboBox languageChoice = new ToolStripComboBox("languageChoice");
+        private ToolStripComboBox currencyChoice = new ToolStripComboBox("currencyChoice");
+        private LanguageCollection languages;
+        private CurrencyCollection currencies;
+        private bool fillingChoices;
 
         public MainForm(DesignerInfrastructure infrastructure)
         {
@@ -44,6 +51,7 @@ namespace Quaretix.ValleTra.Designer
             moduleTree.AfterSelect += new TreeViewEventHandler(moduleTree_AfterSelect);
             toolBarPanel.Dock = DockStyle.Top;
             toolBarPanel.Join(dockButtons);
+            InitializeChoices();
             statusStrip.Items.Add(statusLabel);
             Controls.Add(clientArea);
             Controls.Add(moduleTree);
@@ -159,6 +167,48 @@ namespace Quaretix.ValleTra.Designer
             foreach (ToolBarInfo toolBar in toolBars.Items)
                 toolBar.Instance.Visible = toolBar.Visibility == ToolBarVisibility.Permanent
                     || (toolBar.Visibility == ToolBarVisibility.OnlyIfModuleIsVisible && IsRunning(toolBar.ModuleID));
+        }
+
+        /// <summary>
+        /// The choice of the active language among the shop's languages and of the default currency
+        /// among its currencies; the running modules answer a change (ActiveLanguageChanged,
+        /// DefaultCurrencyChanged). The lists are read again each time one opens.
+        /// </summary>
+        private void InitializeChoices()
+        {
+            languageChoice.ToolTipText = infrastructure.LanguageManager.GetString(291);
+            currencyChoice.ToolTipText = infrastructure.LanguageManager.GetString(300);
+            foreach (ToolStripComboBox choice in new ToolStripComboBox[] { languageChoice, currencyChoice })
+            {
+                choice.DropDownStyle = ComboBoxStyle.DropDownList;
+                choice.DropDown += delegate { FillChoices(); };
+                choiceStrip.Items.Add(choice);
+            }
+            languageChoice.SelectedIndexChanged += delegate { if (!fillingChoices) infrastructure.ActiveLanguage = languages[languageChoice.SelectedIndex]; };
+            currencyChoice.SelectedIndexChanged += delegate { if (!fillingChoices) infrastructure.DefaultCurrency = currencies[currencyChoice.SelectedIndex]; };
+            toolBarPanel.Join(choiceStrip);
+            FillChoices();
+        }
+
+        private void FillChoices()
+        {
+            fillingChoices = true;
+            languages = infrastructure.BusinessCore.GetLanguages();
+            currencies = infrastructure.BusinessCore.GetCurrencies();
+            FillChoice(languageChoice, languages, infrastructure.ActiveLanguage, delegate(int i) { return languages[i].Name; });
+            FillChoice(currencyChoice, currencies, infrastructure.DefaultCurrency, delegate(int i) { return currencies[i].Symbol; });
+            fillingChoices = false;
+        }
+
+        private static void FillChoice(ToolStripComboBox choice, BasicCollection items, BaseBusinessObject selected, Func<int, string> text)
+        {
+            choice.Items.Clear();
+            for (int i = 0; i < items.Count; i++)
+            {
+                choice.Items.Add(text(i));
+                if (selected != null && items.GetObject(i).PrimaryKey == selected.PrimaryKey)
+                    choice.SelectedIndex = i;
+            }
         }
 
         private bool IsRunning(Guid moduleID)

@@ -224,7 +224,7 @@ namespace Designer.Tests
         }
 
         [Fact]
-        public void ChangingTheActiveLanguageOrTheDefaultCurrencyRefreshesTheOpenCodebook()
+        public void ChoosingTheLanguageOrTheCurrencyInTheMainWindowRefreshesTheOpenCodebook()
         {
             Language english = new Language(core) { Name = "English" };
             english.Save();
@@ -236,12 +236,13 @@ namespace Designer.Tests
             BaseCodebook currencies = Open(form, "#300");
             Assert.Contains("Euro", Column(currencies, 0));
 
-            form.Infrastructure.ActiveLanguage = new Language(form.Infrastructure.BusinessCore, english.IDLanguage);
+            Host.Choose(form, "languageChoice", "English");
             Assert.Contains("Euro (EN)", Column(currencies, 0));
 
+            Host.Choose(form, "languageChoice", "Čeština");
             Named(new Currency(core) { Symbol = "$", RootCurrencyExchangeRate = 20 }, "Dollar");
-            form.Infrastructure.ActiveLanguage = form.Infrastructure.DefaultLanguage;
-            form.Infrastructure.DefaultCurrency = form.Infrastructure.BusinessCore.GetCurrency(euro.IDCurrency);
+            Host.Choose(form, "currencyChoice", "€");
+            Assert.Equal(euro.IDCurrency, form.Infrastructure.DefaultCurrency.IDCurrency);
             Assert.Contains("Dollar", Column(currencies, 0));
             form.Close();
         }

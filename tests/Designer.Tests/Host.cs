@@ -89,6 +89,16 @@ namespace Designer.Tests
             return form;
         }
 
+        /// <summary>
+        /// Chooses the item of the main window's tool strip choice (languageChoice, currencyChoice).
+        /// </summary>
+        public static void Choose(MainForm form, string choice, string item)
+        {
+            ToolStripComboBox box = All(form).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripComboBox>()).Single(c => c.Name == choice);
+            box.SelectedIndex = box.Items.IndexOf(item);
+            Application.DoEvents();
+        }
+
         /// <summary>Once a visible window of type T is open, lets the user act on it.</summary>
         public static Timer User<T>(Action<T> act) where T : Form
         {

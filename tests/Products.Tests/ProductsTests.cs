@@ -185,6 +185,46 @@ namespace Products.Tests
         }
 
         [Fact]
+        public void AFilterOfNameAndPriceIsActivatedInACategoryAndDeactivated()
+        {
+            Start();
+            SelectLevel("Trička");
+            using (Host.User("", dialog =>
+            {
+                FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
+                Host.Drop(constructor, "ProductNameStartsWith", Host.Block(constructor, true));
+                Host.Drop(constructor, "ProductEndPrice", Host.All(constructor).OfType<FilterVisualiserSelectCondition>().Single());
+                List<SelectCondition> conditions = constructor.Filter.Levels.Single().SelectConditions;
+                conditions[0].SearchOperator = EnumSearchOperator.LIKE;
+                conditions[0].Value = "tričko";
+                conditions[1].SearchOperator = EnumSearchOperator.HIGHER;
+                conditions[1].Value = 150.0;
+                constructor.Filter.Name = "Dražší trička";
+                Host.PressOK(dialog);
+            }))
+                Codebook.FilterToolbarControl.ToolBar.Items["tsbAddFilter"].PerformClick();
+            Codebook.FilterToolbarControl.ToolBar.Items["tsbActivateFilter"].PerformClick();
+            Assert.Equal(new[] { "Tričko červené" }, Names());
+            Codebook.FilterToolbarControl.ToolBar.Items["tsbActivateFilter"].PerformClick();
+            Assert.Equal(3, Names().Length);
+        }
+
+        [Fact]
+        public void ChoosingAnotherLanguageInTheMainWindowShowsTheCategoryTreeInIt()
+        {
+            Language english = new Language(core) { Name = "English" };
+            english.Save();
+            core.ActiveLanguage = english;
+            Level shirts = new Level(core, shop.Shirts.IDLevel);
+            shirts.Name = "T-shirts";
+            shirts.Save();
+            Start();
+            Host.Choose(form, "languageChoice", "English");
+            Assert.Equal("#505", Node("T-shirts").Parent.Text.Trim());
+            Assert.DoesNotContain(Host.Flatten(Tree.Nodes), n => n.Text.Trim() == "Trička");
+        }
+
+        [Fact]
         public void TheProductListShowsALevelFilteredByTheFirstLetterAndTheUnsortedProducts()
         {
             Start();
