@@ -1,5 +1,8 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Quaretix.ValleTra.Designer.Codebooks;
+using Quaretix.ValleTra.Designer.GUI.Dialogs;
 using Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties.TagValueEditControls;
 using Quaretix.ValleTra.LayoutModule;
 
@@ -12,7 +15,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
     /// </summary>
     public class TagValueEdit : Form
     {
-        private const int DEFAULT_TEXT = 1158, TEXT_LABEL = 1242;
+        private const int DEFAULT_TEXT = 1158, TEXT_LABEL = 1242, INVALID_VALUE = 1243;
 
         private ValleTra.LayoutModule.TagProperties tagProperty;
         private ITagValueEditControl valueControl;
@@ -71,7 +74,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
             Button ok = new Button();
             ok.Name = "btnOK";
             ok.Text = "OK";
-            ok.DialogResult = DialogResult.OK;
+            ok.Click += delegate { CheckValue(); };
             ok.SetBounds(120, 125, 75, 24);
             Button cancel = new Button();
             cancel.Text = "Storno";
@@ -80,6 +83,25 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
             Controls.AddRange(new Control[] { ok, cancel });
             AcceptButton = ok;
             CancelButton = cancel;
+        }
+
+        /// <summary>
+        /// Closes with OK when the typed value reads as the property's type; else says so and stays open.
+        /// </summary>
+        private void CheckValue()
+        {
+            try
+            {
+                if (valueControl == null)
+                    tagProperty.GetOverTypedValue(tbValue.Text);
+                DialogResult = DialogResult.OK;
+            }
+            catch (Exception e) when (e is FormatException || e is OverflowException)
+            {
+                StandardHTMLDialog.Show(InstanceInfo.Infrastructure.LanguageManager.GetString(CommonLocalization.WARNING_CAPTION),
+                    InstanceInfo.Infrastructure.LanguageManager.GetString(INVALID_VALUE), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                tbValue.Focus();
+            }
         }
 
         private void SetDefault()

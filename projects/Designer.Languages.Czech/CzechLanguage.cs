@@ -6,7 +6,8 @@ namespace Quaretix.ValleTra.Designer.Languages.Czech
 {
     /// <summary>
     /// The language pack that LanguageManager loads from the Languages folder. The first commit holds
-    /// no texts, so GetString gives a placeholder made from the id; numbers and counts are formatted
+    /// no texts, so GetString gives a placeholder made from the id, except the layout's CSS export
+    /// filter (6202), which a save dialog needs in filter form; numbers and counts are formatted
     /// by the Czech rules. The pack has no flag of its own, so the manager puts in its default one.
     /// </summary>
     public class CzechLanguage : IValleTraLanguage
@@ -35,6 +36,8 @@ namespace Quaretix.ValleTra.Designer.Languages.Czech
 
         public string GetString(int stringID)
         {
+            if (stringID == 6202)
+                return "XML (*.xml)|*.xml";
             return "#" + stringID.ToString(CultureInfo.InvariantCulture);
         }
 

@@ -92,7 +92,15 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         {
             if (BeforeAction != null)
                 BeforeAction(sender, EventArgs.Empty);
-            new ShopDataTransfer(infrastructure, syncType).Run((string)((ToolStripItem)sender).Tag);
+            try
+            {
+                new ShopDataTransfer(infrastructure, syncType).Run((string)((ToolStripItem)sender).Tag);
+            }
+            catch (System.Net.WebException exception)
+            {
+                // The shop's web server unreachable or refusing the login: reported, the screen stays.
+                Dialogs.StandardHTMLDialog.Show(((ToolStripItem)sender).Text, exception.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
     }
 }

@@ -111,11 +111,12 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
             btnRemoveImage = new ToolStripButton(null, Properties.Resources.page_delete, btnRemoveImage_Click, "btnRemoveImage");
             toolStripSeparator1 = new ToolStripSeparator();
             lblImageWidth = new ToolStripLabel();
-            tbImageWidth = new ToolStripTextBox { Name = "tbImageWidth", AutoSize = false, Size = new Size(60, 21) };
+            // Mono lays a tool strip text box out at its TextBox's preferred width, 0 without a minimum size.
+            tbImageWidth = new ToolStripTextBox { Name = "tbImageWidth", AutoSize = false, Size = new Size(60, 21), TextBox = { MinimumSize = new Size(60, 0) } };
             tbImageWidth.Enter += tbImageWidth_Enter;
             tbImageWidth.Leave += tbImageWidth_Leave;
             lblImageHeight = new ToolStripLabel();
-            tbImageHeight = new ToolStripTextBox { Name = "tbImageHeight", AutoSize = false, Size = new Size(60, 21) };
+            tbImageHeight = new ToolStripTextBox { Name = "tbImageHeight", AutoSize = false, Size = new Size(60, 21), TextBox = { MinimumSize = new Size(60, 0) } };
             tbImageHeight.Enter += tbImageHeight_Enter;
             tbImageHeight.Leave += tbImageHeight_Leave;
             lblSpacer = new ToolStripLabel(" ");
