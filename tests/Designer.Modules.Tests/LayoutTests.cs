@@ -41,10 +41,14 @@ namespace Designer.Tests
             Ui.Named<ToolStrip>(screen, strip).Items[button].PerformClick();
         }
 
-        /// <summary>The next message of the HTML dialog is answered with the button.</summary>
-        public static System.Windows.Forms.Timer Answer(string button)
+        /// <summary>The next message of the HTML dialog is answered with the button; its text goes to shown.</summary>
+        public static System.Windows.Forms.Timer Answer(string button, Action<string> shown = null)
         {
-            return Ui.When(f => f is DropShadowForm, f => ((Button)f.Controls.Find(button, true).Single()).PerformClick());
+            return Ui.When(f => f is DropShadowForm, f =>
+            {
+                if (shown != null) shown(Host.All(f).OfType<AVHTMLLabel>().Single().Text);
+                ((Button)f.Controls.Find(button, true).Single()).PerformClick();
+            });
         }
 
         /// <summary>The next input query gets the text.</summary>
@@ -180,6 +184,28 @@ namespace Designer.Tests
         }
 
         [Fact]
+        public void CssOfAClonedSchemeIsExportedToAFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            MainForm form = Host.Start(root);
+            UserControl screen = Open(form);
+            LayoutUi.Select(Ui.Named<ComboBox>(screen, "cbSchemata"), "Green");
+            using (LayoutUi.Type("Export"))
+                Ui.Named<Button>(screen, "tsCloneSchema").PerformClick();
+            string shown = null;
+            using (Ui.When(f => f.GetType().Name == "DialogForm", f =>
+            {
+                Host.All(f).OfType<ComboBox>().Single(c => c.Text == "left.css").Text = file;
+                Host.All(f).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            }))
+            using (LayoutUi.Answer("okButton", text => shown = text))
+                LayoutUi.Click(screen, "tsColors", "btnExportCss");
+            Assert.Equal("#6205", shown);
+            Assert.StartsWith("/*<?xml version=\"1.0\" encoding=\"UTF-8\"?><css><levels><level name=\"Page\"", File.ReadAllText(file));
+            form.Close();
+        }
+
+        [Fact]
         public void CssIsEditedInACloneOfTheBuiltInSchemeAndSaved()
         {
             MainForm form = Host.Start(root);
@@ -223,11 +249,25 @@ namespace Designer.Tests
             string guid = (string)LayoutUi.Scalar(core, "SELECT [strGuid] FROM [Lay_Image] WHERE [intIDImageIdentifier] IS NOT NULL");
             Assert.Equal(File.ReadAllBytes(picture), LayoutUi.Scalar(core, "SELECT [binData] FROM [DSG_SQLFile] WHERE [strIDFile] = '" + guid + "'"));
 
-            ToolStripTextBox width = (ToolStripTextBox)Ui.Named<ToolStrip>(screen, "toolStrip1").Items["tbImageWidth"];
-            width.Text = "120 px";
-            typeof(ToolStripControlHost).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(width, new object[] { EventArgs.Empty });
+            // As a user: the boxes are on the strip's overflow at this window size; a click into the drawn
+            // box focuses its text box, which gets the typed keys as the window's WM_CHAR messages; the
+            // size is stored when the focus moves on.
+            ToolStrip sizes = Ui.Named<ToolStrip>(screen, "toolStrip1");
+            MethodInfo window = typeof(TextBox).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (string[] typed in new[] { new[] { "tbImageWidth", "120" }, new[] { "tbImageHeight", "45" } })
+            {
+                sizes.OverflowButton.ShowDropDown();
+                Rectangle box = sizes.Items[typed[0]].Bounds;
+                TextBox clicked = (TextBox)sizes.OverflowButton.DropDown.GetChildAtPoint(new Point(box.Left + 30, box.Top + box.Height / 2));
+                clicked.Focus();
+                clicked.SelectAll();
+                foreach (char key in typed[1])
+                    window.Invoke(clicked, new object[] { Message.Create(clicked.Handle, 0x0102, (IntPtr)key, IntPtr.Zero) });
+                images.Focus();
+            }
             Assert.Equal(120, LayoutUi.Scalar(core, "SELECT [intWidth] FROM [Lay_Image] WHERE [strGuid] = '" + guid + "'"));
-            Assert.Equal(120, Ui.Named<PictureBox>(screen, "pbImage").Width);
+            Assert.Equal(45, LayoutUi.Scalar(core, "SELECT [intHeight] FROM [Lay_Image] WHERE [strGuid] = '" + guid + "'"));
+            Assert.Equal(new Size(120, 45), Ui.Named<PictureBox>(screen, "pbImage").Size);
 
             LayoutUi.Click(screen, "toolStrip1", "btnRemoveImage");
             Assert.Equal("#1423", Ui.Named<AVLabeledEdit>(screen, "leImageName").Text);
@@ -286,6 +326,24 @@ namespace Designer.Tests
                 web.Kill();
                 form.Close();
             }
+        }
+
+        [Fact]
+        public void ExchangeStripReportsAShopWebServerThatCannotBeReached()
+        {
+            int port;
+            using (Process web = LayoutUi.StartWeb(out port))
+            {
+                web.Kill();
+                web.WaitForExit();
+            }
+            MainForm form = Host.Start(LayoutUi.Layout(server, port, "LayoutModule.dll"));
+            UserControl screen = Open(form);
+            string shown = null;
+            using (LayoutUi.Answer("okButton", text => shown = text))
+                Host.All(screen).OfType<ToolStrip>().Single(s => s.Items.ContainsKey("tsUploadAll")).Items["tsUploadAll"].PerformClick();
+            Assert.Contains("ConnectFailure", shown);
+            form.Close();
         }
 
         [Fact]
@@ -349,6 +407,31 @@ namespace Designer.Tests
             Edit(grid, 0, f => ((Button)f.Controls["btnDefault"]).PerformClick());
             Assert.Equal(string.Empty, grid.Rows[0].Cells[2].Value);
             Assert.Equal(0, Convert.ToInt32(LayoutUi.Scalar(core, "SELECT COUNT(*) FROM [Lay_TagPropertiesValues] WHERE [strValue] = N'shop@example.cz'")));
+            form.Close();
+        }
+
+        [Fact]
+        public void TagValueNotOfTheTagsTypeIsRefusedAndTheDialogStays()
+        {
+            MainForm form = Host.Start(Host.Layout(server, "TagPropertiesModule.dll"));
+            UserControl screen = LayoutUi.Open(form, "#1146", Screen);
+            Ui.Named<TreeView>(screen, "tvTags").SelectedNode = Ui.Named<TreeView>(screen, "tvTags").Nodes[0].Nodes[0];
+            DataGridView grid = Ui.Named<DataGridView>(screen, "dgProps");
+            Assert.Equal("DomainRedirection", grid.Rows[0].Cells[0].Value);
+            string shown = null;
+            bool stays = false;
+            Edit(grid, 0, f =>
+            {
+                f.Controls["editor"].Text = "abc";
+                using (LayoutUi.Answer("okButton", text => shown = text))
+                    ((Button)f.Controls["btnOK"]).PerformClick();
+                stays = f.Visible;
+                f.Controls["editor"].Text = "3";
+            });
+            Assert.Equal("#1243", shown);
+            Assert.True(stays);
+            Assert.Equal("3", grid.Rows[0].Cells[2].Value);
+            Assert.Equal(1, Convert.ToInt32(LayoutUi.Scalar(core, "SELECT COUNT(*) FROM [Lay_TagPropertiesValues] WHERE [strValue] = N'3'")));
             form.Close();
         }
 

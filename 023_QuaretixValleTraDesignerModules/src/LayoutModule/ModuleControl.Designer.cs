@@ -111,14 +111,15 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
             btnRemoveImage = new ToolStripButton(null, Properties.Resources.page_delete, btnRemoveImage_Click, "btnRemoveImage");
             toolStripSeparator1 = new ToolStripSeparator();
             lblImageWidth = new ToolStripLabel();
-            // Mono lays a tool strip text box out at its TextBox's preferred width, 0 without a minimum size.
+            // Mono lays a tool strip text box out at its TextBox's preferred width, 0 without a minimum size,
+            // and raises no Enter or Leave for one on the strip's overflow: the boxes go by their focus.
             tbImageWidth = new ToolStripTextBox { Name = "tbImageWidth", AutoSize = false, Size = new Size(60, 21), TextBox = { MinimumSize = new Size(60, 0) } };
-            tbImageWidth.Enter += tbImageWidth_Enter;
-            tbImageWidth.Leave += tbImageWidth_Leave;
+            tbImageWidth.GotFocus += tbImageWidth_Enter;
+            tbImageWidth.LostFocus += tbImageWidth_Leave;
             lblImageHeight = new ToolStripLabel();
             tbImageHeight = new ToolStripTextBox { Name = "tbImageHeight", AutoSize = false, Size = new Size(60, 21), TextBox = { MinimumSize = new Size(60, 0) } };
-            tbImageHeight.Enter += tbImageHeight_Enter;
-            tbImageHeight.Leave += tbImageHeight_Leave;
+            tbImageHeight.GotFocus += tbImageHeight_Enter;
+            tbImageHeight.LostFocus += tbImageHeight_Leave;
             lblSpacer = new ToolStripLabel(" ");
             btnSetDefaultSize = new ToolStripButton(null, null, btnSetDefaultSize_Click, "btnSetDefaultSize");
             toolStrip1.Items.AddRange(new ToolStripItem[] { btnChangeImage, btnRemoveImage, toolStripSeparator1, lblImageWidth, tbImageWidth, lblImageHeight, tbImageHeight, lblSpacer, btnSetDefaultSize });
