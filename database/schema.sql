@@ -79,7 +79,9 @@ CREATE TABLE [dbo].[Order] (
     [numMerchantPrice] FLOAT NULL,
     [numMerchantPriceWithVAT] FLOAT NULL,
     [numMerchantPriceAndPayment] FLOAT NULL,
-    [numMerchantPriceAndPaymentWithVAT] FLOAT NULL
+    [numMerchantPriceAndPaymentWithVAT] FLOAT NULL,
+    [strNumber] NVARCHAR(MAX) NULL,
+    [datCreated] DATETIME NULL
 )
 GO
 
@@ -177,7 +179,10 @@ CREATE TABLE [dbo].[Address] (
     [strState] NVARCHAR(MAX) NULL,
     [strEmail] NVARCHAR(MAX) NULL,
     [strPhone] NVARCHAR(MAX) NULL,
-    [strFax] NVARCHAR(MAX) NULL
+    [strFax] NVARCHAR(MAX) NULL,
+    [strStreet] NVARCHAR(MAX) NULL,
+    [strCity] NVARCHAR(MAX) NULL,
+    [strZIP] NVARCHAR(MAX) NULL
 )
 GO
 

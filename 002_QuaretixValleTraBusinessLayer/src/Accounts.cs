@@ -42,6 +42,9 @@ namespace Quaretix.ValleTra.BusinessLayer
         public string Email = string.Empty;
         public string Phone = string.Empty;
         public string Fax = string.Empty;
+        public string Street = string.Empty;
+        public string City = string.Empty;
+        public string ZIP = string.Empty;
 
         public override int GetPrimaryKey() { return IDAddress; }
         public override void SetPrimaryKey(int Value) { IDAddress = Value; }
@@ -51,9 +54,13 @@ namespace Quaretix.ValleTra.BusinessLayer
     {
         private AddressAttributes _Attributes = new AddressAttributes();
 
+        public Address(BusinessCore inBusinessCore) : base(inBusinessCore) { }
+
         public Address(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
         protected override BaseAttributes Attributes { get { return _Attributes; } }
+
+        public int IDAddress { get { return _Attributes.IDAddress; } }
 
         public string FirstName
         {
@@ -89,6 +96,24 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
             get { CheckAttributes("Fax"); return _Attributes.Fax; }
             set { _Attributes.Fax = SetAttrribute(_Attributes.Fax, value); }
+        }
+
+        public string Street
+        {
+            get { CheckAttributes("Street"); return _Attributes.Street; }
+            set { _Attributes.Street = SetAttrribute(_Attributes.Street, value); }
+        }
+
+        public string City
+        {
+            get { CheckAttributes("City"); return _Attributes.City; }
+            set { _Attributes.City = SetAttrribute(_Attributes.City, value); }
+        }
+
+        public string ZIP
+        {
+            get { CheckAttributes("ZIP"); return _Attributes.ZIP; }
+            set { _Attributes.ZIP = SetAttrribute(_Attributes.ZIP, value); }
         }
     }
 
@@ -130,6 +155,30 @@ namespace Quaretix.ValleTra.BusinessLayer
                 CheckAttributes("IDContactAddress");
                 return _ContactAddress = (Address)GetPropertyValue("ContactAddress", _ContactAddress, _Attributes.IDContactAddress);
             }
+        }
+
+        /// <summary>
+        /// The contact address, a new one when the subject has none; saved with the subject.
+        /// </summary>
+        public Address ContactAddressObject
+        {
+            get { return ContactAddress ?? (_ContactAddress = new Address(_BusinessCore)); }
+        }
+
+        protected override EnumSaveState GetPropertiesState()
+        {
+            EnumSaveState state = base.GetPropertiesState();
+            return WriteSinglePropertyToSaveInfos(_ContactAddress, "ContactAddress") == EnumSaveState.UNCHANGED ? state : EnumSaveState.UPDATED;
+        }
+
+        protected override void SaveAttrs(bool CheckVersion)
+        {
+            if (_ContactAddress != null)
+            {
+                _ContactAddress.Save(CheckVersion);
+                _Attributes.IDContactAddress = SetAttrribute(_Attributes.IDContactAddress, _ContactAddress.IDAddress);
+            }
+            base.SaveAttrs(CheckVersion);
         }
     }
 
@@ -397,6 +446,8 @@ namespace Quaretix.ValleTra.BusinessLayer
         public double MerchantPriceWithVAT = 0;
         public double MerchantPriceAndPayment = 0;
         public double MerchantPriceAndPaymentWithVAT = 0;
+        public string Number = string.Empty;
+        public DateTime Created = DateTime.MinValue;
 
         public override int GetPrimaryKey() { return IDOrder; }
         public override void SetPrimaryKey(int Value) { IDOrder = Value; }
@@ -409,6 +460,11 @@ namespace Quaretix.ValleTra.BusinessLayer
     {
         private OrderAttributes _Attributes = new OrderAttributes();
         private OrderedProductCollection _OrderedProducts;
+        private Account _OrderingAccount;
+
+        public Order(BusinessCore inBusinessCore) : base(inBusinessCore.Config.GetBusinessObject(typeof(Order)).ISObjectType, inBusinessCore) { }
+
+        public Order(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
         public Order(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
@@ -432,9 +488,32 @@ namespace Quaretix.ValleTra.BusinessLayer
 
         public double MerchantPriceWithVAT { get { CheckAttributes("MerchantPriceWithVAT"); return _Attributes.MerchantPriceWithVAT; } }
 
+        public string Number { get { CheckAttributes("Number"); return _Attributes.Number; } set { _Attributes.Number = SetAttrribute(Number, value); } }
+
+        public DateTime Created { get { CheckAttributes("Created"); return _Attributes.Created; } set { _Attributes.Created = SetAttrribute(Created, value); } }
+
+        public Account OrderingAccount
+        {
+            get { CheckAttributes("IDOrderingAccount"); return _OrderingAccount = (Account)GetPropertyValue("OrderingAccount", _OrderingAccount, _Attributes.IDOrderingAccount); }
+            set { _OrderingAccount = (Account)SetProperty(_OrderingAccount, value, ref _Attributes.IDOrderingAccount, value == null ? int.MinValue : value.IDAccount); }
+        }
+
         public OrderedProductCollection OrderedProducts
         {
             get { return _OrderedProducts ?? (_OrderedProducts = new OrderedProductCollection(_BusinessCore, "OrderedProducts", this)); }
+        }
+
+        protected override EnumSaveState GetPropertiesState()
+        {
+            EnumSaveState state = base.GetPropertiesState();
+            return WriteCollectionToSaveInfos(_OrderedProducts, "OrderedProducts") == EnumSaveState.UNCHANGED ? state : EnumSaveState.UPDATED;
+        }
+
+        protected override void SaveAttrs(bool CheckVersion)
+        {
+            base.SaveAttrs(CheckVersion);
+            if (_OrderedProducts != null)
+                _OrderedProducts.SaveCollection(CheckVersion);
         }
     }
 

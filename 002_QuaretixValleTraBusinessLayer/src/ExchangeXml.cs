@@ -22,7 +22,8 @@ namespace Quaretix.ValleTra.BusinessLayer
     {
         /// <summary>
         /// Fills the object's element: a child element per item of the config holding the value of
-        /// the item's property path (an object's UniqueID); without items, each simple property marked
+        /// the item's property path (an object's UniqueID; a collection's objects as elements named by
+        /// the item's one child item); without items, each simple property marked
         /// ExchangeAttrs(true) under its upper-cased name.
         /// </summary>
         public static void ToXml(this BaseBusinessObject Object, XmlElement Element, ExchConfigItem Item)
@@ -37,7 +38,17 @@ namespace Quaretix.ValleTra.BusinessLayer
             if (Item.Items.Count > 0)
             {
                 foreach (ExchConfigItem item in Item.Items)
-                    AddValue(Element, item.Name, Object.GetValue(item.Property));
+                {
+                    BasicCollection collection = item.Items.Count > 0 ? Object.GetValue(item.Property) as BasicCollection : null;
+                    if (collection == null)
+                        AddValue(Element, item.Name, Object.GetValue(item.Property));
+                    else
+                    {
+                        XmlElement list = (XmlElement)Element.AppendChild(Element.OwnerDocument.CreateElement(item.Name));
+                        for (int i = 0; i < collection.Count; i++)
+                            collection.GetObject(i).ToXml((XmlElement)list.AppendChild(Element.OwnerDocument.CreateElement(item.Items[0].Name)), item.Items[0]);
+                    }
+                }
                 return;
             }
             foreach (PropertyInfo property in Object.GetType().GetProperties())

@@ -26,25 +26,27 @@ namespace Quaretix.ValleTra.BusinessLayer
         private OrderedProductBaseAttributes _Attributes = new OrderedProductBaseAttributes();
         private DecidedProductPropertyCollection _DecidedProductProperties;
 
+        public OrderedProductBase(BusinessCore inBusinessCore) : base(inBusinessCore) { }
+
         public OrderedProductBase(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
         public OrderedProductBase(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
-        public string ProductNameForCust { get { CheckAttributes("ProductNameForCust"); return _Attributes.ProductNameForCust; } }
+        public string ProductNameForCust { get { CheckAttributes("ProductNameForCust"); return _Attributes.ProductNameForCust; } set { _Attributes.ProductNameForCust = SetAttrribute(ProductNameForCust, value); } }
 
-        public string CatalogueNumber { get { CheckAttributes("CatalogueNumber"); return _Attributes.CatalogueNumber; } }
+        public string CatalogueNumber { get { CheckAttributes("CatalogueNumber"); return _Attributes.CatalogueNumber; } set { _Attributes.CatalogueNumber = SetAttrribute(CatalogueNumber, value); } }
 
-        public string MeasurementUnit { get { CheckAttributes("MeasurementUnit"); return _Attributes.MeasurementUnit; } }
+        public string MeasurementUnit { get { CheckAttributes("MeasurementUnit"); return _Attributes.MeasurementUnit; } set { _Attributes.MeasurementUnit = SetAttrribute(MeasurementUnit, value); } }
 
-        public double Pieces { get { CheckAttributes("Pieces"); return _Attributes.Pieces; } }
+        public double Pieces { get { CheckAttributes("Pieces"); return _Attributes.Pieces; } set { _Attributes.Pieces = SetAttrribute(Pieces, value); } }
 
-        public double PiecePrice { get { CheckAttributes("PiecePrice"); return _Attributes.PiecePrice; } }
+        public double PiecePrice { get { CheckAttributes("PiecePrice"); return _Attributes.PiecePrice; } set { _Attributes.PiecePrice = SetAttrribute(PiecePrice, value); } }
 
-        public double PiecePriceWithVAT { get { CheckAttributes("PiecePriceWithVAT"); return _Attributes.PiecePriceWithVAT; } }
+        public double PiecePriceWithVAT { get { CheckAttributes("PiecePriceWithVAT"); return _Attributes.PiecePriceWithVAT; } set { _Attributes.PiecePriceWithVAT = SetAttrribute(PiecePriceWithVAT, value); } }
 
-        public double VATRateValue { get { CheckAttributes("VATRateValue"); return _Attributes.VATRateValue; } }
+        public double VATRateValue { get { CheckAttributes("VATRateValue"); return _Attributes.VATRateValue; } set { _Attributes.VATRateValue = SetAttrribute(VATRateValue, value); } }
 
         public double AllPiecesPrice { get { return Pieces * PiecePrice; } }
 
@@ -109,6 +111,8 @@ namespace Quaretix.ValleTra.BusinessLayer
         private OrderedProductBase _OrderedProductBase;
         private ComponentOfOrderedProductCollection _ComponentOfOrderedProducts;
 
+        public OrderedProduct(BusinessCore inBusinessCore) : base(inBusinessCore) { }
+
         public OrderedProduct(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
         protected override BaseAttributes Attributes { get { return _Attributes; } }
@@ -116,6 +120,30 @@ namespace Quaretix.ValleTra.BusinessLayer
         public OrderedProductBase OrderedProductBase
         {
             get { CheckAttributes("IDOrderedProductBase"); return _OrderedProductBase = (OrderedProductBase)GetPropertyValue("OrderedProductBase", _OrderedProductBase, _Attributes.IDOrderedProductBase); }
+        }
+
+        /// <summary>
+        /// The line's product data, a new one for a new line; saved with the line.
+        /// </summary>
+        public OrderedProductBase OrderedProductBaseObject
+        {
+            get { return OrderedProductBase ?? (_OrderedProductBase = new OrderedProductBase(_BusinessCore)); }
+        }
+
+        protected override EnumSaveState GetPropertiesState()
+        {
+            EnumSaveState state = base.GetPropertiesState();
+            return WriteSinglePropertyToSaveInfos(_OrderedProductBase, "OrderedProductBase") == EnumSaveState.UNCHANGED ? state : EnumSaveState.UPDATED;
+        }
+
+        protected override void SaveAttrs(bool CheckVersion)
+        {
+            if (_OrderedProductBase != null)
+            {
+                _OrderedProductBase.Save(CheckVersion);
+                _Attributes.IDOrderedProductBase = SetAttrribute(_Attributes.IDOrderedProductBase, _OrderedProductBase.PrimaryKey);
+            }
+            base.SaveAttrs(CheckVersion);
         }
 
         public ComponentOfOrderedProductCollection ComponentOfOrderedProducts

@@ -16,7 +16,8 @@ namespace Quaretix.ValleTra.DataExchange
     /// Reads the exchange's data files into the shop: per node of the exchange config its file
     /// (IMPORTFile in InputDir) of DATA with one element per object (named by Property) and the
     /// object's UniqueID. The object of that UniqueID is updated, or made when there is none, with the
-    /// node's values (child element name, property path); Deleted="true" deletes it. A record that
+    /// node's values (child element name, property path; an object of another ISObject type by its
+    /// UniqueID, a collection's objects anew from the child elements); Deleted="true" deletes it. A record that
     /// cannot be saved is noted and the action ends WITHERRORS.
     /// </summary>
     public class XmlImportAction : BaseExchangeAction
@@ -78,26 +79,63 @@ namespace Quaretix.ValleTra.DataExchange
         private void Import(BusinessObjectConfig Config, ExchConfigItem Item, XmlElement Record)
         {
             string uniqueID = Record.GetAttribute("UniqueID");
-            object key = _Core.DBEngineMod.ExecuteScalar(CommandType.Text,
-                string.Format("SELECT [T].[{0}] FROM [{1}] [T] INNER JOIN [ISObject] [O] ON [O].[intIDISObject] = [T].[intIDISObject] WHERE [O].[strUniqueID] = @uid", Config.PrimaryKey, Config.TableName),
-                new SqlParameter[] { new SqlParameter("@uid", uniqueID) });
-            ISObjectBase target = (ISObjectBase)(key == null ? Activator.CreateInstance(Config.ObjectType, _Core) : Activator.CreateInstance(Config.ObjectType, _Core, Convert.ToInt32(key)));
-            if (key == null)
+            ISObjectBase target = (ISObjectBase)Find(Config, uniqueID);
+            if (target == null)
+            {
+                target = (ISObjectBase)Activator.CreateInstance(Config.ObjectType, _Core);
                 target.ISObject.UniqueID = uniqueID;
+            }
             if (Record.GetAttribute("Deleted") == "true")
                 target.SignedAsDeleted(false);
+            SetValues(target, Item, Record);
+            target.Save();
+        }
+
+        /// <summary>
+        /// The object of the config with the UniqueID, or null.
+        /// </summary>
+        private object Find(BusinessObjectConfig Config, string UniqueID)
+        {
+            object key = _Core.DBEngineMod.ExecuteScalar(CommandType.Text,
+                string.Format("SELECT [T].[{0}] FROM [{1}] [T] INNER JOIN [ISObject] [O] ON [O].[intIDISObject] = [T].[intIDISObject] WHERE [O].[strUniqueID] = @uid", Config.PrimaryKey, Config.TableName),
+                new SqlParameter[] { new SqlParameter("@uid", UniqueID) });
+            return key == null ? null : Activator.CreateInstance(Config.ObjectType, _Core, Convert.ToInt32(key));
+        }
+
+        /// <summary>
+        /// Sets the item's values from the record's elements: a value of an ISObject type is the
+        /// object of that UniqueID; an item with child items fills a collection anew, one object per
+        /// child element.
+        /// </summary>
+        private void SetValues(BaseBusinessObject Target, ExchConfigItem Item, XmlElement Record)
+        {
             foreach (ExchConfigItem value in Item.Items)
             {
                 XmlElement element = Record[value.Name];
                 if (element == null)
                     continue;
                 int dot = value.Property.LastIndexOf('.');
-                object owner = dot < 0 ? target : target.GetValue(value.Property.Substring(0, dot));
+                object owner = dot < 0 ? Target : Target.GetValue(value.Property.Substring(0, dot));
                 PropertyInfo property = owner == null ? null : owner.GetType().GetProperty(value.Property.Substring(dot + 1));
-                if (property != null && property.CanWrite)
+                if (property == null)
+                    continue;
+                BasicCollection collection = value.Items.Count > 0 ? property.GetValue(owner, null) as BasicCollection : null;
+                if (collection != null)
+                {
+                    collection.Clear();
+                    Type itemType = collection.GetType().GetProperty("Item", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, null, null, new Type[] { typeof(int) }, null).PropertyType;
+                    foreach (XmlElement line in element.SelectNodes(value.Items[0].Name))
+                    {
+                        BaseBusinessObject item = (BaseBusinessObject)Activator.CreateInstance(itemType, _Core);
+                        SetValues(item, value.Items[0], line);
+                        collection.Add(item);
+                    }
+                }
+                else if (property.CanWrite && typeof(ISObjectBase).IsAssignableFrom(property.PropertyType))
+                    property.SetValue(owner, element.InnerText.Length == 0 ? null : Find(_Core.Config.GetBusinessObject(property.PropertyType), element.InnerText), null);
+                else if (property.CanWrite)
                     property.SetValue(owner, XmlFormatter.Parse(element.InnerText, property.PropertyType), null);
             }
-            target.Save();
         }
 
         private BusinessObjectConfig ObjectConfig(string ISObjectType)

@@ -7,7 +7,8 @@ using Quaretix.ValleTra.Designer.Modules.WizardModule;
 namespace Quaretix.ValleTra.Designer.Modules.MoneyConnectorModule
 {
     /// <summary>
-    /// The wizard of an import from or an export to Money: its page runs the exchange and shows the result.
+    /// The wizard of an import from or an export to Money: its settings page, then the page that runs the
+    /// exchange and shows the result.
     /// </summary>
     public class ExchangeWizard : DefaultWizard
     {
@@ -18,6 +19,7 @@ namespace Quaretix.ValleTra.Designer.Modules.MoneyConnectorModule
             connectorManager = new MoneyConnectorManager(InstanceInfo.Infrastructure, DataConnectorDeployer.GetConfigPath(typeof(Quaretix.ValleTra.MoneyConnectors.MoneyConnector)));
             ExchangeClientControl.InstanceInfo.LangManager = InstanceInfo.Infrastructure.LanguageManager;
             Text = InstanceInfo.Infrastructure.LanguageManager.GetString(3700);
+            AddWizardPage(new ViewSettings(import));
             AddWizardPage(new ViewRunning(import));
             Load += delegate { StartWizard(); };
         }

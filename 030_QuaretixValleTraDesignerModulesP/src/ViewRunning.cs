@@ -23,7 +23,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
 
         public string PageKey { get { return Key; } }
 
-        public string PageCaption { get { return InstanceInfo.Infrastructure.LanguageManager.GetString(import ? 3928 : 3929); } }
+        public string PageCaption { get { return InstanceInfo.Infrastructure.LanguageManager.GetString(ImportOrExport.Instance.NextPageKey == SettingForImport.Key ? 3928 : 3929); } }
 
         public string MainNextPageKey { get { return string.Empty; } }
 

@@ -91,7 +91,7 @@ namespace Quaretix.ValleTra.Designer.Modules.WizardModule
             if (!currentPage.ValidAndSave())
                 return;
             string key = currentPage.NextPageKey;
-            if (string.IsNullOrEmpty(key))
+            if (IsLastPage(currentPage))
             {
                 DialogResult = DialogResult.OK;
                 return;
@@ -126,6 +126,14 @@ namespace Quaretix.ValleTra.Designer.Modules.WizardModule
             btnBack.Enabled = false;
         }
 
+        /// <summary>
+        /// A page that names no next page, or itself, is the last one.
+        /// </summary>
+        private static bool IsLastPage(IWizardPage page)
+        {
+            return string.IsNullOrEmpty(page.NextPageKey) || page.NextPageKey == page.PageKey;
+        }
+
         private void ShowPage(IWizardPage page)
         {
             if (currentPage != null)
@@ -134,7 +142,7 @@ namespace Quaretix.ValleTra.Designer.Modules.WizardModule
             lblCaption.Text = page.PageCaption;
             btnBack.Enabled = shownPages.Count > 0;
             btnNext.Enabled = true;
-            btnNext.Text = string.IsNullOrEmpty(page.NextPageKey) ? "Dokončit" : "Další >";
+            btnNext.Text = IsLastPage(page) ? "Dokončit" : "Další >";
             ((Control)page).Visible = true;
             page.Shown();
         }

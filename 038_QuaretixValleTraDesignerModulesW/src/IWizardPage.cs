@@ -4,7 +4,7 @@ namespace Quaretix.ValleTra.Designer.Modules.WizardModule
 {
     /// <summary>
     /// A page of a DefaultWizard (a Control): known by its key, it names the key of the page that
-    /// follows (empty: the last page).
+    /// follows (empty or its own key: the last page).
     /// </summary>
     public interface IWizardPage
     {

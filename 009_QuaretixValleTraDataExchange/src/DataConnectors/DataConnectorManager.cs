@@ -80,24 +80,37 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
         }
 
         /// <summary>
+        /// The values of an account, an order (its lines under ITEMS) and a product in the connectors'
+        /// data files: element name and property path of the business object.
+        /// </summary>
+        private const string AccountItems = "<COMPANY Property='Username'/><EMAIL Property='SubjectObject.ContactAddressObject.Email'/>"
+            + "<STREET Property='SubjectObject.ContactAddressObject.Street'/><CITY Property='SubjectObject.ContactAddressObject.City'/>"
+            + "<ZIP Property='SubjectObject.ContactAddressObject.ZIP'/><COUNTRY Property='SubjectObject.ContactAddressObject.State'/>";
+        private const string OrderItems = "<NUMBER Property='Number'/><DATE Property='Created'/><ACCOUNT Property='OrderingAccount'/>"
+            + "<COMPANY Property='OrderingAccount.Username'/><ITEMS Property='OrderedProducts'><ITEM><NAME Property='OrderedProductBaseObject.ProductNameForCust'/>"
+            + "<QUANTITY Property='OrderedProductBaseObject.Pieces'/><PRICE Property='OrderedProductBaseObject.PiecePrice'/></ITEM></ITEMS>";
+        private const string ProductItems = "<CODE Property='CatalogueNumber'/><NAME Property='Name'/>";
+
+        /// <summary>
         /// An exchange template: a node per object type that is not None.
         /// </summary>
         public static void WriteExchangeTemplate(string FileName, Mode Accounts, Mode Orders, Mode Products)
         {
             XmlDocument template = new XmlDocument();
             template.AppendChild(template.CreateElement("EXCHANGE"));
-            AddNode(template, "Customers", "ACCOUNT", Accounts, "COMPANY", "Username", "EMAIL", "ContactPersonEmail", "COUNTRY", "ContactPersonState");
-            AddNode(template, "Orders", "ORDER", Orders);
-            AddNode(template, "Products", "PRODUCT", Products);
+            AddNode(template, "Customers", "ACCOUNT", Accounts, AccountItems);
+            AddNode(template, "Orders", "ORDER", Orders, OrderItems);
+            AddNode(template, "Products", "PRODUCT", Products, ProductItems);
             Directory.CreateDirectory(Path.GetDirectoryName(FileName));
             template.Save(FileName);
         }
 
         /// <summary>
         /// A node of the template: the file (its name), the objects (ISOBJECTTYPE, written as elements
-        /// named Property), ALL or CHANGES, and per exchanged value an element name and property path.
+        /// named Property), ALL or CHANGES (by the mode's value: its names have aliases), and per
+        /// exchanged value an element with its property path.
         /// </summary>
-        private static void AddNode(XmlDocument Template, string Name, string ObjectType, Mode Mode, params string[] Items)
+        private static void AddNode(XmlDocument Template, string Name, string ObjectType, Mode Mode, string Items)
         {
             if (Mode == Mode.None)
                 return;
@@ -105,9 +118,9 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
             node.SetAttribute("ISOBJECTTYPE", ObjectType);
             node.SetAttribute("Property", ObjectType);
             node.SetAttribute("IMPORTFile", Name + ".xml");
-            node.SetAttribute("ExchangeMode", Mode.ToString().StartsWith("OnlyChange") ? "CHANGES" : "ALL");
-            for (int i = 0; i < Items.Length; i += 2)
-                node.AppendChild(Template.CreateElement(Items[i])).Attributes.Append(Template.CreateAttribute("Property")).Value = Items[i + 1];
+            bool changes = Mode == Mode.OnlyChange || Mode == Mode.OnlyChangeWithFiles || Mode == Mode.OnlyChangeMirror || Mode == Mode.OnlyChangeWithFilesMirror;
+            node.SetAttribute("ExchangeMode", changes ? "CHANGES" : "ALL");
+            node.InnerXml = Items;
         }
     }
 }

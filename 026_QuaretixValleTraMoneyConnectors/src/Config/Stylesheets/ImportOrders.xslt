@@ -1,5 +1,5 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- Money's received orders (SeznamObjPrij) to the shop's ORDER data; the customer is found by the firm's relation. -->
+<!-- Money's received orders (SeznamObjPrij) to the shop's ORDER data; the customer is found by the firm's relation (its GUID). -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:ext="xslExtension" exclude-result-prefixes="ext">
   <xsl:template match="/MoneyData">
     <DATA Mode="{ext:GetModeAsXmlModeValue()}">
@@ -8,7 +8,7 @@
         <ORDER UniqueID="{$id}" TransferMode="{ext:CreateTransferRecord($id, string(ID), string(Doklad), '', 'Success')}">
           <NUMBER><xsl:value-of select="Doklad" /></NUMBER>
           <DATE><xsl:value-of select="Datum" /></DATE>
-          <ACCOUNT><xsl:value-of select="ext:TranslateExternalID(string(DodOdb/ID), 'Customers')" /></ACCOUNT>
+          <ACCOUNT><xsl:value-of select="ext:TranslateExternalID(string(DodOdb/GUID), 'Customers')" /></ACCOUNT>
           <PAYMENT><xsl:value-of select="ext:TranslateExternalPaymentType(string(PlatbaTyp))" /></PAYMENT>
           <ITEMS>
             <xsl:for-each select="Polozky/Polozka">
