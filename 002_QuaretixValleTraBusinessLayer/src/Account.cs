@@ -239,8 +239,9 @@ namespace Quaretix.ValleTra.BusinessLayer{
         protected override Utils.EnumSaveState GetPropertiesState()
         {
             Utils.EnumSaveState state = base.GetPropertiesState();
-            // Any changed RightsHolder, group link or bookmark turns the whole state into UPDATED.
-            // If all of them are UNCHANGED, the base state is kept.
+            // Any changed subject (its contact address), RightsHolder, group link or bookmark turns the
+            // whole state into UPDATED. If all of them are UNCHANGED, the base state is kept.
+            state = WriteSinglePropertyToSaveInfos(_Subject, "Subject") == Utils.EnumSaveState.UNCHANGED ? state : Utils.EnumSaveState.UPDATED;
             state = WriteSinglePropertyToSaveInfos(_RightsHolder, "RightsHolder") == Utils.EnumSaveState.UNCHANGED ? state : Utils.EnumSaveState.UPDATED;
             state = WriteCollectionToSaveInfos(_AccountInAccountGroups, "_AccountInAccountGroups") == Utils.EnumSaveState.UNCHANGED ? state : Utils.EnumSaveState.UPDATED;
             state = WriteCollectionToSaveInfos(_BookmarkedProductsColl, "BookmarkedProducts") == Utils.EnumSaveState.UNCHANGED ? state : Utils.EnumSaveState.UPDATED;

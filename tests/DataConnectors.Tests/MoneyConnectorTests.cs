@@ -16,11 +16,11 @@ namespace DataConnectors.Tests
     {
         private const string Agenda = @"<Agenda>
   <SeznamFirem>
-    <Firma><ID>1</ID><GUID/><Nazev>Alfa s.r.o.</Nazev><Adresa><Ulice>Dlouhá 1</Ulice><Misto>Praha</Misto><PSC>11000</PSC><Stat>Česká republika</Stat></Adresa><Email>alfa@example.com</Email></Firma>
-    <Firma><ID>2</ID><GUID/><Nazev>Beta a.s.</Nazev><Adresa><Ulice>Krátká 2</Ulice><Misto>Bratislava</Misto><PSC>81101</PSC><Stat>Slovensko</Stat></Adresa></Firma>
+    <Firma><ID>1</ID><GUID>g-alfa</GUID><Nazev>Alfa s.r.o.</Nazev><Adresa><Ulice>Dlouhá 1</Ulice><Misto>Praha</Misto><PSC>11000</PSC><Stat>Česká republika</Stat></Adresa><Email>alfa@example.com</Email></Firma>
+    <Firma><ID>2</ID><GUID>g-beta</GUID><Nazev>Beta a.s.</Nazev><Adresa><Ulice>Krátká 2</Ulice><Misto>Bratislava</Misto><PSC>81101</PSC><Stat>Slovensko</Stat></Adresa></Firma>
   </SeznamFirem>
   <SeznamObjPrij>
-    <ObjPrij><ID>3</ID><Doklad>OP001</Doklad><Datum>2024-03-01</Datum><DodOdb><ID>2</ID></DodOdb><PlatbaTyp>hotově</PlatbaTyp><Polozky><Polozka><Popis>Kladivo</Popis><PocetMJ>2</PocetMJ><Cena>250</Cena></Polozka></Polozky></ObjPrij>
+    <ObjPrij><ID>3</ID><Doklad>OP001</Doklad><Datum>2024-03-01</Datum><DodOdb><ID>2</ID><GUID>g-beta</GUID></DodOdb><PlatbaTyp>hotově</PlatbaTyp><Polozky><Polozka><Popis>Kladivo</Popis><PocetMJ>2</PocetMJ><Cena>250</Cena></Polozka></Polozky></ObjPrij>
   </SeznamObjPrij>
 </Agenda>";
 
@@ -56,7 +56,7 @@ namespace DataConnectors.Tests
             XElement order = XDocument.Load(place[@"Import\Target\Orders.xml"]).Descendants("ORDER").Single();
             Assert.Equal(beta, (string)order.Element("ACCOUNT"));
             Assert.Equal("CASH", (string)order.Element("PAYMENT"));
-            Assert.Contains(beta + "=2", place.Relations("MoneyConnector", "Customers"));
+            Assert.Contains(beta + "=g-beta", place.Relations("MoneyConnector", "Customers"));
             Assert.Single(place.Relations("MoneyConnector", "Orders"));
             // The log protocol lists the transfer tables; the sources and their stylesheets are backed up.
             XElement table = place.LogProtocol.Descendants("TransferRecordTable").Single(t => (string)t.Attribute("TableName") == "Customers");
@@ -88,6 +88,7 @@ namespace DataConnectors.Tests
         private const string ShopCustomers = @"<DATA>
   <ACCOUNT UniqueID=""A1""><COMPANY>Gama s.r.o.</COMPANY><EMAIL>gama@example.com</EMAIL><STREET>Nová 3</STREET><CITY>Brno</CITY><ZIP>60200</ZIP><COUNTRY>CZ</COUNTRY></ACCOUNT>
   <ACCOUNT UniqueID=""A2""><COMPANY></COMPANY><COUNTRY>SK</COUNTRY></ACCOUNT>
+  <ACCOUNT UniqueID=""A3""><COMPANY>Delta GmbH</COMPANY><COUNTRY>DE</COUNTRY></ACCOUNT>
 </DATA>";
 
         private const string ShopOrders = @"<DATA>
@@ -123,6 +124,10 @@ namespace DataConnectors.Tests
             XElement[] records = place.LogProtocol.Descendants("TransferRecord").ToArray();
             Assert.Equal("Success", (string)records.Single(r => (string)r.Attribute("ValleTraID") == "A1").Attribute("TransferState"));
             Assert.Equal("Firma nemá vyplněný název.", (string)records.Single(r => (string)r.Attribute("ValleTraID") == "A2").Attribute("Message"));
+            // A country without a mapping fails that account alone; Money never sees it.
+            XElement delta = records.Single(r => (string)r.Attribute("ValleTraID") == "A3");
+            Assert.Equal("Failed COUNTRY DE", (string)delta.Attribute("TransferState") + " " + (string)delta.Attribute("Message"));
+            Assert.DoesNotContain("Delta GmbH", agenda.Descendants("Nazev").Select(n => n.Value));
             Assert.Equal("Doklad 2024002 nemá žádné položky.", (string)records.Single(r => (string)r.Attribute("Name") == "2024002").Attribute("Message"));
             Assert.StartsWith("Odběratel", (string)records.Single(r => (string)r.Attribute("Name") == "2024003").Attribute("Message"));
             Assert.Equal("2", (string)place.LogProtocol.Descendants("TransferRecordTable").Single(t => (string)t.Attribute("TableName") == "Orders").Attribute("Unsuccess"));

@@ -61,12 +61,20 @@ namespace DataExchange.Tests
             return Ui.Find<Control>(form, c => c.GetType().Name == "ModuleControl" && c.Visible);
         }
 
-        /// <summary>Opens the wizard by the screen's button and gives the texts of its result page.</summary>
-        private static List<string> RunWizard(Control screen, string button)
+        /// <summary>
+        /// Opens the wizard by the screen's button, checks the named boxes of its settings page (the others
+        /// off), moves on to the run and gives the texts of its result page; Next there must finish the wizard.
+        /// </summary>
+        private static List<string> RunWizard(Control screen, string button, params string[] checks)
         {
             List<string> texts = null;
-            using (Ui.OnWindow("ExchangeWizard", wizard =>
+            bool finished = false;
+            using (Ui.OnWindow("ExchangeWizard", window =>
             {
+                DefaultWizard wizard = (DefaultWizard)window;
+                foreach (CheckBox box in Host.All(wizard).OfType<CheckBox>())
+                    box.Checked = checks.Contains(box.Name);
+                wizard.MoveToNextStep();
                 Timer poll = new Timer { Interval = 100 };
                 poll.Tick += delegate
                 {
@@ -75,11 +83,15 @@ namespace DataExchange.Tests
                         return;
                     poll.Stop();
                     texts = Host.All(result).Select(c => c.Text).ToList();
-                    wizard.Close();
+                    wizard.MoveToNextStep();
+                    finished = wizard.DialogResult == DialogResult.OK;
+                    if (!finished)
+                        wizard.Close();
                 };
                 poll.Start();
             }))
                 Ui.Find<Button>(screen, b => b.Text == button).PerformClick();
+            Assert.True(finished);
             return texts;
         }
 
@@ -102,44 +114,70 @@ namespace DataExchange.Tests
             return server.NewCore().DBEngineMod.ExecuteScalar(CommandType.Text, sql);
         }
 
+        private const string MoneyAgenda = "<Agenda><SeznamFirem>"
+            + "<Firma><ID>1</ID><GUID>g-alfa</GUID><Nazev>Alfa s.r.o.</Nazev><Adresa><Ulice>Dlouhá 1</Ulice><Misto>Praha</Misto><PSC>11000</PSC><Stat>Česká republika</Stat></Adresa><Email>alfa@example.com</Email></Firma>"
+            + "<Firma><ID>2</ID><GUID>g-beta</GUID><Nazev>Beta a.s.</Nazev><Adresa><Ulice>Krátká 2</Ulice><Misto>Bratislava</Misto><PSC>81101</PSC><Stat>Slovensko</Stat></Adresa><Email>beta@example.com</Email></Firma>"
+            + "<Firma><ID>3</ID><GUID>g-gama</GUID><Nazev>Gama s.r.o.</Nazev><Adresa><Ulice>Nová 3</Ulice><Misto>Brno</Misto><PSC>60200</PSC><Stat>Česká republika</Stat></Adresa><Email>gama@example.com</Email></Firma></SeznamFirem>"
+            + "<SeznamObjPrij><ObjPrij><ID>4</ID><Doklad>OP001</Doklad><Datum>2024-03-01</Datum><DodOdb><ID>2</ID><GUID>g-beta</GUID></DodOdb><PlatbaTyp>hotově</PlatbaTyp>"
+            + "<Polozky><Polozka><Popis>Kladivo</Popis><PocetMJ>2</PocetMJ><Cena>250</Cena></Polozka><Polozka><Popis>Pila</Popis><PocetMJ>1</PocetMJ><Cena>400</Cena></Polozka></Polozky></ObjPrij>"
+            + "<ObjPrij><ID>5</ID><Doklad>OP002</Doklad><Datum>2024-03-02</Datum><DodOdb><ID>1</ID><GUID>g-alfa</GUID></DodOdb><PlatbaTyp>převodem</PlatbaTyp>"
+            + "<Polozky><Polozka><Popis>Šroubky</Popis><PocetMJ>100</PocetMJ><Cena>3</Cena></Polozka></Polozky></ObjPrij></SeznamObjPrij></Agenda>";
+
+        /// <summary>The first row's values, separated by spaces.</summary>
+        private string Row(string sql)
+        {
+            using (SqlDataReader reader = server.NewCore().DBEngineMod.ExecuteReader(CommandType.Text, sql))
+            {
+                Assert.True(reader.Read());
+                object[] values = new object[reader.FieldCount];
+                reader.GetValues(values);
+                return string.Join(" ", values.Select(v => System.Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)));
+            }
+        }
+
         [Fact]
-        public void TheMoneyWizardImportsMoneysFirmsAndExportsTheAccountsWithTheResultPage()
+        public void TheMoneyWizardImportsFirmsAndOrdersAndExportsThemBackAllOrOnlyChanged()
         {
             BusinessCore core = NewShop();
             string money = Install("MoneyConnector", "stubs/money/bin/MoneyS3.exe");
-            File.WriteAllText(Path.Combine(money, "Data", "Agenda.xml"), "<Agenda><SeznamFirem>"
-                + "<Firma><ID>1</ID><GUID/><Nazev>Alfa s.r.o.</Nazev><Adresa><Stat>Česká republika</Stat></Adresa></Firma>"
-                + "<Firma><ID>2</ID><GUID/><Nazev>Beta a.s.</Nazev><Adresa><Stat>Slovensko</Stat></Adresa></Firma></SeznamFirem></Agenda>");
+            string agenda = Path.Combine(money, "Data", "Agenda.xml");
+            File.WriteAllText(agenda, MoneyAgenda);
             MainForm form = Host.Start(Host.Layout(server, "MoneyConnectorModule.dll"));
-            SqlSettingsProvider.SQLConfig = form.Infrastructure.SQLConfig;
-            MoneyConnectorManagerSettings settings = new MoneyConnectorManagerSettings();
-            settings.ImportAccounts = true;
-            settings.ExportAccounts = true;
-            settings.VatRateMapping = new List<string>();
-            settings.Save();
-            Assert.Empty(new MoneyConnectorManagerSettings().VatRateMapping);
             Control screen = OpenModule(form, 100502);
 
-            List<string> import = RunWizard(screen, "#3928");
+            List<string> import = RunWizard(screen, "#3928", "cbAccounts", "cbOrders");
             Assert.Contains("#3850", import);
-            Assert.Contains("Import #1225 : 2/2 ", import);
-            Assert.Equal(2, Scalar("SELECT COUNT(*) FROM [DataConnectorRelationDatabase] [R] INNER JOIN [ISObject] [O] ON [O].[strUniqueID] = [R].[ValleTraID] WHERE [R].[ConnectorName] = N'MoneyConnector'"));
-            Assert.NotNull(Scalar("SELECT [intIDAccount] FROM [Account] WHERE [strUsername] = N'Beta a.s.'"));
+            Assert.Contains("Import #1225 : 3/3 ", import);
+            Assert.Contains("Import #1226 : 2/2 ", import);
+            Assert.Equal("True", form.Infrastructure.SQLConfig.ReadString("Modules.EconomicsSystems.MoneyConnectorModule", "ImportOrders"));
+            // The firms' contact data, the orders of their customers with their lines, a relation per record.
+            Assert.Equal("beta@example.com Krátká 2 Bratislava 81101 SK", Row("SELECT [D].[strEmail], [D].[strStreet], [D].[strCity], [D].[strZIP], [D].[strState] FROM [Account] [A] "
+                + "INNER JOIN [Subject] [S] ON [S].[intIDSubject] = [A].[intIDSubject] INNER JOIN [Address] [D] ON [D].[intIDAddress] = [S].[intIDContactAddress] WHERE [A].[strUsername] = N'Beta a.s.'"));
+            Assert.Equal("OP001 Kladivo 2 250", Row("SELECT [O].[strNumber], [B].[strProductNameForCust], [B].[numPieces], [B].[numPiecePrice] FROM [Order] [O] "
+                + "INNER JOIN [Account] [A] ON [A].[intIDAccount] = [O].[intIDOrderingAccount] INNER JOIN [OrderedProduct] [P] ON [P].[intIDOrder] = [O].[intIDOrder] "
+                + "INNER JOIN [OrderedProductBase] [B] ON [B].[intIDOrderedProductBase] = [P].[intIDOrderedProductBase] WHERE [A].[strUsername] = N'Beta a.s.' AND [B].[strProductNameForCust] = N'Kladivo'"));
+            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [OrderedProduct]"));
+            Assert.Equal(5, Scalar("SELECT COUNT(*) FROM [DataConnectorRelationDatabase] [R] INNER JOIN [ISObject] [O] ON [O].[strUniqueID] = [R].[ValleTraID] WHERE [R].[ConnectorName] = N'MoneyConnector'"));
 
-            // Money's firms need a country: every account gets a contact address.
-            foreach (int account in new[] { 1, 2, 3 })
-            {
-                core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "INSERT INTO [Address] ([strState]) VALUES (N'CZ') INSERT INTO [Subject] ([intIDContactAddress]) VALUES (SCOPE_IDENTITY())");
-                core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "UPDATE [Account] SET [intIDSubject] = (SELECT MAX([intIDSubject]) FROM [Subject]) WHERE [intIDAccount] = @id", new SqlParameter("@id", account));
-            }
-            List<string> export = RunWizard(screen, "#3929");
-            Assert.Contains("#3850", export);
-            Assert.Contains("Export #1225 : 3/3 ", export);
-            Assert.Contains("admin", XDocument.Load(Path.Combine(money, "Data", "Agenda.xml")).Descendants("Nazev").Select(n => n.Value));
-            Assert.NotNull(Scalar("SELECT [strValue] FROM [SVR_GARBAGE] WHERE [strKey] = N'ES_EXPORT_ACCOUNT'"));
+            // Back to Money: the three firms update their own (the account without a country fails alone),
+            // the orders Money holds already are refused by their number.
+            List<string> export = RunWizard(screen, "#3929", "cbAccounts", "cbOrders");
+            Assert.Contains("Export #1225 : 3/4 ", export);
+            XDocument money1 = XDocument.Load(agenda);
+            Assert.Equal(new[] { "g-alfa", "g-beta", "g-gama" }, money1.Descendants("Firma").Select(f => (string)f.Element("GUID")));
+            Assert.All(money1.Descendants("Firma"), f => Assert.Equal("1", (string)f.Attribute("Changed")));
+
+            // Only changed: one account edited since the last export is the one Money gets.
+            System.Threading.Thread.Sleep(1100);
+            Account beta = new Account(core, (int)Scalar("SELECT [intIDAccount] FROM [Account] WHERE [strUsername] = N'Beta a.s.'"));
+            beta.SubjectObject.ContactAddressObject.Street = "Široká 5";
+            beta.Save();
+            List<string> changed = RunWizard(screen, "#3929", "cbAccounts", "cbAccountsChanges");
+            Assert.Contains("Export #1225 : 1/1 ", changed);
+            Assert.Equal("Široká 5", XDocument.Load(agenda).Descendants("Firma").Single(f => (string)f.Element("GUID") == "g-beta").Element("Adresa").Element("Ulice").Value);
             form.Close();
         }
-    
+
         [Fact]
         public void ThePohodaSettingsPagesKeepTheirSettingsAndTheConvertWizardMovesTheRelationsIntoTheShop()
         {
