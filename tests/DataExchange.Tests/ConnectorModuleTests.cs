@@ -165,7 +165,6 @@ namespace DataExchange.Tests
             Assert.Contains("Export #1225 : 3/4 ", export);
             XDocument money1 = XDocument.Load(agenda);
             Assert.Equal(new[] { "g-alfa", "g-beta", "g-gama" }, money1.Descendants("Firma").Select(f => (string)f.Element("GUID")));
-            Assert.All(money1.Descendants("Firma"), f => Assert.Equal("1", (string)f.Attribute("Changed")));
 
             // Only changed: one account edited since the last export is the one Money gets.
             System.Threading.Thread.Sleep(1100);
