@@ -938,6 +938,7 @@ CREATE TABLE [dbo].[ProductParameter] (
 GO
 
 CREATE TABLE [dbo].[Level] (
+    [intIDISObject] INT NULL,
     [intIDLevel] INT IDENTITY(1,1) PRIMARY KEY,
     [intIDParentLevel] INT NULL,
     [intType] SMALLINT NULL,
@@ -980,7 +981,9 @@ CREATE TABLE [dbo].[DSG_SQLFile] (
 )
 GO
 
-INSERT INTO [dbo].[Level] ([intType], [intOrdering]) VALUES (3, 0)
+INSERT INTO [dbo].[ISObjectType] ([intIDISObjectType], [strConfigName]) VALUES (24, N'LEVEL')
+INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strUniqueID], [bitBuiltIn], [bitIsDeleted]) VALUES (24, N'Store', 1, 0)
+INSERT INTO [dbo].[Level] ([intIDISObject], [intType], [intOrdering]) VALUES (SCOPE_IDENTITY(), 3, 0)
 GO
 
 CREATE PROCEDURE [dbo].[DSG_SelectFirstChars_Products] @intIDAccount INT, @intIDLevel INT, @intIDLanguage INT, @intIDDefaultLanguage INT AS

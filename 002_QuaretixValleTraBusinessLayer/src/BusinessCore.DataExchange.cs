@@ -112,11 +112,9 @@ namespace Quaretix.ValleTra.BusinessLayer
         /// </summary>
         public Level GetLevelByExternalID(string UniqueID)
         {
-            int id;
-            if (!int.TryParse(UniqueID, out id) || _DBEngineMod.ExecuteScalar(System.Data.CommandType.Text, "SELECT [intIDLevel] FROM [Level] WHERE [intIDLevel] = @id",
-                new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@id", id) }) == null)
-                return null;
-            return new Level(this, id);
+            object id = _DBEngineMod.ExecuteScalar(System.Data.CommandType.Text, "SELECT [L].[intIDLevel] FROM [Level] [L] INNER JOIN [ISObject] [S] ON [S].[intIDISObject] = [L].[intIDISObject] WHERE [S].[strUniqueID] = @id",
+                new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@id", UniqueID ?? string.Empty) });
+            return id == null ? null : new Level(this, Convert.ToInt32(id));
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     {
         private ISObject _ISObject;
         private LanguageDependant _LanguageDependant;
+        private URLReferenceCollection _UrlReferences;
 
         public ISObjectBase() { }
 
@@ -72,6 +73,14 @@ namespace Quaretix.ValleTra.BusinessLayer
         }
 
         /// <summary>
+        /// The pages and files the object refers to; saved with the object.
+        /// </summary>
+        public URLReferenceCollection UrlReferences
+        {
+            get { return _UrlReferences ?? (_UrlReferences = new URLReferenceCollection(_BusinessCore, "UrlReferences", ISObject)); }
+        }
+
+        /// <summary>
         /// The object's texts per language.
         /// </summary>
         public LanguageDependant LanguageDependant
@@ -102,6 +111,8 @@ namespace Quaretix.ValleTra.BusinessLayer
             EnumSaveState state = base.GetPropertiesState();
             if (state == EnumSaveState.UNCHANGED && _LanguageDependant != null && _LanguageDependant.Loaded)
                 state = _LanguageDependant.LanguageAttrs.GetSaveState();
+            if (state == EnumSaveState.UNCHANGED)
+                state = WriteCollectionToSaveInfos(_UrlReferences, null);
             return state == EnumSaveState.UNCHANGED && _ISObject != null ? _ISObject.SaveState : state;
         }
 
@@ -116,6 +127,8 @@ namespace Quaretix.ValleTra.BusinessLayer
             base.SaveAttrs(CheckVersion);
             if (!IsSignedAsDeleted && _LanguageDependant != null && _LanguageDependant.Loaded)
                 _LanguageDependant.LanguageAttrs.SaveCollection(CheckVersion);
+            if (!IsSignedAsDeleted && _UrlReferences != null)
+                _UrlReferences.SaveCollection(CheckVersion);
         }
 
         protected override void DeleteRow()

@@ -31,7 +31,6 @@ namespace Quaretix.ValleTra.BusinessLayer
         private ProductBaseLangAttrsCollection _ProductLangAttrs;
         private ProductInLevelCollection _Inlevels;
         private ProductPriceCollection _Prices;
-        private URLReferenceCollection _UrlReferences;
         private CoupledProductCollection _CoupledProducts;
         private ProductParameterCollection _ProductParameters;
         private Manufacturer _Manufacturer;
@@ -248,11 +247,6 @@ namespace Quaretix.ValleTra.BusinessLayer
             return currency == null ? null : Prices.FindPrice(currency.IDCurrency, GetPriceListWithEndPrices());
         }
 
-        public URLReferenceCollection UrlReferences
-        {
-            get { return _UrlReferences ?? (_UrlReferences = new URLReferenceCollection(_BusinessCore, "UrlReferences", ISObject)); }
-        }
-
         public CoupledProductCollection CoupledProducts
         {
             get { return _CoupledProducts ?? (_CoupledProducts = new CoupledProductCollection(_BusinessCore, "CoupledProducts", this)); }
@@ -294,7 +288,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         protected override EnumSaveState GetPropertiesState()
         {
             EnumSaveState state = base.GetPropertiesState();
-            foreach (BasicCollection collection in new BasicCollection[] { _ProductLangAttrs, _Inlevels, _Prices, _UrlReferences, _CoupledProducts, _ProductParameters, _SelectableProps, _ComponentGroupForProducts, _ProductInDiscounts, _PriceAdjustments })
+            foreach (BasicCollection collection in new BasicCollection[] { _ProductLangAttrs, _Inlevels, _Prices, _CoupledProducts, _ProductParameters, _SelectableProps, _ComponentGroupForProducts, _ProductInDiscounts, _PriceAdjustments })
                 if (state == EnumSaveState.UNCHANGED)
                     state = WriteCollectionToSaveInfos(collection, null);
             return state;
@@ -309,8 +303,6 @@ namespace Quaretix.ValleTra.BusinessLayer
             foreach (BasicCollection collection in new BasicCollection[] { _ProductLangAttrs, _Inlevels, _Prices, _CoupledProducts, _ProductParameters, _SelectableProps, _ComponentGroupForProducts, _ProductInDiscounts, _PriceAdjustments })
                 if (collection != null)
                     collection.SaveCollection(CheckVersion);
-            if (_UrlReferences != null)
-                _UrlReferences.SaveCollection(CheckVersion);
         }
     }
 
@@ -580,7 +572,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public new CoupledProduct this[int index] { get { return (CoupledProduct)GetObject(index); } }
     }
 
-    public class LevelAttributes : BaseAttributes
+    public class LevelAttributes : ISObjectBaseAttributes
     {
         public int IDLevel = int.MinValue;
         public int IDParentLevel = int.MinValue;
@@ -596,7 +588,7 @@ namespace Quaretix.ValleTra.BusinessLayer
     /// <summary>
     /// A node of the category tree with its names per language, its sub-levels and products.
     /// </summary>
-    public class Level : BaseBusinessObject
+    public class Level : ISObjectBase
     {
         private LevelAttributes _Attributes = new LevelAttributes();
         private Level _ParentLevel;
@@ -605,7 +597,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         private ProductInLevelCollection _Inlevels;
         private ProductCollection _ProductsInLevel;
 
-        public Level(BusinessCore inBusinessCore) : base(inBusinessCore) { }
+        public Level(BusinessCore inBusinessCore) : base(inBusinessCore.Config.GetBusinessObject(typeof(Level)).ISObjectType, inBusinessCore) { }
 
         public Level(BusinessCore inBusinessCore, int PrimaryKey) : base(inBusinessCore, PrimaryKey) { }
 
@@ -614,11 +606,6 @@ namespace Quaretix.ValleTra.BusinessLayer
         protected override BaseAttributes Attributes { get { return _Attributes; } }
 
         public int IDLevel { get { return _Attributes.IDLevel; } }
-
-        /// <summary>
-        /// A level is known by its ID.
-        /// </summary>
-        public string UniqueID { get { return IDLevel.ToString(); } }
 
         public short Type { get { CheckAttributes(); return _Attributes.Type; } set { _Attributes.Type = SetAttrribute(Type, value); } }
         public int Ordering { get { CheckAttributes(); return _Attributes.Ordering; } set { _Attributes.Ordering = SetAttrribute(Ordering, value); } }

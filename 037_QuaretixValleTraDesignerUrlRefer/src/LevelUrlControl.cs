@@ -34,7 +34,9 @@ namespace Quaretix.ValleTra.Designer.UrlReferences
 
         protected override void SetStandardPageMode()
         {
-            URLReference row = ISObjectBase.ISObject.AddNewUrlReference();
+            URLReference row = ISObjectBase.UrlReferences.FindFirstUrlReference(ReferenceTypeStandardPage);
+            if (row == null)
+                ISObjectBase.UrlReferences.Add(row = ISObjectBase.ISObject.AddNewUrlReference());
             row.LangInDependent = true;
             row.ReferenceType = ReferenceTypeStandardPage;
             row.URLAddress = "CATALOGUE";

@@ -24,6 +24,7 @@ namespace Quaretix.ValleTra.Designer.UrlReferences
         private CheckBox chbPageRange = new CheckBox();
         private ComboBox cbPagePosition = new ComboBox();
         private TreeView tvFiles = new TreeView();
+        private bool showing;
 
         public event EventHandler DataChanged;
 
@@ -35,7 +36,7 @@ namespace Quaretix.ValleTra.Designer.UrlReferences
             btnOwnPageSetting = (ToolStripButton)toolStrip.Items.Add(infrastructure.LanguageManager.GetString(OWN_PAGE_TEXT), null, delegate { OnOwnPageSettingClick(); });
             toolStrip.Items.Add(infrastructure.LanguageManager.GetString(WELCOME_PAGE_TEXT), null, delegate { ShowSettingWelcomePage(); });
             chbPageRange.Text = infrastructure.LanguageManager.GetString(PAGE_RANGE_TEXT);
-            chbPageRange.CheckedChanged += delegate { OnDataChanged(); };
+            chbPageRange.CheckedChanged += delegate { if (!showing) OnDataChanged(); };
             cbPagePosition.DropDownStyle = ComboBoxStyle.DropDownList;
             cbPagePosition.Items.AddRange(Enum.GetNames(typeof(URLReference.EnumUrlWindowPosition)));
             tvFiles.Dock = DockStyle.Fill;
@@ -46,6 +47,12 @@ namespace Quaretix.ValleTra.Designer.UrlReferences
                 Controls.Add(control);
             }
             UpdateVisibleComponents();
+            // A saved reference of the object is shown again: its address as the page mode, its files.
+            if (isObjectBase.UrlReferences.Count > 0)
+            {
+                SetPageMode(isObjectBase.UrlReferences[0].URLAddress);
+                GetData(isObjectBase.UrlReferences[0].FileList, CreateIndentityRoot(isObjectBase.UrlReferences[0]), false);
+            }
         }
 
         protected void OnDataChanged()
@@ -82,11 +89,14 @@ namespace Quaretix.ValleTra.Designer.UrlReferences
         }
 
         /// <summary>
-        /// Whether the page serves the object's whole range (its sub-levels too).
+        /// Whether the page serves the object's whole range (its sub-levels too); shown, not a change of
+        /// the user's (the click that sets it raises DataChanged once).
         /// </summary>
         protected void SetPageRange(bool wholeRange)
         {
+            showing = true;
             chbPageRange.Checked = wholeRange;
+            showing = false;
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ using Quaretix.ValleTra.Designer.Codebooks;
 using Quaretix.ValleTra.Designer.GUI.Components;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
 using Quaretix.ValleTra.Designer.Modules;
+using Quaretix.ValleTra.Designer.UrlReferences;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -222,6 +223,29 @@ namespace Products.Tests
             Host.Choose(form, "languageChoice", "English");
             Assert.Equal("#505", Node("T-shirts").Parent.Text.Trim());
             Assert.DoesNotContain(Host.Flatten(Tree.Nodes), n => n.Text.Trim() == "Trička");
+        }
+
+        [Fact]
+        public void ALevelMadeInTheTreeKeepsItsStandardPageOnceAndShowsItAgain()
+        {
+            Start();
+            SelectLevel("Telefony");
+            Click(Host.All(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "#7400");
+            Tree.SelectedNode.EndEdit(true);
+            Level level = (Level)((TreeItem)Tree.SelectedNode.Tag).Dataobject;
+            LevelUrlControl control = new LevelUrlControl(form.Infrastructure, level);
+            int changes = 0;
+            control.DataChanged += delegate { changes++; };
+            Click(Host.All(control).OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>(), "#2612");
+            Click(Host.All(control).OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>(), "#2612");
+            Assert.Equal(2, changes);
+            level.Save();
+
+            Assert.Equal("CATALOGUE", Scalar("SELECT [R].[strURLAddress] FROM [URLReference] [R] INNER JOIN [Level] [L] ON [L].[intIDISObject] = [R].[intIDISObject] WHERE [L].[intIDLevel] = " + level.IDLevel));
+            Assert.Equal(1L, Count("FROM [URLReference]"));
+            LevelUrlControl again = new LevelUrlControl(form.Infrastructure, new Level(core, level.IDLevel));
+            Assert.Equal("CATALOGUE", Host.All(again).OfType<Label>().Single().Text);
+            Assert.Equal("CATALOGUE", Host.All(again).OfType<TreeView>().Single().Nodes[0].Text);
         }
 
         [Fact]
