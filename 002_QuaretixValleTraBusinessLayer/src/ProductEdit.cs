@@ -395,7 +395,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public DateTime DefaultDate { get { return DB_DefaultDate != DateTime.MinValue ? DB_DefaultDate : Property.DefaultValue as DateTime? ?? DateTime.MinValue; } }
         public DateTime DateFrom { get { return DB_DateFrom != DateTime.MinValue ? DB_DateFrom : ParseDate(Bound(0)); } }
         public DateTime DateTo { get { return DB_DateTo != DateTime.MinValue ? DB_DateTo : ParseDate(Bound(1)); } }
-        public double DefaultNumber { get { return DB_DefaultNumber != int.MinValue ? DB_DefaultNumber : Property.DefaultValue as double? ?? int.MinValue; } }
+        public double DefaultNumber { get { return DB_DefaultNumber != int.MinValue ? DB_DefaultNumber : Property.DefaultValue as double? ?? 0; } }
         public double NumberFrom { get { return DB_NumberFrom != int.MinValue ? DB_NumberFrom : ParseNumber(Bound(0)); } }
         public double NumberTo { get { return DB_NumberTo != int.MinValue ? DB_NumberTo : ParseNumber(Bound(1)); } }
 
@@ -484,7 +484,7 @@ namespace Quaretix.ValleTra.BusinessLayer
                 {
                     case EnumPropertyType.Boolean: return DefaultBool.ToString();
                     case EnumPropertyType.Date: return DefaultDate == DateTime.MinValue ? string.Empty : DefaultDate.ToShortDateString();
-                    case EnumPropertyType.Numeric: return DefaultNumber == int.MinValue ? string.Empty : DefaultNumber.ToString();
+                    case EnumPropertyType.Numeric: return DB_DefaultNumber == int.MinValue && Property.DefaultValue == null ? string.Empty : DefaultNumber.ToString();
                     case EnumPropertyType.NumericInterval: return NumberFrom == int.MinValue ? string.Empty : NumberFrom + " - " + NumberTo;
                     case EnumPropertyType.DateInterval: return DateFrom == DateTime.MinValue ? string.Empty : DateFrom.ToShortDateString() + " - " + DateTo.ToShortDateString();
                     default:
@@ -1138,6 +1138,11 @@ namespace Quaretix.ValleTra.BusinessLayer
         public string FormatedValue
         {
             get { return string.Format("{0:0.##} %", Value); }
+        }
+
+        public override string ToString()
+        {
+            return FormatedValue;
         }
     }
 

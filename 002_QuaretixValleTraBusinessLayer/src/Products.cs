@@ -297,7 +297,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         protected override void SaveAttrs(bool CheckVersion)
         {
             CheckBeforeSave(CheckVersion);
-            _Attributes.ChangedOn = DateTime.Now;
+            _Attributes.ChangedOn = SetAttrribute(ChangedOn, DateTime.Now);
             base.SaveAttrs(CheckVersion);
             SetAssemblyKeys();
             foreach (BasicCollection collection in new BasicCollection[] { _ProductLangAttrs, _Inlevels, _Prices, _CoupledProducts, _ProductParameters, _SelectableProps, _ComponentGroupForProducts, _ProductInDiscounts, _PriceAdjustments })

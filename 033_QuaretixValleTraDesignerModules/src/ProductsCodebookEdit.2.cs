@@ -361,7 +361,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 		public BaseBusinessObject ActualItem
 		{
 			get { return actualItem; }
-			set { actualItem = value; UpdateGUIData(); }
+			set { actualItem = value; UpdateGUIData(); ShowLangTexts(); }
 		}
 		public Product ActualItemObject
 		{

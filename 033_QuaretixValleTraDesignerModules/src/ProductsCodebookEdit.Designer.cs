@@ -552,6 +552,13 @@ namespace Quaretix.ValleTra.Designer.Modules
 				cbRelations.SelectedIndex = 0;
 				foreach (ProductFlag flag in Enum.GetValues(typeof(ProductFlag)))
 					lbFlags.Items.Add(flag);
+				// After the form's own handlers of the language bar (the language chosen, added, deleted or
+				// given the default language's texts).
+				EventHandler showTexts = delegate { ShowLangTexts(); };
+				tbLangAttrs.OnLanguageChanged += showTexts;
+				tbLangAttrs.OnAddLanguageClicked += showTexts;
+				tbLangAttrs.OnDeleteLanguageClicked += showTexts;
+				tbLangAttrs.OnCopyDefaultLangAttrs += showTexts;
 			}
 			if (prodExtraPay == null && tcMain.SelectedTab == tpDiscounts)
 			{
@@ -643,6 +650,22 @@ namespace Quaretix.ValleTra.Designer.Modules
 			dgRelations.Columns[0].HeaderText = text(StringId.CatalogueNumber);
 			dgRelations.Columns[1].HeaderText = text(StringId.ProductName);
 			dgRelations.Columns[2].HeaderText = text(StringId.PriceWithVAT);
+		}
+
+		/// <summary>
+		/// The texts tab's boxes take the chosen language's texts while another tab is shown (adding a
+		/// language copies the boxes into the chosen language's texts).
+		/// </summary>
+		private void ShowLangTexts()
+		{
+			ProductBaseLangAttrs texts = ActualItemObject == null || tcMain.SelectedTab == tpDescription ? null
+				: (ProductBaseLangAttrs)tbLangAttrs.GetLanguageAttribute(ActualItemObject.ProductBase.ProductBaseLangAttrs, tbLangAttrs.GetSelectedLanguageID());
+			if (texts == null)
+				return;
+			tbDescription.HtmlText = texts.Description;
+			tbEnhancedDescription.HtmlText = texts.EnhancedDescription;
+			lbKeyWords.Items.Clear();
+			lbKeyWords.Items.AddRange(texts.Keywords.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
 		}
 
 		#region Prices
