@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Quaretix.ValleTra.BusinessLayer;
@@ -30,7 +31,15 @@ namespace Core.Tests
             return dir.FullName;
         }
 
-        public SqlServerFixture()
+        public SqlServerFixture() : this(new string[0])
+        {
+        }
+
+        /// <summary>
+        /// A new database from the schema and the further scripts of database/ named (login.sql: as the
+        /// start command makes it).
+        /// </summary>
+        internal SqlServerFixture(params string[] scripts)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -40,7 +49,7 @@ namespace Core.Tests
             string root = RepoRoot();
             ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\" \"{3}\"",
                 Path.Combine(root, "stubs", "sqlserver", "bin", "SqlServerStandIn.exe"), port, databaseFile,
-                Path.Combine(root, "database", "schema.sql")));
+                Path.Combine(root, "database", "schema.sql")) + string.Concat(scripts.Select(f => " \"" + Path.Combine(root, "database", f) + "\"")));
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             server = Process.Start(start);

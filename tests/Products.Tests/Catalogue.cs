@@ -100,6 +100,29 @@ namespace Products.Tests
             product.Save();
         }
 
+        /// <summary>
+        /// On a database as the start command makes it (login.sql: the language, the currency, the
+        /// price list and the rounding): a VAT rate of 21 % and the category Svetry with products
+        /// ("Svetr 0", ...) of the net prices given in the seeded price list.
+        /// </summary>
+        public static Level NewShop(BusinessCore core, params double[] prices)
+        {
+            core.ActiveLanguage = core.GetLanguages()[0];
+            VATRate vat = Named(new VATRate(core) { Description = "21 %", Value = 21 }, core, "VAT21");
+            Level level = Sub(core.GetLevelRoot(), "Svetry");
+            for (int i = 0; i < prices.Length; i++)
+            {
+                Product product = core.CreateNewProduct();
+                product.AddNewProductAttrs(core.ActiveLanguage).Name = "Svetr " + i;
+                product.CatalogueNumber = "S-" + i;
+                product.VATRate = vat;
+                product.AddNewLevel(level);
+                product.AddNewPrice(core.GetCurrencies()[0], core.GetPriceLists()[0]).Value = prices[i];
+                product.Save();
+            }
+            return level;
+        }
+
         private static T Named<T>(T item, BusinessCore core, string textID) where T : ISObjectBase
         {
             ((LanguageAttrs)item.AddNewLanguageAttrs(core.ActiveLanguage)).Name = textID;

@@ -23,8 +23,8 @@ namespace Products.Tests
     /// </summary>
     public class ProductEditTests : IDisposable
     {
-        private readonly SqlServerFixture server = new SqlServerFixture();
-        private readonly BusinessCore core;
+        private SqlServerFixture server = new SqlServerFixture();
+        private BusinessCore core;
         private readonly Catalogue shop;
         private readonly List<string> messages = new List<string>();
         private MainForm main;
@@ -376,6 +376,13 @@ namespace Products.Tests
                 {
                     F<CheckBox>(panel, "cbUseDefault").Checked = false;
                 }
+                else if (property.Type == (int)EnumPropertyType.Numeric)
+                {
+                    // The property has no default: the value box opens at 0.
+                    F<CheckBox>(panel, "cbUseDefault").Checked = false;
+                    Assert.True(F<CurrencyEdit>(panel, "ceValue").Enabled);
+                    F<CurrencyEdit>(panel, "ceValue").Value = 42;
+                }
             }
 
             using (Pick())
@@ -397,6 +404,7 @@ namespace Products.Tests
             Assert.Equal(new[] { 5.0, 6.0 }, new[] { parameter(EnumPropertyType.NumericInterval).DB_NumberFrom, parameter(EnumPropertyType.NumericInterval).DB_NumberTo });
             Assert.Equal("M", parameter(EnumPropertyType.ValueList).DefaultPropertyTextValue.GetValue(core.ActiveLanguage));
             Assert.Equal("5 - 6", parameter(EnumPropertyType.NumericInterval).DefaultValue);
+            Assert.Equal(42.0, parameter(EnumPropertyType.Numeric).DB_DefaultNumber);
             ProductPropertyRefinement numbers = Enumerable.Range(0, saved.SelectableProps.Count).Select(i => (ProductPropertyRefinement)saved.SelectableProps[i]).Single(p => p.Property.Type == (int)EnumPropertyType.NumericInterval);
             // The default is kept inside the property's interval 1..10.
             Assert.Equal(new object[] { true, 10.0, 0.5, 20.0 }, new object[] { numbers.MustChoose, numbers.DB_DefaultNumber, numbers.IntervalStep, numbers.IntervalStepExtraCharge });
@@ -407,6 +415,9 @@ namespace Products.Tests
             Tab(edit, "tpProperties");
             Assert.Equal(new[] { 7, 7 }, new[] { F<ListBox>(edit, "lbParameters").Items.Count, F<ListBox>(edit, "lbSelectableParameters").Items.Count });
             Assert.False(((MasterEditForm)edit.FindForm()).Text.EndsWith("*"));
+            parameters = F<ListBox>(edit, "lbParameters");
+            parameters.SelectedIndex = parameters.Items.Cast<ProductPropertyRefinement>().ToList().FindIndex(p => p.Property.Type == (int)EnumPropertyType.Numeric);
+            Assert.Equal(42.0, F<CurrencyEdit>(Panel(edit, "pnlPropertyClientArea"), "ceValue").Value);
         }
 
         [Fact]
@@ -426,6 +437,11 @@ namespace Products.Tests
             F<CheckBox>(edit, "chbDiscountsDisabled").Checked = true;
             DataGridView extraPay = F<DataGridView>(F<object>(edit, "prodExtraPay"), "dataGrid");
             extraPay[0, 0].Value = true;
+            extraPay.CurrentCell = extraPay[2, 0];
+            extraPay.BeginEdit(false);
+            ComboBox discounts = (ComboBox)extraPay.EditingControl;
+            Assert.Equal(new[] { "5 %" }, discounts.Items.Cast<object>().Select(discounts.GetItemText));
+            extraPay.EndEdit();
             extraPay[2, 0].Value = packing.IDDiscount;
 
             Tab(edit, "tpInfo");
@@ -457,6 +473,60 @@ namespace Products.Tests
                 F<ComboBox>(edit, "cbType").SelectedIndex = (int)EnumProductType.Universal;
             Assert.Equal((int)EnumProductType.Combination, F<ComboBox>(edit, "cbType").SelectedIndex);
             Assert.Equal("#921", messages.Single());
+        }
+
+        [Fact]
+        public void ANewDatabasesProductGetsItsPricesAtOnceAndIsAppliedAgainAndAgain()
+        {
+            server.Dispose();
+            server = new SqlServerFixture("login.sql");
+            core = server.NewCore();
+            UserControl edit = Open(Catalogue.NewShop(core), null);
+            Type(edit, "leProductName", "Svetr");
+            Type(edit, "leCatalogueNumber", "S-001");
+            using (Pick(0))
+                F<Button>(edit, "btnSelectVATRate").PerformClick();
+            Tab(edit, "tpPrices");
+            DataGridView prices = F<DataGridView>(edit, "dgPriceLists");
+            Assert.StartsWith("Ceník", (string)prices[1, 0].Value);
+            MasterEditForm form = (MasterEditForm)edit.FindForm();
+            // Only the prices change: each Apply stores the product's time of change.
+            foreach (int price in new[] { 1000, 1100, 1200, 1300 })
+            {
+                prices[2, 0].Value = price + " Kč";
+                Call(edit, "dgPriceLists_WritePrice", prices, new DataGridViewCellEventArgs(2, 0));
+                using (Answer("noButton"))
+                    Assert.True(form.SaveItem());
+                Assert.Equal(price, Convert.ToDouble(Scalar("SELECT [numValue] FROM [Price]")));
+            }
+            Assert.Empty(messages);
+            Product meanwhile = new Product(server.NewCore(), LastProduct());
+            meanwhile.CatalogueNumber = "S-002";
+            System.Threading.Thread.Sleep(50);
+            meanwhile.Save();
+            prices[2, 0].Value = "1400 Kč";
+            Call(edit, "dgPriceLists_WritePrice", prices, new DataGridViewCellEventArgs(2, 0));
+            using (Answer("noButton"))
+                Assert.False(form.SaveItem());
+            Assert.Equal(new[] { "#7233" }, messages);
+        }
+
+        [Fact]
+        public void TheTextsAreKeptWhenALanguageIsAddedOnTheGeneralTab()
+        {
+            new Language(core) { Name = "English" }.Save();
+            UserControl edit = Open(shop.Shirts, shop.RedShirt);
+            Tab(edit, "tpDescription");
+            Type(edit, "tbDescription", "Bavlněné tričko");
+            Assert.True(Save(edit));
+
+            edit = Open(shop.Shirts, shop.RedShirt);
+            using (Pick(delegate(BaseCodebook codebook, int r) { return ((Language)codebook.DataCollection[r]).Name == "English"; }))
+                F<ToolStrip>(edit, "tbLangAttrs").Items.Cast<ToolStripItem>().Single(i => i.Text == "#7410").PerformClick();
+            Type(edit, "leProductName", "Red T-shirt");
+            Assert.True(Save(edit));
+            ProductBaseLangAttrsCollection texts = new Product(core, shop.RedShirt.IDProduct).ProductLangAttrs;
+            Assert.Equal(new[] { "Tričko červené Bavlněné tričko", "Red T-shirt " }, Enumerable.Range(0, texts.Count).Select(i => texts[i].Name + " " + texts[i].Description));
         }
 
         [Fact]

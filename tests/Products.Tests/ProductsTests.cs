@@ -26,8 +26,8 @@ namespace Products.Tests
     /// </summary>
     public class ProductsTests : IDisposable
     {
-        private readonly SqlServerFixture server = new SqlServerFixture();
-        private readonly BusinessCore core;
+        private SqlServerFixture server = new SqlServerFixture();
+        private BusinessCore core;
         private readonly Catalogue shop;
         private MainForm form;
 
@@ -393,6 +393,28 @@ namespace Products.Tests
             Assert.Equal(4.4, Price(shop.BlueShirt, shop.Eur, false), 6);
             Assert.Equal(5.32, Price(shop.BlueShirt, shop.Eur, true), 6);
             Assert.Equal(new[] { "#7035" }, messages);
+        }
+
+        [Fact]
+        public void PricesOfANewDatabaseChangeByAPercentageWithItsRounding()
+        {
+            server.Dispose();
+            server = new SqlServerFixture("login.sql");
+            core = server.NewCore();
+            Catalogue.NewShop(core, 555, 1000);
+            Start();
+            SelectLevel("Svetry");
+            SelectRows("Svetr 0", "Svetr 1");
+            using (Host.User<MassPriceReplace>(dialog =>
+            {
+                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7309").Checked = true;
+                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7302").Checked = true;
+                Host.All(dialog).OfType<TextBox>().First().Text = "10";
+                dialog.AcceptButton.PerformClick();
+            }))
+                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7014");
+            Assert.Equal(new[] { 611.0, 1100.0 }, new[] { "S-0", "S-1" }.Select(n => Convert.ToDouble(core.DBEngineMod.ExecuteScalar(CommandType.Text,
+                "SELECT [numValue] FROM [Price] [C] JOIN [Product] [P] ON [P].[intIDProduct] = [C].[intIDProduct] WHERE [P].[strCatalogueNumber] = '" + n + "'"))));
         }
 
         [Fact]
