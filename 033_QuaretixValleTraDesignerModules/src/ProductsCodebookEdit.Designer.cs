@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -563,6 +564,10 @@ namespace Quaretix.ValleTra.Designer.Modules
 			if (prodExtraPay == null && tcMain.SelectedTab == tpDiscounts)
 			{
 				prodExtraPay = new ProductExtraPay(infrastructure);
+				// The rows made again, the surcharge column's cells showing and taking a discount by the items'
+				// DisplayMember and ValueMember.
+				((DataGridView)prodExtraPay.Controls[0]).Columns[2].CellTemplate = new MemberComboBoxCell();
+				prodExtraPay.UpdateGui();
 				prodExtraPay.Dock = DockStyle.Fill;
 				prodExtraPay.OnDataChanged += prodExtraPay_OnDataChanged;
 				pnlExtraPay.Controls.Add(prodExtraPay);
@@ -901,5 +906,46 @@ namespace Quaretix.ValleTra.Designer.Modules
 		}
 
 		#endregion
+
+		/// <summary>
+		/// A drop-down cell that shows the DisplayMember of the item whose ValueMember is its value and takes
+		/// the ValueMember of the item picked (Mono's cell shows the value itself, the discount's ID, and parses
+		/// the picked item's text with the converter of the value held, which refuses it).
+		/// </summary>
+		private class MemberComboBoxCell : DataGridViewComboBoxCell
+		{
+			private object Find(string member, object value)
+			{
+				foreach (object item in Items)
+					if (Equals(Convert.ToString(Member(item, member)), Convert.ToString(value)))
+						return item;
+				return null;
+			}
+
+			private static object Member(object item, string member)
+			{
+				return TypeDescriptor.GetProperties(item)[member].GetValue(item);
+			}
+
+			protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+			{
+				object item = value == null ? null : Find(ValueMember, value);
+				return base.GetFormattedValue(item == null ? value : Member(item, DisplayMember), rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+			}
+
+			public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+			{
+				object item = Find(DisplayMember, formattedValue);
+				return item == null ? null : Member(item, ValueMember);
+			}
+
+			public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+			{
+				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+				ComboBox editor = (ComboBox)DataGridView.EditingControl;
+				editor.DisplayMember = DisplayMember;
+				editor.SelectedItem = Find(DisplayMember, initialFormattedValue);
+			}
+		}
 	}
 }

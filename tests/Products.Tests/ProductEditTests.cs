@@ -426,6 +426,8 @@ namespace Products.Tests
             core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "INSERT INTO [DiscountType] ([intIDDiscountType], [strDescription]) VALUES (101, N'Balné')");
             Discount packing = new Discount(core) { Value = 5, DiscountType = 101 };
             packing.Save();
+            Discount tenPercent = new Discount(core) { Value = 10, DiscountType = 101 };
+            tenPercent.Save();
             ComponentGroup belts = Named(new ComponentGroup(core), "Pásky");
             belts.ComponentInComponentGroups.Add(new ComponentInComponentGroup(core, shop.Phone));
             belts.ComponentInComponentGroups.Add(new ComponentInComponentGroup(core, shop.Voucher));
@@ -436,13 +438,19 @@ namespace Products.Tests
             F<CurrencyEdit>(edit, "ceActionDiscount").Value = 10;
             F<CheckBox>(edit, "chbDiscountsDisabled").Checked = true;
             DataGridView extraPay = F<DataGridView>(F<object>(edit, "prodExtraPay"), "dataGrid");
-            extraPay[0, 0].Value = true;
+            extraPay.DataError += delegate(object sender, DataGridViewDataErrorEventArgs e) { messages.Add(e.Exception.Message); };
+            // Ticked (the first discount taken), then the second picked in the cell's drop-down.
+            extraPay.CurrentCell = extraPay[0, 0];
+            extraPay.BeginEdit(false);
+            ((IDataGridViewEditingCell)extraPay[0, 0]).EditingCellFormattedValue = true;
             extraPay.CurrentCell = extraPay[2, 0];
+            Assert.Equal("5 %", extraPay[2, 0].FormattedValue);
             extraPay.BeginEdit(false);
             ComboBox discounts = (ComboBox)extraPay.EditingControl;
-            Assert.Equal(new[] { "5 %" }, discounts.Items.Cast<object>().Select(discounts.GetItemText));
+            Assert.Equal(new[] { "5 %", "10 %" }, discounts.Items.Cast<object>().Select(discounts.GetItemText));
+            discounts.SelectedIndex = 1;
             extraPay.EndEdit();
-            extraPay[2, 0].Value = packing.IDDiscount;
+            Assert.Equal("10 %", extraPay[2, 0].FormattedValue);
 
             Tab(edit, "tpInfo");
             F<ComboBox>(edit, "cbType").SelectedIndex = (int)EnumProductType.Combination;
@@ -461,7 +469,7 @@ namespace Products.Tests
             Assert.True(Save(edit));
 
             Product saved = new Product(core, shop.Jeans.IDProduct);
-            Assert.Equal(new object[] { 10.0, true, packing.IDDiscount, (short)EnumProductType.Combination },
+            Assert.Equal(new object[] { 10.0, true, tenPercent.IDDiscount, (short)EnumProductType.Combination },
                 new object[] { saved.ActionDiscount.Value, saved.DiscountsDisabled, saved.ProductInDiscounts[0].IDDiscount, saved.Type });
             ComponentForProductCompGroupCollection chosen = saved.ComponentGroupForProducts[0].ComponentForProductCompGroups;
             Assert.Equal(new[] { 1.0, 3.0 }, Enumerable.Range(0, chosen.Count).Select(i => chosen[i].Amount).OrderBy(a => a));
