@@ -368,8 +368,9 @@ namespace Quaretix.ValleTra.DataExchange
         }
 
         /// <summary>
-        /// Keeps the times of the exports to the accounting program as ES_EXPORT_{type} (en-US), where
-        /// the next export of changes starts.
+        /// Keeps the times of the exports to the accounting program as ES_EXPORT_{type} (en-US, to the
+        /// millisecond: objects saved earlier in the same second are not changes), where the next export
+        /// of changes starts.
         /// </summary>
         private void WriteESLastExports()
         {
@@ -378,7 +379,7 @@ namespace Quaretix.ValleTra.DataExchange
                 string key = "ES_EXPORT_" + export.Key;
                 core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "DELETE FROM [SVR_GARBAGE] WHERE [strKey] = @key", new SqlParameter("@key", key));
                 core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "INSERT INTO [SVR_GARBAGE] ([strKey], [strValue]) VALUES (@key, @value)",
-                    new SqlParameter("@key", key), new SqlParameter("@value", export.Value.ToString(CultureInfo.GetCultureInfo("en-US"))));
+                    new SqlParameter("@key", key), new SqlParameter("@value", export.Value.ToString("M/d/yyyy h:mm:ss.fff tt", CultureInfo.GetCultureInfo("en-US"))));
             }
         }
     }

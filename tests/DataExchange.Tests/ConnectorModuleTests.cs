@@ -167,7 +167,6 @@ namespace DataExchange.Tests
             Assert.Equal(new[] { "g-alfa", "g-beta", "g-gama" }, money1.Descendants("Firma").Select(f => (string)f.Element("GUID")));
 
             // Only changed: one account edited since the last export is the one Money gets.
-            System.Threading.Thread.Sleep(1100);
             Account beta = new Account(core, (int)Scalar("SELECT [intIDAccount] FROM [Account] WHERE [strUsername] = N'Beta a.s.'"));
             beta.SubjectObject.ContactAddressObject.Street = "Široká 5";
             beta.Save();
