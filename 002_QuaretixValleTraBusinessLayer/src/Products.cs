@@ -228,9 +228,14 @@ namespace Quaretix.ValleTra.BusinessLayer
             return new PriceList(_BusinessCore, GetPriceListWithEndPrices());
         }
 
+        /// <summary>
+        /// The end price without VAT in the active currency; set, it is the price of the end price list
+        /// (when the shop has a currency).
+        /// </summary>
         public double EndPriceValue
         {
             get { Price price = EndPrice(); return price == null ? int.MinValue : price.Value; }
+            set { Currency currency = _BusinessCore.PriceModule.ActiveCurrency; if (currency != null) AddNewPrice(currency, GetPriceListWithEndPricesEx()).Value = value; }
         }
 
         public double EndPriceValueWithVat
@@ -434,6 +439,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public Level Level
         {
             get { return _Level = (Level)GetPropertyValue("Level", _Level, IDLevel); }
+            set { _Level = (Level)SetProperty(_Level, value, ref _Attributes.IDLevel, value == null ? int.MinValue : value.IDLevel); }
         }
     }
 

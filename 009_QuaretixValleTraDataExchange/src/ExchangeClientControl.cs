@@ -122,7 +122,7 @@ namespace Quaretix.ValleTra.DataExchange
 
         /// <summary>
         /// Connects to the shop of the config (its database, business config and login by the warehouse
-        /// index; its web server and login).
+        /// index, the texts in its default language; its web server and login).
         /// </summary>
         public void InitCore(string ConfigPath, int IDSession, string WarehouseIndex)
         {
@@ -136,6 +136,7 @@ namespace Quaretix.ValleTra.DataExchange
             string serverConfig = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Path.GetFullPath(ConfigPath))), "serverconfig");
             core = new BusinessCore(new DBEngine(ConfigManager.ReadValue(shop, "CS")), new LogObject(), new CacheManager(), new Hashtable(), new BusinessLayerConfig(serverConfig));
             core.Login(ConfigManager.ReadValue(shop, "BusinessLayerUID"), ConfigManager.ReadValue(shop, "BusinessLayerPWD"));
+            core.ActiveLanguage = core.GetDefaultLanguage();
             string connection = "Shop.Connection." + WarehouseIndex;
             if (ConfigManager.ValueExists(connection, "WWWAddress"))
             {

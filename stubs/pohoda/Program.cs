@@ -2,8 +2,8 @@
 //   Pohoda.exe /XML <user> <password> <ini file>
 // The INI's [XML] section names input_xml (folder of request dataPacks), response_xml (folder for the
 // responsePacks, one per request, named as the request) and database (the accounting unit, a plain XML file:
-// <Pohoda ico=".."><User name password/><Category id name>..</Category><Stock id code name price storage
-// internet category/><Order id number/></Pohoda>). A failed login or a missing database is reported in
+// <Pohoda ico=".."><User name password/><Category id name>..</Category><Stock id code name price count
+// storage internet category/><Order id number/></Pohoda>). A failed login or a missing database is reported in
 // Log\xml_err.xml beside the program, as POHODA does. Answered: stock list (filters internet, storage),
 // category list, order import (new IDs, import details); anything else is an unknown request.
 using System;
@@ -87,6 +87,7 @@ namespace PohodaStandIn
                         .Select(s => new XElement(Lst + "stock", new XAttribute("version", "1.0"), new XElement(Stk + "stockHeader",
                             new XElement(Stk + "id", (string)s.Attribute("id")), new XElement(Stk + "code", (string)s.Attribute("code")),
                             new XElement(Stk + "name", (string)s.Attribute("name")), new XElement(Stk + "sellingPrice", (string)s.Attribute("price")),
+                            new XElement(Stk + "count", (string)s.Attribute("count") ?? "0"),
                             new XElement(Stk + "storage", new XElement(Typ + "ids", (string)s.Attribute("storage"))),
                             new XElement(Stk + "categories", new XElement(Stk + "idCategory", (string)s.Attribute("category"))))))));
             }

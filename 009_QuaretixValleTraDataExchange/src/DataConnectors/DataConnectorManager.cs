@@ -64,7 +64,7 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
 
         /// <summary>
         /// The template of an import: the shop reads accounts from Customers.xml, orders from
-        /// Orders.xml and products from Products.xml.
+        /// Orders.xml, the levels of the products from Levels.xml, then the products from Products.xml.
         /// </summary>
         public void GenerateValleTraImportSchema(string FileName, Mode Accounts, Mode Orders, Mode Products)
         {
@@ -80,8 +80,9 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
         }
 
         /// <summary>
-        /// The values of an account, an order (its lines under ITEMS) and a product in the connectors'
-        /// data files: element name and property path of the business object.
+        /// The values of an account, an order (its lines under ITEMS), a product (its end price, stock and
+        /// levels) and a level (its parent and type) in the connectors' data files: element name and
+        /// property path of the business object.
         /// </summary>
         private const string AccountItems = "<COMPANY Property='Username'/><EMAIL Property='SubjectObject.ContactAddressObject.Email'/>"
             + "<STREET Property='SubjectObject.ContactAddressObject.Street'/><CITY Property='SubjectObject.ContactAddressObject.City'/>"
@@ -89,7 +90,9 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
         private const string OrderItems = "<NUMBER Property='Number'/><DATE Property='Created'/><ACCOUNT Property='OrderingAccount'/>"
             + "<COMPANY Property='OrderingAccount.Username'/><ITEMS Property='OrderedProducts'><ITEM><NAME Property='OrderedProductBaseObject.ProductNameForCust'/>"
             + "<QUANTITY Property='OrderedProductBaseObject.Pieces'/><PRICE Property='OrderedProductBaseObject.PiecePrice'/></ITEM></ITEMS>";
-        private const string ProductItems = "<CODE Property='CatalogueNumber'/><NAME Property='Name'/>";
+        private const string ProductItems = "<CODE Property='CatalogueNumber'/><NAME Property='Name'/><PRICE Property='EndPriceValue'/><STOCK Property='AmountInStore'/>"
+            + "<LEVELS Property='Inlevels'><LEVEL><ID Property='Level'/></LEVEL></LEVELS>";
+        private const string LevelItems = "<NAME Property='Name'/><PARENT Property='ParentLevel'/><TYPE Property='Type'/>";
 
         /// <summary>
         /// An exchange template: a node per object type that is not None.
@@ -100,6 +103,7 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
             template.AppendChild(template.CreateElement("EXCHANGE"));
             AddNode(template, "Customers", "ACCOUNT", Accounts, AccountItems);
             AddNode(template, "Orders", "ORDER", Orders, OrderItems);
+            AddNode(template, "Levels", "LEVEL", Products, LevelItems);
             AddNode(template, "Products", "PRODUCT", Products, ProductItems);
             Directory.CreateDirectory(Path.GetDirectoryName(FileName));
             template.Save(FileName);

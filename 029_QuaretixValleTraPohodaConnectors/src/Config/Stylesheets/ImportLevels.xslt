@@ -1,5 +1,6 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- POHODA's internet categories to the shop's LEVEL data, each under its parent category. -->
+<!-- POHODA's internet categories to the shop's LEVEL data, each under its parent category as a category (TYPE 1);
+     a top category goes under the shop's store level (unique ID Store) as a department (TYPE 0). -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:ext="xslExtension"
   xmlns:ctg="http://www.stormware.cz/schema/category.xsd" exclude-result-prefixes="ext ctg">
   <xsl:template match="/">
@@ -8,7 +9,13 @@
         <xsl:variable name="id" select="ext:TranslateExternalID(string(ctg:id))" />
         <LEVEL UniqueID="{$id}" TransferMode="{ext:CreateTransferRecord($id, string(ctg:id), string(ctg:name), '', 'Success')}">
           <NAME><xsl:value-of select="ctg:name" /></NAME>
-          <PARENT><xsl:if test="../../self::ctg:category"><xsl:value-of select="ext:TranslateExternalID(string(../../ctg:id))" /></xsl:if></PARENT>
+          <xsl:choose>
+            <xsl:when test="../../self::ctg:category">
+              <PARENT><xsl:value-of select="ext:TranslateExternalID(string(../../ctg:id))" /></PARENT>
+              <TYPE>1</TYPE>
+            </xsl:when>
+            <xsl:otherwise><PARENT>Store</PARENT><TYPE>0</TYPE></xsl:otherwise>
+          </xsl:choose>
         </LEVEL>
       </xsl:for-each>
     </DATA>
