@@ -57,7 +57,7 @@ namespace DataConnectors.Tests
             Assert.Equal(new[] { "K001", "S003" }, products.Select(p => (string)p.Element("CODE")));
             XElement[] levels = XDocument.Load(place[@"Import\Target\Levels.xml"]).Descendants("LEVEL").ToArray();
             XElement hand = levels.Single(l => (string)l.Element("NAME") == "Ruční nářadí");
-            Assert.Equal((string)hand.Attribute("UniqueID"), (string)products[0].Element("LEVEL"));
+            Assert.Equal((string)hand.Attribute("UniqueID"), (string)products[0].Element("LEVELS").Element("LEVEL").Element("ID"));
             Assert.Equal((string)levels.Single(l => (string)l.Element("NAME") == "Nářadí").Attribute("UniqueID"), (string)hand.Element("PARENT"));
             Assert.Contains((string)products[0].Attribute("UniqueID") + "=10", place.Relations("PohodaConnector", "Products"));
             Assert.Contains((string)hand.Attribute("UniqueID") + "=2", place.Relations("PohodaConnector", "Levels"));

@@ -62,19 +62,26 @@ namespace DataExchange.Tests
         }
 
         /// <summary>
-        /// Opens the wizard by the screen's button, checks the named boxes of its settings page (the others
-        /// off), moves on to the run and gives the texts of its result page; Next there must finish the wizard.
+        /// Opens the wizard by the screen's button, on each page before the run checks the named boxes and
+        /// radio buttons (the other boxes off; a warning box is closed), moves on to the run and gives the
+        /// texts of its result page; Next there must finish the wizard.
         /// </summary>
         private static List<string> RunWizard(Control screen, string button, params string[] checks)
         {
             List<string> texts = null;
             bool finished = false;
+            using (Ui.OnWindow("MessageBoxForm", box => box.Close()))
             using (Ui.OnWindow("ExchangeWizard", window =>
             {
                 DefaultWizard wizard = (DefaultWizard)window;
-                foreach (CheckBox box in Host.All(wizard).OfType<CheckBox>())
-                    box.Checked = checks.Contains(box.Name);
-                wizard.MoveToNextStep();
+                while (wizard.CurrentPage.PageKey != "ViewRunning")
+                {
+                    foreach (CheckBox box in Host.All((Control)wizard.CurrentPage).OfType<CheckBox>())
+                        box.Checked = checks.Contains(box.Name);
+                    foreach (RadioButton radio in Host.All((Control)wizard.CurrentPage).OfType<RadioButton>().Where(r => checks.Contains(r.Name)))
+                        radio.Checked = true;
+                    wizard.MoveToNextStep();
+                }
                 Timer poll = new Timer { Interval = 100 };
                 poll.Tick += delegate
                 {
@@ -176,6 +183,87 @@ namespace DataExchange.Tests
             form.Close();
         }
 
+        private const string PohodaUnit = "<Pohoda ico='12345678'><User name='admin' password='pohoda'/>"
+            + "<Category id='1' name='Nářadí'><Category id='2' name='Ruční nářadí'/></Category><Category id='3' name='Materiál'/>"
+            + "<Stock id='10' code='K001' name='Kladivo' price='250' count='5' category='2'/><Stock id='11' code='P002' name='Pila' price='400' count='2' category='2'/>"
+            + "<Stock id='12' code='S003' name='Šroubky' price='3' count='1000' category='3'/><Stock id='13' code='M004' name='Metr' price='80' count='7' category='1'/></Pohoda>";
+
+        /// <summary>The POHODA module's screen over a shop with a default currency and price list, POHODA's unit in place.</summary>
+        private Control OpenPohoda(BusinessCore core, string unit, out MainForm form, out string pohoda)
+        {
+            Currency czk = new Currency(core) { Symbol = "Kč", RootCurrencyExchangeRate = 1, IsDefault = true };
+            czk.Save();
+            PriceList list = new PriceList(core) { Name = "Koncové ceny" };
+            list.Save();
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "UPDATE [Lay_Profile] SET [intIDDefaultPriceList] = " + list.IDPriceList);
+            pohoda = Install("PohodaConnector", "stubs/pohoda/bin/Pohoda.exe");
+            File.WriteAllText(Path.Combine(pohoda, "Data", "Unit.xml"), unit);
+            form = Host.Start(Host.Layout(server, "PohodaConnectorModule.dll"));
+            return OpenModule(form, 100503);
+        }
+
+        [Fact]
+        public void ThePohodaWizardImportsTheProductsWithPricesStockAndTheirCategories()
+        {
+            MainForm form;
+            string pohoda;
+            Control screen = OpenPohoda(NewShop(), PohodaUnit, out form, out pohoda);
+
+            List<string> import = RunWizard(screen, "#3955", "rbImport", "cbImportProducts", "rbImportProductsAll");
+            Assert.Contains("#3850", import);
+            Assert.Equal(4, Scalar("SELECT COUNT(*) FROM [Product]"));
+            Assert.Equal("Pila P002 400 2 Ruční nářadí Nářadí", Row("SELECT [P].[strName], [P].[strCatalogueNumber], [R].[numValue], [P].[numAmountInStore], [A].[strName], [B].[strName] FROM [Product] [P] "
+                + "INNER JOIN [Price] [R] ON [R].[intIDProduct] = [P].[intIDProduct] INNER JOIN [ProductInLevel] [I] ON [I].[intIDProduct] = [P].[intIDProduct] INNER JOIN [Level] [L] ON [L].[intIDLevel] = [I].[intIDLevel] "
+                + "INNER JOIN [LevelLangAttrs] [A] ON [A].[intIDLevel] = [L].[intIDLevel] INNER JOIN [LevelLangAttrs] [B] ON [B].[intIDLevel] = [L].[intIDParentLevel] WHERE [P].[strCatalogueNumber] = N'P002'"));
+            Assert.Equal(4, Scalar("SELECT COUNT(*) FROM [ProductInLevel]"));
+            Assert.Equal(2, Scalar("SELECT COUNT(*) FROM [Level] WHERE [intIDParentLevel] = (SELECT [intIDLevel] FROM [Level] WHERE [intType] = 3)"));
+            form.Close();
+        }
+
+        [Fact]
+        public void ThePohodaWizardExportsTheOrdersAndKeepsTheIDsPohodaGaveThem()
+        {
+            BusinessCore core = NewShop();
+            Account gama = new Account(core) { Username = "Gama s.r.o." };
+            gama.Save();
+            foreach (string number in new[] { "2024001", "2024002" })
+            {
+                Order order = new Order(core, gama) { Number = number, Created = System.DateTime.Today };
+                OrderedProduct line = new OrderedProduct(core);
+                line.OrderedProductBaseObject.ProductNameForCust = "Pila";
+                line.OrderedProductBaseObject.Pieces = 1;
+                order.OrderedProducts.Add(line);
+                order.Save();
+            }
+            MainForm form;
+            string pohoda;
+            Control screen = OpenPohoda(core, PohodaUnit, out form, out pohoda);
+
+            List<string> export = RunWizard(screen, "#3955", "rbExport", "cbExportOrders", "rbExportOrdersAll");
+            // Every order of the shop goes (the other tests' too); POHODA's ID of each is kept with it.
+            Assert.Contains("#3850", export);
+            XElement order2 = XDocument.Load(Path.Combine(pohoda, "Data", "Unit.xml")).Root.Elements("Order").Single(o => (string)o.Attribute("number") == "2024002");
+            Assert.Equal((string)order2.Attribute("id"), Scalar("SELECT [R].[ExternalID] FROM [DataConnectorRelationDatabase] [R] INNER JOIN [ISObject] [O] ON [O].[strUniqueID] = [R].[ValleTraID] "
+                + "INNER JOIN [Order] [D] ON [D].[intIDISObject] = [O].[intIDISObject] WHERE [R].[ConnectorName] = N'PohodaConnector' AND [D].[strNumber] = N'2024002'"));
+            form.Close();
+        }
+
+        [Fact]
+        public void ARefusedPohodaLoginEndsTheImportWithAnErrorAndStoresNothing()
+        {
+            MainForm form;
+            string pohoda;
+            Control screen = OpenPohoda(NewShop(), PohodaUnit.Replace("password='pohoda'", "password='jine'"), out form, out pohoda);
+            object products = Scalar("SELECT COUNT(*) FROM [Product]");
+
+            List<string> import = RunWizard(screen, "#3955", "rbImport", "cbImportProducts", "rbImportProductsAll");
+            // Aborted, with the link to the data provider's error (the refused login).
+            Assert.Contains("#3855", import);
+            Assert.Contains("#3935", import);
+            Assert.Equal(products, Scalar("SELECT COUNT(*) FROM [Product]"));
+            form.Close();
+        }
+
         [Fact]
         public void ThePohodaSettingsPagesKeepTheirSettingsAndTheConvertWizardMovesTheRelationsIntoTheShop()
         {
@@ -217,7 +305,7 @@ namespace DataExchange.Tests
             }))
                 Ui.Find<Button>(screen, b => b.Text == "#3730").PerformClick();
             Assert.Equal("ConfirmPageControl", confirm);
-            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [DataConnectorRelationDatabase] WHERE [ConnectorName] = N'PohodaConnector'"));
+            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [DataConnectorRelationDatabase] WHERE [ConnectorName] = N'PohodaConnector' AND [ValleTraID] IN (N'kladivo', N'pila', N'naradi')"));
             Assert.NotNull(Scalar("SELECT [Updated] FROM [DataConnectorRelationDatabase] WHERE [ValleTraID] = N'kladivo'"));
             Assert.Empty(XDocument.Load(Path.Combine(bin, "PohodaConnector.relations.xml")).Descendants("Record"));
             form.Close();
