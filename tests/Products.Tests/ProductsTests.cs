@@ -368,14 +368,7 @@ namespace Products.Tests
             Start();
             SelectLevel("Trička");
             SelectRows("Tričko modré", "Tričko červené");
-            using (Host.User<MassPriceReplace>(dialog =>
-            {
-                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7309").Checked = true;
-                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7302").Checked = true;
-                Host.All(dialog).OfType<TextBox>().First().Text = "10";
-                dialog.AcceptButton.PerformClick();
-            }))
-                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7014");
+            RaisePricesByTenPercentRounded();
             Assert.Equal(110.0, Price(shop.BlueShirt, shop.Czk, false));
             Assert.Equal(133.0, Price(shop.BlueShirt, shop.Czk, true));
             Assert.Equal(266.0, Price(shop.RedShirt, shop.Czk, true));
@@ -395,6 +388,21 @@ namespace Products.Tests
             Assert.Equal(new[] { "#7035" }, messages);
         }
 
+        /// <summary>
+        /// The selected rows' prices raised by 10 % with rounding through the mass price dialog.
+        /// </summary>
+        private void RaisePricesByTenPercentRounded()
+        {
+            using (Host.User<MassPriceReplace>(dialog =>
+            {
+                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7309").Checked = true;
+                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7302").Checked = true;
+                Host.All(dialog).OfType<TextBox>().First().Text = "10";
+                dialog.AcceptButton.PerformClick();
+            }))
+                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7014");
+        }
+
         [Fact]
         public void PricesOfANewDatabaseChangeByAPercentageWithItsRounding()
         {
@@ -405,14 +413,7 @@ namespace Products.Tests
             Start();
             SelectLevel("Svetry");
             SelectRows("Svetr 0", "Svetr 1");
-            using (Host.User<MassPriceReplace>(dialog =>
-            {
-                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7309").Checked = true;
-                Host.All(dialog).OfType<CheckBox>().Single(c => c.Text == "#7302").Checked = true;
-                Host.All(dialog).OfType<TextBox>().First().Text = "10";
-                dialog.AcceptButton.PerformClick();
-            }))
-                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7014");
+            RaisePricesByTenPercentRounded();
             Assert.Equal(new[] { 611.0, 1100.0 }, new[] { "S-0", "S-1" }.Select(n => Convert.ToDouble(core.DBEngineMod.ExecuteScalar(CommandType.Text,
                 "SELECT [numValue] FROM [Price] [C] JOIN [Product] [P] ON [P].[intIDProduct] = [C].[intIDProduct] WHERE [P].[strCatalogueNumber] = '" + n + "'"))));
         }
