@@ -1,6 +1,7 @@
 -- The designer's login for a new database of the start command (Config/config.xml: admin / admin)
 -- and the shop's default language; the shop's currency and its price list, the default price list of the
--- built-in profile; the rounding of the price tools (to whole units, mathematically).
+-- built-in profile; the VAT rates (each with its description as its unique ID, as the connectors' rate mappings
+-- name them); the rounding of the price tools (to whole units, mathematically).
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [bitBuiltIn], [bitIsDeleted]) VALUES (1, N'admin', N'admin', 1, 0)
 INSERT INTO [dbo].[Account] ([intIDISObject], [strUsername], [strPassword], [bitDisabled]) VALUES (SCOPE_IDENTITY(), N'admin', N'8C6976E5B5410415BDE908BD4DEE15DFB167A9C873FC4BB8A81F6F2AB448A918', 0)
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (11, N'CS', N'CS', N'CS', 1, 0)
@@ -12,6 +13,12 @@ INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID
 INSERT INTO [dbo].[PriceList] ([intIDISObject], [strName]) VALUES (SCOPE_IDENTITY(), N'Ceník')
 INSERT INTO [dbo].[LanguageAttrs] ([intIDISObject], [intIDLanguage], [strName]) VALUES ((SELECT [intIDISObject] FROM [dbo].[PriceList]), (SELECT [intIDLanguage] FROM [dbo].[Language]), N'Ceník')
 UPDATE [dbo].[Lay_Profile] SET [intIDDefaultPriceList] = (SELECT [intIDPriceList] FROM [dbo].[PriceList])
+INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (16, N'Základní', N'Základní', N'Základní', 1, 0)
+INSERT INTO [dbo].[VATRate] ([intIDISObject], [strDescription], [numValue]) VALUES (SCOPE_IDENTITY(), N'Základní', 21)
+INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (16, N'Snížená', N'Snížená', N'Snížená', 1, 0)
+INSERT INTO [dbo].[VATRate] ([intIDISObject], [strDescription], [numValue]) VALUES (SCOPE_IDENTITY(), N'Snížená', 12)
+INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (16, N'Nulová', N'Nulová', N'Nulová', 1, 0)
+INSERT INTO [dbo].[VATRate] ([intIDISObject], [strDescription], [numValue]) VALUES (SCOPE_IDENTITY(), N'Nulová', 0)
 INSERT INTO [dbo].[GlobalSettSection] ([strSectionCode]) VALUES (N'PAYMENTSETTING')
 INSERT INTO [dbo].[GlobalSettSubSection] ([intIDGlobalSettSection], [strSubSectionCode]) VALUES (SCOPE_IDENTITY(), N'BASIC')
 INSERT INTO [dbo].[GlobalSettValue] ([intIDGlobalSettSubSection], [strKeyName], [strValueType], [strValue]) VALUES (SCOPE_IDENTITY(), N'COMPONENTROUNDINGMASK', N'System.Double', N'1')

@@ -3,7 +3,8 @@
 // The INI's [XML] section names input_xml (folder of request dataPacks), response_xml (folder for the
 // responsePacks, one per request, named as the request) and database (the accounting unit, a plain XML file:
 // <Pohoda ico=".."><User name password/><Category id name>..</Category><Stock id code name price count
-// storage internet category/><Order id number/></Pohoda>). A failed login or a missing database is reported in
+// vat storage internet category/><Order id number/></Pohoda>; vat is the selling VAT rate type as POHODA names
+// it: high, low, none, ..., high when not given). A failed login or a missing database is reported in
 // Log\xml_err.xml beside the program, as POHODA does. Answered: stock list (filters internet, storage),
 // category list, order import (new IDs, import details); anything else is an unknown request.
 using System;
@@ -86,6 +87,7 @@ namespace PohodaStandIn
                         .Where(s => (!internet || (string)s.Attribute("internet") == "true") && (storage == null || ((string)s.Attribute("storage") + "/").StartsWith(storage + "/")))
                         .Select(s => new XElement(Lst + "stock", new XAttribute("version", "1.0"), new XElement(Stk + "stockHeader",
                             new XElement(Stk + "id", (string)s.Attribute("id")), new XElement(Stk + "code", (string)s.Attribute("code")),
+                            new XElement(Stk + "sellingRateVAT", (string)s.Attribute("vat") ?? "high"),
                             new XElement(Stk + "name", (string)s.Attribute("name")), new XElement(Stk + "sellingPrice", (string)s.Attribute("price")),
                             new XElement(Stk + "count", (string)s.Attribute("count") ?? "0"),
                             new XElement(Stk + "storage", new XElement(Typ + "ids", (string)s.Attribute("storage"))),

@@ -16,9 +16,9 @@ namespace DataConnectors.Tests
         private const string Unit = @"<Pohoda ico=""12345678"">
   <User name=""admin"" password=""pohoda"" />
   <Category id=""1"" name=""Nářadí""><Category id=""2"" name=""Ruční nářadí"" /></Category>
-  <Stock id=""10"" code=""K001"" name=""Kladivo"" price=""250"" storage=""Zboží/Nářadí"" internet=""true"" category=""2"" />
+  <Stock id=""10"" code=""K001"" name=""Kladivo"" price=""250"" vat=""low"" storage=""Zboží/Nářadí"" internet=""true"" category=""2"" />
   <Stock id=""11"" code=""P002"" name=""Pila"" price=""400"" storage=""Zboží/Nářadí"" internet=""false"" category=""2"" />
-  <Stock id=""12"" code=""S003"" name=""Šroubky"" price=""3"" storage=""Materiál"" internet=""true"" category=""1"" />
+  <Stock id=""12"" code=""S003"" name=""Šroubky"" price=""3"" vat=""third"" storage=""Materiál"" internet=""true"" category=""1"" />
 </Pohoda>";
 
         private const string ShopOrders = @"<DATA>
@@ -52,9 +52,12 @@ namespace DataConnectors.Tests
 
             Assert.Empty(place.Failed);
             Assert.Equal(States.Success, place.Completed.Single(e => e.ActionIdentifier == ActionsIdentifier.Import).State);
-            // The stock request asked for the internet items only; each product sits in its category's level.
+            // The stock request asked for the internet items only; each product sits in its category's level with the
+            // shop's VAT rate its rate type is mapped to; an item of a rate type without a mapping fails alone.
             XElement[] products = XDocument.Load(place[@"Import\Target\Products.xml"]).Descendants("PRODUCT").ToArray();
-            Assert.Equal(new[] { "K001", "S003" }, products.Select(p => (string)p.Element("CODE")));
+            Assert.Equal(new[] { "K001" }, products.Select(p => (string)p.Element("CODE")));
+            Assert.Equal("Snížená", (string)products[0].Element("VAT"));
+            Assert.Equal("Failed", (string)place.LogProtocol.Descendants("TransferRecord").Single(r => (string)r.Attribute("Name") == "S003").Attribute("TransferState"));
             XElement[] levels = XDocument.Load(place[@"Import\Target\Levels.xml"]).Descendants("LEVEL").ToArray();
             XElement hand = levels.Single(l => (string)l.Element("NAME") == "Ruční nářadí");
             Assert.Equal((string)hand.Attribute("UniqueID"), (string)products[0].Element("LEVELS").Element("LEVEL").Element("ID"));

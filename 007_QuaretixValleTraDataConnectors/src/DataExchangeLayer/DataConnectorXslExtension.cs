@@ -1236,6 +1236,16 @@ namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer
         }
 
         /// <summary>
+        /// Whether an external VAT rate type has a mapping (TranslateExternalRateType would not throw).
+        /// </summary>
+        public virtual bool CanTranslateExternalRateType(string externalCode)
+        {
+            LogManager.TransformMessage(string.Format("Testovaní existence mapování daně '{0}'", externalCode));
+
+            return TryTranslateExternalCode(Configuration.RateTypesMapping, externalCode) != null;
+        }
+
+        /// <summary>
         /// Testuje zda je možno translatovat země.
         /// </summary>
         /// <param name="externalCode"></param>

@@ -1,6 +1,8 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- POHODA's stock list to the shop's PRODUCT data (code, name, selling price, count in stock). A product's
-     level (LEVELS/LEVEL/ID) is its internet category, or its storage when the preference UseStorageTreeAsLevels is on. -->
+<!-- POHODA's stock list to the shop's PRODUCT data (code, name, selling price, count in stock, the shop's VAT
+     rate of its selling VAT rate type). A product's level (LEVELS/LEVEL/ID) is its internet category, or its
+     storage when the preference UseStorageTreeAsLevels is on. A stock item whose VAT rate type has no mapping
+     fails alone (its transfer record), the others go. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:ext="xslExtension"
   xmlns:lst="http://www.stormware.cz/schema/list.xsd" xmlns:stk="http://www.stormware.cz/schema/stock.xsd"
   xmlns:typ="http://www.stormware.cz/schema/type.xsd" exclude-result-prefixes="ext lst stk typ">
@@ -9,11 +11,16 @@
     <DATA Mode="{ext:GetModeAsXmlModeValue()}">
       <xsl:for-each select="//lst:stock/stk:stockHeader">
         <xsl:variable name="id" select="ext:TranslateExternalID(string(stk:id))" />
+        <xsl:if test="not(ext:CanTranslateExternalRateType(string(stk:sellingRateVAT)))">
+          <xsl:value-of select="substring(ext:CreateTransferRecord($id, string(stk:id), string(stk:code), concat('VAT ', stk:sellingRateVAT), 'Failed'), 1, 0)" />
+        </xsl:if>
+        <xsl:if test="ext:CanTranslateExternalRateType(string(stk:sellingRateVAT))">
         <PRODUCT UniqueID="{$id}" TransferMode="{ext:CreateTransferRecord($id, string(stk:id), string(stk:code), '', 'Success')}">
           <CODE><xsl:value-of select="stk:code" /></CODE>
           <NAME><xsl:value-of select="stk:name" /></NAME>
           <PRICE><xsl:value-of select="stk:sellingPrice" /></PRICE>
           <STOCK><xsl:value-of select="stk:count" /></STOCK>
+          <VAT><xsl:value-of select="ext:TranslateExternalRateType(string(stk:sellingRateVAT))" /></VAT>
           <xsl:variable name="level">
             <xsl:choose>
               <xsl:when test="$storageTree"><xsl:value-of select="ext:TranslateExternalID(string(stk:storage/typ:ids), 'Levels')" /></xsl:when>
@@ -22,6 +29,7 @@
           </xsl:variable>
           <xsl:if test="$level != ''"><LEVELS><LEVEL><ID><xsl:value-of select="$level" /></ID></LEVEL></LEVELS></xsl:if>
         </PRODUCT>
+        </xsl:if>
       </xsl:for-each>
     </DATA>
   </xsl:template>
