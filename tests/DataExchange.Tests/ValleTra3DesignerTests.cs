@@ -22,6 +22,10 @@ namespace DataExchange.Tests
             new Thread(() => result = designer.RunAsExportToValleTra4_Start(shopKey)).Start();
             Ui.WaitFor(() => result != null);
             designer.RunAsExportToValleTra4_Finish();
+            // The program posts its message to each of this process's windows: the copies still on
+            // their way are taken here, not by the next run's catcher.
+            for (DateTime end = DateTime.Now.AddSeconds(1.5); DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
             return result.Value;
         }
 
