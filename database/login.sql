@@ -1,7 +1,7 @@
 -- The designer's login for a new database of the start command (Config/config.xml: admin / admin)
 -- and the shop's default language; the shop's currency and its price list, the default price list of the
 -- built-in profile; the VAT rates (each with its description as its unique ID, as the connectors' rate mappings
--- name them); the rounding of the price tools (to whole units, mathematically).
+-- name them) and the shop's country with them; the rounding of the price tools (to whole units, mathematically).
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [bitBuiltIn], [bitIsDeleted]) VALUES (1, N'admin', N'admin', 1, 0)
 INSERT INTO [dbo].[Account] ([intIDISObject], [strUsername], [strPassword], [bitDisabled]) VALUES (SCOPE_IDENTITY(), N'admin', N'8C6976E5B5410415BDE908BD4DEE15DFB167A9C873FC4BB8A81F6F2AB448A918', 0)
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (11, N'CS', N'CS', N'CS', 1, 0)
@@ -19,6 +19,8 @@ INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID
 INSERT INTO [dbo].[VATRate] ([intIDISObject], [strDescription], [numValue]) VALUES (SCOPE_IDENTITY(), N'Snížená', 12)
 INSERT INTO [dbo].[ISObject] ([intIDISObjectType], [strExternalID], [strUniqueID], [strTextID], [bitBuiltIn], [bitIsDeleted]) VALUES (16, N'Nulová', N'Nulová', N'Nulová', 1, 0)
 INSERT INTO [dbo].[VATRate] ([intIDISObject], [strDescription], [numValue]) VALUES (SCOPE_IDENTITY(), N'Nulová', 0)
+INSERT INTO [dbo].[Country] ([strName], [strCode]) VALUES (N'Česká republika', N'CZ')
+INSERT INTO [dbo].[CountryVATRate] ([intIDCountry], [intIDVATRate], [numValue]) SELECT (SELECT [intIDCountry] FROM [dbo].[Country]), [intIDVATRate], [numValue] FROM [dbo].[VATRate]
 INSERT INTO [dbo].[GlobalSettSection] ([strSectionCode]) VALUES (N'PAYMENTSETTING')
 INSERT INTO [dbo].[GlobalSettSubSection] ([intIDGlobalSettSection], [strSubSectionCode]) VALUES (SCOPE_IDENTITY(), N'BASIC')
 INSERT INTO [dbo].[GlobalSettValue] ([intIDGlobalSettSubSection], [strKeyName], [strValueType], [strValue]) VALUES (SCOPE_IDENTITY(), N'COMPONENTROUNDINGMASK', N'System.Double', N'1')
