@@ -188,6 +188,9 @@ namespace Products.Tests
         [Fact]
         public void AFilterOfNameAndPriceIsActivatedInACategoryAndDeactivated()
         {
+            // The red shirt's end price stands in the profile's default price list, not in one of its own.
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "UPDATE [Lay_Profile] SET [intIDDefaultPriceList] = @list", new System.Data.SqlClient.SqlParameter("@list", shop.EndList.IDPriceList));
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "UPDATE [Product] SET [intIDEndPriceList] = NULL WHERE [intIDProduct] = @id", new System.Data.SqlClient.SqlParameter("@id", shop.RedShirt.IDProduct));
             Start();
             SelectLevel("Trička");
             using (Host.User("", dialog =>
