@@ -195,7 +195,7 @@ namespace DataExchange.Tests
             czk.Save();
             PriceList list = new PriceList(core) { Name = "Koncové ceny" };
             list.Save();
-            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "UPDATE [Lay_Profile] SET [intIDDefaultPriceList] = " + list.IDPriceList);
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "UPDATE [Lay_Profile] SET [intIDDefaultPriceList] = @list", new SqlParameter("@list", list.IDPriceList));
             pohoda = Install("PohodaConnector", "stubs/pohoda/bin/Pohoda.exe");
             File.WriteAllText(Path.Combine(pohoda, "Data", "Unit.xml"), unit);
             form = Host.Start(Host.Layout(server, "PohodaConnectorModule.dll"));
@@ -218,7 +218,7 @@ namespace DataExchange.Tests
             Assert.Equal(4, Scalar("SELECT COUNT(*) FROM [Product]"));
             // POHODA's rate type low is the shop's VAT rate the config's RateTypesMapping names.
             Assert.Equal("12 %", Scalar("SELECT [V].[strDescription] FROM [Product] [P] INNER JOIN [VATRate] [V] ON [V].[intIDVATRate] = [P].[intIDVATRate] WHERE [P].[strCatalogueNumber] = N'P002'"));
-            Assert.Equal("Pila P002 400 2 Ruční nářadí Nářadí", Row("SELECT [P].[strName], [P].[strCatalogueNumber], [R].[numValue], [P].[numAmountInStore], [A].[strName], [B].[strName] FROM [Product] [P] "
+            Assert.Equal("Pila P002 400 2 Ruční nářadí 2 Nářadí", Row("SELECT [P].[strName], [P].[strCatalogueNumber], [R].[numValue], [P].[numAmountInStore], [A].[strName], [L].[intType], [B].[strName] FROM [Product] [P] "
                 + "INNER JOIN [Price] [R] ON [R].[intIDProduct] = [P].[intIDProduct] INNER JOIN [ProductInLevel] [I] ON [I].[intIDProduct] = [P].[intIDProduct] INNER JOIN [Level] [L] ON [L].[intIDLevel] = [I].[intIDLevel] "
                 + "INNER JOIN [LevelLangAttrs] [A] ON [A].[intIDLevel] = [L].[intIDLevel] INNER JOIN [LevelLangAttrs] [B] ON [B].[intIDLevel] = [L].[intIDParentLevel] WHERE [P].[strCatalogueNumber] = N'P002'"));
             Assert.Equal(4, Scalar("SELECT COUNT(*) FROM [ProductInLevel]"));
