@@ -29,7 +29,13 @@ namespace Quaretix.ValleTra.Designer.UrlReferences
         public LevelUrlControl(DesignerInfrastructure infrastructure, ISObjectBase isObjectBase)
             : base(infrastructure, isObjectBase)
         {
-
+            // The level's saved standard page is shown again: its address as the page mode, its files.
+            URLReference row = ISObjectBase.UrlReferences.FindFirstUrlReference(ReferenceTypeStandardPage);
+            if (row != null)
+            {
+                SetPageMode(row.URLAddress);
+                GetData(row.FileList, CreateIndentityRoot(row), false);
+            }
         }
 
         protected override void SetStandardPageMode()

@@ -47,12 +47,6 @@ namespace Quaretix.ValleTra.Designer.UrlReferences
                 Controls.Add(control);
             }
             UpdateVisibleComponents();
-            // A saved reference of the object is shown again: its address as the page mode, its files.
-            if (isObjectBase.UrlReferences.Count > 0)
-            {
-                SetPageMode(isObjectBase.UrlReferences[0].URLAddress);
-                GetData(isObjectBase.UrlReferences[0].FileList, CreateIndentityRoot(isObjectBase.UrlReferences[0]), false);
-            }
         }
 
         protected void OnDataChanged()
