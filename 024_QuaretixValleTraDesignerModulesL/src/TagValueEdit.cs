@@ -92,8 +92,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties
         {
             try
             {
-                if (valueControl == null)
-                    tagProperty.GetOverTypedValue(tbValue.Text);
+                object value = TagValue;
                 DialogResult = DialogResult.OK;
             }
             catch (Exception e) when (e is FormatException || e is OverflowException)

@@ -16,14 +16,21 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
     {
         private ExchangeClientControl clientControl;
         private ActionResult resultControl = new ActionResult(InstanceInfo.Infrastructure);
-        private bool import;
         private bool exchangeActive;
 
         public static string Key { get { return "ViewRunning"; } }
 
         public string PageKey { get { return Key; } }
 
-        public string PageCaption { get { return InstanceInfo.Infrastructure.LanguageManager.GetString(ImportOrExport.Instance.NextPageKey == SettingForImport.Key ? 3928 : 3929); } }
+        public string PageCaption { get { return InstanceInfo.Infrastructure.LanguageManager.GetString(IsImport ? 3928 : 3929); } }
+
+        /// <summary>
+        /// Whether the wizard's first page chose the import (else the export).
+        /// </summary>
+        private bool IsImport
+        {
+            get { return ImportOrExport.Instance.NextPageKey == SettingForImport.Key; }
+        }
 
         public string MainNextPageKey { get { return string.Empty; } }
 
@@ -47,7 +54,6 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
 
         public void Shown()
         {
-            import = ImportOrExport.Instance.NextPageKey == SettingForImport.Key;
             Wizard.DisableMoveToNextStep();
             Wizard.DisableMoveToBackStep();
             DataExchange.DataConnectors.Pohoda.PohodaConnectorManagerSettings settings = ExchangeWizard.ConnectorManager.Settings;
@@ -55,8 +61,8 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
             Mode orders = !settings.ExportOrders ? Mode.None : settings.ExportOrdersChanges ? Mode.OnlyChange : Mode.All;
             DataConnector connector = new Quaretix.ValleTra.PohodaConnectors.PohodaConnector(ExchangeWizard.ConnectorManager.ConfigurationPath,
                 new DataConnectorRelationDatabase(InstanceInfo.Infrastructure.DbEngine, DataConnectorRelationDatabase.PohodaConnectorID));
-            connector.ImportProduct = import ? products : Mode.None;
-            connector.ExportOrder = import ? Mode.None : orders;
+            connector.ImportProduct = IsImport ? products : Mode.None;
+            connector.ExportOrder = IsImport ? Mode.None : orders;
             DataConnectors.Log.LogManager.LogFinish += LogManager_LogFinish;
 
             clientControl = new ExchangeClientControl();
@@ -66,13 +72,13 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
             Controls.Add(clientControl);
             clientControl.InitCore(System.IO.Path.Combine(InstanceInfo.Infrastructure.DesignerPaths.ApplicationRoot, "Config\\config.xml"), InstanceInfo.Infrastructure.BusinessCore.UserSession.IDSession, InstanceInfo.Infrastructure.WarehouseIndex.ToString());
             clientControl.ESConnector = connector;
-            clientControl.ExchangeMethod = import ? EnumExchangeMethod.ESImport : EnumExchangeMethod.ESExport;
+            clientControl.ExchangeMethod = IsImport ? EnumExchangeMethod.ESImport : EnumExchangeMethod.ESExport;
             clientControl.InputDir = connector.Configuration.Channels.Import.Locations.TargetDataLocation;
             clientControl.DestDir = connector.Configuration.Channels.Export.Locations.SourceDataLocation;
             clientControl.ProtocolPath = System.IO.Path.Combine(InstanceInfo.Infrastructure.DesignerPaths.LocalUser, "ExportProtocol.xml");
             string template = System.IO.Path.Combine(InstanceInfo.Infrastructure.DesignerPaths.Temp, "esconnectortemplate.xml");
             System.IO.Directory.CreateDirectory(InstanceInfo.Infrastructure.DesignerPaths.Temp);
-            if (import)
+            if (IsImport)
                 ExchangeWizard.ConnectorManager.GenerateValleTraImportSchema(clientControl.ImportXmlSchema = template, Mode.None, Mode.None, products);
             else
                 ExchangeWizard.ConnectorManager.GenerateValleTraExportSchema(clientControl.ExportXmlSchema = template, Mode.None, orders);

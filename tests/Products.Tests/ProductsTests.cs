@@ -120,9 +120,9 @@ namespace Products.Tests
             Call(control, "OnLeave", EventArgs.Empty);
         }
 
-        private object Scalar(string sql)
+        private object Scalar(string sql, params System.Data.SqlClient.SqlParameter[] parameters)
         {
-            return core.DBEngineMod.ExecuteScalar(CommandType.Text, sql);
+            return core.DBEngineMod.ExecuteScalar(CommandType.Text, sql, parameters);
         }
 
         private long Count(string sql)
@@ -244,7 +244,7 @@ namespace Products.Tests
             Assert.Equal(2, changes);
             level.Save();
 
-            Assert.Equal("CATALOGUE", Scalar("SELECT [R].[strURLAddress] FROM [URLReference] [R] INNER JOIN [Level] [L] ON [L].[intIDISObject] = [R].[intIDISObject] WHERE [L].[intIDLevel] = " + level.IDLevel));
+            Assert.Equal("CATALOGUE", Scalar("SELECT [R].[strURLAddress] FROM [URLReference] [R] INNER JOIN [Level] [L] ON [L].[intIDISObject] = [R].[intIDISObject] WHERE [L].[intIDLevel] = @id", new System.Data.SqlClient.SqlParameter("@id", level.IDLevel)));
             Assert.Equal(1L, Count("FROM [URLReference]"));
             LevelUrlControl again = new LevelUrlControl(form.Infrastructure, new Level(core, level.IDLevel));
             Assert.Equal("CATALOGUE", Host.All(again).OfType<Label>().Single().Text);
@@ -417,8 +417,8 @@ namespace Products.Tests
             SelectLevel("Svetry");
             SelectRows("Svetr 0", "Svetr 1");
             RaisePricesByTenPercentRounded();
-            Assert.Equal(new[] { 611.0, 1100.0 }, new[] { "S-0", "S-1" }.Select(n => Convert.ToDouble(core.DBEngineMod.ExecuteScalar(CommandType.Text,
-                "SELECT [numValue] FROM [Price] [C] JOIN [Product] [P] ON [P].[intIDProduct] = [C].[intIDProduct] WHERE [P].[strCatalogueNumber] = '" + n + "'"))));
+            Assert.Equal(new[] { 611.0, 1100.0 }, new[] { "S-0", "S-1" }.Select(n => Convert.ToDouble(Scalar(
+                "SELECT [numValue] FROM [Price] [C] JOIN [Product] [P] ON [P].[intIDProduct] = [C].[intIDProduct] WHERE [P].[strCatalogueNumber] = @number", new System.Data.SqlClient.SqlParameter("@number", n)))));
         }
 
         [Fact]

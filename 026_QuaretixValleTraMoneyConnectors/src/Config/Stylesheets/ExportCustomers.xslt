@@ -7,10 +7,11 @@
     <MoneyData>
       <SeznamFirem>
         <xsl:for-each select="ACCOUNT">
-          <xsl:if test="not(ext:CanTranslateValleTraCountryType(string(COUNTRY)))">
+          <xsl:choose>
+          <xsl:when test="not(ext:CanTranslateValleTraCountryType(string(COUNTRY)))">
             <xsl:value-of select="substring(ext:CreateTransferRecord(string(@UniqueID), '', string(COMPANY), concat('COUNTRY ', COUNTRY), 'Failed'), 1, 0)" />
-          </xsl:if>
-          <xsl:if test="ext:CanTranslateValleTraCountryType(string(COUNTRY))">
+          </xsl:when>
+          <xsl:otherwise>
           <xsl:variable name="guid" select="ext:TranslateValleTraID(string(@UniqueID))" />
           <xsl:variable name="mode" select="ext:CreateTransferRecord(string(@UniqueID), $guid, string(COMPANY))" />
           <Firma>
@@ -26,7 +27,8 @@
               <Email><xsl:value-of select="EMAIL" /></Email>
             </xsl:if>
           </Firma>
-          </xsl:if>
+          </xsl:otherwise>
+          </xsl:choose>
         </xsl:for-each>
       </SeznamFirem>
     </MoneyData>

@@ -11,10 +11,11 @@
     <DATA Mode="{ext:GetModeAsXmlModeValue()}">
       <xsl:for-each select="//lst:stock/stk:stockHeader">
         <xsl:variable name="id" select="ext:TranslateExternalID(string(stk:id))" />
-        <xsl:if test="not(ext:CanTranslateExternalRateType(string(stk:sellingRateVAT)))">
+        <xsl:choose>
+        <xsl:when test="not(ext:CanTranslateExternalRateType(string(stk:sellingRateVAT)))">
           <xsl:value-of select="substring(ext:CreateTransferRecord($id, string(stk:id), string(stk:code), concat('VAT ', stk:sellingRateVAT), 'Failed'), 1, 0)" />
-        </xsl:if>
-        <xsl:if test="ext:CanTranslateExternalRateType(string(stk:sellingRateVAT))">
+        </xsl:when>
+        <xsl:otherwise>
         <PRODUCT UniqueID="{$id}" TransferMode="{ext:CreateTransferRecord($id, string(stk:id), string(stk:code), '', 'Success')}">
           <CODE><xsl:value-of select="stk:code" /></CODE>
           <NAME><xsl:value-of select="stk:name" /></NAME>
@@ -29,7 +30,8 @@
           </xsl:variable>
           <xsl:if test="$level != ''"><LEVELS><LEVEL><ID><xsl:value-of select="$level" /></ID></LEVEL></LEVELS></xsl:if>
         </PRODUCT>
-        </xsl:if>
+        </xsl:otherwise>
+        </xsl:choose>
       </xsl:for-each>
     </DATA>
   </xsl:template>
