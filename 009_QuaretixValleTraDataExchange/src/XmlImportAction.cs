@@ -104,8 +104,8 @@ namespace Quaretix.ValleTra.DataExchange
 
         /// <summary>
         /// Sets the item's values from the record's elements: a value of an ISObject type is the
-        /// object of that UniqueID; an item with child items fills a collection anew, one object per
-        /// child element.
+        /// object of that UniqueID (a record naming one the shop lacks fails); an item with child items
+        /// fills a collection anew, one object per child element.
         /// </summary>
         private void SetValues(BaseBusinessObject Target, ExchConfigItem Item, XmlElement Record)
         {
@@ -132,7 +132,8 @@ namespace Quaretix.ValleTra.DataExchange
                     }
                 }
                 else if (property.CanWrite && typeof(ISObjectBase).IsAssignableFrom(property.PropertyType))
-                    property.SetValue(owner, element.InnerText.Length == 0 ? null : Find(_Core.Config.GetBusinessObject(property.PropertyType), element.InnerText), null);
+                    property.SetValue(owner, element.InnerText.Length == 0 ? null : Find(_Core.Config.GetBusinessObject(property.PropertyType), element.InnerText)
+                        ?? throw new System.Collections.Generic.KeyNotFoundException(value.Name + " " + element.InnerText), null);
                 else if (property.CanWrite)
                     property.SetValue(owner, XmlFormatter.Parse(element.InnerText, property.PropertyType), null);
             }

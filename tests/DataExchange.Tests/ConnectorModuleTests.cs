@@ -186,7 +186,7 @@ namespace DataExchange.Tests
         private const string PohodaUnit = "<Pohoda ico='12345678'><User name='admin' password='pohoda'/>"
             + "<Category id='1' name='Nářadí'><Category id='2' name='Ruční nářadí'/></Category><Category id='3' name='Materiál'/>"
             + "<Stock id='10' code='K001' name='Kladivo' price='250' count='5' category='2'/><Stock id='11' code='P002' name='Pila' price='400' count='2' vat='low' category='2'/>"
-            + "<Stock id='12' code='S003' name='Šroubky' price='3' count='1000' category='3'/><Stock id='13' code='M004' name='Metr' price='80' count='7' category='1'/></Pohoda>";
+            + "<Stock id='12' code='S003' name='Šroubky' price='3' count='1000' category='3'/><Stock id='13' code='M004' name='Metr' price='80' count='7' vat='none' category='1'/></Pohoda>";
 
         /// <summary>The POHODA module's screen over a shop with a default currency and price list, POHODA's unit in place.</summary>
         private Control OpenPohoda(BusinessCore core, string unit, out MainForm form, out string pohoda)
@@ -206,22 +206,26 @@ namespace DataExchange.Tests
         public void ThePohodaWizardImportsTheProductsWithPricesStockAndTheirCategories()
         {
             BusinessCore core = NewShop();
-            VATRate low = new VATRate(core) { Description = "12 %", Value = 12 };
-            low.ISObject.UniqueID = "Snížená";
-            low.Save();
+            // The shop has the rates that POHODA's high and low map to, not the one of none (M004's): that product fails alone.
+            foreach (string rate in new[] { "Základní", "Snížená" })
+            {
+                VATRate vat = new VATRate(core) { Description = rate, Value = rate == "Snížená" ? 12 : 21 };
+                vat.ISObject.UniqueID = rate;
+                vat.Save();
+            }
             MainForm form;
             string pohoda;
             Control screen = OpenPohoda(core, PohodaUnit, out form, out pohoda);
 
             List<string> import = RunWizard(screen, "#3955", "rbImport", "cbImportProducts", "rbImportProductsAll");
-            Assert.Contains("#3850", import);
-            Assert.Equal(4, Scalar("SELECT COUNT(*) FROM [Product]"));
+            Assert.Contains("#3853", import);
+            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [Product]"));
             // POHODA's rate type low is the shop's VAT rate the config's RateTypesMapping names.
-            Assert.Equal("12 %", Scalar("SELECT [V].[strDescription] FROM [Product] [P] INNER JOIN [VATRate] [V] ON [V].[intIDVATRate] = [P].[intIDVATRate] WHERE [P].[strCatalogueNumber] = N'P002'"));
+            Assert.Equal("Snížená", Scalar("SELECT [V].[strDescription] FROM [Product] [P] INNER JOIN [VATRate] [V] ON [V].[intIDVATRate] = [P].[intIDVATRate] WHERE [P].[strCatalogueNumber] = N'P002'"));
             Assert.Equal("Pila P002 400 2 Ruční nářadí 2 Nářadí", Row("SELECT [P].[strName], [P].[strCatalogueNumber], [R].[numValue], [P].[numAmountInStore], [A].[strName], [L].[intType], [B].[strName] FROM [Product] [P] "
                 + "INNER JOIN [Price] [R] ON [R].[intIDProduct] = [P].[intIDProduct] INNER JOIN [ProductInLevel] [I] ON [I].[intIDProduct] = [P].[intIDProduct] INNER JOIN [Level] [L] ON [L].[intIDLevel] = [I].[intIDLevel] "
                 + "INNER JOIN [LevelLangAttrs] [A] ON [A].[intIDLevel] = [L].[intIDLevel] INNER JOIN [LevelLangAttrs] [B] ON [B].[intIDLevel] = [L].[intIDParentLevel] WHERE [P].[strCatalogueNumber] = N'P002'"));
-            Assert.Equal(4, Scalar("SELECT COUNT(*) FROM [ProductInLevel]"));
+            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [ProductInLevel]"));
             Assert.Equal(2, Scalar("SELECT COUNT(*) FROM [Level] WHERE [intIDParentLevel] = (SELECT [intIDLevel] FROM [Level] WHERE [intType] = 3)"));
             form.Close();
         }
