@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Quaretix.ValleTra.BusinessLayer;
@@ -208,13 +209,16 @@ namespace Quaretix.ValleTra.DataExchange
                         result.Result = RunAction("Export", new LocalExportAction(core, userData, Template(ExportXmlSchema)));
                         if (result.Result == EnumFinishState.SUCCESS && !cancelled)
                             result.Result = RunConnector(false, result);
-                        if (result.Result == EnumFinishState.SUCCESS)
+                        if (result.Result == EnumFinishState.SUCCESS || result.Result == EnumFinishState.WITHERRORS)
                             WriteESLastExports();
                         break;
                     case EnumExchangeMethod.ESImport:
                         result.Result = RunConnector(true, result);
-                        if (result.Result == EnumFinishState.SUCCESS && !cancelled)
-                            result.Result = RunAction("Import", new XmlImportAction(core, Template(ImportXmlSchema), InputDir));
+                        if ((result.Result == EnumFinishState.SUCCESS || result.Result == EnumFinishState.WITHERRORS) && !cancelled)
+                        {
+                            EnumFinishState imported = RunAction("Import", new XmlImportAction(core, Template(ImportXmlSchema), InputDir));
+                            result.Result = imported == EnumFinishState.SUCCESS ? result.Result : imported;
+                        }
                         break;
                     case EnumExchangeMethod.Import:
                         result.Result = RunAction("Import", new XmlImportAction(core, Template(ImportXmlSchema), InputDir));
@@ -313,17 +317,27 @@ namespace Quaretix.ValleTra.DataExchange
         }
 
         /// <summary>
-        /// Runs the connector's import or export; its failure ends the run ABORT with the failure's
-        /// exception, its result WithErrors WITHERRORS.
+        /// Runs the connector's import or export; its failure (a failure event: a refused login, an
+        /// exception) ends the run ABORT with the failure's exception. A run that went through is
+        /// WITHERRORS when a transfer record failed or the provider's state is WithErrors or Failed (some
+        /// items refused), else SUCCESS.
         /// </summary>
         private EnumFinishState RunConnector(bool Import, ResultData Result)
         {
             string name = ESConnector.GetType().Name;
             Guid row = AddActionRow(name);
             States state = States.Undefine;
+            bool failedRecords = false, aborted = false;
             ActionsIdentifier done = Import ? ActionsIdentifier.Import : ActionsIdentifier.Export;
-            EventHandler<ExecutedCompletedEventArgs> completed = delegate(object sender, ExecutedCompletedEventArgs e) { if (e.ActionIdentifier == done) state = e.State; };
-            EventHandler<ExecutedFailEventArgs> failed = delegate(object sender, ExecutedFailEventArgs e) { state = States.Failed; Result.Error = e.Exception; };
+            EventHandler<ExecutedCompletedEventArgs> completed = delegate(object sender, ExecutedCompletedEventArgs e)
+            {
+                if (e.ActionIdentifier != done)
+                    return;
+                state = e.State;
+                failedRecords = e.ExchangeEntites.SelectMany(entity => entity.Transfers).SelectMany(transfer => transfer.TransferRecords.Values)
+                    .Any(records => records.Exists(record => record.TransferState == States.Failed));
+            };
+            EventHandler<ExecutedFailEventArgs> failed = delegate(object sender, ExecutedFailEventArgs e) { aborted = true; Result.Error = e.Exception; };
             ESConnector.ExecuteCompleted += completed;
             ESConnector.ExecuteFailed += failed;
             try
@@ -335,7 +349,8 @@ namespace Quaretix.ValleTra.DataExchange
                 ESConnector.ExecuteCompleted -= completed;
                 ESConnector.ExecuteFailed -= failed;
             }
-            EnumFinishState result = state == States.Success ? EnumFinishState.SUCCESS : state == States.WithErrors ? EnumFinishState.WITHERRORS : EnumFinishState.ABORT;
+            EnumFinishState result = aborted || (state != States.Success && state != States.WithErrors && state != States.Failed) ? EnumFinishState.ABORT
+                : state == States.Success && !failedRecords ? EnumFinishState.SUCCESS : EnumFinishState.WITHERRORS;
             Invoke((MethodInvoker)delegate { grid.ProgressAction(row, 1, result.ToString()); });
             XmlElement entry = (XmlElement)protocol.DocumentElement.AppendChild(protocol.CreateElement("Action"));
             entry.SetAttribute("Name", name);

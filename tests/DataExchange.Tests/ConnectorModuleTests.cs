@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Core.Tests;
@@ -169,6 +170,7 @@ namespace DataExchange.Tests
             // Back to Money: the three firms update their own (the account without a country fails alone),
             // the orders Money holds already are refused by their number.
             List<string> export = RunWizard(screen, "#3929", "cbAccounts", "cbOrders");
+            Assert.Contains("#3853", export);
             Assert.Contains("Export #1225 : 3/4 ", export);
             XDocument money1 = XDocument.Load(agenda);
             Assert.Equal(new[] { "g-alfa", "g-beta", "g-gama" }, money1.Descendants("Firma").Select(f => (string)f.Element("GUID")));
@@ -178,6 +180,7 @@ namespace DataExchange.Tests
             beta.SubjectObject.ContactAddressObject.Street = "Široká 5";
             beta.Save();
             List<string> changed = RunWizard(screen, "#3929", "cbAccounts", "cbAccountsChanges");
+            Assert.Contains("#3850", changed);
             Assert.Contains("Export #1225 : 1/1 ", changed);
             Assert.Equal("Široká 5", XDocument.Load(agenda).Descendants("Firma").Single(f => (string)f.Element("GUID") == "g-beta").Element("Adresa").Element("Ulice").Value);
             form.Close();
@@ -255,6 +258,35 @@ namespace DataExchange.Tests
             XElement order2 = XDocument.Load(Path.Combine(pohoda, "Data", "Unit.xml")).Root.Elements("Order").Single(o => (string)o.Attribute("number") == "2024002");
             Assert.Equal((string)order2.Attribute("id"), Scalar("SELECT [R].[ExternalID] FROM [DataConnectorRelationDatabase] [R] INNER JOIN [ISObject] [O] ON [O].[strUniqueID] = [R].[ValleTraID] "
                 + "INNER JOIN [Order] [D] ON [D].[intIDISObject] = [O].[intIDISObject] WHERE [R].[ConnectorName] = N'PohodaConnector' AND [D].[strNumber] = N'2024002'"));
+            form.Close();
+        }
+
+        [Fact]
+        public void APohodaExportWithAnOrderRefusedEndsWithErrorsAndKeepsTheIDsOfTheOthers()
+        {
+            BusinessCore core = NewShop();
+            Account delta = new Account(core) { Username = "Delta s.r.o." };
+            delta.Save();
+            foreach (string number in new[] { "2024101", "2024102" })
+            {
+                Order order = new Order(core, delta) { Number = number, Created = System.DateTime.Today };
+                OrderedProduct line = new OrderedProduct(core);
+                line.OrderedProductBaseObject.ProductNameForCust = "Metr";
+                line.OrderedProductBaseObject.Pieces = 1;
+                order.OrderedProducts.Add(line);
+                order.Save();
+            }
+            MainForm form;
+            string pohoda;
+            // POHODA holds 2024102 already and refuses it.
+            Control screen = OpenPohoda(core, PohodaUnit.Replace("</Pohoda>", "<Order id='1' number='2024102'/></Pohoda>"), out form, out pohoda);
+
+            List<string> export = RunWizard(screen, "#3955", "rbExport", "cbExportOrders", "rbExportOrdersAll");
+            Assert.Contains("#3853", export);
+            Match count = export.Select(t => Regex.Match(t, @"^Export #1226 : (\d+)/(\d+) $")).Single(m => m.Success);
+            Assert.Equal(int.Parse(count.Groups[1].Value) + 1, int.Parse(count.Groups[2].Value));
+            Assert.NotNull(Scalar("SELECT [R].[ExternalID] FROM [DataConnectorRelationDatabase] [R] INNER JOIN [ISObject] [O] ON [O].[strUniqueID] = [R].[ValleTraID] "
+                + "INNER JOIN [Order] [D] ON [D].[intIDISObject] = [O].[intIDISObject] WHERE [R].[ConnectorName] = N'PohodaConnector' AND [D].[strNumber] = N'2024101'"));
             form.Close();
         }
 
