@@ -186,6 +186,29 @@ namespace DataExchange.Tests
             form.Close();
         }
 
+        [Fact]
+        public void AMoneyFirmWithoutAKnownCountryFailsAloneAndTheImportEndsWithErrors()
+        {
+            NewShop();
+            string money = Install("MoneyConnector", "stubs/money/bin/MoneyS3.exe");
+            File.WriteAllText(Path.Combine(money, "Data", "Agenda.xml"), MoneyAgenda.Replace("<SeznamFirem>", "<SeznamFirem><Firma><ID>9</ID><GUID>g-delta</GUID>"
+                + "<Nazev>Delta GmbH</Nazev><Adresa><Ulice>Lange 4</Ulice><Misto>Wien</Misto><PSC>1010</PSC><Stat></Stat></Adresa></Firma>"));
+            MainForm form = Host.Start(Host.Layout(server, "MoneyConnectorModule.dll"));
+
+            List<string> import = RunWizard(OpenModule(form, 100502), "#3928", "cbAccounts");
+            Assert.Contains("#3853", import);
+            Assert.Contains("Import #1225 : 3/4 ", import);
+            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [Account] [A] INNER JOIN [Subject] [S] ON [S].[intIDSubject] = [A].[intIDSubject] INNER JOIN [Address] [D] ON [D].[intIDAddress] = [S].[intIDContactAddress] "
+                + "WHERE [A].[strUsername] IN (N'Alfa s.r.o.', N'Beta a.s.', N'Gama s.r.o.', N'Delta GmbH') AND [D].[strCity] <> N''"));
+            XElement delta = XDocument.Load(Directory.GetFiles(Path.Combine(money, "Log"), "LogProtocol.xml", SearchOption.AllDirectories).Single())
+                .Descendants("TransferRecord").Single(r => (string)r.Attribute("Name") == "Delta GmbH");
+            Assert.Equal("Failed COUNTRY ", (string)delta.Attribute("TransferState") + " " + (string)delta.Attribute("Message"));
+            // Every firm's relation has its account.
+            Assert.Equal(0, Scalar("SELECT COUNT(*) FROM [DataConnectorRelationDatabase] [R] WHERE [R].[ConnectorName] = N'MoneyConnector' AND [R].[RelationTable] = N'Customers' AND NOT EXISTS "
+                + "(SELECT 1 FROM [Account] [A] INNER JOIN [ISObject] [O] ON [O].[intIDISObject] = [A].[intIDISObject] WHERE [O].[strUniqueID] = [R].[ValleTraID])"));
+            form.Close();
+        }
+
         private const string PohodaUnit = "<Pohoda ico='12345678'><User name='admin' password='pohoda'/>"
             + "<Category id='1' name='Nářadí'><Category id='2' name='Ruční nářadí'/></Category><Category id='3' name='Materiál'/>"
             + "<Stock id='10' code='K001' name='Kladivo' price='250' count='5' category='2'/><Stock id='11' code='P002' name='Pila' price='400' count='2' vat='low' category='2'/>"
