@@ -698,9 +698,9 @@ namespace Quaretix.ValleTra.Designer.Printing
                 throw new Exception("No any collection available!");
 
             BasicCollection col = collections[collections.Count - 1];
-            // With no current record there is nothing to push, so the close tag's lookup then
-            // falls back to, and removes, the last existing collection.
-            if (col.RecNo == -1)
+            // With no current record (a cursor of -1, or an empty collection) there is nothing to push,
+            // so the close tag's lookup then falls back to, and removes, the last existing collection.
+            if (col.RecNo == -1 || col.Count == 0)
                 return string.Empty;
 
             BasicCollection col2 = (BasicCollection)((BaseBusinessObject)col[col.RecNo]).GetValue(parameters["value"].ToString());

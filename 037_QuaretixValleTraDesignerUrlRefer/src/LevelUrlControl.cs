@@ -29,11 +29,12 @@ namespace Quaretix.ValleTra.Designer.UrlReferences
         public LevelUrlControl(DesignerInfrastructure infrastructure, ISObjectBase isObjectBase)
             : base(infrastructure, isObjectBase)
         {
-            // The level's saved standard page is shown again: its address as the page mode, its files.
+            // The level's saved standard page is shown again: its address as the page mode, its range, its files.
             URLReference row = ISObjectBase.UrlReferences.FindFirstUrlReference(ReferenceTypeStandardPage);
             if (row != null)
             {
                 SetPageMode(row.URLAddress);
+                SetPageRange(true);
                 GetData(row.FileList, CreateIndentityRoot(row), false);
             }
         }

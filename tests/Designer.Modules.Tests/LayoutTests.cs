@@ -347,6 +347,41 @@ namespace Designer.Tests
         }
 
         [Fact]
+        public void ExchangeStripReportsAWebPageAnsweringAtTheShopsAddress()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            string page = "<html><body>Shop<br></body></html>";
+            new Thread(() =>
+            {
+                try
+                {
+                    for (HttpListenerContext context; (context = listener.GetContext()) != null; context.Response.Close())
+                        context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(page), 0, Encoding.UTF8.GetByteCount(page));
+                }
+                catch (Exception) { } // stopped
+            }) { IsBackground = true }.Start();
+            MainForm form = Host.Start(LayoutUi.Layout(server, port, "LayoutModule.dll"));
+            UserControl screen = Open(form);
+            List<string> shown = new List<string>();
+            foreach (string answer in new[] { page, "<html><body>Shop</body></html>" })
+                foreach (string button in new[] { "tsDownloadAll", "tsUploadAll", "tsUploadChanges" })
+                {
+                    page = answer;
+                    using (LayoutUi.Answer("okButton", shown.Add))
+                        Host.All(screen).OfType<ToolStrip>().Single(s => s.Items.ContainsKey(button)).Items[button].PerformClick();
+                }
+            listener.Stop();
+            Assert.Equal(6, shown.Count(text => !string.IsNullOrEmpty(text)));
+            form.Close();
+        }
+
+        [Fact]
         public void CssDifferencesMergeWithTheOriginal()
         {
             Type parserType = Assembly.LoadFrom(Path.Combine(root, "Modules", "LayoutModule.dll")).GetType("Quaretix.ValleTra.Designer.DesignerUtilities.EnhCSSParser");

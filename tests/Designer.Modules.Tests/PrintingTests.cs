@@ -68,6 +68,21 @@ namespace Designer.Tests
         }
 
         [Fact]
+        public void AnAccountWithoutOrdersIsPrintedWithoutItsOrderLines()
+        {
+            File.WriteAllText(Path.Combine(printing.TemplatesDir, "line.dat"), "[getobject name=\"OrderedProductBase.ProductNameForCust\"/] [getobject name=\"OrderedProductBase.AllPiecesPrice\" format=\"0\"/]; ");
+            string template = "[first/]Order [getobject name=\"IDOrder\"/]: [createcollection name=\"lines\" value=\"OrderedProducts\"][listcollection template=\"line\"/][/createcollection]";
+            printing.Collections.Add(Customer(0).Orders);
+            Assert.Equal("Order : ", printing.Parse(template));
+
+            Account customer = Customer(2);
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "INSERT INTO [OrderedProduct] ([intIDOrder], [intIDOrderedProductBase]) VALUES (@order, @line)",
+                new System.Data.SqlClient.SqlParameter("@order", customer.Orders[0].IDOrder), new System.Data.SqlClient.SqlParameter("@line", Line("Hammer", 1, 200)));
+            printing.Collections.Add(customer.Orders);
+            Assert.Equal(string.Format("Order {0}: Hammer 200; ", customer.Orders[0].IDOrder), printing.Parse(template));
+        }
+
+        [Fact]
         public void ItemsAreMarkedFirstInTheirRowAndAListingCanBeCancelled()
         {
             File.WriteAllText(Path.Combine(printing.TemplatesDir, "cell.dat"), "[collectioniteminfo colcountname=\"columns\"/] ");

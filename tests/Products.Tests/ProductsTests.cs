@@ -249,6 +249,7 @@ namespace Products.Tests
             LevelUrlControl again = new LevelUrlControl(form.Infrastructure, new Level(core, level.IDLevel));
             Assert.Equal("CATALOGUE", Host.All(again).OfType<Label>().Single().Text);
             Assert.Equal("CATALOGUE", Host.All(again).OfType<TreeView>().Single().Nodes[0].Text);
+            Assert.True(Host.All(again).OfType<CheckBox>().Single().Checked);
         }
 
         [Fact]

@@ -96,9 +96,10 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             {
                 new ShopDataTransfer(infrastructure, syncType).Run((string)((ToolStripItem)sender).Tag);
             }
-            catch (System.Net.WebException exception)
+            catch (Exception exception) when (exception is System.Net.WebException || exception is System.Xml.XmlException || exception is FormatException)
             {
-                // The shop's web server unreachable or refusing the login: reported, the screen stays.
+                // The shop's web server unreachable, refusing the login or answering with something else
+                // than the service's answer (a web page, no result): reported, the screen stays.
                 Dialogs.StandardHTMLDialog.Show(((ToolStripItem)sender).Text, exception.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
