@@ -1057,7 +1057,11 @@ namespace Quaretix.ValleTra.BusinessLayer
         {
             ProductPriceAdjustment adjustment = Find(Kind);
             if (adjustment == null)
+            {
+                // With a stored product's key at once: the edit form saves the adjustment before the product.
                 Add(adjustment = new ProductPriceAdjustment(_BusinessCore, Kind));
+                adjustment.SetForeignKey(ParentObject.Config.PrimaryKey, ParentObject.PrimaryKey);
+            }
             return adjustment;
         }
 

@@ -220,7 +220,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             }
         }
 
-        public bool UpdateObject(bool showMessage, bool checkVersion)
+        public virtual bool UpdateObject(bool showMessage, bool checkVersion)
         {
             if (!CheckItem())
                 return false;

@@ -205,6 +205,23 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             Item.Description = tbDescription.Text;
             Item.Value = value;
         }
+
+        /// <summary>
+        /// Saves the rate with its rate in the shop's VAT country (added when missing), as login.sql
+        /// does for the seeded rates: the prices read the value from there.
+        /// </summary>
+        public override bool UpdateObject(bool showMessage, bool checkVersion)
+        {
+            if (!base.UpdateObject(showMessage, checkVersion))
+                return false;
+            CountryVATRateCollection rates = Infrastructure.BusinessCore.PriceModule.ActiveVatCountry.CountryVATRates;
+            CountryVATRate rate = rates.FindValueByVATRate(Item.IDVATRate);
+            if (rate == null)
+                rates.Add(rate = new CountryVATRate(Infrastructure.BusinessCore) { IDVATRate = Item.IDVATRate });
+            rate.Value = value;
+            rates.SaveCollection(checkVersion);
+            return true;
+        }
     }
 
     public class AccountGroupsCodebookEdit : CodebookEditControl

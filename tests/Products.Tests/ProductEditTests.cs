@@ -48,7 +48,7 @@ namespace Products.Tests
 
         private BaseCodebook Codebook
         {
-            get { return Host.All(main).OfType<BaseCodebook>().Single(); }
+            get { return Host.All(main).OfType<BaseCodebook>().Single(c => !(c is ContainerCodebook)); }
         }
 
         /// <summary>
@@ -481,6 +481,80 @@ namespace Products.Tests
                 F<ComboBox>(edit, "cbType").SelectedIndex = (int)EnumProductType.Universal;
             Assert.Equal((int)EnumProductType.Combination, F<ComboBox>(edit, "cbType").SelectedIndex);
             Assert.Equal("#921", messages.Single());
+        }
+
+        [Fact]
+        public void APromotionalDiscountAppliedAloneIsStoredWithItsProduct()
+        {
+            UserControl edit = Open(shop.Trousers, shop.Jeans);
+            Tab(edit, "tpDiscounts");
+            F<CheckBox>(edit, "cbUseActionDiscount").Checked = true;
+            F<CurrencyEdit>(edit, "ceActionDiscount").Value = 15;
+            Assert.True(((MasterEditForm)edit.FindForm()).SaveItem());
+            Assert.Equal(shop.Jeans.IDProduct, Convert.ToInt32(Scalar("SELECT [intIDProduct] FROM [ProductPriceAdjustment]")));
+            edit.FindForm().Close();
+
+            edit = Open(shop.Trousers, shop.Jeans);
+            Tab(edit, "tpDiscounts");
+            Assert.Equal(new object[] { true, 15.0 }, new object[] { F<CheckBox>(edit, "cbUseActionDiscount").Checked, F<CurrencyEdit>(edit, "ceActionDiscount").Value });
+        }
+
+        /// <summary>
+        /// The products grid's price with VAT of the product (as shown).
+        /// </summary>
+        private object PriceWithVat(Product product)
+        {
+            int column = Codebook.DataGrid.GridDefinition.Columns.FindIndex(c => c.Name == "endpricewithvat");
+            return Codebook.DataGrid.Rows[Enumerable.Range(0, Codebook.DataCollection.Count).Single(i => Codebook.DataCollection[i].PrimaryKey == product.PrimaryKey)].Cells[column].FormattedValue;
+        }
+
+        [Fact]
+        public void AVatRateMadeInTheCodebookGivesItsProductsThePriceWithVat()
+        {
+            server.Dispose();
+            server = new SqlServerFixture("login.sql");
+            core = server.NewCore();
+            Level sweaters = Catalogue.NewShop(core, 200);
+            Product sweater = new Product(core, LastProduct());
+            main = Host.Start(Host.Layout(server, "ProductsModule.dll", "CodebookContainer.dll"));
+            TreeView tree = Host.All(main).OfType<TreeView>().First(t => t.Nodes.Count > 0);
+            tree.ExpandAll();
+            // The VAT rate typed in the codebook's edit form, added and then changed.
+            Action<string> rate = value =>
+            {
+                tree.SelectedNode = Host.Flatten(tree.Nodes).Single(n => n.Text == "#390");
+                Application.DoEvents();
+                VATRatesCodebook rates = Host.All(main).OfType<VATRatesCodebook>().Single();
+                if (rates.DataCollection.Count == 4)
+                {
+                    rates.DataGrid.ClearSelection();
+                    rates.DataGrid.Rows[3].Selected = true;
+                    rates.EditItem();
+                }
+                else
+                    rates.AddItem();
+                Application.DoEvents();
+                MasterEditForm form = Application.OpenForms.OfType<MasterEditForm>().Single(f => f.Visible);
+                Host.All(form).OfType<TextBox>().ElementAt(0).Text = "Specialni";
+                Host.All(form).OfType<TextBox>().ElementAt(1).Text = value;
+                Assert.True(form.SaveItem());
+                form.Close();
+                tree.SelectedNode = Host.Flatten(tree.Nodes).Single(n => n.Text == "#660");
+                Application.DoEvents();
+            };
+            rate("5");
+            UserControl edit = Open(sweaters, sweater);
+            using (Pick(delegate(BaseCodebook codebook, int r) { return ((VATRate)codebook.DataCollection[r]).Description == "Specialni"; }))
+                F<Button>(edit, "btnSelectVATRate").PerformClick();
+            Tab(edit, "tpPrices");
+            DataGridView prices = F<DataGridView>(edit, "dgPriceLists");
+            prices.ClearSelection();
+            prices.CurrentCell = prices[2, 0];
+            Assert.Equal("#7265", F<Label>(edit, "lPrice").Text);
+            Assert.True(Save(edit));
+            Assert.Equal(string.Format("{0:N2} Kč", 210), PriceWithVat(sweater));
+            rate("10");
+            Assert.Equal(string.Format("{0:N2} Kč", 220), PriceWithVat(sweater));
         }
 
         [Fact]
