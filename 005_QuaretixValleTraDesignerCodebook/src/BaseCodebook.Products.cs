@@ -91,12 +91,12 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         }
 
         /// <summary>
-        /// Reads the first letters and the rows again.
+        /// Reads the first letters and the rows again (those the active filter lets through).
         /// </summary>
         public void DoPrepareData()
         {
             LoadFirstChars();
-            PrepareData();
+            RefreshGrid();
         }
 
         public void DoGridSelectionChanged()

@@ -236,13 +236,15 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         }
 
         /// <summary>
-        /// Reads the rows again (those the active filter lets through) and shows them.
+        /// Reads the rows again (those the active filter lets through) and shows them with the
+        /// selected one's detail.
         /// </summary>
         public virtual void RefreshGrid()
         {
             PrepareData();
             ApplyActiveFilter();
             DataCollection = dataCollection;
+            GridSelectionChanged();
         }
 
         public virtual void ActiveLanguageChanged(Language language)

@@ -1046,7 +1046,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 
         public override void OnFirstCharChanged()
         {
-            PrepareData();
+            RefreshGrid();
             // The same module-section key is read back by FilterToolbarControl_OnLoadFirstChar, so
             // the filter survives a restart.
             InstanceInfo.Infrastructure.SQLConfig.WriteValue(InstanceInfo.GetSQLConfigModuleSectionName(), "FirstCharForStore", this.FilterToolbarControl.SelectedCharFilter);

@@ -214,6 +214,32 @@ namespace Products.Tests
         }
 
         [Fact]
+        public void AnActiveFilterStaysOnAnotherCategoryAndFirstLetterUntilSwitchedOff()
+        {
+            Start();
+            SelectLevel("Trička");
+            using (Host.User("", dialog =>
+            {
+                FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
+                Host.Drop(constructor, "ProductEndPrice", Host.Block(constructor, true));
+                SelectCondition condition = constructor.Filter.Levels.Single().SelectConditions.Single();
+                condition.SearchOperator = EnumSearchOperator.HIGHER;
+                condition.Value = 150.0;
+                constructor.Filter.Name = "Dražší";
+                Host.PressOK(dialog);
+            }))
+                Codebook.FilterToolbarControl.ToolBar.Items["tsbAddFilter"].PerformClick();
+            Codebook.FilterToolbarControl.ToolBar.Items["tsbActivateFilter"].PerformClick();
+            SelectLevel("#440");
+            Assert.Equal(new[] { "Dárkový poukaz", "Kalhoty černé", "Mobilní telefon", "Tričko červené" }, Names().OrderBy(n => n));
+            Assert.Contains(Detail("tbProductName").Text, Names());
+            Click(Host.All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "T");
+            Assert.Equal(new[] { "Tričko červené" }, Names());
+            Codebook.FilterToolbarControl.ToolBar.Items["tsbActivateFilter"].PerformClick();
+            Assert.Equal(new[] { "Tričko červené", "Tričko modré" }, Names().OrderBy(n => n));
+        }
+
+        [Fact]
         public void ChoosingAnotherLanguageInTheMainWindowShowsTheCategoryTreeInIt()
         {
             Language english = new Language(core) { Name = "English" };
