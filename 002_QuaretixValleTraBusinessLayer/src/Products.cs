@@ -465,7 +465,7 @@ namespace Quaretix.ValleTra.BusinessLayer
 
     /// <summary>
     /// A product's price in one currency and price list, without and with VAT (int.MinValue when
-    /// not set).
+    /// not set); a new one is in the active currency until another is set.
     /// </summary>
     public class Price : BaseBusinessObject
     {
@@ -473,7 +473,12 @@ namespace Quaretix.ValleTra.BusinessLayer
         private Currency _Currency;
         private PriceList _PriceList;
 
-        public Price(BusinessCore inBusinessCore) : base(inBusinessCore) { }
+        public Price(BusinessCore inBusinessCore) : base(inBusinessCore)
+        {
+            Currency currency = inBusinessCore.PriceModule.ActiveCurrency;
+            if (currency != null)
+                IDCurrency = currency.IDCurrency;
+        }
 
         public Price(BusinessCore inBusinessCore, ObjectData Data, string Property) : base(inBusinessCore, Data, Property) { }
 
@@ -492,6 +497,7 @@ namespace Quaretix.ValleTra.BusinessLayer
         public PriceList PriceList
         {
             get { return _PriceList = (PriceList)GetPropertyValue("PriceList", _PriceList, IDPriceList); }
+            set { _PriceList = (PriceList)SetProperty(_PriceList, value, ref _Attributes.IDPriceList, value == null ? int.MinValue : value.IDPriceList); }
         }
     }
 

@@ -3,10 +3,11 @@
 // The INI's [XML] section names input_xml (folder of request dataPacks), response_xml (folder for the
 // responsePacks, one per request, named as the request) and database (the accounting unit, a plain XML file:
 // <Pohoda ico=".."><User name password/><Category id name>..</Category><Stock id code name price count
-// vat storage internet category/><Order id number/></Pohoda>; vat is the selling VAT rate type as POHODA names
-// it: high, low, none, ..., high when not given). A failed login or a missing database is reported in
-// Log\xml_err.xml beside the program, as POHODA does. Answered: stock list (filters internet, storage),
-// category list, order import (new IDs, import details); anything else is an unknown request.
+// vat storage internet category><Price ids price/></Stock><Order id number/></Pohoda>; vat is the selling VAT rate
+// type as POHODA names it: high, low, none, ..., high when not given; a Price is an item of a price list, ids its
+// name). A failed login or a missing database is reported in Log\xml_err.xml beside the program, as POHODA
+// does. Answered: stock list (filters internet, storage; each item with its price list items), category list,
+// order import (new IDs, import details); anything else is an unknown request.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -91,7 +92,9 @@ namespace PohodaStandIn
                             new XElement(Stk + "name", (string)s.Attribute("name")), new XElement(Stk + "sellingPrice", (string)s.Attribute("price")),
                             new XElement(Stk + "count", (string)s.Attribute("count") ?? "0"),
                             new XElement(Stk + "storage", new XElement(Typ + "ids", (string)s.Attribute("storage"))),
-                            new XElement(Stk + "categories", new XElement(Stk + "idCategory", (string)s.Attribute("category"))))))));
+                            new XElement(Stk + "categories", new XElement(Stk + "idCategory", (string)s.Attribute("category")))),
+                            new XElement(Stk + "stockPriceItem", s.Elements("Price").Select(p => new XElement(Stk + "stockPrice",
+                                new XElement(Typ + "ids", (string)p.Attribute("ids")), new XElement(Typ + "price", (string)p.Attribute("price")))))))));
             }
             else if (request != null && request.Name == Lst + "listCategoryRequest")
                 answer.Add(new XElement(LCat + "listCategory", new XAttribute("version", "1.0"), new XAttribute("state", "ok"),

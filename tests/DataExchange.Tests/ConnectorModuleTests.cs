@@ -214,12 +214,13 @@ namespace DataExchange.Tests
             + "<Stock id='10' code='K001' name='Kladivo' price='250' count='5' category='2'/><Stock id='11' code='P002' name='Pila' price='400' count='2' vat='low' category='2'/>"
             + "<Stock id='12' code='S003' name='Šroubky' price='3' count='1000' category='3'/><Stock id='13' code='M004' name='Metr' price='80' count='7' vat='none' category='1'/></Pohoda>";
 
-        /// <summary>The POHODA module's screen over a shop with a default currency and price list, POHODA's unit in place.</summary>
+        /// <summary>The POHODA module's screen over a shop with a default currency and price list (login.sql's "Ceník"), POHODA's unit in place.</summary>
         private Control OpenPohoda(BusinessCore core, string unit, out MainForm form, out string pohoda)
         {
             Currency czk = new Currency(core) { Symbol = "Kč", RootCurrencyExchangeRate = 1, IsDefault = true };
             czk.Save();
             PriceList list = new PriceList(core) { Name = "Koncové ceny" };
+            list.ISObject.UniqueID = "Ceník";
             list.Save();
             core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "UPDATE [Lay_Profile] SET [intIDDefaultPriceList] = @list", new SqlParameter("@list", list.IDPriceList));
             pohoda = Install("PohodaConnector", "stubs/pohoda/bin/Pohoda.exe");
@@ -245,7 +246,7 @@ namespace DataExchange.Tests
 
             List<string> import = RunWizard(screen, "#3955", "rbImport", "cbImportProducts", "rbImportProductsAll");
             Assert.Contains("#3853", import);
-            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [Product]"));
+            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [Product] WHERE [strCatalogueNumber] IN (N'K001', N'P002', N'S003', N'M004')"));
             // POHODA's rate type low is the shop's VAT rate the config's RateTypesMapping names.
             Assert.Equal("Snížená", Scalar("SELECT [V].[strDescription] FROM [Product] [P] INNER JOIN [VATRate] [V] ON [V].[intIDVATRate] = [P].[intIDVATRate] WHERE [P].[strCatalogueNumber] = N'P002'"));
             Assert.Equal("Pila P002 400 2 Ruční nářadí 2 Nářadí", Row("SELECT [P].[strName], [P].[strCatalogueNumber], [R].[numValue], [P].[numAmountInStore], [A].[strName], [L].[intType], [B].[strName] FROM [Product] [P] "
@@ -253,6 +254,38 @@ namespace DataExchange.Tests
                 + "INNER JOIN [LevelLangAttrs] [A] ON [A].[intIDLevel] = [L].[intIDLevel] INNER JOIN [LevelLangAttrs] [B] ON [B].[intIDLevel] = [L].[intIDParentLevel] WHERE [P].[strCatalogueNumber] = N'P002'"));
             Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [ProductInLevel]"));
             Assert.Equal(2, Scalar("SELECT COUNT(*) FROM [Level] WHERE [intIDParentLevel] = (SELECT [intIDLevel] FROM [Level] WHERE [intType] = 3)"));
+            form.Close();
+        }
+
+        [Fact]
+        public void ThePohodaWizardImportsEachPriceIntoTheShopPriceListsTheMappingNames()
+        {
+            BusinessCore core = NewShop();
+            VATRate vat = new VATRate(core) { Description = "Základní", Value = 21 };
+            vat.ISObject.UniqueID = "Základní";
+            vat.Save();
+            PriceList vip = new PriceList(core) { Name = "VIP" };
+            vip.ISObject.UniqueID = "VIP";
+            vip.Save();
+            MainForm form;
+            string pohoda;
+            Control screen = OpenPohoda(core, "<Pohoda ico='12345678'><User name='admin' password='pohoda'/>"
+                + "<Stock id='20' code='K101' name='Kladivo' price='250' count='5'><Price ids='Zlatý' price='230'/></Stock>"
+                + "<Stock id='21' code='P102' name='Pila' price='400' count='2'><Price ids='Stříbrný' price='380'/></Stock></Pohoda>", out form, out pohoda);
+            // POHODA's price list Zlatý mapped to the shop's VIP; Stříbrný has no mapping.
+            string config = Path.Combine(Path.GetDirectoryName(typeof(ConnectorModuleTests).Assembly.Location), "PohodaConnector.config.xml");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("</PricelistMapping>", "<Mapping ValleTraCode=\"VIP\" ExternalCode=\"Zlatý\" /></PricelistMapping>"));
+
+            List<string> import = RunWizard(screen, "#3955", "rbImport", "cbImportProducts", "rbImportProductsAll");
+            Assert.Contains("Import #1224 : 1/2 ", import);
+            string prices = "SELECT [R].[numValue] FROM [Price] [R] INNER JOIN [Product] [P] ON [P].[intIDProduct] = [R].[intIDProduct] INNER JOIN [PriceList] [L] ON [L].[intIDPriceList] = [R].[intIDPriceList] "
+                + "INNER JOIN [ISObject] [O] ON [O].[intIDISObject] = [L].[intIDISObject] WHERE [P].[strCatalogueNumber] = N'K101' AND [R].[intIDCurrency] IS NOT NULL AND [O].[strUniqueID] = ";
+            Assert.Equal(250.0, System.Convert.ToDouble(Scalar(prices + "N'Ceník'")));
+            Assert.Equal(230.0, System.Convert.ToDouble(Scalar(prices + "N'VIP'")));
+            // The item of the unmapped price list fails alone, its price list the reason.
+            Assert.Equal(0, Scalar("SELECT COUNT(*) FROM [Product] WHERE [strCatalogueNumber] = N'P102'"));
+            XElement record = XDocument.Load(Path.Combine(Directory.GetDirectories(Path.Combine(pohoda, "Log")).Single(), "LogProtocol.xml")).Descendants("TransferRecord").Single(r => (string)r.Attribute("Name") == "P102");
+            Assert.Equal("Failed Pricelist Stříbrný", (string)record.Attribute("TransferState") + " " + (string)record.Attribute("Message"));
             form.Close();
         }
 

@@ -80,8 +80,8 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
         }
 
         /// <summary>
-        /// The values of an account, an order (its lines under ITEMS), a product (its end price, stock, VAT rate
-        /// and levels) and a level (its parent and type) in the connectors' data files: element name and
+        /// The values of an account, an order (its lines under ITEMS), a product (its prices per price list, stock,
+        /// VAT rate and levels) and a level (its parent and type) in the connectors' data files: element name and
         /// property path of the business object.
         /// </summary>
         private const string AccountItems = "<COMPANY Property='Username'/><EMAIL Property='SubjectObject.ContactAddressObject.Email'/>"
@@ -90,7 +90,7 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
         private const string OrderItems = "<NUMBER Property='Number'/><DATE Property='Created'/><ACCOUNT Property='OrderingAccount'/>"
             + "<COMPANY Property='OrderingAccount.Username'/><ITEMS Property='OrderedProducts'><ITEM><NAME Property='OrderedProductBaseObject.ProductNameForCust'/>"
             + "<QUANTITY Property='OrderedProductBaseObject.Pieces'/><PRICE Property='OrderedProductBaseObject.PiecePrice'/></ITEM></ITEMS>";
-        private const string ProductItems = "<CODE Property='CatalogueNumber'/><NAME Property='Name'/><PRICE Property='EndPriceValue'/><STOCK Property='AmountInStore'/><VAT Property='VATRate'/>"
+        private const string ProductItems = "<CODE Property='CatalogueNumber'/><NAME Property='Name'/><PRICES Property='Prices'><PRICE><PRICELIST Property='PriceList'/><VALUE Property='Value'/></PRICE></PRICES><STOCK Property='AmountInStore'/><VAT Property='VATRate'/>"
             + "<LEVELS Property='Inlevels'><LEVEL><ID Property='Level'/></LEVEL></LEVELS>";
         private const string LevelItems = "<NAME Property='Name'/><PARENT Property='ParentLevel'/><TYPE Property='Type'/>";
 
