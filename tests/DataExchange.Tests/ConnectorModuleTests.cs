@@ -192,18 +192,21 @@ namespace DataExchange.Tests
             NewShop();
             string money = Install("MoneyConnector", "stubs/money/bin/MoneyS3.exe");
             File.WriteAllText(Path.Combine(money, "Data", "Agenda.xml"), MoneyAgenda.Replace("<SeznamFirem>", "<SeznamFirem><Firma><ID>9</ID><GUID>g-delta</GUID>"
-                + "<Nazev>Delta GmbH</Nazev><Adresa><Ulice>Lange 4</Ulice><Misto>Wien</Misto><PSC>1010</PSC><Stat></Stat></Adresa></Firma>"));
+                + "<Nazev>Delta GmbH</Nazev><Adresa><Ulice>Lange 4</Ulice><Misto>Wien</Misto><PSC>1010</PSC><Stat></Stat></Adresa></Firma>")
+                .Replace("<SeznamObjPrij>", "<SeznamObjPrij><ObjPrij><ID>6</ID><Doklad>OP009</Doklad><Datum>2024-03-03</Datum><DodOdb><ID>9</ID><GUID>g-delta</GUID></DodOdb><PlatbaTyp>hotově</PlatbaTyp><Polozky/></ObjPrij>"));
             MainForm form = Host.Start(Host.Layout(server, "MoneyConnectorModule.dll"));
 
-            List<string> import = RunWizard(OpenModule(form, 100502), "#3928", "cbAccounts");
+            List<string> import = RunWizard(OpenModule(form, 100502), "#3928", "cbAccounts", "cbOrders");
             Assert.Contains("#3853", import);
             Assert.Contains("Import #1225 : 3/4 ", import);
+            // Delta's order fails alone, the others are stored.
+            Assert.Equal(2, Scalar("SELECT COUNT(*) FROM [Order] WHERE [strNumber] IN (N'OP001', N'OP002', N'OP009')"));
             Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [Account] [A] INNER JOIN [Subject] [S] ON [S].[intIDSubject] = [A].[intIDSubject] INNER JOIN [Address] [D] ON [D].[intIDAddress] = [S].[intIDContactAddress] "
                 + "WHERE [A].[strUsername] IN (N'Alfa s.r.o.', N'Beta a.s.', N'Gama s.r.o.', N'Delta GmbH') AND [D].[strCity] <> N''"));
             XElement delta = XDocument.Load(Directory.GetFiles(Path.Combine(money, "Log"), "LogProtocol.xml", SearchOption.AllDirectories).Single())
                 .Descendants("TransferRecord").Single(r => (string)r.Attribute("Name") == "Delta GmbH");
             Assert.Equal("Failed COUNTRY ", (string)delta.Attribute("TransferState") + " " + (string)delta.Attribute("Message"));
-            // Every firm's relation has its account.
+            // Every firm's relation has its account (Delta's order made none).
             Assert.Equal(0, Scalar("SELECT COUNT(*) FROM [DataConnectorRelationDatabase] [R] WHERE [R].[ConnectorName] = N'MoneyConnector' AND [R].[RelationTable] = N'Customers' AND NOT EXISTS "
                 + "(SELECT 1 FROM [Account] [A] INNER JOIN [ISObject] [O] ON [O].[intIDISObject] = [A].[intIDISObject] WHERE [O].[strUniqueID] = [R].[ValleTraID])"));
             form.Close();
