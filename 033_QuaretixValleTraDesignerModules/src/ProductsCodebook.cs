@@ -251,7 +251,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                 }
                 else
                 {
-                    this.PrepareData();
+                    this.RefreshGrid();
 
                 }
             }

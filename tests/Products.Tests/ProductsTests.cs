@@ -235,8 +235,12 @@ namespace Products.Tests
             Assert.Contains(Detail("tbProductName").Text, Names());
             Click(Host.All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "T");
             Assert.Equal(new[] { "Tričko červené" }, Names());
+            // The unsorted products (one, at 10) at store level, still filtered.
+            Click(Host.All(Codebook).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()), "*");
+            Codebook.FilterToolbarControl.ToolBar.Items["tsbViewUnSorted"].PerformClick();
+            Assert.Empty(Names());
             Codebook.FilterToolbarControl.ToolBar.Items["tsbActivateFilter"].PerformClick();
-            Assert.Equal(new[] { "Tričko červené", "Tričko modré" }, Names().OrderBy(n => n));
+            Assert.Equal(new[] { "Nezařazený produkt" }, Names());
         }
 
         [Fact]
