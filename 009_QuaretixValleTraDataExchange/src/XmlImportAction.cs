@@ -105,7 +105,8 @@ namespace Quaretix.ValleTra.DataExchange
         /// <summary>
         /// Sets the item's values from the record's elements: a value of an ISObject type is the
         /// object of that UniqueID (a record naming one the shop lacks fails); an item with child items
-        /// fills a collection anew, one object per child element.
+        /// fills a collection anew, one object per child element, except a product's prices: each sets
+        /// the price of its currency and price list, the others stay.
         /// </summary>
         private void SetValues(BaseBusinessObject Target, ExchConfigItem Item, XmlElement Record)
         {
@@ -122,13 +123,18 @@ namespace Quaretix.ValleTra.DataExchange
                 BasicCollection collection = value.Items.Count > 0 ? property.GetValue(owner, null) as BasicCollection : null;
                 if (collection != null)
                 {
-                    collection.Clear();
+                    ProductPriceCollection prices = collection as ProductPriceCollection;
+                    if (prices == null)
+                        collection.Clear();
                     Type itemType = collection.GetType().GetProperty("Item", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, null, null, new Type[] { typeof(int) }, null).PropertyType;
                     foreach (XmlElement line in element.SelectNodes(value.Items[0].Name))
                     {
                         BaseBusinessObject item = (BaseBusinessObject)Activator.CreateInstance(itemType, _Core);
                         SetValues(item, value.Items[0], line);
-                        collection.Add(item);
+                        if (prices != null)
+                            ((Product)owner).AddNewPrice(((Price)item).Currency, ((Price)item).PriceList).Value = ((Price)item).Value;
+                        else
+                            collection.Add(item);
                     }
                 }
                 else if (property.CanWrite && typeof(ISObjectBase).IsAssignableFrom(property.PropertyType))

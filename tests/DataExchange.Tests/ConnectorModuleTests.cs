@@ -289,6 +289,13 @@ namespace DataExchange.Tests
             Assert.Equal(0, Scalar("SELECT COUNT(*) FROM [Product] WHERE [strCatalogueNumber] = N'P102'"));
             XElement record = XDocument.Load(Path.Combine(Directory.GetDirectories(Path.Combine(pohoda, "Log")).Single(), "LogProtocol.xml")).Descendants("TransferRecord").Single(r => (string)r.Attribute("Name") == "P102");
             Assert.Equal("Failed Pricelist Stříbrný", (string)record.Attribute("TransferState") + " " + (string)record.Attribute("Message"));
+            // A price of a list that POHODA does not name stays through the next import; the others are set again, not doubled.
+            PriceList buying = new PriceList(core) { Name = "Nákupní" };
+            buying.Save();
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "INSERT INTO [Price] ([intIDProduct], [intIDCurrency], [intIDPriceList], [numValue]) SELECT [intIDProduct], [intIDCurrency], @buying, 180 FROM [Price] WHERE [intIDPriceList] = @vip",
+                new SqlParameter("@buying", buying.IDPriceList), new SqlParameter("@vip", vip.IDPriceList));
+            RunWizard(screen, "#3955", "rbImport", "cbImportProducts", "rbImportProductsAll");
+            Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [Price] [R] INNER JOIN [Product] [P] ON [P].[intIDProduct] = [R].[intIDProduct] WHERE [P].[strCatalogueNumber] = N'K101'"));
             form.Close();
         }
 
