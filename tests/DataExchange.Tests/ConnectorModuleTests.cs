@@ -299,21 +299,27 @@ namespace DataExchange.Tests
             form.Close();
         }
 
-        [Fact]
-        public void ThePohodaWizardExportsTheOrdersAndKeepsTheIDsPohodaGaveThem()
+        /// <summary>The account's orders of the numbers, each with one line.</summary>
+        private static void SaveOrders(BusinessCore core, string account, params string[] numbers)
         {
-            BusinessCore core = NewShop();
-            Account gama = new Account(core) { Username = "Gama s.r.o." };
-            gama.Save();
-            foreach (string number in new[] { "2024001", "2024002" })
+            Account customer = new Account(core) { Username = account };
+            customer.Save();
+            foreach (string number in numbers)
             {
-                Order order = new Order(core, gama) { Number = number, Created = System.DateTime.Today };
+                Order order = new Order(core, customer) { Number = number, Created = System.DateTime.Today };
                 OrderedProduct line = new OrderedProduct(core);
                 line.OrderedProductBaseObject.ProductNameForCust = "Pila";
                 line.OrderedProductBaseObject.Pieces = 1;
                 order.OrderedProducts.Add(line);
                 order.Save();
             }
+        }
+
+        [Fact]
+        public void ThePohodaWizardExportsTheOrdersAndKeepsTheIDsPohodaGaveThem()
+        {
+            BusinessCore core = NewShop();
+            SaveOrders(core, "Gama s.r.o.", "2024001", "2024002");
             MainForm form;
             string pohoda;
             Control screen = OpenPohoda(core, PohodaUnit, out form, out pohoda);
@@ -331,17 +337,7 @@ namespace DataExchange.Tests
         public void APohodaExportWithAnOrderRefusedEndsWithErrorsAndKeepsTheIDsOfTheOthers()
         {
             BusinessCore core = NewShop();
-            Account delta = new Account(core) { Username = "Delta s.r.o." };
-            delta.Save();
-            foreach (string number in new[] { "2024101", "2024102" })
-            {
-                Order order = new Order(core, delta) { Number = number, Created = System.DateTime.Today };
-                OrderedProduct line = new OrderedProduct(core);
-                line.OrderedProductBaseObject.ProductNameForCust = "Metr";
-                line.OrderedProductBaseObject.Pieces = 1;
-                order.OrderedProducts.Add(line);
-                order.Save();
-            }
+            SaveOrders(core, "Delta s.r.o.", "2024101", "2024102");
             MainForm form;
             string pohoda;
             // POHODA holds 2024102 already and refuses it.
