@@ -48,6 +48,16 @@ namespace Quaretix.ValleTra.BusinessLayer
             set { _Attributes.Name = SetAttrribute(_Attributes.Name, value); }
         }
 
+        /// <summary>
+        /// The name as an exchange sets it: the product's own name and its text in the active language (created
+        /// when the product has none; its other texts and languages stay).
+        /// </summary>
+        public string ActiveLanguageName
+        {
+            get { return Name; }
+            set { Name = value; (SelectedProductLangAttrs ?? AddNewProductAttrs(_BusinessCore.ActiveLanguage)).Name = value; }
+        }
+
         public string CatalogueNumber { get { CheckAttributes(); return _Attributes.CatalogueNumber; } set { _Attributes.CatalogueNumber = SetAttrribute(CatalogueNumber, value); } }
         public string MeasurementUnit { get { CheckAttributes(); return _Attributes.MeasurementUnit; } set { _Attributes.MeasurementUnit = SetAttrribute(MeasurementUnit, value); } }
         public string Picture { get { CheckAttributes(); return _Attributes.Picture; } set { _Attributes.Picture = SetAttrribute(Picture, value); } }

@@ -252,8 +252,9 @@ namespace DataExchange.Tests
             Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [Product] WHERE [strCatalogueNumber] IN (N'K001', N'P002', N'S003', N'M004')"));
             // POHODA's rate type low is the shop's VAT rate the config's RateTypesMapping names.
             Assert.Equal("Snížená", Scalar("SELECT [V].[strDescription] FROM [Product] [P] INNER JOIN [VATRate] [V] ON [V].[intIDVATRate] = [P].[intIDVATRate] WHERE [P].[strCatalogueNumber] = N'P002'"));
-            Assert.Equal("Pila P002 400 2 Ruční nářadí 2 Nářadí", Row("SELECT [P].[strName], [P].[strCatalogueNumber], [R].[numValue], [P].[numAmountInStore], [A].[strName], [L].[intType], [B].[strName] FROM [Product] [P] "
-                + "INNER JOIN [Price] [R] ON [R].[intIDProduct] = [P].[intIDProduct] INNER JOIN [ProductInLevel] [I] ON [I].[intIDProduct] = [P].[intIDProduct] INNER JOIN [Level] [L] ON [L].[intIDLevel] = [I].[intIDLevel] "
+            // The name is the product's text in the shop's default language, as the product screens read it.
+            Assert.Equal("Pila P002 400 2 Ruční nářadí 2 Nářadí", Row("SELECT [T].[strName], [P].[strCatalogueNumber], [R].[numValue], [P].[numAmountInStore], [A].[strName], [L].[intType], [B].[strName] FROM [Product] [P] "
+                + "INNER JOIN [ProductLangAttrs] [T] ON [T].[intIDProduct] = [P].[intIDProduct] AND [T].[intIDLanguage] = " + core.GetDefaultLanguage().IDLanguage + " INNER JOIN [Price] [R] ON [R].[intIDProduct] = [P].[intIDProduct] INNER JOIN [ProductInLevel] [I] ON [I].[intIDProduct] = [P].[intIDProduct] INNER JOIN [Level] [L] ON [L].[intIDLevel] = [I].[intIDLevel] "
                 + "INNER JOIN [LevelLangAttrs] [A] ON [A].[intIDLevel] = [L].[intIDLevel] INNER JOIN [LevelLangAttrs] [B] ON [B].[intIDLevel] = [L].[intIDParentLevel] WHERE [P].[strCatalogueNumber] = N'P002'"));
             Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [ProductInLevel]"));
             Assert.Equal(2, Scalar("SELECT COUNT(*) FROM [Level] WHERE [intIDParentLevel] = (SELECT [intIDLevel] FROM [Level] WHERE [intType] = 3)"));
@@ -294,8 +295,13 @@ namespace DataExchange.Tests
             buying.Save();
             core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "INSERT INTO [Price] ([intIDProduct], [intIDCurrency], [intIDPriceList], [numValue]) SELECT [intIDProduct], [intIDCurrency], @buying, 180 FROM [Price] WHERE [intIDPriceList] = @vip",
                 new SqlParameter("@buying", buying.IDPriceList), new SqlParameter("@vip", vip.IDPriceList));
+            // A renamed stock item renames the product's text; its description typed in the shop stays.
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "UPDATE [ProductLangAttrs] SET [strDescription] = N'Ocelové' WHERE [strName] = N'Kladivo'");
+            string unit = Path.Combine(pohoda, "Data", "Unit.xml");
+            File.WriteAllText(unit, File.ReadAllText(unit).Replace("name=\"Kladivo\"", "name=\"Kladivo XL\""));
             RunWizard(screen, "#3955", "rbImport", "cbImportProducts", "rbImportProductsAll");
             Assert.Equal(3, Scalar("SELECT COUNT(*) FROM [Price] [R] INNER JOIN [Product] [P] ON [P].[intIDProduct] = [R].[intIDProduct] WHERE [P].[strCatalogueNumber] = N'K101'"));
+            Assert.Equal("Kladivo XL Ocelové", Row("SELECT [T].[strName], [T].[strDescription] FROM [ProductLangAttrs] [T] INNER JOIN [Product] [P] ON [P].[intIDProduct] = [T].[intIDProduct] WHERE [P].[strCatalogueNumber] = N'K101'"));
             form.Close();
         }
 

@@ -90,7 +90,7 @@ namespace Quaretix.ValleTra.DataExchange.DataConnectors
         private const string OrderItems = "<NUMBER Property='Number'/><DATE Property='Created'/><ACCOUNT Property='OrderingAccount'/>"
             + "<COMPANY Property='OrderingAccount.Username'/><ITEMS Property='OrderedProducts'><ITEM><NAME Property='OrderedProductBaseObject.ProductNameForCust'/>"
             + "<QUANTITY Property='OrderedProductBaseObject.Pieces'/><PRICE Property='OrderedProductBaseObject.PiecePrice'/></ITEM></ITEMS>";
-        private const string ProductItems = "<CODE Property='CatalogueNumber'/><NAME Property='Name'/><PRICES Property='Prices'><PRICE><PRICELIST Property='PriceList'/><VALUE Property='Value'/></PRICE></PRICES><STOCK Property='AmountInStore'/><VAT Property='VATRate'/>"
+        private const string ProductItems = "<CODE Property='CatalogueNumber'/><NAME Property='ActiveLanguageName'/><PRICES Property='Prices'><PRICE><PRICELIST Property='PriceList'/><VALUE Property='Value'/></PRICE></PRICES><STOCK Property='AmountInStore'/><VAT Property='VATRate'/>"
             + "<LEVELS Property='Inlevels'><LEVEL><ID Property='Level'/></LEVEL></LEVELS>";
         private const string LevelItems = "<NAME Property='Name'/><PARENT Property='ParentLevel'/><TYPE Property='Type'/>";
 
