@@ -84,7 +84,7 @@ namespace Quaretix.ValleTra.BusinessLayer.BusinessConfig
 		public string ToStoreProcSql()
 		{
 			System.Text.StringBuilder Sb = new System.Text.StringBuilder();
-			Sb.Append( _DynSqlDefinition );
+			Sb.Append( _DynSqlDefinition != null ? _DynSqlDefinition : this.SqlExpression );
 			if (_IsDesc )
 				Sb.Append( " DESC" );
 
