@@ -51,15 +51,14 @@ namespace Core.Tests
 		}
 
 		[Fact]
-		public void ParseHtml_ReadsOnlyChildrenOfFirstNode()
+		public void ParseHtml_ReadsTitleMetasAndLinks()
 		{
 			Hashtable page = SafeHtml.ParseHtml("<html><title>T</title><meta http-equiv=\"refresh\" content=\"5\"><script></script></html>");
 			Assert.Equal("T", ((HtmlTitle)page["title"]).Text);
 			Assert.Equal("refresh", ((List<HtmlMeta>)page["metas"])[0].HttpEquiv);
 			Assert.False(page.ContainsKey("links"));
 
-			// Elements inside <head> are not direct children of <html>, so nothing is found.
-			Assert.Empty(SafeHtml.ParseHtml("<html><head><title>T</title></head></html>"));
+			Assert.Equal("T", ((HtmlTitle)SafeHtml.ParseHtml("<html><head><title>T</title></head></html>")["title"]).Text);
 		}
 
 		[Fact]

@@ -50,14 +50,14 @@ namespace Quaretix.ValleTra.Misc.General
 					if (linePart == null)
 						linePart = string.Empty;
 
-					linePart = linePart.Trim();
+					linePart = HttpUtility.HtmlEncode(linePart.Trim());
 
 					if (linePart != string.Empty)
 					{
 						linePart = Regex.Replace(linePart, @"\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*",
 							@"<a href=""mailto:$0"">$0</a>");
 
-						linePart = Regex.Replace(linePart, @"(http|https|ftp)\://[a-zA-Z0-9\-\.]+\.[a-zA-Z]{2,3}(:[a-zA-Z0-9]*)?/?([a-zA-Z0-9\-\._\?\,\'/\\\+&%\$#\=~])*[^\.\,\)\(\s]",
+						linePart = Regex.Replace(linePart, @"(http|https|ftp)\://[a-zA-Z0-9\-\.]+\.[a-zA-Z]{2,3}(:[a-zA-Z0-9]*)?/?([a-zA-Z0-9\-\._\?\,\'/\\\+&%\$#\=~;])*[^\.\,\)\(\s]",
 						new MatchEvaluator(EvaluateHyperlink));
 
 						string mask = string.Empty;
@@ -133,7 +133,7 @@ namespace Quaretix.ValleTra.Misc.General
 			List<HtmlMeta> metas = null;
 			List<HtmlLink> links = null;
 
-			foreach (HtmlNode node in doc.DocumentNode.ChildNodes[0].ChildNodes)
+			foreach (HtmlNode node in doc.DocumentNode.Descendants())
 			{
 				switch (node.Name.ToLower())
 				{
@@ -192,7 +192,7 @@ namespace Quaretix.ValleTra.Misc.General
 			List<HtmlLink> links = null;
 			List<LiteralControl> others = null;
 
-			foreach (HtmlNode node in doc.DocumentNode.ChildNodes[0].ChildNodes)
+			foreach (HtmlNode node in doc.DocumentNode.Descendants())
 			{
 				if (node.Name.ToLower() == "head")
 				{
@@ -333,17 +333,17 @@ namespace Quaretix.ValleTra.Misc.General
 				//Head
 				result = Regex.Replace(result, @"<( )*head([^>])*>", "<head>", RegexOptions.IgnoreCase);
 				result = Regex.Replace(result, @"(<( )*(/)( )*head( )*>)", "</head>", RegexOptions.IgnoreCase);
-				result = Regex.Replace(result, @"(<head>).*(</head>)", string.Empty, RegexOptions.IgnoreCase);
+				result = Regex.Replace(result, @"(<head>).*?(</head>)", string.Empty, RegexOptions.IgnoreCase);
 
 				//Javascripts
 				result = Regex.Replace(result, @"<( )*script([^>])*>", "<script>", RegexOptions.IgnoreCase);
 				result = Regex.Replace(result, @"(<( )*(/)( )*script( )*>)", "</script>", RegexOptions.IgnoreCase);
-				result = Regex.Replace(result, @"(<script>).*(</script>)", string.Empty, RegexOptions.IgnoreCase);
+				result = Regex.Replace(result, @"(<script>).*?(</script>)", string.Empty, RegexOptions.IgnoreCase);
 
 				//StyleSheets
 				result = Regex.Replace(result, @"<( )*style([^>])*>", "<style>", RegexOptions.IgnoreCase);
 				result = Regex.Replace(result, @"(<( )*(/)( )*style( )*>)", "</style>", RegexOptions.IgnoreCase);
-				result = Regex.Replace(result, @"(<style>).*(</style>)", string.Empty, RegexOptions.IgnoreCase);
+				result = Regex.Replace(result, @"(<style>).*?(</style>)", string.Empty, RegexOptions.IgnoreCase);
 
 				// Replace special tags: 
 				result = Regex.Replace(result, @"<( )*td([^>])*>", "\t", RegexOptions.IgnoreCase);
