@@ -1186,6 +1186,7 @@ namespace Quaretix.ValleTra.BusinessLayer{
                         {
                             DefaultInPriceGroup.SignedAsDeleted(true);
                             NewDefaultInPriceGroup = AddAccountGroup(value);
+                            _DefaultInPriceGroup = NewDefaultInPriceGroup;
                         }
                     }
                     else
