@@ -304,7 +304,10 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         {
             try
             {
+                int selectedId = cbPropertyGroups.SelectedIndex >= 0 ? ((List<int>)cbPropertyGroups.Tag)[cbPropertyGroups.SelectedIndex] : -1;
                 ShowPropertyGroups(false);
+                int newIndex = ((List<int>)cbPropertyGroups.Tag).IndexOf(selectedId);
+                cbPropertyGroups.SelectedIndex = newIndex >= 0 ? newIndex : 0;
             }
             catch (Exception e)
             {

@@ -278,6 +278,9 @@ namespace Designer.Tests
             Assert.Equal("#812", Column(properties, 2)[Array.IndexOf(Column(properties, 0), "Skladem")]);
             groups.SelectedIndex = groups.Items.IndexOf("Barvy");
             Assert.Equal(new[] { "Odstín" }, Column(properties, 0));
+            groups.PerformClick();
+            Assert.Equal("Barvy", groups.SelectedItem);
+            Assert.Equal(new[] { "Odstín" }, Column(properties, 0));
 
             string file = Path.GetTempFileName();
             BaseCodebook manufacturers = Open(form, "#350");
