@@ -401,12 +401,14 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             form.Show(ParentForm);
             form.LocationChanged += delegate
             {
+                if (form.WindowState == FormWindowState.Minimized) return;
                 config.WriteValue(section, keys[0], form.Left);
                 config.WriteValue(section, keys[1], form.Top);
                 config.ApplyChanges();
             };
             form.SizeChanged += delegate
             {
+                if (form.WindowState == FormWindowState.Minimized) return;
                 config.WriteValue(section, keys[2], form.Width);
                 config.WriteValue(section, keys[3], form.Height);
                 config.ApplyChanges();

@@ -332,7 +332,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         {
             try
             {
-                if (eventsEnabled)
+                if (eventsEnabled && ((Form)sender).WindowState != FormWindowState.Minimized)
                 {
                     // ulozeni nove polohy
                     string section = string.Format(CONFIG_SECTION_NAME, this.GetType().Name);
@@ -355,7 +355,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         {
             try
             {
-                if (eventsEnabled)
+                if (eventsEnabled && ((Form)sender).WindowState != FormWindowState.Minimized)
                 {
                     // ulozeni nove velikosti
                     string section = string.Format(CONFIG_SECTION_NAME, this.GetType().Name);

@@ -489,7 +489,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             {
                 // Each move writes Left and Top and applies them at once, so the last position of
                 // any edit window becomes the saved one for all later windows of this codebook.
-                if (eventsEnabled)
+                if (eventsEnabled && ((Form)sender).WindowState != FormWindowState.Minimized)
                 {
                     string section = string.Format(CONFIG_SECTION_NAME, this.GetType().Name);
                     string positionLeftKey = string.Format(LEFT_COMPUTER_USER_KEY, Environment.MachineName, Environment.UserName);
@@ -512,7 +512,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             {
                 // Width and Height are stored together so that the restore step, which needs both
                 // keys, finds a complete pair.
-                if (eventsEnabled)
+                if (eventsEnabled && ((Form)sender).WindowState != FormWindowState.Minimized)
                 {
                     string section = string.Format(CONFIG_SECTION_NAME, this.GetType().Name);
                     string sizeWidthKey = string.Format(WIDTH_COMPUTER_USER_KEY, Environment.MachineName, Environment.UserName);

@@ -295,7 +295,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         {
             try
             {
-                if (eventsEnabled)
+                if (eventsEnabled && ((Form)sender).WindowState != FormWindowState.Minimized)
                 {
                     string cfg_left_key = string.Format(LEFT_COMPUTER_USER_KEY,
                         Environment.MachineName, Environment.UserName);
@@ -321,7 +321,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         {
             try
             {
-                if (eventsEnabled)
+                if (eventsEnabled && ((Form)sender).WindowState != FormWindowState.Minimized)
                 {
                     string cfg_width_key = string.Format(WIDTH_COMPUTER_USER_KEY,
                         Environment.MachineName, Environment.UserName);

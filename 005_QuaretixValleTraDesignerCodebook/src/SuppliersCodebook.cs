@@ -297,7 +297,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         {
             try
             {
-                if (eventsEnabled)
+                if (eventsEnabled && ((Form)sender).WindowState != FormWindowState.Minimized)
                 {
                     string section = string.Format(CONFIG_SECTION_NAME, this.GetType().Name);
                     string left = string.Format(LEFT_COMPUTER_USER_KEY, Environment.MachineName, Environment.UserName);
@@ -321,7 +321,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
         {
             try
             {
-                if (eventsEnabled)
+                if (eventsEnabled && ((Form)sender).WindowState != FormWindowState.Minimized)
                 {
                     string section = string.Format(CONFIG_SECTION_NAME, this.GetType().Name);
                     string width = string.Format(WIDTH_COMPUTER_USER_KEY, Environment.MachineName, Environment.UserName);

@@ -580,6 +580,7 @@ namespace Quaretix.ValleTra.Designer.Modules
             {
                 // The edit form's position is stored per machine and user, under keys shaped like
                 // ProductsCodebookEdit.Left.<machine>.<user>.
+                if ((sender as Form).WindowState == FormWindowState.Minimized) return;
                 InstanceInfo.Infrastructure.SQLConfig.WriteValue(String.Format("Modules.GUI.Codebooks.{0}", GetType().Name), String.Format("ProductsCodebookEdit.Left.{0}.{1}", Environment.MachineName, Environment.UserName), (System.Int64)(sender as Form).Left);
                 InstanceInfo.Infrastructure.SQLConfig.WriteValue(String.Format("Modules.GUI.Codebooks.{0}", GetType().Name), String.Format("ProductsCodebookEdit.Top.{0}.{1}", Environment.MachineName, Environment.UserName), (System.Int64)(sender as Form).Top);
             }
