@@ -66,18 +66,23 @@ namespace Quaretix.ValleTra.DataConnectors.Configurations
             {
                 List<StandaloneDefinition> standaloneDefinitions = GetStandaloneDefinitions(item, path);
 
-                foreach (StandaloneDefinition standaloneDef in standaloneDefinitions)
+                try
                 {
-                    Save(standaloneDef.Data.GetType(), standaloneDef.Data, standaloneDef.ConfigurationFile);
+                    foreach (StandaloneDefinition standaloneDef in standaloneDefinitions)
+                    {
+                        Save(standaloneDef.Data.GetType(), standaloneDef.Data, standaloneDef.ConfigurationFile);
 
-                    standaloneDef.PropertyInfo.SetValue(standaloneDef.Source, null, null);
+                        standaloneDef.PropertyInfo.SetValue(standaloneDef.Source, null, null);
+                    }
+
+                    Save(typeof(Configuration), item, path);
                 }
-
-                Save(typeof(Configuration), item, path);
-
-                foreach (StandaloneDefinition standaloneDef in standaloneDefinitions)
+                finally
                 {
-                    standaloneDef.PropertyInfo.SetValue(standaloneDef.Source, standaloneDef.Data, null);
+                    foreach (StandaloneDefinition standaloneDef in standaloneDefinitions)
+                    {
+                        standaloneDef.PropertyInfo.SetValue(standaloneDef.Source, standaloneDef.Data, null);
+                    }
                 }
             }
             catch (Exception ex)
