@@ -139,8 +139,8 @@ namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer
       }
       foreach (TransferRecord record in TransferRecords[table])
       {
-        // A stored record with a null ExternalID throws NullReferenceException here.
-        if (record.ExternalID.ToLower() == externalID.ToLower())
+        // A stored record with a null ExternalID is skipped here.
+        if (record.ExternalID != null && record.ExternalID.ToLower() == externalID.ToLower())
         {
           return record;
         }
@@ -172,8 +172,8 @@ namespace Quaretix.ValleTra.DataConnectors.DataExchangeLayer
       }
       foreach (TransferRecord record in TransferRecords[table])
       {
-        // A stored record with a null Name throws NullReferenceException here.
-        if (record.Name.ToLower() == name.ToLower())
+        // A stored record with a null Name is skipped here.
+        if (record.Name != null && record.Name.ToLower() == name.ToLower())
         {
           return record;
         }
