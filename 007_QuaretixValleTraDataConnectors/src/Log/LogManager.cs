@@ -258,7 +258,7 @@ namespace Quaretix.ValleTra.DataConnectors.Log
 
             // Reached only after every try has failed; it records a warning instead of throwing.
             // Attempt 0 or less means the copy is never tried.
-            logProtocol.Header.Messages.Add(new Message(MessageType.Warning, string.Format("Záloha souboru {0} do {1} se nezdařila. {2}", sourceFileName, destFileName, exception.Message)));
+            logProtocol.Header.Messages.Add(new Message(MessageType.Warning, string.Format("Záloha souboru {0} do {1} se nezdařila. {2}", sourceFileName, destFileName, exception != null ? exception.Message : string.Empty)));
         }
 
         private static void OnLogStart(LogManagerEventArgs e)
