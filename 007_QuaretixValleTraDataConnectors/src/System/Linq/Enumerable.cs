@@ -90,11 +90,15 @@ namespace System.Linq
 		public static TSource Aggregate<TSource>(IEnumerable<TSource> source, Func<TSource, TSource, TSource> func)
 		{
 			TSource result = default(TSource);
+			bool started = false;
 
 			foreach (TSource item in source)
 			{
-				if (result == null)
+				if (!started || result == null)
+				{
 					result = item;
+					started = true;
+				}
 				else
 					result = func(result, item);
 			}
