@@ -111,7 +111,7 @@ namespace Quaretix.ValleTra.Designer.Modules.DataConnectorModuleLibrary
                     // Picking a transferring value under a parent that is unset or None lifts the
                     // parent to the same value.
                     DropDownTreeNode parentNode = e.DropDownTreeNode.Parent as DropDownTreeNode;
-                    if (parentNode != null && (parentNode.PatternNode.SetValue == null || ((ItemObject)parentNode.PatternNode.SetValue).Item.ToString() == ImportSchemaSetuperUIHelper.NoneValue))
+                    if (parentNode != null && (parentNode.PatternNode.SetValue == null || Convert.ToString(((ItemObject)parentNode.PatternNode.SetValue).Item) == ImportSchemaSetuperUIHelper.NoneValue))
                         ((DropDownTreeView)sender).SetupNodeValue(parentNode, e.NewValue);
                 }
 
