@@ -631,9 +631,14 @@ namespace Quaretix.ValleTra.DataExchange
                     {
                         evtArgs.Position = i;
                         OnExport(evtArgs);
-                        // A cancel returns before Save, so the builder is left undisposed and in
-                        // streaming mode the file stays open and incomplete.
-                        if (evtArgs.Cancel) return EnumFinishState.CANCELLED;
+                        // A cancel returns before Save; the builder is disposed so the file is
+                        // closed, though in streaming mode it stays incomplete.
+                        if (evtArgs.Cancel)
+                        {
+                            BeforeExportXml -= new ChangeExchangeConfig(dataReader.ChangeExchangeConfig);
+                            _XmlBuilder.Dispose();
+                            return EnumFinishState.CANCELLED;
+                        }
                         lastSend = DateTime.Now;
                     }
                 }
@@ -641,9 +646,13 @@ namespace Quaretix.ValleTra.DataExchange
                 {
                     // Wraps every failure with the failing index so the message shows which object
                     // broke, keeping the original as inner exception.
+                    BeforeExportXml -= new ChangeExchangeConfig(dataReader.ChangeExchangeConfig);
+                    _XmlBuilder.Dispose();
                     throw new Exception("ItemID " + i.ToString() + ": " + ex.Message, ex);
                 }
             }
+            // odhlaseni zvysi ExchangeConfig pri exportu
+            BeforeExportXml -= new ChangeExchangeConfig(dataReader.ChangeExchangeConfig);
             // posledni progress hlaseni
             if (OnExport != null)
             {
@@ -664,9 +673,6 @@ namespace Quaretix.ValleTra.DataExchange
             // An empty path disables transformation; a null path would still call TransformXml.
             if (_XslTransformFile != string.Empty)
                 TransformXml();
-
-            // odhlaseni zvysi ExchangeConfig pri exportu
-            BeforeExportXml -= new ChangeExchangeConfig(dataReader.ChangeExchangeConfig);
 
             _BusinessCore.ClearColumnMappingTable();
 

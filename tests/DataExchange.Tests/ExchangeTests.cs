@@ -108,6 +108,10 @@ namespace DataExchange.Tests
 
             Assert.Equal(EnumFinishState.CANCELLED, export.Execute());
             Assert.False(File.Exists(Path.Combine(dir, "Others.xml")));
+
+            // The cancelled export's file is closed, so the next export can write it again.
+            Assert.Equal(EnumFinishState.SUCCESS, new LocalExportAction(core, new UserData { OutputDir = dir }, new ExchangeConfig(template.DocumentElement)).Execute());
+            Assert.NotEmpty(XElement.Load(Path.Combine(dir, "Customers.xml")).Elements("ACCOUNT"));
         }
 
         [Fact]
