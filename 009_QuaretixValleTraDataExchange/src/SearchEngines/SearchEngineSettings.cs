@@ -412,6 +412,8 @@ namespace Quaretix.ValleTra.DataExchange.SearchEngines
                     {
                         createTf.Transform(filename, item.OutputFile);
                     }
+                    else
+                        throw;
                 }
 
                 Result = EnumFinishState.SUCCESS;
