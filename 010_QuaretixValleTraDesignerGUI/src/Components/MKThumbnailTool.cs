@@ -135,13 +135,13 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             {   
                 // pokud je jednotkou pixely
                 if (cbUnits.SelectedIndex == (int)global::Quaretix.ValleTra.Designer.DesignerGlobalConstants.Constants.EnumPictureSize.Pixels)
-                    _Thumbnail = GenerateThumbnail((int)nudWidth.Value, (int)nudHeight.Value);
+                    _Thumbnail = GenerateThumbnail(Math.Max(1, (int)nudWidth.Value), Math.Max(1, (int)nudHeight.Value));
                 else
                 {   // pokud je jednotkou procenta
                     // The percentage is applied and then truncated. For example, 50 % of 801 px
                     // gives 400.5, which becomes 400.
-                    int tmpHeight = (int)((int)nudHeight.Value * (double)0.01 * _OriginalImage.Height);
-                    int tmpWidth = (int)((int)nudWidth.Value * (double)0.01 * _OriginalImage.Width);
+                    int tmpHeight = Math.Max(1, (int)((int)nudHeight.Value * (double)0.01 * _OriginalImage.Height));
+                    int tmpWidth = Math.Max(1, (int)((int)nudWidth.Value * (double)0.01 * _OriginalImage.Width));
                     _Thumbnail = GenerateThumbnail(tmpWidth, tmpHeight);
                 }
                 pbox.Image = Thumbnail;
