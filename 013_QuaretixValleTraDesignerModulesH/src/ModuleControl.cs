@@ -752,6 +752,18 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
       }
     }
 
+    /// <summary>
+    /// Like UpdateText for the shop ID, but the placeholder is kept as an empty value.
+    /// </summary>
+    private string UpdateIdText(string defaultText, string newValue)
+    {
+      string placeholder = "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3656) + ")";
+      if (newValue == placeholder)
+        newValue = string.Empty;
+      string update = UpdateText(defaultText ?? string.Empty, newValue);
+      return (update == placeholder) ? string.Empty : update;
+    }
+
     #endregion
 
     #region "Events Managment"
@@ -1040,28 +1052,28 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
             switch (languageUniqueId)
             {
               case CZECH:
-                heurekaId.DefaultTextCS = UpdateText(heurekaId.DefaultTextCS, newValue);
+                heurekaId.DefaultTextCS = UpdateIdText(heurekaId.DefaultTextCS, newValue);
 
                 if (string.IsNullOrEmpty(newValue))
                   dgvHeureka.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3656) + ")";
                 break;
 
               case SLOVAK:
-                heurekaId.DefaultTextSK = UpdateText(heurekaId.DefaultTextSK, newValue);
+                heurekaId.DefaultTextSK = UpdateIdText(heurekaId.DefaultTextSK, newValue);
 
                 if (string.IsNullOrEmpty(newValue))
                   dgvHeureka.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3656) + ")";
                 break;
 
               case ENGLISH:
-                heurekaId.DefaultTextEN = UpdateText(heurekaId.DefaultTextEN, newValue);
+                heurekaId.DefaultTextEN = UpdateIdText(heurekaId.DefaultTextEN, newValue);
 
                 if (string.IsNullOrEmpty(newValue))
                   dgvHeureka.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3656) + ")";
                 break;
 
               case DEUTCH:
-                heurekaId.DefaultTextDE = UpdateText(heurekaId.DefaultTextDE, newValue);
+                heurekaId.DefaultTextDE = UpdateIdText(heurekaId.DefaultTextDE, newValue);
 
                 if (string.IsNullOrEmpty(newValue))
                   dgvHeureka.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "(" + InstanceInfo.Infrastructure.LanguageManager.GetString(3656) + ")";
@@ -1077,7 +1089,7 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
                     if (text != null)
                     {
                       text.UseUserText = true;
-                      text.Text = UpdateText(text.Text, newValue);
+                      text.Text = UpdateIdText(text.Text, newValue);
                     }
                   }
                 }

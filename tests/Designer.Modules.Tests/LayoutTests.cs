@@ -582,6 +582,25 @@ namespace Designer.Tests
         }
 
         [Fact]
+        public void AClearedIDIsStoredEmpty()
+        {
+            int port;
+            using (Process web = LayoutUi.StartWeb(out port))
+            {
+                MainForm form;
+                UserControl screen = Open(out form, port);
+                web.Kill();
+
+                DataGridView grid = Ui.Named<DataGridView>(screen, "dgvHeureka");
+                Edit(grid, "CS", 3, "cs-id");
+                Edit(grid, "CS", 3, "");
+                LayoutUi.Click(screen, "toolStrip1", "btnSaveChanges");
+                form.Close();
+                Assert.Equal("", new UserText(core, "Heureka_ID").DefaultTextCS ?? "");
+            }
+        }
+
+        [Fact]
         public void DataCheckRefusesAnEnabledServiceWithoutItsID()
         {
             int port;
