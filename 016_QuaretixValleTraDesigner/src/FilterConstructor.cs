@@ -787,11 +787,14 @@ namespace Quaretix.ValleTra.Designer {
 		}
 
 		/// <summary>
-		/// A condition block refuses a drop of itself. Anything else is accepted and then handled
-		/// against its parent level.
+		/// A condition block refuses a drop of itself or of any block that contains it. Anything
+		/// else is accepted and then handled against its parent level.
 		/// </summary>
 		private void conditionControl_DragOver(object sender, DragEventArgs e) {
-			if (sender == draggedObject || (pnlFilterSchema.Controls.Count > 0 && sender == pnlFilterSchema.Controls[0]))
+			bool insideDragged = false;
+			for (Control parent = ((Control)sender).Parent; parent != null; parent = parent.Parent)
+				if (parent == draggedObject) insideDragged = true;
+			if (sender == draggedObject || insideDragged || (pnlFilterSchema.Controls.Count > 0 && sender == pnlFilterSchema.Controls[0]))
 				e.Effect = DragDropEffects.None;
 			else
 				e.Effect = DragDropEffects.Move;
