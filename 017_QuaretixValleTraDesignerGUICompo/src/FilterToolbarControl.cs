@@ -590,7 +590,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components {
 
     /// <summary>
     /// Matching ignores case, and the stored value keeps the caller's case. A value with no
-    /// matching button falls back to "*" while buttons exist, otherwise to empty.
+    /// matching button falls back to "*" while a "*" button exists, otherwise to empty.
     /// </summary>
     public String SelectedCharFilter {
       get {
@@ -612,7 +612,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components {
 
         if (found)
           this.selectedCharFilter = value;
-        else if (availableCharButtons.Count > 0)
+        else if (availableCharButtons.Count > 0 && value != "*")
           this.SelectedCharFilter = "*";
         else
           this.selectedCharFilter = String.Empty;
