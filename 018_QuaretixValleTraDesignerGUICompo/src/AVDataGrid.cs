@@ -325,9 +325,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             else if (e.ColumnIndex == sortedColumn && enableSorting)
             {
               Color baseColor = SystemColors.ControlLight;
-              // Darkens the sorted header by 30 per channel; a system colour with any channel
-              // below 30 makes FromArgb throw.
-              headerBackgroundBrush = new LinearGradientBrush(e.CellBounds, SystemColors.ControlLightLight, Color.FromArgb(baseColor.R - 30, baseColor.G - 30, baseColor.B - 30), 90.0F);
+              // Darkens the sorted header by 30 per channel; each channel stops at zero.
+              headerBackgroundBrush = new LinearGradientBrush(e.CellBounds, SystemColors.ControlLightLight, Color.FromArgb(Math.Max(0, baseColor.R - 30), Math.Max(0, baseColor.G - 30), Math.Max(0, baseColor.B - 30)), 90.0F);
             }
             else
               headerBackgroundBrush = new LinearGradientBrush(e.CellBounds, SystemColors.ControlLightLight, SystemColors.ControlLight, 90.0F);
@@ -401,9 +400,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
       //            
       if (e.RowIndex >= 0 && e.ColumnIndex == sortedColumn && enableSorting)
       {
-        // Cells in the sorted column are 5 darker per channel; a channel below 5 would make
-        // FromArgb throw.
-        e.CellStyle.BackColor = Color.FromArgb(e.CellStyle.BackColor.R - 5, e.CellStyle.BackColor.G - 5, e.CellStyle.BackColor.B - 5);
+        // Cells in the sorted column are 5 darker per channel; each channel stops at zero.
+        e.CellStyle.BackColor = Color.FromArgb(Math.Max(0, e.CellStyle.BackColor.R - 5), Math.Max(0, e.CellStyle.BackColor.G - 5), Math.Max(0, e.CellStyle.BackColor.B - 5));
       }
       // Selected      
       if ((e.State & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected)
@@ -438,6 +436,12 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             PaintCellStateBitmapEventArgs ePCSB = new PaintCellStateBitmapEventArgs();
             ePCSB.RowID = e.RowIndex;
             OnPaintCellStateBitmap(this, ePCSB);
+            //
+            if (!e.Handled)
+            {
+              e.Paint(e.CellBounds, DataGridViewPaintParts.All);
+              e.Handled = true;
+            }
             //
             switch (ePCSB.State)
             {
