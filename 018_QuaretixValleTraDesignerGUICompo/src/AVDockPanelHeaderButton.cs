@@ -278,6 +278,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                     (this.ClientSize.Width - img.Width) / 2,
                     (this.ClientSize.Height - img.Height) / 2
                 );
+                img.Dispose();
+                _imageStream.Dispose();
             }
 
         }
