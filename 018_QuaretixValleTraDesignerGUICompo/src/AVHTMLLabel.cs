@@ -104,7 +104,6 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                 tokens.Clear();
                 PaintEventArgs e = new PaintEventArgs(graphics, this.ClientRectangle);
                 CreateTokens(e);
-                AlignTokens();
                 this.Invalidate();
                 return contentHeight;
             }
@@ -1034,6 +1033,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                 if (value != text)
                 {
                     text = value;
+                    tokens.Clear();
                     this.Invalidate();
                 }
             }
@@ -1081,7 +1081,16 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                             // Hover tint: each visible pixel gets hover colour * percent / 100
                             // added per channel, capped at 255. Example: 50 % of blue (0,0,255) on
                             // (10,20,100) gives (10,20,227). The result is opaque.
-                            if (token.State == 1 && imageHoverEnabled)
+                            if (token.ImageIndex == -1 || imageList == null)
+                            {
+                                Icon systemIcon = GetSystemIcon(token.Token);
+                                if (systemIcon != null)
+                                {
+                                    e.Graphics.DrawIcon(systemIcon, (int)token.X, (int)token.Y);
+                                    systemIcon.Dispose();
+                                }
+                            }
+                            else if (token.State == 1 && imageHoverEnabled)
                             {
                                 int actualR, actualG, actualB;
                                 Bitmap bitmap = imageList.Images[token.ImageIndex] as Bitmap;
@@ -1182,11 +1191,12 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         #region IDisposable Members
 
         /// <summary>
-        /// Explicit interface implementation. It only drops the cached tokens, and after it the
-        /// token list is null.
+        /// Explicit interface implementation. It disposes the base control and drops the cached
+        /// tokens, and after it the token list is null.
         /// </summary>
         void IDisposable.Dispose()
         {
+            base.Dispose();
             stackFont = null;
             if (tokens != null)
             {
