@@ -521,8 +521,24 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         {
             if ((int)((ComboBox)sender).Tag <= (items.Count - 1))
             {
-                ((ComboBox)sender).Text = ((ComboBox)sender).Text.Trim();
-                items[(int)((ComboBox)sender).Tag].Value = ((ComboBox)sender).Text;
+                items[(int)((ComboBox)sender).Tag].Value = ((ComboBox)sender).Text.Trim();
+                if (ValueChanged != null)
+                    ValueChanged(this, (int)((ComboBox)sender).Tag);
+            }
+        }
+
+        /// <summary>
+        /// Used by editable index combo rows; stores the selected index while an entry is
+        /// selected, otherwise the trimmed text.
+        /// </summary>
+        void AVPropertyGrid_ComboIndexTextChanged(Object sender, EventArgs e)
+        {
+            if ((int)((ComboBox)sender).Tag <= (items.Count - 1))
+            {
+                if (((ComboBox)sender).SelectedIndex >= 0)
+                    items[(int)((ComboBox)sender).Tag].Value = ((ComboBox)sender).SelectedIndex;
+                else
+                    items[(int)((ComboBox)sender).Tag].Value = ((ComboBox)sender).Text.Trim();
                 if (ValueChanged != null)
                     ValueChanged(this, (int)((ComboBox)sender).Tag);
             }
@@ -791,7 +807,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             ((ComboBox)item.Component).Dock = DockStyle.Fill;
             ((ComboBox)item.Component).SelectedIndexChanged += new EventHandler(AVPropertyGrid_SelectedIndexChanged);
             if (editPossible)
-                ((ComboBox)item.Component).TextChanged += new EventHandler(AVPropertyGrid_ComboTextTextChanged);
+                ((ComboBox)item.Component).TextChanged += new EventHandler(AVPropertyGrid_ComboIndexTextChanged);
             ((ComboBox)item.Component).Tag = items.Count - 1;
             ((ComboBox)item.Component).Margin = new Padding(2);
             ((ComboBox)item.Component).Format += new ListControlConvertEventHandler(AVPropertyGrid_Format);
