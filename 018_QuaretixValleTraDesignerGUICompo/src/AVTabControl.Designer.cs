@@ -121,6 +121,11 @@ namespace Quaretix.ValleTra.Designer.GUI.Components {
                   break;
                 }
               }
+              if (!isVisible) {
+                DisposeGraphicsPaths();
+                firstTabIndex = 0;
+                selectedTab = tabIndex;
+              }
             }
           }
 
