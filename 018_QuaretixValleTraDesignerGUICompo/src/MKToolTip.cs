@@ -29,8 +29,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 				return _Image;
 			}
 			set {
-				// Resetting both flags makes the next popup resize to the new image and draw it
-				// once.
+				// Resetting both flags marks the next popup as the first one for the new image.
 				if(_Image!=value){
 					_Image=value;
 					ImageDraw=false;
@@ -45,11 +44,13 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 			if(_Image!=null){
 				if(!popup){
 				
-					// The tip is sized to the image only on the first popup after an image is set;
-					// later popups keep the default size.
+					// The tip is sized to the image on every popup while an image is set.
 					e.ToolTipSize = new System.Drawing.Size(this._Image.Width, this._Image.Height);
 					ImageDraw=false;
 					popup= true;
+				}
+				else{
+					e.ToolTipSize = new System.Drawing.Size(this._Image.Width, this._Image.Height);
 				}
 			}
 		}
@@ -57,13 +58,17 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 		private void MKToolTip_Draw(Object sender, System.Windows.Forms.DrawToolTipEventArgs e)
 		{
 			if(_Image!=null){
-				// The image is painted only once per image; later Draw calls for the same image
-				// draw nothing.
+				// The image is painted on every Draw call.
 				if(!ImageDraw){
 					e.DrawBackground();
 			
 					e.Graphics.DrawImage(Image, e.Bounds);
 					ImageDraw=true;
+					e.DrawBorder();
+				}
+				else{
+					e.DrawBackground();
+					e.Graphics.DrawImage(Image, e.Bounds);
 					e.DrawBorder();
 				}
 				
