@@ -237,7 +237,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 		private struct NMHDR
 		{
 			public IntPtr  HwndFrom;
-			public int IdFrom;
+			public IntPtr IdFrom;
 			public int Code;
 		}
 		#endregion
