@@ -216,8 +216,8 @@ namespace Quaretix.ValleTra
                             // Action/sub action name
                             using (SolidBrush brush = new SolidBrush(this.ForeColor))
                             {
-                                // Both fonts built in this branch are disposed at the end, and the
-                                // bold one replaces the regular one for top-level actions.
+                                // The regular font is disposed when the bold one replaces it for
+                                // top-level actions, and the font in use is disposed at the end.
                                 Font f = new Font(this.Font, FontStyle.Regular);
                                 Rectangle rect = new Rectangle(e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
                                 if (isSubAction)
@@ -229,6 +229,7 @@ namespace Quaretix.ValleTra
                                 }
                                 else // Action
                                 {
+                                    f.Dispose();
                                     f = new Font(this.Font, FontStyle.Bold);
                                 }
 
