@@ -90,19 +90,19 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 
 			string s = text.ToLower();
 
-			// The result of this search is used only to pick a start; the cut always begins at the
-			// first "/>" after "<body", or at 0.
+			// The result of this search is used only to pick a start; the cut begins just after the
+			// first ">" after "<body", or at 0.
 			int i_start = s.IndexOf("<body");
 			int i_end;
-			if (i_start > 0)
-				i_end = s.IndexOf("/>", i_start);
+			if (i_start >= 0)
+				i_end = s.IndexOf(">", i_start) + 1;
 			else
 				i_end = 0;
 
 			// With no closing body tag the text runs to its last character; an empty file makes
 			// this -1 and clears the box.
 			int i_end_end = s.IndexOf("</body>");
-			if (i_end_end < 0) i_end_end = text.Length - 1;
+			if (i_end_end < 0) i_end_end = text.Length - 1; else i_end_end--;
 
 			if (i_end_end < 0)
 				this.TextBox.Text = string.Empty;

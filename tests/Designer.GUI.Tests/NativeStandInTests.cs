@@ -49,5 +49,21 @@ namespace Designer.GUI.Tests
                 Assert.Equal("Dobrý den & vítejte", box.Text);
             }
         }
+
+        [Fact]
+        public void EditThroughTheEditorKeepsTheBodyOfHtmlText()
+        {
+            using (Form form = new Form())
+            {
+                TextBox box = new TextBox();
+                box.Text = "Dobrý <b>den</b>";
+                TextEditToolBar toolBar = new TextEditToolBar();
+                toolBar.TextBox = box;
+                form.Controls.Add(box);
+                form.Controls.Add(toolBar);
+                toolBar.Controls.OfType<ToolStrip>().Single().Items["btnEdit"].PerformClick();
+                Assert.Equal("Dobrý <b>den</b>", box.Text);
+            }
+        }
     }
 }
