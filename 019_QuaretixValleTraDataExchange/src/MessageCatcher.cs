@@ -105,21 +105,23 @@ namespace Quaretix.ValleTra.DataExchange
         /// </summary>
         public void StopCatching()
         {
+            bool WasRegistered;
             lock (_LockObject)
             {
-                // Unregistering has to run on the same thread that registered the filter, hence
-                // the same choice between a direct call and Invoke.
-                if (_Registered)
-                {
-                    if (_Invoker == null)
-                        UnregisterMessageFilter();
-                    else
-                        _Invoker.Invoke(new MethodInvoker(UnregisterMessageFilter));
-                    _Registered = false;
-                }
+                WasRegistered = _Registered;
+                _Registered = false;
                 // The list is cleared even when nothing was registered, so stopping is harmless to
                 // call repeatedly.
                 _MessagesToCatch.Clear();
+            }
+            // Unregistering has to run on the same thread that registered the filter, hence
+            // the same choice between a direct call and Invoke.
+            if (WasRegistered)
+            {
+                if (_Invoker == null)
+                    UnregisterMessageFilter();
+                else
+                    _Invoker.Invoke(new MethodInvoker(UnregisterMessageFilter));
             }
         }
         /// <summary>
