@@ -37,8 +37,9 @@ namespace Quaretix.ValleTra.DataExchange
 
             // setup cache control variables for access by methods
             ReadExceptionEnabled = false;
-            // Only the read cache is primed here; kWriteCacheEnabled is not stored, so write
-            // caching stays off until WriteCacheEnabled is set.
+            // Both cache flags are stored; only the read cache is primed here.
+            fReadCacheEnabled = kReadCacheEnabled;
+            fWriteCacheEnabled = kWriteCacheEnabled;
             if (kReadCacheEnabled == true)
                 fValue = ReadFromRegistry();
             
@@ -56,6 +57,8 @@ namespace Quaretix.ValleTra.DataExchange
 
             // setup cache control variables for access by methods
             ReadExceptionEnabled = false;
+            fReadCacheEnabled = kReadCacheEnabled;
+            fWriteCacheEnabled = kWriteCacheEnabled;
             if (kReadCacheEnabled == true)
                 fValue = ReadFromRegistry();
     
@@ -73,10 +76,11 @@ namespace Quaretix.ValleTra.DataExchange
         /// </summary>
         ~RegistryValue()
         {
-            if (!IsFlushed) FlushCaches();
+            try { if (!IsFlushed) FlushCaches(); }
+            catch { }
         }
 
-        private bool IsFlushed;
+        private bool IsFlushed = true;
 
         /// <summary>
         /// Hodnota v registru, pripadne z cache
@@ -94,16 +98,14 @@ namespace Quaretix.ValleTra.DataExchange
                 // A value held by the write cache reaches the registry only through FlushCaches or
                 // by turning WriteCacheEnabled off.
                 if (WriteCacheEnabled) fValue = value;
-                else WriteToRegistry(value);
+                else { WriteToRegistry(value); if (fReadCacheEnabled) fValue = value; }
             }
         }
 
         public void FlushCaches()
         {
-            // Flushing writes only when both caches are enabled; with just the write cache on,
-            // nothing is written here.
-            if (fReadCacheEnabled)
-                if (fWriteCacheEnabled)
+            // Flushing writes the buffered value whenever the write cache holds one.
+            if (fWriteCacheEnabled && !IsFlushed)
                     WriteToRegistry(fValue);
         }
 
@@ -117,10 +119,10 @@ namespace Quaretix.ValleTra.DataExchange
             get { return fReadCacheEnabled; }
             set
             {
-                // Turning the read cache on reloads the value from the registry, so a write still
-                // held in fValue is replaced by the stored value.
+                // Turning the read cache on reloads the value from the registry, unless a write is
+                // still held in fValue by the write cache.
                 if (fReadCacheEnabled == false)
-                    if (value == true)
+                    if (value == true && (!fWriteCacheEnabled || IsFlushed))
                         // refresh the cached value
                         fValue = ReadFromRegistry();
                 fReadCacheEnabled = value;
