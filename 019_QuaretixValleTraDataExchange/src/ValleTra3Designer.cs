@@ -252,7 +252,14 @@ namespace Quaretix.ValleTra.DataExchange
 
                 // A cancel confirmed before the start skips launching the designer altogether.
                 if (CancelHandlingRequestWaiting())
+                {
+                    lock (CancelSyncObj)
+                    {
+                        _Cancelling = false;
+                        _CancellingHandled = true;
+                    }
                     return RunResultEnum.CANCELLED;
+                }
 
                 RunResultEnum RunResult = Run(Arguments, out DesignerProcess);
                 if (RunResult == RunResultEnum.SUCCESS)
