@@ -68,7 +68,7 @@ namespace Quaretix.ValleTra.LayoutModule
 
         public int IDSelectConditionNode
         {
-            get { this.CheckAttributes("IDSelectConditonNode"); return this._Attributes.IDSelectConditionNode; }
+            get { this.CheckAttributes("IDSelectConditionNode"); return this._Attributes.IDSelectConditionNode; }
             set { this._Attributes.IDSelectConditionNode = this.SetAttrribute(this._Attributes.IDSelectConditionNode, value); }
         }
 
