@@ -307,6 +307,22 @@ namespace Designer.Tests
         }
 
         [Fact]
+        public void ThreeValuesOfPaddingAndMarginAreTopTheSidesAndBottom()
+        {
+            MainForm form = Host.Start(root);
+            UserControl screen = Open(form);
+            LayoutUi.Select(Ui.Named<ComboBox>(screen, "cbSchemata"), "Green");
+            foreach (string element in new[] { "Menu padding", "Body margin" })
+            {
+                Control editor = Editor(screen, element);
+                PropertyInfo value = editor.GetType().GetInterface("ICssSettingsClientComponent").GetProperty("Value");
+                value.SetValue(editor, "1px 2em 3pt", null);
+                Assert.Equal("1px 2em 3pt 2em", value.GetValue(editor, null));
+            }
+            form.Close();
+        }
+
+        [Fact]
         public void ExchangeStripSavesFirstThenUploadsAndDownloadsTheLayout()
         {
             int port;

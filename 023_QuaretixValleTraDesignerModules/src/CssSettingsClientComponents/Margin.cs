@@ -136,6 +136,23 @@ namespace Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents
           cbRightUnits.SelectedItem = cbLeftUnits.SelectedItem = unit;
 
         }
+        else if (splittedValue.Length == 3)
+        {
+          string unit;
+          double dNumber;
+          lblInfo.Text = infrastructure.LanguageManager.GetString(StringId.MarginTwoValues);
+
+          // Three values are taken in CSS order top, right and left, bottom.
+          GetNumberAndUnit(splittedValue[0], out dNumber, out unit);
+          ceValue.Value = dNumber;
+          cbUnits.SelectedItem = unit;
+          GetNumberAndUnit(splittedValue[1], out dNumber, out unit);
+          ceRightValue.Value = ceLeftValue.Value = dNumber;
+          cbRightUnits.SelectedItem = cbLeftUnits.SelectedItem = unit;
+          GetNumberAndUnit(splittedValue[2], out dNumber, out unit);
+          ceBottomValue.Value = dNumber;
+          cbBottomUnits.SelectedItem = unit;
+        }
         else if (splittedValue.Length == 4)
         {
           string unit;
@@ -157,7 +174,7 @@ namespace Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents
           cbLeftUnits.SelectedItem = unit;
         }
 
-        // Any other count of parts, e.g. none or three, leaves every field unchanged. The preview
+        // Any other count of parts, e.g. none or five, leaves every field unchanged. The preview
         // still runs with the previous values.
         disableEvents = false;
 

@@ -107,6 +107,21 @@ namespace Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents
           cbLeftUnits.SelectedItem = cbRightUnits.SelectedItem = unitString;
           ceLeftValue.Value = ceRightValue.Value = tempValue;
         }
+        else if (values.Length == 3)
+        {
+          unitString = string.Empty;
+          GetNumberAndUnit(values[0], out tempValue, out unitString);
+          ceValue.Value = tempValue;
+          cbUnits.SelectedItem = unitString;
+
+          GetNumberAndUnit(values[1], out tempValue, out unitString);
+          cbLeftUnits.SelectedItem = cbRightUnits.SelectedItem = unitString;
+          ceLeftValue.Value = ceRightValue.Value = tempValue;
+
+          GetNumberAndUnit(values[2], out tempValue, out unitString);
+          ceBottomValue.Value = tempValue;
+          cbBottomUnits.SelectedItem = unitString;
+        }
         else if (values.Length == 4)
         {
 
