@@ -88,7 +88,10 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
                         {
                             using (MemoryStream ms = new MemoryStream(holder.SqlFile.Data))
                             {
-                                pbImage.Image = GetImage(ms);
+                                using (Image streamImage = GetImage(ms))
+                                {
+                                    pbImage.Image = new Bitmap(streamImage);
+                                }
                             }
                         }
 
