@@ -524,12 +524,13 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
           {
             updateNeed = true;
             // If the schema being deleted is both the current and the default schema, the skin
-            // falls back to the first schema in the list. Otherwise it falls back to its own
+            // falls back to the first other schema in the list. Otherwise it falls back to its own
             // default.
             if (sk.IDDefaultSchema == sk.IDSchema)
             {//pokud maze default tak se automaticky nastavi nejprvni dostupny schema ze seznamu
-              sk.DefaultSchema = cbSchemata.Items[0] as Schema;
-              sk.Schema = cbSchemata.Items[0] as Schema;
+              Schema firstSchema = ((cbSchemata.Items[0] as Schema).IDSchema == sch.IDSchema) ? cbSchemata.Items[1] as Schema : cbSchemata.Items[0] as Schema;
+              sk.DefaultSchema = firstSchema;
+              sk.Schema = firstSchema;
             }
             else
               sk.Schema = sk.DefaultSchema;
