@@ -62,6 +62,8 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule.TagProperties.TagValue
             {
                 // Combo items are added in the same order as PossibleValues, so the selected index
                 // picks the stored value even when a text is what the user sees.
+                if (cbValues.SelectedIndex < 0)
+                    return null;
                 return tagProperty.PossibleValues[cbValues.SelectedIndex];
             }
             set
