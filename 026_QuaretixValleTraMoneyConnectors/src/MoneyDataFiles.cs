@@ -20,6 +20,7 @@ namespace Quaretix.ValleTra.MoneyConnectors
 
 
     private int _fieldIndex = 0;
+    private bool _started = false;
 
 
     private object getField(int index)
@@ -56,6 +57,11 @@ namespace Quaretix.ValleTra.MoneyConnectors
     /// </summary>
     public bool MoveNext()
     {
+      if (!_started)
+      {
+        _started = true;
+        return true;
+      }
       if (_fieldIndex < 3)
       {
         _fieldIndex += 1;
@@ -68,6 +74,7 @@ namespace Quaretix.ValleTra.MoneyConnectors
     public void Reset()
     {
       this._fieldIndex = 0;
+      this._started = false;
     }
   }
 
