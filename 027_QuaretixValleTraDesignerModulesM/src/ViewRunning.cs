@@ -411,7 +411,7 @@ namespace Quaretix.ValleTra.Designer.Modules.MoneyConnectorModule
         {
             exchangeActive = false;
             clientControl.DeInitCore(); 
-            if (import && afterImportSendToServer)
+            if (import && afterImportSendToServer && (args.Result == Quaretix.ValleTra.DataExchange.EnumFinishState.Success || args.Result == Quaretix.ValleTra.DataExchange.EnumFinishState.WITHERRORS))
             {
                 UpdateDataToServer();
             }
