@@ -489,6 +489,13 @@ namespace Quaretix.ValleTra.Designer.Modules
 					//pokud je řádek zaškrtnutý
 					if (dataGrid[0, i].Value != null && (bool)dataGrid[0, i].Value)
 					{
+						//bez vybraného příplatku zůstanou příplatky tohoto typu beze změny
+						if (dataGrid[2, i].Value == null)
+						{
+							int rowType = (dataGrid[1, i].Tag as DiscountType).IDDiscountType;
+							list.RemoveAll(delegate(ProductInDiscount p) { return p.Discount.DiscountType == rowType; });
+							continue;
+						}
 						//nalezení vybraného příplatku
 						Discount discount = FindDiscount((int)dataGrid[2, i].Value, (dataGrid[2, i] as DataGridViewComboBoxCell));
 						//hledání v seznamu
