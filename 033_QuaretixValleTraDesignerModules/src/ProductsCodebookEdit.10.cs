@@ -66,7 +66,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                             int checkdigit;
                             // The outer modulo maps a remainder of zero to check digit 0 instead
                             // of the modulus itself.
-                            checkdigit = (TAB_OWNFILES - ((sumOdd + sumEven * 3) % TAB_OWNFILES)) % TAB_OWNFILES;
+                            checkdigit = (10 - ((sumOdd + sumEven * 3) % 10)) % 10;
                             // Compared as text, so the computed value only matches when it is a
                             // single digit.
                             if (checkdigit.ToString() == avleEAN.Text[avleEAN.Text.Length - 1].ToString())
