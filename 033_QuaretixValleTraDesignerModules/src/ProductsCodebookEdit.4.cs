@@ -110,7 +110,7 @@ namespace Quaretix.ValleTra.Designer.Modules
           String value = (String)lbKeyWords.SelectedItem;
           if (InputQuery.Show(infrastructure.LanguageManager.GetString(StringId.UpdateKeywordCaption), null, infrastructure.LanguageManager.GetString(StringId.UpdateKeywordText), infrastructure.LanguageManager.GetString(StringId.InputLabel), value, infrastructure, out value))
           {
-            // The edited item is removed first. The new values are then inserted at its old index,
+            // The edited item is removed first. The new values are then inserted where it stood,
             // and any other case-insensitive copies of them are removed.
             int previosInsertedIndex = lbKeyWords.SelectedIndex;
             lbKeyWords.Items.RemoveAt(lbKeyWords.SelectedIndex);
@@ -124,7 +124,11 @@ namespace Quaretix.ValleTra.Designer.Modules
               for (int iw = lbKeyWords.Items.Count - 1; iw >= 0; iw--)
               {
                 if (((String)lbKeyWords.Items[iw]).ToLower().CompareTo(trimmedValue.ToLower()) == 0)
+                {
                   lbKeyWords.Items.RemoveAt(iw);
+                  if (iw < previosInsertedIndex)
+                    previosInsertedIndex--;
+                }
               }
 
               // Each value is inserted at the same index, so several values end up in reverse

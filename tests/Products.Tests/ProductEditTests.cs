@@ -306,6 +306,22 @@ namespace Products.Tests
         }
 
         [Fact]
+        public void TheLastKeywordEditedIntoAnEarlierOneIsKeptOnce()
+        {
+            UserControl edit = Open(shop.Shirts, shop.RedShirt);
+            Tab(edit, "tpDescription");
+            using (Host.User<InputQueryForm>(query => { query.LabeledEdit.Text = "léto, bavlna, jaro"; query.AcceptButton.PerformClick(); }))
+                F<Button>(edit, "btnAddKeyWord").PerformClick();
+            ListBox keywords = F<ListBox>(edit, "lbKeyWords");
+            keywords.SelectedIndex = 2;
+            using (Host.User<InputQueryForm>(query => { query.LabeledEdit.Text = "léto"; query.AcceptButton.PerformClick(); }))
+                F<Button>(edit, "btnUpdateKeyWord").PerformClick();
+            Assert.Equal(new object[] { "bavlna", "léto" }, keywords.Items.Cast<object>());
+            Assert.True(Save(edit));
+            Assert.Equal("bavlna,léto", new Product(core, shop.RedShirt.IDProduct).GetLangAttrs(core.ActiveLanguage.IDLanguage).Keywords);
+        }
+
+        [Fact]
         public void RelationsPicturesAndOtherReferencesAreSaved()
         {
             UserControl edit = Open(shop.Shirts, shop.BlueShirt);
