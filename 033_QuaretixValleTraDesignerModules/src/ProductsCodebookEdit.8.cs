@@ -336,6 +336,8 @@ namespace Quaretix.ValleTra.Designer.Modules
         {
             try
             {
+                if (disableEvents) return;
+
                 // The percentage is held within 0 to 100 whatever the field holds.
                 discountToRecommendedPrice.Value = Math.Max(0, Math.Min(ceDiscountToRecommendedPrice.Value, 100));
                 DataChanged();
@@ -442,6 +444,8 @@ namespace Quaretix.ValleTra.Designer.Modules
 
         private void ceMinimalMarginToBuyingPrice_OnValueChanged(object sender, EventArgs e)
         {
+            if (disableEvents) return;
+
             // Negative margins are stored as 0; the value has no upper limit.
             minimalMarginToBuyingPrice.Value = Math.Max(0, ceMinimalMarginToBuyingPrice.Value);
             DataChanged();
@@ -533,6 +537,8 @@ namespace Quaretix.ValleTra.Designer.Modules
         {
             try
             {
+                if (disableEvents) return;
+
                 // The margin is stored as 0 or more and the section is shown again from the
                 // product.
                 marginToBuyingPrice.Value = Math.Max(0, ceMarginToBuyingPrice.Value);
