@@ -76,7 +76,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 			ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString(807);
 			if (codebookEdit.ActualObjectSelectableProperty != null)
 			{
-				dtpValue.Enabled = lblValue.Enabled = true;
+				dtpValue.Enabled = lblValue.Enabled = gbCharges.Enabled = cbUseCharges.Enabled = true;
 				// No stored default (MinValue) shows DateFrom in the picker.
 				if (codebookEdit.ActualObjectSelectableProperty.DefaultDate == DateTime.MinValue)
 				{
