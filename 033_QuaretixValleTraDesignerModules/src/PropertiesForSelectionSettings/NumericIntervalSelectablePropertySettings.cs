@@ -71,6 +71,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesForSelectionSettings
 			if (codebookEdit.ActualObjectSelectableProperty != null)
 			{
 				this.lblValue.Enabled = this.ceValue.Enabled = true;
+				this.gbCharges.Enabled = this.cbUseCharges.Enabled = true;
 				
 				// int.MinValue marks "no default". Math.Max then always yields NumberFrom, so an
 				// unset default shows the lower bound.
