@@ -27,6 +27,8 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 
         private ProductsCodebookEdit codebookEdit;
 
+        private bool showingData;
+
         private void UpdateGUI()
         {
             cbUseDefault.Text = codebookEdit.Infrastructure.LanguageManager.GetString(LanguageDesigner.Key.UDS_DES_4135);
@@ -65,6 +67,9 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
         {
             ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString(LanguageDesigner.Key.UDS_DES_3369);
 
+            showingData = true;
+            try
+            {
             if (codebookEdit.ActualObjectProperty != null)
             {
                 // Either stored bound at MinValue means the default applies, so the pickers show
@@ -85,6 +90,11 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
                 }
 
             }
+            }
+            finally
+            {
+                showingData = false;
+            }
         }
 
         /// <summary>
@@ -93,6 +103,8 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
         /// </summary>
         private void cbUseDefault_CheckedChanged(object sender, System.EventArgs e)
         {
+            if (showingData)
+                return;
             if (cbUseDefault.Checked)
             {
                 // MinValue in either stored field marks "use default", which ShowData reads back.
