@@ -437,6 +437,52 @@ namespace Products.Tests
         }
 
         [Fact]
+        public void AParameterShownAfterOneOfItsTypeKeepsItsOwnValue()
+        {
+            EnumPropertyType[] types = { EnumPropertyType.Numeric, EnumPropertyType.Date, EnumPropertyType.DateInterval };
+            Dictionary<string, Property> properties = new Dictionary<string, Property>();
+            foreach (EnumPropertyType type in types)
+                foreach (string own in new[] { "inherited", "own" })
+                    properties[type + " " + own] = Named(new Property(core) { Type = (int)type, Unit = "cm", DefaultValue = type == EnumPropertyType.DateInterval ? "2020-01-01;2020-12-31" : null }, type + " " + own);
+            UserControl edit = Open(shop.Trousers, shop.Jeans);
+            Tab(edit, "tpProperties");
+            using (Pick())
+                F<ToolStripButton>(edit, "btnAddParameter").PerformClick();
+            ListBox parameters = F<ListBox>(edit, "lbParameters");
+            Func<string, Control> select = name =>
+            {
+                parameters.SelectedIndex = parameters.Items.Cast<ProductPropertyRefinement>().ToList().FindIndex(p => p.Property.PrimaryKey == properties[name].PrimaryKey);
+                return Panel(edit, "pnlPropertyClientArea");
+            };
+            Control panel = select("Numeric own");
+            F<CheckBox>(panel, "cbUseDefault").Checked = false;
+            F<CurrencyEdit>(panel, "ceValue").Value = 42;
+            panel = select("Date own");
+            F<CheckBox>(panel, "cbUseDefault").Checked = false;
+            F<DateTimePicker>(panel, "dtpDate").Value = new DateTime(2021, 5, 6);
+            panel = select("DateInterval own");
+            F<CheckBox>(panel, "cbUseDefault").Checked = false;
+            F<DateTimePicker>(panel, "dtpDateTo").Value = new DateTime(2021, 4, 1);
+            F<DateTimePicker>(panel, "dtpDateFrom").Value = new DateTime(2021, 3, 1);
+            Assert.True(Save(edit));
+
+            edit = Open(shop.Trousers, new Product(core, shop.Jeans.IDProduct));
+            Tab(edit, "tpProperties");
+            parameters = F<ListBox>(edit, "lbParameters");
+            foreach (EnumPropertyType type in types)
+            {
+                select(type + " inherited");
+                select(type + " own");
+            }
+            Func<string, ProductPropertyRefinement> parameter = name => parameters.Items.Cast<ProductPropertyRefinement>().Single(p => p.Property.PrimaryKey == properties[name].PrimaryKey);
+            Assert.Equal(42.0, parameter("Numeric own").DB_DefaultNumber);
+            Assert.Equal(new DateTime(2021, 5, 6), parameter("Date own").DB_DefaultDate);
+            Assert.Equal(new[] { new DateTime(2021, 3, 1), new DateTime(2021, 4, 1) }, new[] { parameter("DateInterval own").DB_DateFrom, parameter("DateInterval own").DB_DateTo });
+            // Only shown, so nothing is changed.
+            Assert.False(((MasterEditForm)edit.FindForm()).Text.EndsWith("*"));
+        }
+
+        [Fact]
         public void DiscountsAndComponentsAreSavedAndComponentRulesHold()
         {
             core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "INSERT INTO [DiscountType] ([intIDDiscountType], [strDescription]) VALUES (101, N'Balné')");

@@ -26,6 +26,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 		#region Private properties
 
 		ProductsCodebookEdit codebookEdit;
+		bool showing;
 		#endregion
 
 		#region Public properties
@@ -53,6 +54,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 		/// </summary>
 		public void ShowData()
 		{
+			showing = true;
 			ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString(806);
 			if (codebookEdit.ActualObjectProperty != null)
 			{
@@ -72,7 +74,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 				}
 
 			}
-
+			showing = false;
 		}
 		#endregion
 
@@ -82,6 +84,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 		/// </summary>
 		private void cbUseDefault_CheckedChanged(object sender, EventArgs e)
 		{
+			if (showing) return;
 			if (cbUseDefault.Checked)
 				codebookEdit.ActualObjectProperty.DB_DefaultDate = DateTime.MinValue;
 			else
