@@ -10,6 +10,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 	public partial class NumericPropertySettings : UserControl, IProductPropertyInterface
 	{
 		ProductsCodebookEdit codebookEdit;
+		bool showingData;
 
 		public NumericPropertySettings()
 		{
@@ -52,6 +53,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 
 			if (codebookEdit.ActualObjectProperty != null)
 			{
+				showingData = true;
 				// -2147483648 (int.MinValue) in DB_DefaultNumber means "use the standard default",
 				// so DefaultNumber is shown read-only.
 				if (codebookEdit.ActualObjectProperty.DB_DefaultNumber == -2147483648)
@@ -66,15 +68,18 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 					lblValue.Enabled = ceValue.Enabled = true;
 					ceValue.Value = codebookEdit.ActualObjectProperty.DB_DefaultNumber;
 				}
+				showingData = false;
 			}
 		}
 
 		/// <summary>
 		/// Also wired to ceValue.OnValueChanged, so typed numbers are stored too; the control
-		/// updates in ShowData can trigger it again.
+		/// updates in ShowData are ignored.
 		/// </summary>
 		private void cbUseDefault_CheckedChanged(object sender, EventArgs e)
 		{
+			if (showingData || codebookEdit.ActualObjectProperty == null)
+				return;
 			if (cbUseDefault.Checked)
 				codebookEdit.ActualObjectProperty.DB_DefaultNumber = -2147483648;
 			else
