@@ -170,7 +170,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 			try
 			{
 				this.cbValue.Items.Clear();
-				for(int i = 0; i <= codebookEdit.ActualObjectProperty.Property.PropertyTextValues.Count - 1; i++)
+				for(int i = 0; codebookEdit.ActualObjectProperty != null && i <= codebookEdit.ActualObjectProperty.Property.PropertyTextValues.Count - 1; i++)
 				{
 					this.cbValue.Items.Add(codebookEdit.ActualObjectProperty.Property.PropertyTextValues[i]);
 				}
