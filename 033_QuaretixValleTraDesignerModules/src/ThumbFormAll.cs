@@ -100,7 +100,10 @@ namespace Quaretix.ValleTra.Designer.Modules
         Image img;
         try
         {
-          img = Image.FromStream(ms);
+          using (Image src = Image.FromStream(ms))
+          {
+            img = new Bitmap(src);
+          }
           ms.Close();
         }
         finally
@@ -164,7 +167,10 @@ namespace Quaretix.ValleTra.Designer.Modules
           Image img;
           try
           {
-            img = Image.FromStream(ms);
+            using (Image src = Image.FromStream(ms))
+            {
+              img = new Bitmap(src);
+            }
             ms.Close();
           }
           finally
@@ -184,6 +190,7 @@ namespace Quaretix.ValleTra.Designer.Modules
       catch (Exception ex)
       {
         ProtocolSender.Instance.LogException(ex, InstanceInfo.Infrastructure, "UpdateGuiData(" + width + "," + height + ", " + Proportional + ", " + isWidth + ")"); ;
+        tool.Enabled = false;
       }
     }
 
@@ -385,12 +392,10 @@ namespace Quaretix.ValleTra.Designer.Modules
               }
               else if (tool.PictureSize == Constants.EnumPictureSize.psPercent)
               {
-                // Percent sizes are turned into pixels from the image held by the tool. For
-                // example, an 800 x 600 image at 25 % gives 200 x 150.
-                double widthd = tool.OriginalImage.Width * ((double)tool.ImgWidth / 100);
-                double heightd = tool.OriginalImage.Height * ((double)tool.ImgHeight / 100);
-                width = Convert.ToInt32(widthd);
-                height = Convert.ToInt32(heightd);
+                // Percent sizes are passed on; the tool turns them into pixels from product i's
+                // image. For example, an 800 x 600 image at 25 % gives 200 x 150.
+                width = tool.ImgWidth;
+                height = tool.ImgHeight;
               }
 
               RowID = i;
@@ -400,7 +405,7 @@ namespace Quaretix.ValleTra.Designer.Modules
               UpdateGuiData(width, height, Proportional, isWidth, tool.PictureSize);
 
               // Aplikovani obrazku musi byt az po updatu v gui.
-              ApplyPicture();
+              if (tool.Enabled) ApplyPicture();
               
               // Progress is set to the zero-based index, so it shows one step less than the number
               // of products done.

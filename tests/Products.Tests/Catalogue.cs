@@ -63,10 +63,10 @@ namespace Products.Tests
         /// <summary>
         /// Gives the product a picture (a coloured bitmap) and a thumbnail in the SQL file system.
         /// </summary>
-        public static void AddPicture(DesignerInfrastructure infrastructure, Product product, Color colour)
+        public static void AddPicture(DesignerInfrastructure infrastructure, Product product, Color colour, int pictureWidth = 320, int pictureHeight = 240)
         {
             string file = Path.Combine(Path.GetTempPath(), product.CatalogueNumber + ".png");
-            using (Bitmap bitmap = new Bitmap(320, 240))
+            using (Bitmap bitmap = new Bitmap(pictureWidth, pictureHeight))
             {
                 using (Graphics graphics = Graphics.FromImage(bitmap))
                     graphics.Clear(colour);

@@ -54,9 +54,9 @@ namespace Products.Tests
             Application.DoEvents();
         }
 
-        private void AddPicture(Product product, Color colour)
+        private void AddPicture(Product product, Color colour, int width = 320, int height = 240)
         {
-            Catalogue.AddPicture(new DesignerInfrastructure(core.DBEngineMod, null, null, null, core, null, null, null, null, null, null, null), product, colour);
+            Catalogue.AddPicture(new DesignerInfrastructure(core.DBEngineMod, null, null, null, core, null, null, null, null, null, null, null), product, colour, width, height);
         }
 
 
@@ -476,6 +476,36 @@ namespace Products.Tests
             Assert.Equal("T-002_thumb.jpg", Scalar("SELECT [strThumbnail] FROM [Product] WHERE [intIDProduct] = " + shop.RedShirt.IDProduct));
             Assert.Equal(1L, Count("FROM [DSG_SQLFile] WHERE [binThumbnail] IS NOT NULL AND [strIDFile] = N'" + thumbnail + "'"));
             Assert.Equal(0L, Count("FROM [DSG_SQLFile] WHERE [strIDFile] = N'" + oldThumbnail + "'"));
+        }
+
+        [Fact]
+        public void ThumbnailsMadeForAllSelectedProductsAtAPercentageFollowEachPicture()
+        {
+            AddPicture(shop.RedShirt, Color.Crimson);
+            AddPicture(shop.BlueShirt, Color.RoyalBlue, 160, 120);
+            Start();
+            SelectLevel("Trička");
+            SelectRows("Tričko červené", "Tričko modré");
+            Timer user = new Timer() { Interval = 100 };
+            user.Tick += delegate
+            {
+                Form thumbnails = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "ThumbFormAll" && f.Visible);
+                if (thumbnails == null) return;
+                user.Stop();
+                ((ComboBox)thumbnails.Controls.Find("cbUnits", true).Single()).SelectedIndex = 1;
+                ((NumericUpDown)thumbnails.Controls.Find("nudWidth", true).Single()).Value = 50;
+                ((NumericUpDown)thumbnails.Controls.Find("nudHeight", true).Single()).Value = 50;
+                ((Button)thumbnails.Controls.Find("btnApplyAll", true).Single()).PerformClick();
+            };
+            user.Start();
+            using (user)
+                Click(Codebook.RecordMenu.DropDownItems.Cast<ToolStripItem>(), "#7015");
+            foreach (Product product in new[] { shop.RedShirt, shop.BlueShirt })
+            {
+                byte[] data = (byte[])Scalar("SELECT [F].[binData] FROM [DSG_SQLFile] [F] JOIN [Product] [P] ON [P].[strIDThumbnail] = [F].[strIDFile] WHERE [P].[intIDProduct] = @product", new System.Data.SqlClient.SqlParameter("@product", product.IDProduct));
+                using (Image thumbnail = Image.FromStream(new System.IO.MemoryStream(data)))
+                    Assert.Equal(product == shop.RedShirt ? new Size(160, 120) : new Size(80, 60), thumbnail.Size);
+            }
         }
 
         [Fact]
