@@ -364,11 +364,14 @@ namespace Quaretix.ValleTra.Designer.Modules.Settings.SettingsControls
       SeoSettingsSection.SetValue(strSUBSECTION, "LANGUAGETEXTIDENTIFIER", cmbLanguageTextIdentifier.Text);
 
 
-      if (rbDomainRedirection0.Checked) FriendlyURLDomainsTag.SetTagValue("DomainRedirection", 0);
-      if (rbDomainRedirection1.Checked) FriendlyURLDomainsTag.SetTagValue("DomainRedirection", 1);
-      if (rbDomainRedirection2.Checked) FriendlyURLDomainsTag.SetTagValue("DomainRedirection", 2);
-      if (rbDomainRedirection3.Checked) FriendlyURLDomainsTag.SetTagValue("DomainRedirection", 3);
-      FriendlyURLDomainsTag.SetTagValue("TargetDomain", tbTargetDomain.Text);
+      if (FriendlyURLDomainsTag != null)
+      {
+        if (rbDomainRedirection0.Checked) FriendlyURLDomainsTag.SetTagValue("DomainRedirection", 0);
+        if (rbDomainRedirection1.Checked) FriendlyURLDomainsTag.SetTagValue("DomainRedirection", 1);
+        if (rbDomainRedirection2.Checked) FriendlyURLDomainsTag.SetTagValue("DomainRedirection", 2);
+        if (rbDomainRedirection3.Checked) FriendlyURLDomainsTag.SetTagValue("DomainRedirection", 3);
+        FriendlyURLDomainsTag.SetTagValue("TargetDomain", tbTargetDomain.Text);
+      }
 
 
       _DataChanged = false;
@@ -376,8 +379,11 @@ namespace Quaretix.ValleTra.Designer.Modules.Settings.SettingsControls
       SeoSettingsSection.PrepareForUpdate();
       SeoSettingsSection.Save();
 
-      FriendlyURLTagGroups.PrepareForUpdate();
-      FriendlyURLTagGroups.Save();
+      if (FriendlyURLTagGroups != null)
+      {
+        FriendlyURLTagGroups.PrepareForUpdate();
+        FriendlyURLTagGroups.Save();
+      }
 
       return true;
     }
