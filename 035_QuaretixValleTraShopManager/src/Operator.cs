@@ -510,7 +510,7 @@ namespace Quaretix.ValleTra.ShopManager
 	#region OPERANDS
 
 	/// <summary>
-	/// Same priority scheme for the word operators: "AND" is lowest and ")" highest. Names match
+	/// Same priority scheme for the word operators: "OR" is lowest and ")" highest. Names match
 	/// case-sensitively, so "and" is not recognised and would throw in the priority lookups.
 	/// </summary>
 	public class BINDOperatorProvider
@@ -518,7 +518,7 @@ namespace Quaretix.ValleTra.ShopManager
 		public BINDOperatorProvider() { }
 
 		#region IsOperator
-		private static string[] _BINDOperatorsList = new string[] { "AND", "OR", "NOT", "XOR", "XAND", "NAND", "(", ")" };
+		private static string[] _BINDOperatorsList = new string[] { "OR", "AND", "NOT", "XOR", "XAND", "NAND", "(", ")" };
 
 		public static bool IsBINDOperator(string strToken)
 		{
