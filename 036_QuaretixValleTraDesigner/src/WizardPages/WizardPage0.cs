@@ -131,8 +131,8 @@ namespace Quaretix.ValleTra.Designer.WizardPages
             try
             {
                 ProcessStartInfo psi = new ProcessStartInfo();
-                psi.UseShellExecute = false;
-                psi.RedirectStandardOutput = true;
+                psi.UseShellExecute = true;
+                psi.RedirectStandardOutput = false;
                 psi.WorkingDirectory = Environment.CurrentDirectory;
                 psi.FileName = "sc";
                 psi.Verb = "runas";
@@ -140,9 +140,9 @@ namespace Quaretix.ValleTra.Designer.WizardPages
                 Process p = new Process();
                 p.StartInfo = psi;
                 p = Process.Start(psi);
-                // ReadToEnd returns only after sc closes its output, so the start mode below is
+                // WaitForExit returns only after sc ends, so the start mode below is
                 // read after sc has finished.
-                string result = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
 
                 // A new WMI object is used so the start mode is read fresh rather than taken from
                 // the one loaded before sc ran.
@@ -169,15 +169,15 @@ namespace Quaretix.ValleTra.Designer.WizardPages
         private void CheckAndStartService()
         {
 
-            // Starts the service only when it is not running. WaitForStatus has no timeout and
-            // blocks until the state is Running. The caller then waits a further 5000 ms before
+            // Starts the service only when it is not running. WaitForStatus blocks until the
+            // state is Running or the timeout passes. The caller then waits a further 5000 ms before
             // returning.
             ServiceController service = new ServiceController("SQLBrowser");
 
             if (service.Status != ServiceControllerStatus.Running)
             {
                 service.Start();
-                service.WaitForStatus(ServiceControllerStatus.Running);
+                service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                 Thread.Sleep(5000);
             }
 
