@@ -25,7 +25,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 				lbSelectableParameters.Items.Clear();
 				SelParameterIndexes.Clear();
 
-				//indexy vybarvenych parametru, aby byly serazeny podle #446
+				//indexy vybarvenych parametru, aby byly serazeny
 				for (int i = 0; i < ActualItemObject.SelectableProps.Count; i++)
 					SelParameterIndexes.Add(i);
 
@@ -80,7 +80,6 @@ namespace Quaretix.ValleTra.Designer.Modules
 
 				ProductPropertyRefinement actProp = (ProductPropertyRefinement)lbSelectableParameters.SelectedItem;
 				//ulozim si do prav. panelu jmeno atributu
-				//#453
 				try
 				{
 					lblPropertyName.Text = actProp.Property.SelectedLangAttrs.Name;
@@ -184,7 +183,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 				if (selProps.Count > 0)
 				{
 					Cursor.Current = Cursors.WaitCursor;
-					//#242 pro kazdou vybranou vlastnost zkusim pridat novy produktovy parametr, osetrim pokus o znovu pridani parametru
+					//pro kazdou vybranou vlastnost zkusim pridat novy produktovy parametr, osetrim pokus o znovu pridani parametru
 					for (int i = 0; i < selProps.Count; i++)
 					{
 						// A property that is already attached raises EPropertyRefinementExists.
@@ -475,7 +474,6 @@ namespace Quaretix.ValleTra.Designer.Modules
 				// reduced by the same amount.
 				e.Graphics.DrawImage(Properties.Resources.kostka, e.Bounds.X, e.Bounds.Y, 16, 16);
 				assemblyName = string.Empty;
-				//#453
 				try
 				{
 					assemblyName = (((ListBox)sender).Items[e.Index] as ComponentGroup).LanguageDependant.GetLangAttr(tbLangAttrs.GetSelectedLanguage()).Name;
@@ -488,8 +486,8 @@ namespace Quaretix.ValleTra.Designer.Modules
 				strFormat = new StringFormat();
 				strFormat.Trimming = StringTrimming.EllipsisCharacter;
 				strFormat.LineAlignment = StringAlignment.Center;
-				strFormat.Alignment = StringAlignment.Near;//na zacatek radku#69
-				strFormat.FormatFlags = StringFormatFlags.NoWrap;//#69
+				strFormat.Alignment = StringAlignment.Near;//na zacatek radku
+				strFormat.FormatFlags = StringFormatFlags.NoWrap;
 				if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 					//Pokud je polozka vybrana, pak ji vypisju barvou. HighlightText(Barva pisma pri zvolenem radku v seznamu pole pro vyber
 					brushOfText = new SolidBrush(SystemColors.HighlightText);
