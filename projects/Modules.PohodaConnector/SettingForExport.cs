@@ -8,7 +8,7 @@ using system=System;
 
 using da=Quaretix.ValleTra.DataExchange;
 using dc=Quaretix.ValleTra.DataExchange.DataConnectors;
-using ccdd = Quaretix.ValleTra.DataConnectors.Configurations.Designer;
+using ConfigDesigner = Quaretix.ValleTra.DataConnectors.Configurations.Designer;
 using System.Data;
 using System.Data.SqlClient;
 using Quaretix.ValleTra.Designer.GUI.Dialogs;
@@ -101,7 +101,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
       {
         this.ExchangeWizard.ConnectorManager.Settings.Save();
 		if (bRegenerateConfig) {
-		  ccdd.ValidResult vr = ((dc.DataConnectorManager)this.ExchangeWizard.ConnectorManager).GenerateConfig();
+		  ConfigDesigner.ValidResult vr = ((dc.DataConnectorManager)this.ExchangeWizard.ConnectorManager).GenerateConfig();
 		  if (vr != null && vr.IsValid)
 			return true;
 
@@ -148,10 +148,9 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
 	  // TryParse sets DateTime.MinValue. Either way any later OrderDateTimeIgnoreTo wins below.
 	  DateTime dtLastDateExp = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
       string sql = "SELECT strValue From [SVR_GARBAGE] WHERE strKEY='ES_EXPORT_ORDER'";
-	  object ooo = ((dc.DataConnectorManager)this.ExchangeWizard.ConnectorManager).Infrastructure.BusinessCore.DBEngineMod.ExecuteScalar(CommandType.Text, sql, (SqlParameter[])null);
-	  if (ooo != null) {
-		string ooos = ooo.ToString();
-		DateTime.TryParse(ooos, System.Globalization.CultureInfo.GetCultureInfo("en-US").DateTimeFormat, System.Globalization.DateTimeStyles.None, out dtLastDateExp);
+	  object lastExportValue = ((dc.DataConnectorManager)this.ExchangeWizard.ConnectorManager).Infrastructure.BusinessCore.DBEngineMod.ExecuteScalar(CommandType.Text, sql, (SqlParameter[])null);
+	  if (lastExportValue != null) {
+		DateTime.TryParse(lastExportValue.ToString(), System.Globalization.CultureInfo.GetCultureInfo("en-US").DateTimeFormat, System.Globalization.DateTimeStyles.None, out dtLastDateExp);
 	  }
 
 	  // The label shows whichever of the two dates is later.
