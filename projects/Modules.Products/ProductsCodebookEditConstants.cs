@@ -29,9 +29,9 @@ namespace Quaretix.ValleTra.Designer.Modules
 
     internal class DesignerLangID
     {
-        public const int T775 = 775;
-        public const int T776 = 776;
-        public const int T809 = 809;
+        public const int UseDefault = 775;
+        public const int Value = 776;
+        public const int PropertyName = 809;
     }
 
     internal class LanguageDesigner

@@ -19,8 +19,8 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 
 		private void UpdateGUI()
 		{
-			lblValue.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.T776);
-			cbUseDefault.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.T775);
+			lblValue.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.Value);
+			cbUseDefault.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.UseDefault);
 		}
 
 		/// <summary>
@@ -48,7 +48,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 		/// </summary>
 		public void ShowData()
 		{
-			ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.T809);
+			ulPropertyName.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.PropertyName);
 
 
 			if (codebookEdit.ActualObjectProperty != null)
