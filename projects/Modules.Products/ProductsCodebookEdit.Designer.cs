@@ -279,7 +279,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 			lbKeyWords = Put(tpDescription, new ListBox(), 10, 328, 400, 110);
 			lbKeyWords.SelectionMode = SelectionMode.MultiExtended;
 			lbKeyWords.SelectedIndexChanged += lbKeyWords_SelectedIndexChanged;
-			lbKeyWords.SelectedIndexChanged += listBox1_SelectedIndexChanged;
+			lbKeyWords.SelectedIndexChanged += lbKeyWords_UpdateKeywordButtons;
 			lbKeyWords.KeyUp += lbKeyWords_KeyUp;
 			btnAddKeyWord = Put(tpDescription, new Button(), 420, 328, 110, 23);
 			btnAddKeyWord.Click += btnAddKeyWord_Click;
@@ -430,7 +430,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 			tbFriendlyName.Leave += tbFriendlyName_Leave;
 			tbFriendlyName.TextChanged += TextBoxTextChanged;
 			chbTitleEnabled = Put(tabSEO, new CheckBox(), 10, 102, 500, 20);
-			chbTitleEnabled.CheckedChanged += checkBox2_CheckedChanged;
+			chbTitleEnabled.CheckedChanged += chbTitleEnabled_CheckedChanged;
 			tbTitle = Put(tabSEO, new TextBox(), 10, 124, 500, 21);
 			tbTitle.Leave += tbTitle_Leave;
 			tbTitle.TextChanged += tbTitle_TextChanged;

@@ -657,7 +657,7 @@ namespace Quaretix.ValleTra.Designer.Modules
         /// Enables the title box; an empty title is filled from the product name, and turning it
         /// off clears the title and saves the empty value at once through the leave handler.
         /// </summary>
-        private void checkBox2_CheckedChanged(object sender, EventArgs e)
+        private void chbTitleEnabled_CheckedChanged(object sender, EventArgs e)
         {
             if (disableEvents) return;
 

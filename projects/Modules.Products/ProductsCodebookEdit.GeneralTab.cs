@@ -826,7 +826,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 			categoryTreeView.DoSaveNodeStates();
 		}
 
-		private void listBox1_SelectedIndexChanged(object sender, EventArgs e)
+		private void lbKeyWords_UpdateKeywordButtons(object sender, EventArgs e)
 		{
 			try
 			{

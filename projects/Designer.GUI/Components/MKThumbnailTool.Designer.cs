@@ -135,7 +135,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             this.lHeight.Size = new System.Drawing.Size(36, 13);
             this.lHeight.TabIndex = 17;
             this.lHeight.Text = "Výška";
-            this.lHeight.Click += new System.EventHandler(this.label2_Click);
+            this.lHeight.Click += new System.EventHandler(this.lHeight_Click);
             // 
             // lWidth
             // 

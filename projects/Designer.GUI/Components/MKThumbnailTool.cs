@@ -472,7 +472,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             DataChanged = true;
         }
 
-        private void label2_Click(object sender, EventArgs e)
+        private void lHeight_Click(object sender, EventArgs e)
         {
 
         }

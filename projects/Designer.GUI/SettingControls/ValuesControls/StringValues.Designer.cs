@@ -41,7 +41,7 @@ namespace Quaretix.ValleTra.Designer.SettingControls.ValuesControls
             this.cbValues.Name = "cbValues";
             this.cbValues.Size = new System.Drawing.Size(232, 21);
             this.cbValues.TabIndex = 0;
-            this.cbValues.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.cbValues.SelectedIndexChanged += new System.EventHandler(this.cbValues_SelectedIndexChanged);
             // 
             // StringValues
             // 

@@ -61,7 +61,7 @@ namespace Quaretix.ValleTra.Designer.SettingControls.ValuesControls
             }
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbValues_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (OnDataChanged != null) OnDataChanged(sender, e);
         }
