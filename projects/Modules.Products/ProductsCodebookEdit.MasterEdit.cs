@@ -349,9 +349,9 @@ namespace Quaretix.ValleTra.Designer.Modules
 			if (i >= 0) this.lbFlags.SetItemChecked(i, value);
 		}
 
-		public bool IsURL(String dummy)
+		public bool IsURL(String text)
 		{
-			return dummy.ToLower().StartsWith("http:");
+			return text.ToLower().StartsWith("http:");
 		}
 
 		#endregion
