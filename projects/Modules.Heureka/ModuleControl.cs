@@ -768,7 +768,7 @@ namespace Quaretix.ValleTra.Designer.Modules.Heureka
 
     #region "Events Managment"
 
-    private void BeforeAction(object Sender, EventArgs Atgs)
+    private void BeforeAction(object Sender, EventArgs e)
     {
       try
       {

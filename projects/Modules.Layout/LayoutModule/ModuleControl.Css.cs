@@ -539,7 +539,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
       /// Vrati nazev souboru CSS aktualni skinu a aktualni velikosti v originalu schematu
       /// </summary>
       /// <returns>cela cesta souboru v databazi</returns>
-      private string GetActiveLayoutoOriginalCssFileName()
+      private string GetActiveLayoutOriginalCssFileName()
       {
           Schema activeSchema = (Schema)cbSchemata.SelectedItem;
           // A layout whose CSS was inserted into the scheme has no original file, so an empty path
@@ -600,7 +600,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
               // original text.
               string content = "/*<?xml version=\"1.0\" encoding=\"UTF-8\"?><css></css>*/";
               // Zjisti cestu k CSS aktivniho stylu,  
-              originalText = GetActiveLayoutoOriginalCssFileName();
+              originalText = GetActiveLayoutOriginalCssFileName();
               ownText = string.Empty;
               // Pokud takova cesta existuje a zaroven se nejedna o vlozeny skin napred zkusi nacte na zaklade 
               // ID cesty jeho stav v db
@@ -635,7 +635,7 @@ namespace Quaretix.ValleTra.Designer.Modules.LayoutModule
 
 
         // Zjisti cestu k CSS aktivniho stylu,  
-        originalText = GetActiveLayoutoOriginalCssFileName();
+        originalText = GetActiveLayoutOriginalCssFileName();
         ownText = string.Empty;
         // Pokud takova cesta existuje a zaroven se nejedna o vlozeny skin napred zkusi nacte na zaklade 
         // ID cesty jeho stav v db

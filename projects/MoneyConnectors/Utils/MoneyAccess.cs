@@ -12,7 +12,7 @@ namespace Quaretix.ValleTra.MoneyConnectors.Utils
   public class MoneyAccess : ExternalDataSourceAccess
   {
     private MoneyDatIniFileHelper agendaIniFileHelper;
-    private MoneyDatIniFileHelper yaerIniFileHelper;
+    private MoneyDatIniFileHelper yearIniFileHelper;
 
     private string appPath;
     private string agenda;
@@ -43,7 +43,7 @@ namespace Quaretix.ValleTra.MoneyConnectors.Utils
       iniFile = MoneySetuper.GetYearIniFile(appPath, agenda, year);
       // The year file is read as windows-1250 because GetVatRates looks up keys with Czech
       // characters in it. The agenda file uses the helper's default encoding.
-      this.yaerIniFileHelper = new MoneyDatIniFileHelper(iniFile, System.Text.Encoding.GetEncoding("windows-1250"));
+      this.yearIniFileHelper = new MoneyDatIniFileHelper(iniFile, System.Text.Encoding.GetEncoding("windows-1250"));
     }
 
     public override List<DatabaseRow> GetPrices()
@@ -105,8 +105,8 @@ namespace Quaretix.ValleTra.MoneyConnectors.Utils
     public override List<DatabaseRow> GetVatRates()
     {
       List<DatabaseRow> vatRates = new List<DatabaseRow>();
-      vatRates.Add(new DatabaseRow(yaerIniFileHelper["[Global]"]["Základní sazba DPH"], "Základní sazba DPH"));
-      vatRates.Add(new DatabaseRow(yaerIniFileHelper["[Global]"]["Snížená sazba DPH"], "Snížená sazba DPH"));
+      vatRates.Add(new DatabaseRow(yearIniFileHelper["[Global]"]["Základní sazba DPH"], "Základní sazba DPH"));
+      vatRates.Add(new DatabaseRow(yearIniFileHelper["[Global]"]["Snížená sazba DPH"], "Snížená sazba DPH"));
       // The zero rate is not read from the file; it is always added with the value "0".
       vatRates.Add(new DatabaseRow("0", "Nulová sazba DPH"));
 
