@@ -61,7 +61,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                 //still no description! => set at least some basic data
                 if (bDescriptionExists == 2)
                 {
-                    this.tbProductName.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.UnknownProductAbbrev)));//unknown product
+                    this.tbProductName.Text = infrastructure.LanguageManager.GetString(GenericCodes.UnknownProductAbbrev);//unknown product
                     this.tbDescription.Text = String.Empty;
                     this.tbEnhancedDescription.Text = String.Empty;
                     this.tbKeywords.Text = String.Empty;
@@ -73,11 +73,11 @@ namespace Quaretix.ValleTra.Designer.Modules
             pnlDescriptions.Visible = !(this.tbDescription.Text == String.Empty && this.tbEnhancedDescription.Text == String.Empty);
             this.tbCatalogueNumber.Text = product.CatalogueNumber;
             this.tbProductName.ForeColor = (bDescriptionExists == 0 ? SystemColors.ControlText : SystemColors.GrayText);
-            this.leManufacturer.Text = (product.Manufacturer != null ? product.Manufacturer.Name : infrastructure.LanguageManager.GetString((((int)GenericCodes.NotAvailable)))); //nedefinovano
+            this.leManufacturer.Text = (product.Manufacturer != null ? product.Manufacturer.Name : infrastructure.LanguageManager.GetString(GenericCodes.NotAvailable)); //nedefinovano
             this.leManufacturer.ForeColor = (product.Manufacturer == null ? SystemColors.GrayText : SystemColors.ControlText);
-            this.leSupplier.Text = (product.Supplier  != null ? product.Supplier.Name : infrastructure.LanguageManager.GetString((((int)GenericCodes.NotAvailable))));  //nedefinovano
+            this.leSupplier.Text = (product.Supplier  != null ? product.Supplier.Name : infrastructure.LanguageManager.GetString(GenericCodes.NotAvailable));  //nedefinovano
             this.leSupplier.ForeColor = (product.Supplier == null ? SystemColors.GrayText : SystemColors.ControlText);
-            this.leMernaJednotka.Text = (product.MeasurementUnit != String.Empty ? product.MeasurementUnit : infrastructure.LanguageManager.GetString((((int)GenericCodes.NotAvailable))));  //nedefinovano
+            this.leMernaJednotka.Text = (product.MeasurementUnit != String.Empty ? product.MeasurementUnit : infrastructure.LanguageManager.GetString(GenericCodes.NotAvailable));  //nedefinovano
             this.leMernaJednotka.ForeColor = (product.MeasurementUnit == String.Empty ? SystemColors.GrayText : SystemColors.ControlText);
             this.lePriceAmount.Text = infrastructure.LanguageManager.FormatNumber(product.AmountUnit, product.MeasurementUnit);
             // int.MinValue is the "undefined" marker for the numeric product fields. Such fields
@@ -92,35 +92,35 @@ namespace Quaretix.ValleTra.Designer.Modules
             switch ((ProductCodes)(product.Type))
             {
                 case ProductCodes.EnumProductTypeService:
-                    this.leType.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailProductTypeService)));
+                    this.leType.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailProductTypeService);
                     break;
                 case ProductCodes.EnumProductTypeStoreItem:
-                    this.leType.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailProductTypeStoreItem)));
+                    this.leType.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailProductTypeStoreItem);
                     break;
                 case ProductCodes.EnumProductTypeVirtual:
-                    this.leType.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailProductTypeVirtual)));
+                    this.leType.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailProductTypeVirtual);
                     break;
                 case ProductCodes.EnumProductTypeUnknown:
-                    this.leType.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailProductTypeUnknown)));
+                    this.leType.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailProductTypeUnknown);
                     break;
             }
 
             switch ((ProductCodes)product.Kind)
             {
                 case ProductCodes.EnumProductKindNew:
-                    this.leKind.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailProductKindNew)));
+                    this.leKind.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailProductKindNew);
                     break;
                 case ProductCodes.EnumProductKindUsed:
-                    this.leKind.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailProductKindUsed)));
+                    this.leKind.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailProductKindUsed);
                     break;
                 case ProductCodes.EnumProductKindReconditioned:
-                    this.leKind.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailProductKindReconditioned)));
+                    this.leKind.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailProductKindReconditioned);
                     break;
             }
-            this.leWarranty.Text = (product.Guarantee != int.MinValue ? infrastructure.LanguageManager.FormatCountString(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailWarrantyMonth_s))), product.Guarantee) : infrastructure.LanguageManager.GetString((((int)GenericCodes.NotAvailable))));//nedefinovano
+            this.leWarranty.Text = (product.Guarantee != int.MinValue ? infrastructure.LanguageManager.FormatCountString(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailWarrantyMonth_s), product.Guarantee) : infrastructure.LanguageManager.GetString(GenericCodes.NotAvailable));//nedefinovano
             this.leWarranty.ForeColor = (product.Guarantee == int.MinValue ? SystemColors.GrayText : SystemColors.ControlText);
             this.leAddedOn.Text = product.AddedOn.ToLongDateString();
-            this.leDeliveryTime.Text = (product.DeliveryTime != int.MinValue ? infrastructure.LanguageManager.FormatCountString(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailTermDay_s))), product.DeliveryTime) : infrastructure.LanguageManager.GetString((((int)GenericCodes.NotAvailable))));//nedefinovano
+            this.leDeliveryTime.Text = (product.DeliveryTime != int.MinValue ? infrastructure.LanguageManager.FormatCountString(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailTermDay_s), product.DeliveryTime) : infrastructure.LanguageManager.GetString(GenericCodes.NotAvailable));//nedefinovano
             this.leDeliveryTime.ForeColor = (product.DeliveryTime == int.MinValue ? SystemColors.GrayText : SystemColors.ControlText);
             this.leVATRate.Text = (product.VATRate != null ? product.VATRate.Description : String.Empty);
 
@@ -128,9 +128,9 @@ namespace Quaretix.ValleTra.Designer.Modules
             // becomes "1,234.5" in an invariant-style culture. The format string then inserts the
             // amount and the measurement unit.
             if (product.AmountInStore == int.MinValue)
-                this.leItemsInStore.Text = infrastructure.LanguageManager.GetString((((int)GenericCodes.NotAvailable)));//nedefinovano
+                this.leItemsInStore.Text = infrastructure.LanguageManager.GetString(GenericCodes.NotAvailable);//nedefinovano
             else
-                this.leItemsInStore.Text = String.Format(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailAmountInStore_s03))), product.AmountInStore.ToString("#,##0.##"), product.MeasurementUnit);
+                this.leItemsInStore.Text = String.Format(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailAmountInStore_s03), product.AmountInStore.ToString("#,##0.##"), product.MeasurementUnit);
 
             this.leItemsInStore.ForeColor = (product.AmountInStore == int.MinValue ? SystemColors.GrayText : SystemColors.ControlText);
          
@@ -142,10 +142,10 @@ namespace Quaretix.ValleTra.Designer.Modules
             this.leMass.ForeColor = (product.Weight == int.MinValue ? SystemColors.GrayText : SystemColors.ControlText);
             this.lePackageMass.Text = infrastructure.LanguageManager.FormatNumber(product.PackingWeight, infrastructure.LanguageManager.GetString((((int)ProductCodes.EnumProductWeightUnit))), 4);
             this.lePackageMass.ForeColor = (product.PackingWeight == int.MinValue ? SystemColors.GrayText : SystemColors.ControlText);
-            this.leOnePackage.Text = product.AlwaysSeparatePack ? infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagValueAfirmative))) : infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagValueNegative)));//ano ne
-            this.leWholePackage.Text = product.OnlySellWholePackages ? infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagValueAfirmative))) : infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagValueNegative)));//ano ne
-            this.leAllInOnePack.Text = product.AllInOnePack ? infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagValueAfirmative))) : infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagValueNegative)));//ano ne
-            this.leSupportPartialPacking.Text = product.SupportPartialPacking ? infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagValueAfirmative))) : infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagValueNegative)));//ano ne
+            this.leOnePackage.Text = product.AlwaysSeparatePack ? infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagValueAfirmative) : infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagValueNegative);//ano ne
+            this.leWholePackage.Text = product.OnlySellWholePackages ? infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagValueAfirmative) : infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagValueNegative);//ano ne
+            this.leAllInOnePack.Text = product.AllInOnePack ? infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagValueAfirmative) : infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagValueNegative);//ano ne
+            this.leSupportPartialPacking.Text = product.SupportPartialPacking ? infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagValueAfirmative) : infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagValueNegative);//ano ne
             this.leItemsInPackage.Text = infrastructure.LanguageManager.FormatNumber(product.PiecesInPackage, product.MeasurementUnit);
             this.leItemsInPackage.ForeColor = (product.PiecesInPackage == int.MinValue ? SystemColors.GrayText : SystemColors.ControlText);
 
@@ -277,8 +277,8 @@ namespace Quaretix.ValleTra.Designer.Modules
                         this.dgPriceLists.Rows[pricelistTagIndex].Cells[0].Value = prices[pricelistPriceIndex].PriceList.ISObject.TextID;
                         // Undefined prices show the localized "not available" text and are greyed
                         // out below, instead of formatting the int.MinValue marker.
-                        this.dgPriceLists.Rows[pricelistTagIndex].Cells[1].Value = (prices[pricelistPriceIndex].Value != int.MinValue ? prices[pricelistPriceIndex].Currency.FormatPrice(prices[pricelistPriceIndex].Value) : infrastructure.LanguageManager.GetString(((int)GenericCodes.NotAvailable))); //nedefinovano
-                        this.dgPriceLists.Rows[pricelistTagIndex].Cells[2].Value = (prices[pricelistPriceIndex].ValueWithVat != int.MinValue ? prices[pricelistPriceIndex].Currency.FormatPrice(prices[pricelistPriceIndex].ValueWithVat) : infrastructure.LanguageManager.GetString(((int)GenericCodes.NotAvailable))); //nedefinovano
+                        this.dgPriceLists.Rows[pricelistTagIndex].Cells[1].Value = (prices[pricelistPriceIndex].Value != int.MinValue ? prices[pricelistPriceIndex].Currency.FormatPrice(prices[pricelistPriceIndex].Value) : infrastructure.LanguageManager.GetString(GenericCodes.NotAvailable)); //nedefinovano
+                        this.dgPriceLists.Rows[pricelistTagIndex].Cells[2].Value = (prices[pricelistPriceIndex].ValueWithVat != int.MinValue ? prices[pricelistPriceIndex].Currency.FormatPrice(prices[pricelistPriceIndex].ValueWithVat) : infrastructure.LanguageManager.GetString(GenericCodes.NotAvailable)); //nedefinovano
 
                         //ikonka pricelistu v pricelistsControl je vzdy v bunke miesto rasterizovaneho obrazka.
                         this.dgPriceLists.Rows[pricelistTagIndex].Cells[3].Value = ilImages.Images[3];
@@ -323,7 +323,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                                 this.dgPriceLists.Rows[pricelistTagIndex].Cells[3].Value = ilImages.Images[4];
 
                                 if (pricelistFunctions.Length > 0) pricelistFunctions.Append(", ");
-                                pricelistFunctions.Append(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductEditPriceListBuyingFunction)))); //Накупна цена
+                                pricelistFunctions.Append(infrastructure.LanguageManager.GetString(GenericCodes.ProductEditPriceListBuyingFunction)); //Накупна цена
                             }
                         }
 
@@ -338,7 +338,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                                 this.dgPriceLists.Rows[pricelistTagIndex].Cells[3].Value = ilImages.Images[5];
 
                                 if (pricelistFunctions.Length > 0) pricelistFunctions.Append(", ");
-                                pricelistFunctions.Append(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductEditPriceListEndCustomerFunction)))); //Ценa за краен клиент
+                                pricelistFunctions.Append(infrastructure.LanguageManager.GetString(GenericCodes.ProductEditPriceListEndCustomerFunction)); //Ценa за краен клиент
                             }
                         }
 
@@ -353,7 +353,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                                 this.dgPriceLists.Rows[pricelistTagIndex].Cells[3].Value = ilImages.Images[6];
 
                                 if (pricelistFunctions.Length > 0) pricelistFunctions.Append(", ");
-                                pricelistFunctions.Append(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductEditPriceListRecommendedFunction)))); //Препоръчителна цена
+                                pricelistFunctions.Append(infrastructure.LanguageManager.GetString(GenericCodes.ProductEditPriceListRecommendedFunction)); //Препоръчителна цена
                             }
                         }
 
@@ -444,21 +444,21 @@ namespace Quaretix.ValleTra.Designer.Modules
             List<string> flags = new List<string>();
 
             if (product.Action)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsAction))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsAction));
             if (product.Hidden)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsHidden))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsHidden));
             if (product.New)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsNew))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsNew));
             if (product.NotInStore)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsNotInStore))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsNotInStore));
             if (product.Preparing)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsPreparing))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsPreparing));
             if (product.PriceHidden)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsPriceHidden))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsPriceHidden));
             if (product.Sale)
-                flags.Add(infrastructure.LanguageManager.GetString(((int)GenericCodes.ProductDetailFlagsSale)));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsSale));
             if (product.SaleForbidden)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsSaleForbidden))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsSaleForbidden));
             if (product.Sign1)
             {
                 // Sign flags use the label configured under OWNFIELD when one exists, and the
@@ -466,28 +466,28 @@ namespace Quaretix.ValleTra.Designer.Modules
                 if (infrastructure.SQLConfig.ValueExists("OWNFIELD", "nproductsigns_1"))
                     flags.Add(infrastructure.SQLConfig.ReadString("OWNFIELD", "nproductsigns_1"));
                 else
-                    flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsSign_1))));
+                    flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsSign_1));
             }
             if (product.Sign2)
             {
                 if (infrastructure.SQLConfig.ValueExists("OWNFIELD", "nproductsigns_2"))
                     flags.Add(infrastructure.SQLConfig.ReadString("OWNFIELD", "nproductsigns_2"));
                 else
-                    flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsSign_2))));
+                    flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsSign_2));
             }
             if (product.Sign3)
             {
                 if (infrastructure.SQLConfig.ValueExists("OWNFIELD", "nproductsigns_3"))
                     flags.Add(infrastructure.SQLConfig.ReadString("OWNFIELD", "nproductsigns_3"));
                 else
-                    flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsSign_3))));
+                    flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsSign_3));
             }
             if (product.Tip)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductDetailFlagsTip))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailFlagsTip));
             if (product.FreeShipping)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductFlagFreeShippingForProduct))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductFlagFreeShippingForProduct));
             if (product.FreeShippingForOrder)
-                flags.Add(infrastructure.LanguageManager.GetString((((int)GenericCodes.ProductFlagFreeShippingForOrder))));
+                flags.Add(infrastructure.LanguageManager.GetString(GenericCodes.ProductFlagFreeShippingForOrder));
 
             flags.Sort();
             StringBuilder flagsConcatenated = new StringBuilder();
@@ -500,7 +500,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 
             if (flagsConcatenated.Length == 0)
             {
-                this.tbFlags.Text = infrastructure.LanguageManager.GetString(((int)GenericCodes.ProductDetailNoFlags));
+                this.tbFlags.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailNoFlags);
                 this.tbFlags.ForeColor = SystemColors.GrayText;
             }
             else
@@ -530,7 +530,7 @@ namespace Quaretix.ValleTra.Designer.Modules
 
             if (keywordsConcatenated.Length == 0)
             {
-                this.tbKeywords.Text = infrastructure.LanguageManager.GetString(((int)GenericCodes.ProductDetailNoKeywords));
+                this.tbKeywords.Text = infrastructure.LanguageManager.GetString(GenericCodes.ProductDetailNoKeywords);
                 this.tbKeywords.ForeColor = SystemColors.GrayText;
             }
             else
