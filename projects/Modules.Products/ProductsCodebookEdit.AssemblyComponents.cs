@@ -569,7 +569,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                             {
                                 // The marker value is the same one the fixed-price checkbox writes
                                 // when it is unchecked.
-                                if (groupForProduct.ComponentForProductCompGroups[j].ComponentOfProduct.Price == (double)-2147483648 && groupForProduct.ComponentForProductCompGroups[j].ComponentOfProduct.PriceWithVAT == (double)-2147483648)
+                                if (groupForProduct.ComponentForProductCompGroups[j].ComponentOfProduct.Price == int.MinValue && groupForProduct.ComponentForProductCompGroups[j].ComponentOfProduct.PriceWithVAT == int.MinValue)
                                 {
                                     Quaretix.ValleTra.Designer.GUI.Dialogs.StandardHTMLDialog.Show(
                                         InstanceInfo.Infrastructure.LanguageManager.GetString(926),

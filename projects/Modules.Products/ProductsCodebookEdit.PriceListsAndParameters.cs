@@ -168,7 +168,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                         // -2147483648.0 equals int.MinValue and marks a price with no value; the
                         // converted line is shown only when at least one of the net or gross
                         // values is set.
-                        if (currPrice != null && (currPrice.Value != -2147483648.0 || currPrice.ValueWithVat != -2147483648.0))
+                        if (currPrice != null && (currPrice.Value != int.MinValue || currPrice.ValueWithVat != int.MinValue))
                         {
                             lPrice.Visible = true;
 
@@ -216,7 +216,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                     // values in the default currency is set; when both equal int.MinValue, a
                     // dialog names the price list from column 1 and the currency, and nothing is
                     // assigned.
-                    if (currPrice == null || (currPrice.Value == -2147483648.0 && currPrice.ValueWithVat == -2147483648.0))
+                    if (currPrice == null || (currPrice.Value == int.MinValue && currPrice.ValueWithVat == int.MinValue))
                     {
                         StandardHTMLDialog.Show(infrastructure.LanguageManager.GetString(StringId.PrazdnaHTML),
                           String.Format(infrastructure.LanguageManager.GetString(StringId.NakupniCenik_CenikIMena),
@@ -264,7 +264,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                 // checked state means removing.
                 if (!btnKoncovyCenik.Checked)
                 {
-                    if (currPrice == null || (currPrice.Value == -2147483648.0 && currPrice.ValueWithVat == -2147483648.0))
+                    if (currPrice == null || (currPrice.Value == int.MinValue && currPrice.ValueWithVat == int.MinValue))
                     {
                         StandardHTMLDialog.Show(infrastructure.LanguageManager.GetString(StringId.PrazdnaHTML),
                           String.Format(infrastructure.LanguageManager.GetString(StringId.KoncovyCenik_CenikIMena),
@@ -309,7 +309,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                 // checked state means removing.
                 if (!btnDoporucenyKoncovyCenik.Checked)
                 {
-                    if (currPrice == null || (currPrice.Value == -2147483648.0 && currPrice.ValueWithVat == -2147483648.0))
+                    if (currPrice == null || (currPrice.Value == int.MinValue && currPrice.ValueWithVat == int.MinValue))
                     {
                         StandardHTMLDialog.Show(infrastructure.LanguageManager.GetString(StringId.PrazdnaHTML),
                           String.Format(infrastructure.LanguageManager.GetString(StringId.DoporucenyKoncovyCenik_CenikIMena),

@@ -56,7 +56,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 				showingData = true;
 				// -2147483648 (int.MinValue) in DB_DefaultNumber means "use the standard default",
 				// so DefaultNumber is shown read-only.
-				if (codebookEdit.ActualObjectProperty.DB_DefaultNumber == -2147483648)
+				if (codebookEdit.ActualObjectProperty.DB_DefaultNumber == int.MinValue)
 				{
 					cbUseDefault.Checked = true;
 					lblValue.Enabled = ceValue.Enabled = false;
@@ -81,7 +81,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 			if (showingData || codebookEdit.ActualObjectProperty == null)
 				return;
 			if (cbUseDefault.Checked)
-				codebookEdit.ActualObjectProperty.DB_DefaultNumber = -2147483648;
+				codebookEdit.ActualObjectProperty.DB_DefaultNumber = int.MinValue;
 			else
 				codebookEdit.ActualObjectProperty.DB_DefaultNumber = ceValue.Value;
 
