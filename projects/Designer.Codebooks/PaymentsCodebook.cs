@@ -59,7 +59,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             {
                 // Assumes obj is a PaymentMethod; any other type leaves the "as" cast null and the
                 // Name lookup throws.
-                StandardHTMLDialog.Show(Infrastructure.LanguageManager.GetString(70),
+                StandardHTMLDialog.Show(Infrastructure.LanguageManager.GetString(CommonLocalization.WARNING_CAPTION),
                     string.Format(Infrastructure.LanguageManager.GetString(2947), (obj as PaymentMethod).Name),
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;

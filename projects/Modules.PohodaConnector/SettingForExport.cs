@@ -115,7 +115,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PohodaConnectorModule
       {
         StandardHTMLDialog.Show(
           InstanceInfo.Infrastructure.LanguageManager.GetString(0),
-          InstanceInfo.Infrastructure.LanguageManager.GetString(3719),
+          InstanceInfo.Infrastructure.LanguageManager.GetString(LanguageManager.KeyStrings.error_select_at_least_one_export_of_documents),
           MessageBoxButtons.OK,
           MessageBoxIcon.Information);
         return false;

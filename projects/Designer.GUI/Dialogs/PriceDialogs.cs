@@ -66,8 +66,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Dialogs
                 chbRounding.Text = value.LanguageManager.GetString(7302);
                 chbRounding.AutoSize = true;
                 table.Controls.Add(chbRounding, 1, table.RowCount++);
-                Controls.Find("btnOK", true)[0].Text = value.LanguageManager.GetString(4901);
-                Controls.Find("btnCancel", true)[0].Text = value.LanguageManager.GetString(4902);
+                Controls.Find("btnOK", true)[0].Text = value.LanguageManager.GetString(Constants.FormInputQueryButtonOK);
+                Controls.Find("btnCancel", true)[0].Text = value.LanguageManager.GetString(Constants.FormInputQueryButtonCancel);
             }
         }
 

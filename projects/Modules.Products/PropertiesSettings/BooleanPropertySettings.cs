@@ -36,8 +36,8 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
         /// </summary>
         private void UpdateGUI()
         {
-            this.lblValue.Text = codebookEdit.Infrastructure.LanguageManager.GetString(776);
-            this.cbUseDefault.Text = codebookEdit.Infrastructure.LanguageManager.GetString(775);
+            this.lblValue.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.Value);
+            this.cbUseDefault.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.UseDefault);
             this.rbOn.Text = codebookEdit.Infrastructure.LanguageManager.GetString(829);
             this.rbOff.Text = codebookEdit.Infrastructure.LanguageManager.GetString(830);
 

@@ -36,7 +36,7 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
       /// </summary>
       private void UpdateGUI()
       {
-         cbUseDefault.Text = codebookEdit.Infrastructure.LanguageManager.GetString(775);
+         cbUseDefault.Text = codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.UseDefault);
          leMinValue.LabelText = codebookEdit.Infrastructure.LanguageManager.GetString(834);
          leMaxValue.LabelText = codebookEdit.Infrastructure.LanguageManager.GetString(835);
          leMinValue.NullString = string.Empty;

@@ -140,8 +140,8 @@ namespace Quaretix.ValleTra.Designer.Modules.PropertiesSettings
 
 		private void UpdateGUI()
 		{
-			lblValue.Text	= codebookEdit.Infrastructure.LanguageManager.GetString(776);
-			cbUseDefault.Text	= codebookEdit.Infrastructure.LanguageManager.GetString(775);
+			lblValue.Text	= codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.Value);
+			cbUseDefault.Text	= codebookEdit.Infrastructure.LanguageManager.GetString(DesignerLangID.UseDefault);
 		}
 
 		private ProductsCodebookEdit codebookEdit = null;
