@@ -140,8 +140,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                 {   // pokud je jednotkou procenta
                     // The percentage is applied and then truncated. For example, 50 % of 801 px
                     // gives 400.5, which becomes 400.
-                    int tmpHeight = Math.Max(1, (int)((int)nudHeight.Value * (double)0.01 * _OriginalImage.Height));
-                    int tmpWidth = Math.Max(1, (int)((int)nudWidth.Value * (double)0.01 * _OriginalImage.Width));
+                    int tmpHeight = Math.Max(1, (int)((int)nudHeight.Value * 0.01 * _OriginalImage.Height));
+                    int tmpWidth = Math.Max(1, (int)((int)nudWidth.Value * 0.01 * _OriginalImage.Width));
                     _Thumbnail = GenerateThumbnail(tmpWidth, tmpHeight);
                 }
                 pbox.Image = Thumbnail;
