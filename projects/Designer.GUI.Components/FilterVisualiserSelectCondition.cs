@@ -54,6 +54,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components {
             // Accepts drops so other conditions can be dragged onto this one to reorder them.
             this.AllowDrop = true;
             this.Height = 20;
+            // Click is raised on the press (OnMouseDown), so the release raises none.
+            this.SetStyle(ControlStyles.StandardClick, false);
         }
 
         [DefaultValue(false), Browsable(true)]

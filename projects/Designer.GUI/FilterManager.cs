@@ -240,10 +240,10 @@ namespace Quaretix.ValleTra.Designer {
                 this.InsertFilterLevels(filter.Levels, null);
                 if (filter.Levels.Count > 0)
                     filter.ID = Convert.ToInt32(this.infrastructure.DbEngine.ExecuteScalar("DSG_Filters_InsertFilter", filter.Name, filter.Levels[0].ID, filter.AccountID, filter.ModuleID));
-            } else {
+            } else if (filter.Levels.Count > 0) {
                 // An existing filter's tree is deleted and reinserted, so all level and condition
-                // IDs change on every save. Levels[0] is read without a check, so at least one
-                // level is required.
+                // IDs change on every save. An existing filter left without levels keeps its
+                // stored tree, as a new one without levels is not stored.
                 this.infrastructure.DbEngine.ExecuteNonQuery("DSG_Filters_DeleteLevelsTree", filter.ID);
 
                 this.InsertFilterLevels(filter.Levels, null);

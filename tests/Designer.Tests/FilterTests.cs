@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -211,6 +212,38 @@ namespace Designer.Tests
             Assert.Equal(new[] { "#6061", "#6060" }, messages);
             Assert.Equal(0L, Count("DSG_Filter"));
             form.Close();
+        }
+
+        [Fact]
+        public void AConditionClickedOnceSelectsItOnceAndAFilterEmptiedKeepsItsStoredConditions()
+        {
+            MainForm form = Start(Host.Layout(server, "CodebookContainer.dll"), "admin");
+            BaseCodebook countries = Open(form, "#275");
+            Host.AddFilter(countries.FilterToolbarControl.ToolBar, "Jen CZ", "CountryCode", EnumSearchOperator.ISEQUAL, "CZ");
+            int clicks = 0;
+            using (Host.User("", dialog =>
+            {
+                FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
+                FilterVisualiserSelectCondition condition = Host.All(constructor).OfType<FilterVisualiserSelectCondition>().Single();
+                condition.Click += delegate { clicks++; };
+                System.Drawing.Point point = condition.PointToScreen(new System.Drawing.Point(10, condition.Height / 2));
+                Process.Start("xdotool", string.Format("mousemove {0} {1} click 1", point.X, point.Y)).WaitForExit();
+                for (int i = 0; i < 20; i++)
+                {
+                    System.Threading.Thread.Sleep(50);
+                    Application.DoEvents();
+                }
+                Assert.True(condition.Selected);
+                // What the filter's clear button does.
+                constructor.Filter.Levels.Clear();
+                Host.PressOK(dialog);
+            }))
+                Click(countries, "tsbEditFilter");
+            Assert.Equal(1, clicks);
+            Assert.Equal(new[] { "Jen CZ" }, countries.FilterToolbarControl.Filters);
+            Assert.Equal(new[] { 1L, 1L }, new[] { Count("DSG_FilterLevel"), Count("DSG_FilterCondition") });
+            form.Close();
+            core.DBEngineMod.ExecuteNonQuery(CommandType.Text, "DELETE FROM [DSG_FilterCondition]; DELETE FROM [DSG_FilterLevel]; DELETE FROM [DSG_Filter]");
         }
 
         [Fact]
