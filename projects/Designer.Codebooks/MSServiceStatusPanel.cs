@@ -132,15 +132,21 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                 wwwService.RequestResult lr;
                 wwwService.EnumModuleStatus result;
 
-                btnServiceCheck.Enabled = false;
-                lblServiceStatus.Text = infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.NETWORK_CHECK);
+                OnPanelThread(delegate
+                {
+                    btnServiceCheck.Enabled = false;
+                    lblServiceStatus.Text = infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.NETWORK_CHECK);
+                });
 
                 if (string.IsNullOrEmpty(serviceName) || string.IsNullOrEmpty(domainName) || string.IsNullOrEmpty(serverUser) || string.IsNullOrEmpty(serverPassword))
                 {
-                    this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder);
-                    lblServiceStatus.Text = infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.NETWORK_SAVE_PARAMS_AND_CHECK);
+                    OnPanelThread(delegate
+                    {
+                        this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder);
+                        lblServiceStatus.Text = infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.NETWORK_SAVE_PARAMS_AND_CHECK);
+                        btnServiceCheck.Enabled = true;
+                    });
                     SaveLastState(ServiceState.UNCHECKED);
-                    btnServiceCheck.Enabled = true;
                     return;
                 }
                 else
@@ -164,7 +170,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
 
                         if (result == wwwService.EnumModuleStatus.ENABLED)
                         {
-                            this.BackColor = System.Drawing.Color.LightGreen;
+                            OnPanelThread(delegate { this.BackColor = System.Drawing.Color.LightGreen; });
                             SaveLastState(ServiceState.ENABLED);
 
                             try
@@ -178,7 +184,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                         }
                         else if (result == wwwService.EnumModuleStatus.DISABLED)
                         {
-                            this.BackColor = System.Drawing.Color.Salmon;
+                            OnPanelThread(delegate { this.BackColor = System.Drawing.Color.Salmon; });
                             SaveLastState(ServiceState.DISABLED);
 
                             try
@@ -197,7 +203,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                     }
                     else
                     {
-                        this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder);
+                        OnPanelThread(delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
                         SaveLastState(ServiceState.UNCHECKED);
 
                         this.Invoke(new resultDelegate(ResultMethod), 4);
@@ -206,7 +212,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             }
             catch (System.Web.Services.Protocols.SoapException soapException)
             {
-                this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder);
+                OnPanelThread(delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
                 SaveLastState(ServiceState.UNCHECKED);
 
                 try
@@ -228,7 +234,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             }
             catch (System.Net.WebException webException)
             {
-                this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder);
+                OnPanelThread(delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
                 SaveLastState(ServiceState.UNCHECKED);
 
                 try
@@ -246,16 +252,19 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                     catch { }
                 }
 
-                StandardHTMLDialog.Show(infrastructure.LanguageManager.GetString(CommonLocalization.WARNING_CAPTION), 
-                    infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.MODULE_WRONG_SHOP_DOMAIN_IN_MANAGER), 
-                    MessageBoxButtons.OK, 
-                    MessageBoxIcon.Information);
+                OnPanelThread(delegate
+                {
+                    StandardHTMLDialog.Show(infrastructure.LanguageManager.GetString(CommonLocalization.WARNING_CAPTION), 
+                        infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.MODULE_WRONG_SHOP_DOMAIN_IN_MANAGER), 
+                        MessageBoxButtons.OK, 
+                        MessageBoxIcon.Information);
+                });
 
                 ProtocolSender.Instance.LogException(webException, infrastructure, "Na '" + domainName + "' nemají v manažeru správně zadanou adresu s www, protože používají přesměrování.'");
             }
             catch (Exception exception)
             {
-                this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder);
+                OnPanelThread(delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
                 SaveLastState(ServiceState.UNCHECKED);
 
                 try
@@ -275,6 +284,18 @@ namespace Quaretix.ValleTra.Designer.Codebooks
 
                 ProtocolSender.Instance.LogException(exception, infrastructure, serviceName);
             }
+        }
+
+        /// <summary>
+        /// Runs a change of the panel's controls on the thread that made its handle (the check's
+        /// worker thread must not touch them); before the handle exists, here and now.
+        /// </summary>
+        private void OnPanelThread(MethodInvoker action)
+        {
+            if (InvokeRequired)
+                Invoke(action);
+            else
+                action();
         }
 
         private void ResultMethod(object resultNumber)

@@ -313,6 +313,8 @@ namespace Designer.Tests
                 MainForm form = Host.Start(Host.Layout(server, "CodebookContainer.dll"));
                 form.Infrastructure.ConfigManager.WriteValue("Shop.Connection.0", "WWWAddress", "127.0.0.1:" + port);
                 string domain = "127.0.0.1:" + port;
+                // The check's worker thread may not touch the panel's controls.
+                Control.CheckForIllegalCrossThreadCalls = true;
                 foreach (string[] module in new[] { new[] { "Heureka", "#6045" }, new[] { "Other", "#6046" }, new[] { "Nope", "#6047" } })
                 {
                     MSServiceStatusPanel panel = new MSServiceStatusPanel(domain, module[0], form.Infrastructure);
@@ -329,6 +331,7 @@ namespace Designer.Tests
                         panel.Controls.OfType<Button>().Single(b => b.Text == "#6049").PerformClick();
                     Assert.Equal(module[1], status.Text);
                 }
+                Control.CheckForIllegalCrossThreadCalls = false;
                 web.Kill();
                 MSServiceStatusPanel stored = new MSServiceStatusPanel(domain, "Heureka", form.Infrastructure);
                 Assert.Equal("#6045", stored.Controls.OfType<Label>().Single().Text);
