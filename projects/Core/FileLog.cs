@@ -221,6 +221,9 @@ namespace Quaretix.ValleTra.Misc.FileLog {
                     if (Cache.Count == 0) {
                         Cache = null;
                         CacheFlushTimer = null;
+                    } else if (CacheFlushTimer != null) {
+                        // A failed write is tried again after the interval.
+                        CacheFlushTimer.Start();
                     }
                 }
             }

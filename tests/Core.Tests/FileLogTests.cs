@@ -109,6 +109,22 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void Flush_ATimedWriteThatFailedIsTriedAgain()
+		{
+			// A folder in the log's place makes the first timed write fail.
+			Directory.CreateDirectory(_file);
+			using (var log = new FileLog(_file, 300, LoggingPriority.NORMAL, 0))
+			{
+				log.Write("x");
+				System.Threading.Thread.Sleep(450);
+				Directory.Delete(_file);
+				for (int i = 0; i < 20 && Lines().Length == 0; i++)
+					System.Threading.Thread.Sleep(100);
+				Assert.EndsWith(" - x", Lines()[0]);
+			}
+		}
+
+		[Fact]
 		public void Flush_DisablesLogAfterSixFailures()
 		{
 			string bad = Path.Combine(_dir, "missing", "x.log");
