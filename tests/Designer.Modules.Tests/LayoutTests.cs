@@ -319,6 +319,10 @@ namespace Designer.Tests
                 value.SetValue(editor, "1px 2em 3pt", null);
                 Assert.Equal("1px 2em 3pt 2em", value.GetValue(editor, null));
             }
+            Control margin = Editor(screen, "Body margin");
+            PropertyInfo marginValue = margin.GetType().GetInterface("ICssSettingsClientComponent").GetProperty("Value");
+            marginValue.SetValue(margin, "-3em 1px", null);
+            Assert.Equal("-3em 1px -3em 1px", marginValue.GetValue(margin, null));
             form.Close();
         }
 

@@ -183,8 +183,9 @@ namespace Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents
     }
 
     /// <summary>
-    /// This splits the text the same way as Height, but an empty unit defaults to "px". For example
-    /// "12" gives 12 and "px", and "-3em" gives 3 and "-em". An unparsable number gives 0.
+    /// This splits the text the same way as Height, but the sign stays with the number (a margin
+    /// may be negative) and an empty unit defaults to "px". For example "12" gives 12 and "px",
+    /// and "-3em" gives -3 and "em". An unparsable number gives 0.
     /// </summary>
     private void GetNumberAndUnit(string input, out double number, out string unit)
     {
@@ -193,7 +194,7 @@ namespace Quaretix.ValleTra.Designer.Modules.CssSettingsClientComponents
 
       for (int i = 0; i <= input.Length - 1; i++)
       {
-        if (".0123456789".IndexOf(input[i]) > -1)
+        if ("-.0123456789".IndexOf(input[i]) > -1)
           tmpVal += input[i];
         else
           unit += input[i];
