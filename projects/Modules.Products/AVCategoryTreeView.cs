@@ -32,8 +32,6 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 
         private bool acceptDragDropOperations = true;
 
-        private List<Level> listOfEmptyLevels = new List<Level>();
-
         private List<NodeStyleContainer> nodeStyles;
 
         private TreeNode lastOverNode = null;
@@ -898,16 +896,17 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         public List<Level> GetListOfEmptyLevels(Level startLevel, ref WaitFormHelper wait)
         {
             LevelCollection collectionOfLevels = startLevel.ChildLevels;
+            List<Level> listOfEmptyLevels = new List<Level>();
 
-            // Results accumulate in a field that is never cleared here, so repeated calls append
-            // duplicates. Each visited level advances the wait form progress bar by one.
+            // Each call gathers its own list, the sub-levels' lists added to it. Each visited
+            // level advances the wait form progress bar by one.
             foreach (Level item in collectionOfLevels)
             {
                 wait.IncreaseProgressBarValue(1);
 
                 if (item.ChildLevels.Count > 0)
                 {
-                    GetListOfEmptyLevels(item, ref wait);
+                    listOfEmptyLevels.AddRange(GetListOfEmptyLevels(item, ref wait));
 
                     continue;
                 }
@@ -921,7 +920,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                 }
             }
 
-            return this.listOfEmptyLevels;
+            return listOfEmptyLevels;
         }
 
         public DesignerInfrastructure Infrastructure
@@ -1323,7 +1322,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
         {
             TreeNode node = this.SelectedNode;
 
-            if (node != null)
+            // The root node holds the root level itself, not a TreeItem, and keeps its own text.
+            if (node != null && node != this.rootNode)
                 this.UpdateNodeText(node);
         }
 

@@ -186,6 +186,23 @@ namespace Products.Tests
         }
 
         [Fact]
+        public void TheSelectedRootIsRefreshedAndEachCallListsTheEmptyCategoriesOnce()
+        {
+            Level sweaters = shop.Kinds.CreateSubLevel();
+            sweaters.Name = "Svetry";
+            sweaters.Save();
+            Start();
+            Tree.SelectedNode = Tree.Nodes[0];
+            string rootText = Tree.Nodes[0].Text;
+            Call(Tree, "RefreshSelectedCategory");
+            Assert.Equal(rootText, Tree.Nodes[0].Text);
+            Quaretix.ValleTra.Designer.WaitForm.WaitFormHelper wait = new Quaretix.ValleTra.Designer.WaitForm.WaitFormHelper(form.Infrastructure, false);
+            for (int i = 0; i < 2; i++)
+                Assert.Equal(new[] { "Svetry" }, ((List<Level>)Call(Tree, "GetListOfEmptyLevels", core.GetLevelRoot(), wait)).Select(l => l.Name));
+            wait.Dispose();
+        }
+
+        [Fact]
         public void AFilterOfNameAndPriceIsActivatedInACategoryAndDeactivated()
         {
             // The red shirt's end price stands in the profile's default price list, not in one of its own.
