@@ -164,16 +164,6 @@ namespace Quaretix.ValleTra.Designer.Modules
                     {
                         SQLFile sFile = sqlFileSystem.GetFileByID(ActualItemObject.IDPicture);
 
-                        // The existing thumbnail file is deleted and its references are cleared
-                        // before the picture data is read. This happens even if no image is
-                        // obtained afterwards.
-                        if (!string.IsNullOrEmpty(ActualItemObject.IDThumbnail))
-                        {
-                            sqlFileSystem.DeleteFile(ActualItemObject.IDThumbnail);
-                            ActualItemObject.Thumbnail = string.Empty;
-                            ActualItemObject.IDThumbnail = string.Empty;
-                          }
-
                         if (sFile.Data != null)
                         {
                             using (MemoryStream sr = new MemoryStream(sFile.Data))
@@ -220,6 +210,9 @@ namespace Quaretix.ValleTra.Designer.Modules
 
                 if (f.ShowDialog() == DialogResult.OK)
                 {
+                    // The existing thumbnail file is deleted only now, when the new one replaces it.
+                    if (!string.IsNullOrEmpty(ActualItemObject.IDThumbnail))
+                        sqlFileSystem.DeleteFile(ActualItemObject.IDThumbnail);
                     // The temporary file has a fixed name and is overwritten on each generation.
                     string sTempThumb = Path.Combine(InstanceInfo.Infrastructure.DesignerPaths.Temp, "~thumb.jpg");
                     //základ je dát JPEG thumbnail do souboru.

@@ -363,6 +363,32 @@ namespace Products.Tests
         }
 
         [Fact]
+        public void AThumbnailIsKeptWhenMakingANewOneIsCancelled()
+        {
+            Catalogue.AddPicture(new DesignerInfrastructure(core.DBEngineMod, null, null, null, core, null, null, null, null, null, null, null), shop.RedShirt, Color.Crimson);
+            string thumbnail = shop.RedShirt.IDThumbnail;
+            // A stored picture without its size: the thumbnail is made from the stored record.
+            Scalar("UPDATE [DSG_SQLFile] SET [intSize] = 0 WHERE [strIDFile] = N'" + shop.RedShirt.IDPicture + "'");
+            UserControl edit = Open(shop.Shirts, shop.RedShirt);
+            Tab(edit, "tpPictures");
+            Timer user = new Timer() { Interval = 100 };
+            user.Tick += delegate
+            {
+                Form tool = Application.OpenForms.OfType<ThumbForm>().FirstOrDefault(f => f.Visible);
+                if (tool == null) return;
+                user.Stop();
+                tool.Close();
+            };
+            user.Start();
+            using (user)
+                F<ToolStripMenuItem>(edit, "btnGenerateImage").PerformClick();
+            Type(edit, "leCatalogueNumber", "T-002b");
+            Assert.True(Save(edit));
+            Assert.Equal(thumbnail, Scalar("SELECT [strIDThumbnail] FROM [Product] WHERE [intIDProduct] = " + shop.RedShirt.IDProduct));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [DSG_SQLFile] WHERE [strIDFile] = N'" + thumbnail + "'")));
+        }
+
+        [Fact]
         public void ParametersAndSelectableParametersOfEveryTypeAreSaved()
         {
             Property[] properties = Properties();
