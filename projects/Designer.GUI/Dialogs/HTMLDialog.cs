@@ -848,7 +848,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Dialogs
             {
                 foreach (Control ctrl in ((Form)sender).Controls)
                 {
-                    if (ctrl is Button)
+                    // A disabled button takes no shortcut, as it takes no click.
+                    if (ctrl is Button && ctrl.Enabled)
                     {
                         if (((Button)ctrl).Text.IndexOf("&") > -1)
                         {
