@@ -221,6 +221,7 @@ namespace Designer.Tests
             BaseCodebook countries = Open(form, "#275");
             Host.AddFilter(countries.FilterToolbarControl.ToolBar, "Jen CZ", "CountryCode", EnumSearchOperator.ISEQUAL, "CZ");
             int clicks = 0;
+            bool selected = false;
             using (Host.User("", dialog =>
             {
                 FilterConstructor constructor = Host.All(dialog).OfType<FilterConstructor>().Single();
@@ -233,13 +234,14 @@ namespace Designer.Tests
                     System.Threading.Thread.Sleep(50);
                     Application.DoEvents();
                 }
-                Assert.True(condition.Selected);
+                selected = condition.Selected;
                 // What the filter's clear button does.
                 constructor.Filter.Levels.Clear();
                 Host.PressOK(dialog);
             }))
                 Click(countries, "tsbEditFilter");
             Assert.Equal(1, clicks);
+            Assert.True(selected);
             Assert.Equal(new[] { "Jen CZ" }, countries.FilterToolbarControl.Filters);
             Assert.Equal(new[] { 1L, 1L }, new[] { Count("DSG_FilterLevel"), Count("DSG_FilterCondition") });
             form.Close();
