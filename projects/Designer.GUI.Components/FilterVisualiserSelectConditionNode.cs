@@ -58,6 +58,8 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
             // This must come after the padding field is assigned, because the HeaderHeight setter
             // reads that field to build the control's Padding.
             HeaderHeight = 17;
+            // Click is raised on the press (OnMouseDown), so the release raises none.
+            SetStyle(ControlStyles.StandardClick, false);
         }
 
         #endregion

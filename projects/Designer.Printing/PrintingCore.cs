@@ -411,7 +411,7 @@ namespace Quaretix.ValleTra.Designer.Printing
                 float x = 0.0F;
                 // The en-US culture makes "." the decimal separator regardless of the machine
                 // culture, so templates read the same everywhere.
-                if (float.TryParse(Convert.ToString(parameters[key], CultureInfo.GetCultureInfo("en-US")), out x))
+                if (float.TryParse(Convert.ToString(parameters[key], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out x))
                     result += x;
             }
             return result.ToString(CultureInfo.GetCultureInfo("en-US"));
@@ -427,9 +427,9 @@ namespace Quaretix.ValleTra.Designer.Printing
             if (parameters.ContainsKey("x") && parameters.ContainsKey("y"))
             {
                 float px, py;
-                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), out px))
+                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out px))
                 {
-                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), out py))
+                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out py))
                         return (px < py);
                 }
 
@@ -446,9 +446,9 @@ namespace Quaretix.ValleTra.Designer.Printing
             if (parameters.ContainsKey("x") && parameters.ContainsKey("y"))
             {
                 float px, py;
-                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), out px))
+                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out px))
                 {
-                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), out py))
+                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out py))
                         return (px <= py);
                 }
 
@@ -467,9 +467,9 @@ namespace Quaretix.ValleTra.Designer.Printing
             if (parameters.ContainsKey("x") && parameters.ContainsKey("y"))
             {
                 float px, py;
-                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), out px))
+                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out px))
                 {
-                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), out py))
+                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out py))
                         return (px == py);
                 }
                 return (string.Compare(parameters["x"].ToString(), parameters["y"].ToString(), true) == 0);
@@ -483,9 +483,9 @@ namespace Quaretix.ValleTra.Designer.Printing
             if (parameters.ContainsKey("x") && parameters.ContainsKey("y"))
             {
                 float px, py;
-                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), out px))
+                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out px))
                 {
-                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), out py))
+                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out py))
                         return (px > py);
                 }
 
@@ -500,9 +500,9 @@ namespace Quaretix.ValleTra.Designer.Printing
             if (parameters.ContainsKey("x") && parameters.ContainsKey("y"))
             {
                 float px, py;
-                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), out px))
+                if (float.TryParse(Convert.ToString(parameters["x"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out px))
                 {
-                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), out py))
+                    if (float.TryParse(Convert.ToString(parameters["y"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out py))
                         return (px >= py);
                 }
 
@@ -521,7 +521,7 @@ namespace Quaretix.ValleTra.Designer.Printing
             if (parameters.ContainsKey("value"))
             {
                 float x;
-                if (float.TryParse(Convert.ToString(parameters["value"], CultureInfo.GetCultureInfo("en-US")), out x))
+                if (float.TryParse(Convert.ToString(parameters["value"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out x))
                     return ((x % 2) != 0);
                 else
                     return false;
@@ -535,7 +535,7 @@ namespace Quaretix.ValleTra.Designer.Printing
             if (parameters.ContainsKey("value"))
             {
                 float x;
-                if (float.TryParse(Convert.ToString(parameters["value"], CultureInfo.GetCultureInfo("en-US")), out x))
+                if (float.TryParse(Convert.ToString(parameters["value"], CultureInfo.GetCultureInfo("en-US")), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("en-US"), out x))
                     return ((x % 2) == 0);
                 else
                     return false;

@@ -707,10 +707,10 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
                     langAttrs = level.GetLevelLangAttrs(SelectedLangObject);
                     if (langAttrs != null)
                     {
-                        // Unlike UpdateNodeText, a language attribute with a null Name is used as
-                        // is here rather than replaced by the placeholder.
-                        levelText = langAttrs.Name;
-                        correctPath = 0;
+                        // As in UpdateNodeText, a language attribute with a null Name shows the
+                        // placeholder.
+                        levelText = langAttrs.Name ?? infrastructure.LanguageManager.GetString(505);
+                        correctPath = langAttrs.Name != null ? 0 : 2;
                     }
                     else
                         if (level.DefaultLevelLangAttrs != null)
@@ -1634,10 +1634,10 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 
                     LevelLangAttrs langAttrs = null;
 
-                    // The rename goes to the active language's attributes, which are created if
-                    // the level has none yet.
+                    // The rename goes to the attributes of the language the tree shows, which are
+                    // created if the level has none yet.
                     for (int i = 0; i <= item.LevelLangAttrs.Count -1; i++)
-                        if (item.LevelLangAttrs[i].IDLanguage == this.infrastructure.BusinessCore.ActiveLanguage.IDLanguage)
+                        if (item.LevelLangAttrs[i].IDLanguage == SelectedLangObject.IDLanguage)
                         {
                             langAttrs = item.LevelLangAttrs[i];
                             break;
@@ -1647,7 +1647,7 @@ namespace Quaretix.ValleTra.Designer.GUI.Components
 
                     if (langAttrs == null)
                     {
-                        langAttrs = item.AddNewLanguageAttrs(this.infrastructure.ActiveLanguage) as LevelLangAttrs;
+                        langAttrs = item.AddNewLanguageAttrs(SelectedLangObject) as LevelLangAttrs;
                         createdLang = true;
                     }
                     

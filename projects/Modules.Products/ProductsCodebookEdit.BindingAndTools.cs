@@ -154,7 +154,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                 {
                     using (MemoryStream sr = new MemoryStream(item.PictureFile.Data))
                     {
-                        img = Image.FromStream(sr);
+                        using (Image src = Image.FromStream(sr)) img = new Bitmap(src);
                         sr.Close();
                     }
                 }
@@ -168,7 +168,7 @@ namespace Quaretix.ValleTra.Designer.Modules
                         {
                             using (MemoryStream sr = new MemoryStream(sFile.Data))
                             {
-                                img = Image.FromStream(sr);
+                                using (Image src = Image.FromStream(sr)) img = new Bitmap(src);
                                 sr.Close();
                             }
                         }   // potrebuje stahnout

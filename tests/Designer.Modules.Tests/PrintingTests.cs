@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using Core.Tests;
 using Quaretix.ValleTra.BusinessLayer;
 using Quaretix.ValleTra.Designer.Printing;
@@ -80,6 +82,21 @@ namespace Designer.Tests
                 new System.Data.SqlClient.SqlParameter("@order", customer.Orders[0].IDOrder), new System.Data.SqlClient.SqlParameter("@line", Line("Hammer", 1, 200)));
             printing.Collections.Add(customer.Orders);
             Assert.Equal(string.Format("Order {0}: Hammer 200; ", customer.Orders[0].IDOrder), printing.Parse(template));
+        }
+
+        [Fact]
+        public void NumbersInATemplateReadTheSameOnAMachineWithADecimalComma()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("cs-CZ");
+            try
+            {
+                Assert.Equal("3.5 less", printing.Parse("[add x=\"1.5\" y=\"2\"/] [less x=\"2.5\" y=\"10\"]less[/less]"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -215,12 +215,12 @@ namespace Designer.Tests
         }
 
         [Fact]
-        public void AConditionClickedOnceSelectsItOnceAndAFilterEmptiedKeepsItsStoredConditions()
+        public void AConditionOrLevelClickedOnceSelectsItOnceAndAFilterEmptiedKeepsItsStoredConditions()
         {
             MainForm form = Start(Host.Layout(server, "CodebookContainer.dll"), "admin");
             BaseCodebook countries = Open(form, "#275");
             Host.AddFilter(countries.FilterToolbarControl.ToolBar, "Jen CZ", "CountryCode", EnumSearchOperator.ISEQUAL, "CZ");
-            int clicks = 0;
+            int clicks = 0, levelClicks = 0;
             bool selected = false;
             using (Host.User("", dialog =>
             {
@@ -235,12 +235,22 @@ namespace Designer.Tests
                     Application.DoEvents();
                 }
                 selected = condition.Selected;
+                FilterVisualiserSelectConditionNode level = Host.All(constructor).OfType<FilterVisualiserSelectConditionNode>().Single(n => n.Tag is FilterLevel);
+                level.Click += delegate { levelClicks++; };
+                point = level.PointToScreen(new System.Drawing.Point(10, 8));
+                Process.Start("xdotool", string.Format("mousemove {0} {1} click 1", point.X, point.Y)).WaitForExit();
+                for (int i = 0; i < 20; i++)
+                {
+                    System.Threading.Thread.Sleep(50);
+                    Application.DoEvents();
+                }
+                selected &= level.Selected && !condition.Selected;
                 // What the filter's clear button does.
                 constructor.Filter.Levels.Clear();
                 Host.PressOK(dialog);
             }))
                 Click(countries, "tsbEditFilter");
-            Assert.Equal(1, clicks);
+            Assert.Equal(new[] { 1, 1 }, new[] { clicks, levelClicks });
             Assert.True(selected);
             Assert.Equal(new[] { "Jen CZ" }, countries.FilterToolbarControl.Filters);
             Assert.Equal(new[] { 1L, 1L }, new[] { Count("DSG_FilterLevel"), Count("DSG_FilterCondition") });
