@@ -109,6 +109,9 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                         break;
                     case ServiceState.UNCHECKED:
                         CheckParameters();
+                        // The handle is made here, on the panel's thread, before the worker starts,
+                        // so the worker's changes always go through Invoke.
+                        CreateControl();
                         Thread thread = new Thread(new ThreadStart(CheckServiceInThread));
                         thread.Start();
                         break;
