@@ -110,7 +110,8 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                     case ServiceState.UNCHECKED:
                         CheckParameters();
                         // The handle is made here, on the panel's thread, before the worker starts,
-                        // so the worker's changes always go through Invoke.
+                        // so the worker can hand its changes of the panel's controls to this thread
+                        // with Invoke.
                         CreateControl();
                         Thread thread = new Thread(new ThreadStart(CheckServiceInThread));
                         thread.Start();
@@ -135,7 +136,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                 wwwService.RequestResult lr;
                 wwwService.EnumModuleStatus result;
 
-                OnPanelThread(delegate
+                this.Invoke((MethodInvoker)delegate
                 {
                     btnServiceCheck.Enabled = false;
                     lblServiceStatus.Text = infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.NETWORK_CHECK);
@@ -143,7 +144,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
 
                 if (string.IsNullOrEmpty(serviceName) || string.IsNullOrEmpty(domainName) || string.IsNullOrEmpty(serverUser) || string.IsNullOrEmpty(serverPassword))
                 {
-                    OnPanelThread(delegate
+                    this.Invoke((MethodInvoker)delegate
                     {
                         this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder);
                         lblServiceStatus.Text = infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.NETWORK_SAVE_PARAMS_AND_CHECK);
@@ -173,7 +174,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
 
                         if (result == wwwService.EnumModuleStatus.ENABLED)
                         {
-                            OnPanelThread(delegate { this.BackColor = System.Drawing.Color.LightGreen; });
+                            this.Invoke((MethodInvoker)delegate { this.BackColor = System.Drawing.Color.LightGreen; });
                             SaveLastState(ServiceState.ENABLED);
 
                             try
@@ -187,7 +188,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                         }
                         else if (result == wwwService.EnumModuleStatus.DISABLED)
                         {
-                            OnPanelThread(delegate { this.BackColor = System.Drawing.Color.Salmon; });
+                            this.Invoke((MethodInvoker)delegate { this.BackColor = System.Drawing.Color.Salmon; });
                             SaveLastState(ServiceState.DISABLED);
 
                             try
@@ -206,7 +207,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                     }
                     else
                     {
-                        OnPanelThread(delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
+                        this.Invoke((MethodInvoker)delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
                         SaveLastState(ServiceState.UNCHECKED);
 
                         this.Invoke(new resultDelegate(ResultMethod), 4);
@@ -215,7 +216,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             }
             catch (System.Web.Services.Protocols.SoapException soapException)
             {
-                OnPanelThread(delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
+                this.Invoke((MethodInvoker)delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
                 SaveLastState(ServiceState.UNCHECKED);
 
                 try
@@ -237,7 +238,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             }
             catch (System.Net.WebException webException)
             {
-                OnPanelThread(delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
+                this.Invoke((MethodInvoker)delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
                 SaveLastState(ServiceState.UNCHECKED);
 
                 try
@@ -255,7 +256,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
                     catch { }
                 }
 
-                OnPanelThread(delegate
+                this.Invoke((MethodInvoker)delegate
                 {
                     StandardHTMLDialog.Show(infrastructure.LanguageManager.GetString(CommonLocalization.WARNING_CAPTION), 
                         infrastructure.LanguageManager.GetString(MSServiceStatusPanelLocalization.MODULE_WRONG_SHOP_DOMAIN_IN_MANAGER), 
@@ -267,7 +268,7 @@ namespace Quaretix.ValleTra.Designer.Codebooks
             }
             catch (Exception exception)
             {
-                OnPanelThread(delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
+                this.Invoke((MethodInvoker)delegate { this.BackColor = System.Drawing.Color.FromKnownColor(KnownColor.ActiveBorder); });
                 SaveLastState(ServiceState.UNCHECKED);
 
                 try
@@ -287,18 +288,6 @@ namespace Quaretix.ValleTra.Designer.Codebooks
 
                 ProtocolSender.Instance.LogException(exception, infrastructure, serviceName);
             }
-        }
-
-        /// <summary>
-        /// Runs a change of the panel's controls on the thread that made its handle (the check's
-        /// worker thread must not touch them); before the handle exists, here and now.
-        /// </summary>
-        private void OnPanelThread(MethodInvoker action)
-        {
-            if (InvokeRequired)
-                Invoke(action);
-            else
-                action();
         }
 
         private void ResultMethod(object resultNumber)
